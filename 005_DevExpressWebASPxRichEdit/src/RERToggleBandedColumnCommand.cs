@@ -1,0 +1,23 @@
+using DevExpress.Utils.Localization;
+using DevExpress.Web.ASPxRichEdit.Commands.Internal;
+using DevExpress.Web.ASPxRichEdit.Commands.Internal.Win;
+using DevExpress.Web.ASPxRichEdit.Commands.Internal.Xaml;
+using DevExpress.Web.ASPxRichEdit.Internal;
+using DevExpress.XtraRichEdit.Commands.Internal;
+using DevExpress.XtraRichEdit.Localization;
+
+namespace DevExpress.Web.ASPxRichEdit {
+	/// <summary>
+	/// Check box for the banded-column table style option. It sends ToggleBandedColumn, and its
+	/// text and tooltip come from the shared XtraRichEdit localizer strings.
+	/// </summary>
+	public class RERToggleBandedColumnCommand : RERCheckBoxCommandBase {
+		protected override RichEditClientCommand Command { get { return RichEditClientCommand.ToggleBandedColumn; } }
+		protected override string DefaultText { get { return XtraRichEditLocalizer.GetString(XtraRichEditStringId.MenuCmd_TableOptionsBandedColumn); } }
+		protected override string DefaultToolTip { get { return XtraRichEditLocalizer.GetString(XtraRichEditStringId.MenuCmd_TableOptionsBandedColumnDescription); } }
+		/// <summary>
+		/// Access key "U" within the table style options.
+		/// </summary>
+		protected override string DefaultAccessKey { get { return "U"; } }
+	}
+}

@@ -1,0 +1,10 @@
+namespace EVLEVAN.OAuth.Enums
+{
+    public enum OAuthType
+    {
+        /// <summary>
+        /// Implicit values are Office365 = 0, Google = 1; reordering changes them.
+        /// </summary>
+        Office365, Google
+    }
+}

@@ -1,0 +1,20 @@
+namespace ValroTix.Shared
+{
+    public static class Constants
+    {
+        public static string STR_CHARTINGNAVBAR
+        {
+            get { return "CHARTINGNAVBAR"; }
+        }
+        // link field key should start with "@"
+        public const string STR_CONTACT_LINK = "@ContactLink";
+        public const string STR_COMPANY_LINK = "@CompanyLink";
+        public const string STR_GROUP_LINK = "@GroupLink";
+        public const string STR_OPPORTUNITY_LINK = "@OpportunityLink";
+
+        /// <summary>
+        /// Uses a "#" prefix rather than "@", so it is kept apart from the link field keys.
+        /// </summary>
+        public const string STR_CHILDRECORDS = "#ChildRecordsFor";
+    }
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+namespace ValroTix.Core
+{
+    /// <summary>
+    /// A named, saved layout in XML, plus appearance settings looked up by a string key.
+    /// </summary>
+    public class CustomTableLayout
+    {
+        public string Name { get; set; }
+        public string LayoutXML { get; set; }
+        public bool IsDefault { get; set; }
+
+        public Dictionary<string, LayoutAppearanceSchema> FieldAppearanceSettings { get; set; }
+
+        public CustomTableLayout()
+        {
+            this.FieldAppearanceSettings = new Dictionary<string, LayoutAppearanceSchema>();
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+
+        /// <summary>
+        /// Compares Name case-insensitively with obj.ToString(), so it can match another layout or
+        /// a plain string. A null Name or obj gives false.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            try
+            {
+                return Name.ToLower().Equals(obj.ToString().ToLower());
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public override int GetHashCode()
+        {
+            return Name.GetHashCode();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ValroTix.Core
+{
+    // Type of email
+    public enum EmailType
+    {
+        SMTP,
+        Microsoft,
+        Google,
+    }
+}

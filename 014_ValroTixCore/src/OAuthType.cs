@@ -1,0 +1,8 @@
+namespace ValroTix.Core
+{
+    public enum OAuthType
+    {
+        Office365,
+        Google
+    }
+}

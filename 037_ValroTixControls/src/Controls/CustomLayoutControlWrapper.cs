@@ -1,0 +1,41 @@
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraLayout;
+
+namespace ValroTix.Controls.Controls
+{
+    public class CustomLayoutControlWrapper : LayoutControlItemWrapper
+    {
+        /// <summary>
+        /// Null when the item hosts no control or a control that is not a BaseEdit.
+        /// </summary>
+        protected BaseEdit Editor => Item.Control == null ? null : Item.Control as BaseEdit;
+        
+        /// <summary>
+        /// Returns a fresh wrapper, not a copy of this one.
+        /// </summary>
+        public override BasePropertyGridObjectWrapper Clone()
+        {
+            return new CustomLayoutControlWrapper();
+        }
+
+        public CustomLayoutControlWrapper()
+        {
+        }
+
+        [System.ComponentModel.Category("Appearance"),
+DevExpress.Utils.Serializing.XtraSerializableProperty]
+        public DevExpress.Utils.AppearanceObject ValueAppearance
+        {
+            get
+            {
+                if (Item.Control == null)
+                    return null;
+
+                // Assumes any hosted control is a BaseEdit; another control type makes Editor null
+                // here.
+                return (Editor.Properties as RepositoryItem).Appearance;
+            }
+        }
+    }
+}

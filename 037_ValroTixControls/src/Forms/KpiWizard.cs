@@ -1,0 +1,13 @@
+namespace ValroTix.Controls.Forms
+{
+    /// <summary>
+    /// A subset of SummaryFunction names, with no Min or Max.
+    /// </summary>
+    public enum ValueFunction { Count, Sum, Average }
+    public enum LegendPosition { Right, Left, Top, Bottom }
+}
+
+namespace ValroTix.Core    //Overig
+{
+    public enum ObjectTypeForLayout { SingleText, ComboText, Memo, Number, Decimal, DateTime, YesNo }
+}

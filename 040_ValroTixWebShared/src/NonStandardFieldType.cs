@@ -1,0 +1,14 @@
+namespace ValroTix.Web.Shared
+{
+
+    /// <summary>
+    /// Marks a column as a database field, an ID column or a record-manager column.
+    /// </summary>
+    public enum NonStandardFieldType
+    {
+        None,
+        ID,
+        RecordManager
+    }
+
+}

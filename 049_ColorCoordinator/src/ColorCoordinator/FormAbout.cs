@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+using Act.Forms;
+
+namespace ColorCoordinator
+{
+	public partial class FormAbout : Form
+	{
+		public FormAbout(string pathRepo)
+		{
+			// Creates the designer-laid-out controls; none exist before this call.
+			this.InitializeComponent();
+		}
+	}
+}

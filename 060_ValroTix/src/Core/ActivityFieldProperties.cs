@@ -1,0 +1,11 @@
+ 
+namespace ValroTix.Core 
+{ 
+    public class ActivityFieldProperties
+    {
+        public ActivityFieldProperties() 
+        { 
+            
+        } 
+    } 
+} 
