@@ -1,0 +1,11 @@
+// Stand-in for DevExpress.Web.ListEditItemCollection: the entries of a list editor.
+using System.Collections.Generic;
+namespace DevExpress.Web {
+	public class ListEditItemCollection : List<ListEditItem> {
+		public ListEditItem Add(string text, object value) {
+			ListEditItem item = new ListEditItem(text, value);
+			Add(item);
+			return item;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for DevExpress.Web.SpinEditProperties: a spin editor's range, step and decimals.
+namespace DevExpress.Web {
+	public class SpinEditProperties {
+		public int DecimalPlaces { get; set; }
+		public decimal Increment { get; set; } = 1;
+		public decimal MinValue { get; set; }
+		public decimal MaxValue { get; set; }
+	}
+}
