@@ -1,0 +1,123 @@
+// Stand-in for the CRM SDK's entry object: logs a user on to an in-memory database and hands out its record managers.
+using System;
+using System.Linq;
+using Act.Framework.Activities;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+using Act.Framework.CustomEntities;
+using Act.Framework.Groups;
+using Act.Framework.Histories;
+using Act.Framework.Lookups;
+using Act.Framework.Notes;
+using Act.Framework.Opportunities;
+using Act.Framework.Preferences;
+using Act.Framework.Roles;
+using Act.Framework.SupplementalFiles;
+using Act.Framework.Users;
+using Act.Shared.Licensing;
+
+namespace Act.Framework
+{
+    /// <summary>
+    /// Log on with a .pad file (LogOn(padFile, user, password)) or with the host and database name a .pad gives
+    /// (see DataStore for how those are found). A user name or password that is not in the data file raises
+    /// InvalidLogonException; an unknown database MissingDatabaseException. The managers read the logged-on database;
+    /// used before LogOn or after LogOff they raise NotLoggedOnException.
+    /// </summary>
+    public class ActFramework : IDisposable
+    {
+        private DataStore store;
+
+        public ActFramework()
+        {
+            Contacts = new ContactManager(this);
+            Companies = new CompanyManager(this);
+            Groups = new GroupManager(this);
+            Opportunities = new OpportunityManager(this);
+            Activities = new ActivityManager(this);
+            Histories = new HistoryManager(this);
+            Notes = new NoteManager(this);
+            Users = new UserManager(this);
+            Roles = new RoleManager();
+            Lookups = new LookupManager(this);
+            SupplementalFileManager = new SupplementalFileManager(this);
+            CustomEntities = new CustomEntityManager(this);
+            Preferences = new PreferenceManager(this);
+            LicenseManager = new LicenseManager();
+        }
+
+        internal DataStore Store
+        {
+            get
+            {
+                if (store == null) throw new NotLoggedOnException();
+                return store;
+            }
+        }
+
+        public bool IsLoggedOn => store != null;
+        public User CurrentUser { get; private set; }
+        /// <summary>The name of the logged-on database.</summary>
+        public string CurrentDatabase => store?.Name;
+        public string DatabaseHost => store?.Host;
+
+        public ContactManager Contacts { get; }
+        public CompanyManager Companies { get; }
+        public GroupManager Groups { get; }
+        public OpportunityManager Opportunities { get; }
+        public ActivityManager Activities { get; }
+        public HistoryManager Histories { get; }
+        public NoteManager Notes { get; }
+        public UserManager Users { get; }
+        public RoleManager Roles { get; }
+        public LookupManager Lookups { get; }
+        public SupplementalFileManager SupplementalFileManager { get; }
+        public CustomEntityManager CustomEntities { get; }
+        public PreferenceManager Preferences { get; }
+        public LicenseManager LicenseManager { get; }
+
+        /// <summary>Logs on to the database the .pad file names.</summary>
+        public void LogOn(string padFile, string userName, string password)
+        {
+            PADFile pad = new PADFile();
+            pad.OpenPAD(padFile);
+            LogOn(DataStore.Open(pad), userName, password);
+        }
+
+        public void LogOn(string userName, string password, string host, string databaseName)
+        {
+            LogOn(DataStore.Find(host, databaseName), userName, password);
+        }
+
+        public void LogOn(string userName, string password, string provider, string host, string databaseName)
+        {
+            LogOn(userName, password, host, databaseName);
+        }
+
+        public void LogOn(string userName, string password, string provider, string host, string databaseName,
+            bool option1, bool option2, bool option3, bool option4, bool option5, LogonTrack track)
+        {
+            LogOn(userName, password, host, databaseName);
+        }
+
+        private void LogOn(DataStore database, string userName, string password)
+        {
+            User user = database.Users.FirstOrDefault(u => string.Equals(u.UserLogOn, userName, StringComparison.OrdinalIgnoreCase));
+            if (user == null || user.Password != (password ?? ""))
+                throw new InvalidLogonException("The user name or password is not valid for database " + database.Name + ".");
+            store = database;
+            CurrentUser = user.BoundTo(this);
+        }
+
+        public void LogOff()
+        {
+            store = null;
+            CurrentUser = null;
+        }
+
+        public void Dispose()
+        {
+            LogOff();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CRM SDK's field descriptor of an activity record.
+using Act.Framework.MutableEntities;
+
+namespace Act.Framework.Activities
+{
+    public class ActivityFieldDescriptor : MutableEntityFieldDescriptor
+    {
+        internal ActivityFieldDescriptor(StoreColumn column) : base(column) { }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the CRM SDK's company manager: creates, finds, lists and describes company records of the in-memory database.
+using System;
+using System.Linq;
+using Act.Framework.MutableEntities;
+using Act.Shared.Collections;
+
+namespace Act.Framework.Companies
+{
+    public class CompanyManager : MutableEntityManager
+    {
+        internal CompanyManager(ActFramework framework) : base(framework, DataStore.Company) { }
+
+        internal override MutableEntity NewEntity() => new Company();
+        internal override MutableEntityFieldDescriptor NewDescriptor(StoreColumn column) => new CompanyFieldDescriptor(column);
+
+        public Company CreateCompany() => Create<Company>();
+
+        public CompanyList GetCompanies(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
+
+        public CompanyList GetCompaniesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+
+        public CompanyList GetCompanyAsCompanyList(Company company) => List(new[] { company.ID }, null);
+
+        public CompanyFieldDescriptor[] GetCompanyFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<CompanyFieldDescriptor>().ToArray();
+
+        public CompanyFieldDescriptor GetCompanyFieldDescriptor(string name) => (CompanyFieldDescriptor)GetMutableEntityFieldDescriptor(name);
+
+        public CompanyFieldDescriptor GetCompanyFieldDescriptor(string name, bool isRealName) => GetCompanyFieldDescriptor(name);
+
+        public CompanyFieldDescriptor GetFieldDescriptor(string name) => GetCompanyFieldDescriptor(name);
+
+        internal CompanyList List(Guid[] ids, SortCriteria[] sortCriteria) => new CompanyList(Fetch<Company>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the CRM SDK's contact record.
+using System;
+using System.Linq;
+using Act.Framework.MutableEntities;
+
+namespace Act.Framework.Contacts
+{
+    public class Contact : MutableEntity
+    {
+        public string FullName { get { return GetString("FULLNAME"); } set { Set("FULLNAME", value); } }
+        public string FirstName { get { return GetString("FIRSTNAME"); } set { Set("FIRSTNAME", value); } }
+        public string LastName { get { return GetString("LASTNAME"); } set { Set("LASTNAME", value); } }
+        /// <summary>The contact's company name field.</summary>
+        public string Company { get { return GetString("COMPANYNAME"); } set { Set("COMPANYNAME", value); } }
+        public string EmailAddress { get { return GetString("EMAIL"); } set { Set("EMAIL", value); } }
+
+        /// <summary>The id of the company record the contact is linked to, or Guid.Empty.</summary>
+        public Guid CompanyID => Manager.Store.Linked(ID, DataStore.Company).FirstOrDefault();
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the CRM SDK's contact manager: creates, finds, lists and describes contact records of the in-memory database.
+using System;
+using System.Linq;
+using Act.Framework.MutableEntities;
+using Act.Shared.Collections;
+
+namespace Act.Framework.Contacts
+{
+    public class ContactManager : MutableEntityManager
+    {
+        internal ContactManager(ActFramework framework) : base(framework, DataStore.Contact) { }
+
+        internal override MutableEntity NewEntity() => new Contact();
+        internal override MutableEntityFieldDescriptor NewDescriptor(StoreColumn column) => new ContactFieldDescriptor(column);
+
+        public Contact CreateContact() => Create<Contact>();
+
+        public ContactList GetContacts(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
+
+        public ContactList GetContactsByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+
+        public ContactList GetContactAsContactList(Contact contact) => List(new[] { contact.ID }, null);
+
+        public ContactFieldDescriptor[] GetContactFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<ContactFieldDescriptor>().ToArray();
+
+        public ContactFieldDescriptor GetContactFieldDescriptor(string name) => (ContactFieldDescriptor)GetMutableEntityFieldDescriptor(name);
+
+        public ContactFieldDescriptor GetContactFieldDescriptor(string name, bool isRealName) => GetContactFieldDescriptor(name);
+
+        public ContactFieldDescriptor GetFieldDescriptor(string name) => GetContactFieldDescriptor(name);
+
+        internal ContactList List(Guid[] ids, SortCriteria[] sortCriteria) => new ContactList(Fetch<Contact>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
+    }
+}

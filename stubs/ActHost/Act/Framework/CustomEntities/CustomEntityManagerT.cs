@@ -1,0 +1,26 @@
+// Stand-in for the CRM SDK's manager of one custom table's records.
+using System;
+using System.Linq;
+using Act.Framework.MutableEntities;
+using Act.Shared.Collections;
+
+namespace Act.Framework.CustomEntities
+{
+    public class CustomEntityManager<T> : MutableEntityManager where T : CustomEntity, new()
+    {
+        internal CustomEntityManager(ActFramework framework, string tableName) : base(framework, tableName) { }
+
+        internal override MutableEntity NewEntity() => new T();
+        internal override MutableEntityFieldDescriptor NewDescriptor(StoreColumn column) => new CustomEntityFieldDescriptor(column);
+
+        public T CreateCustomEntity() => Create<T>();
+
+        public CustomEntityList<T> GetCustomEntities(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
+
+        public CustomEntityList<T> GetCustomEntitiesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+
+        public CustomEntityFieldDescriptor[] GetCustomEntityFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<CustomEntityFieldDescriptor>().ToArray();
+
+        private CustomEntityList<T> List(Guid[] ids, SortCriteria[] sortCriteria) => new CustomEntityList<T>(Fetch<T>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the CRM SDK's field data types: the kind of value a field holds (E-mail is 16, as callers cast it).
+namespace Act.Framework.Database
+{
+    public enum FieldDataType
+    {
+        Character,
+        Currency,
+        Date,
+        DateTime,
+        Decimal,
+        InitialCaps,
+        Lowercase,
+        Memo,
+        Number,
+        Phone,
+        Picture,
+        Time,
+        Uppercase,
+        URL,
+        YesNo,
+        AnnualEvent,
+        Email = 16
+    }
+}

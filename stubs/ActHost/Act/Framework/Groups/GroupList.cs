@@ -1,0 +1,14 @@
+// Stand-in for the CRM SDK's list of group records.
+using System.Collections.Generic;
+using System.ComponentModel;
+using Act.Framework.MutableEntities;
+
+namespace Act.Framework.Groups
+{
+    public class GroupList : MutableEntityList
+    {
+        internal GroupList(IEnumerable<Group> items, PropertyDescriptor[] fields) : base(items, fields) { }
+
+        public Group this[int index] => (Group)Items[index];
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the CRM SDK's group manager: creates, finds, lists and describes group records of the in-memory database.
+using System;
+using System.Linq;
+using Act.Framework.MutableEntities;
+using Act.Shared.Collections;
+
+namespace Act.Framework.Groups
+{
+    public class GroupManager : MutableEntityManager
+    {
+        internal GroupManager(ActFramework framework) : base(framework, DataStore.Group) { }
+
+        internal override MutableEntity NewEntity() => new Group();
+        internal override MutableEntityFieldDescriptor NewDescriptor(StoreColumn column) => new GroupFieldDescriptor(column);
+
+        public Group CreateGroup() => Create<Group>();
+
+        public GroupList GetGroups(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
+
+        public GroupList GetGroupsByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+
+        public GroupList GetGroupAsGroupList(Group group) => List(new[] { group.ID }, null);
+
+        public GroupFieldDescriptor[] GetGroupFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<GroupFieldDescriptor>().ToArray();
+
+        public GroupFieldDescriptor GetGroupFieldDescriptor(string name) => (GroupFieldDescriptor)GetMutableEntityFieldDescriptor(name);
+
+        public GroupFieldDescriptor GetGroupFieldDescriptor(string name, bool isRealName) => GetGroupFieldDescriptor(name);
+
+        public GroupFieldDescriptor GetFieldDescriptor(string name) => GetGroupFieldDescriptor(name);
+
+        internal GroupList List(Guid[] ids, SortCriteria[] sortCriteria) => new GroupList(Fetch<Group>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
+    }
+}

@@ -1,0 +1,115 @@
+// Stand-in for the CRM SDK's history manager: records what happened, linked to the records it concerns, and lists it.
+using System;
+using System.Linq;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+using Act.Framework.Groups;
+using Act.Framework.MutableEntities;
+using Act.Framework.Opportunities;
+using Act.Framework.SupplementalFiles;
+using Act.Shared.Collections;
+
+namespace Act.Framework.Histories
+{
+    public class HistoryManager : MutableEntityManager
+    {
+        internal HistoryManager(ActFramework framework) : base(framework, DataStore.History) { }
+
+        internal override MutableEntity NewEntity() => new History();
+        internal override MutableEntityFieldDescriptor NewDescriptor(StoreColumn column) => new HistoryFieldDescriptor(column);
+
+        /// <summary>A blank history; it is saved by Update.</summary>
+        public History CreateHistory() => Create<History>();
+
+        public History CreateHistory(Contact contact, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
+            string regarding, string details, Attachment attachment = null)
+        {
+            History h = New(activityId, type, isPrivate, start, end, regarding, details, attachment);
+            h.LinkTo(contact);
+            return h;
+        }
+
+        public History CreateHistory(ContactList contacts, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
+            string regarding, string details, Attachment attachment = null)
+        {
+            History h = New(activityId, type, isPrivate, start, end, regarding, details, attachment);
+            h.LinkTo(contacts);
+            return h;
+        }
+
+        public History CreateHistory(Group group, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
+            string regarding, string details, Attachment attachment, Guid userId)
+        {
+            History h = New(activityId, type, isPrivate, start, end, regarding, details, attachment);
+            h.LinkTo(group);
+            return h;
+        }
+
+        public History CreateHistory(ContactList contacts, GroupList groups, Company company, Guid activityId, HistoryType type, bool isPrivate,
+            DateTime start, DateTime end, string regarding, string details, Attachment attachment)
+        {
+            History h = New(activityId, type, isPrivate, start, end, regarding, details, attachment);
+            h.LinkTo(contacts);
+            h.LinkTo(groups);
+            h.LinkTo(company);
+            return h;
+        }
+
+        public History CreateHistory(ContactList contacts, GroupList groups, CompanyList companies, Opportunity opportunity, Guid activityId,
+            HistoryType type, bool isPrivate, DateTime start, DateTime end, string regarding, string details, Attachment attachment, Guid userId)
+        {
+            History h = New(activityId, type, isPrivate, start, end, regarding, details, attachment);
+            h.LinkTo(contacts);
+            h.LinkTo(groups);
+            h.LinkTo(companies);
+            h.LinkTo(opportunity);
+            return h;
+        }
+
+        public History CreateHistory(ContactList contacts, GroupList groups, CompanyList companies, OpportunityList opportunities, Guid activityId,
+            HistoryType type, bool isPrivate, DateTime start, DateTime end, string regarding, string details, Attachment attachment,
+            Guid userId, Guid managerId)
+        {
+            History h = New(activityId, type, isPrivate, start, end, regarding, details, attachment);
+            h.LinkTo(contacts);
+            h.LinkTo(groups);
+            h.LinkTo(companies);
+            h.LinkTo(opportunities);
+            return h;
+        }
+
+        /// <summary>A history with these values, saved at once.</summary>
+        private History New(Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end, string regarding, string details, Attachment attachment)
+        {
+            History h = Create<History>();
+            h.HistoryType = type;
+            h.IsPrivate = isPrivate;
+            h.StartTime = start;
+            h.EndTime = end;
+            h.Regarding = regarding;
+            h.Details = details;
+            h.Attachment = attachment;
+            if (activityId != Guid.Empty) h.Set("ACTIVITYID", activityId);
+            h.Update();
+            return h;
+        }
+
+        public HistoryList GetHistories(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
+
+        /// <summary>The histories linked to a record.</summary>
+        public HistoryList GetHistories(SortCriteria[] sortCriteria, MutableEntity record) => List(Store.Linked(record.ID, TableName).ToArray(), sortCriteria);
+
+        public HistoryList GetHistoriesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+
+        public HistoryType[] GetHistoryTypes() => Store.HistoryTypes.ToArray();
+
+        /// <summary>The history type of that name, or null.</summary>
+        public HistoryType GetHistoryType(string name) => Store.HistoryTypes.FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public HistoryType GetHistoryType(int id) => Store.HistoryTypes.FirstOrDefault(t => t.HistoryTypeId == id);
+
+        public HistoryFieldDescriptor GetFieldDescriptor(string name) => (HistoryFieldDescriptor)GetMutableEntityFieldDescriptor(name);
+
+        internal HistoryList List(Guid[] ids, SortCriteria[] sortCriteria) => new HistoryList(Fetch<History>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
+    }
+}

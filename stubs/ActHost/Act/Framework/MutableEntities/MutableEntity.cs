@@ -1,0 +1,68 @@
+// Stand-in for the CRM SDK's editable record: field values in memory until Update saves them, and its links to other records.
+using System;
+using System.Linq;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+using Act.Framework.Entities;
+using Act.Framework.Groups;
+using Act.Framework.Opportunities;
+using Act.Shared.Collections;
+
+namespace Act.Framework.MutableEntities
+{
+    public abstract class MutableEntity : Entity
+    {
+        internal MutableEntityManager Manager { get; set; }
+
+        /// <summary>True until the record is first saved.</summary>
+        public bool IsNew { get; internal set; }
+
+        /// <summary>Saves the record's field values to the database.</summary>
+        public virtual void Update()
+        {
+            Manager.Save(this);
+        }
+
+        public virtual void Delete()
+        {
+            Manager.Remove(this);
+        }
+
+        /// <summary>The contacts linked to this record.</summary>
+        public ContactList GetContacts(SortCriteria[] sortCriteria = null)
+        {
+            ContactManager m = Manager.Framework.Contacts;
+            return new ContactList(m.Fetch<Contact>(Manager.Store.Linked(ID, DataStore.Contact), sortCriteria), m.GetMutableEntityFieldDescriptors());
+        }
+
+        public CompanyList GetCompanies(SortCriteria[] sortCriteria = null)
+        {
+            CompanyManager m = Manager.Framework.Companies;
+            return new CompanyList(m.Fetch<Company>(Manager.Store.Linked(ID, DataStore.Company), sortCriteria), m.GetMutableEntityFieldDescriptors());
+        }
+
+        public GroupList GetGroups(SortCriteria[] sortCriteria = null)
+        {
+            GroupManager m = Manager.Framework.Groups;
+            return new GroupList(m.Fetch<Group>(Manager.Store.Linked(ID, DataStore.Group), sortCriteria), m.GetMutableEntityFieldDescriptors());
+        }
+
+        public OpportunityList GetOpportunities(SortCriteria[] sortCriteria = null)
+        {
+            OpportunityManager m = Manager.Framework.Opportunities;
+            return new OpportunityList(m.Fetch<Opportunity>(Manager.Store.Linked(ID, DataStore.Opportunity), sortCriteria), m.GetMutableEntityFieldDescriptors());
+        }
+
+        /// <summary>Links this record to others (both ways); links are kept at once, not on Update.</summary>
+        internal void LinkTo(EntityList records)
+        {
+            if (records == null) return;
+            foreach (Entity e in records.Items) Manager.Store.Link(ID, e.ID);
+        }
+
+        internal void LinkTo(Entity record)
+        {
+            if (record != null) Manager.Store.Link(ID, record.ID);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+// Stand-in for the CRM SDK's supplemental file manager: the workgroup folder and the attachments kept in it.
+using System;
+using System.IO;
+
+namespace Act.Framework.SupplementalFiles
+{
+    public class SupplementalFileManager
+    {
+        private readonly ActFramework framework;
+
+        internal SupplementalFileManager(ActFramework framework)
+        {
+            this.framework = framework;
+        }
+
+        public Workgroup Workgroup => new Workgroup(framework.Store.WorkgroupFolder);
+
+        /// <summary>Copies the file into the workgroup's attachment folder (a shortcut leaves it where it is).</summary>
+        public Attachment CreateAttachment(AttachmentMate mate, string fileName, string displayName, bool isShortcut)
+        {
+            string path = fileName;
+            if (!isShortcut)
+            {
+                path = Path.Combine(Workgroup.GetTypePath(SupplementalType.Attachment, true), Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(fileName));
+                File.Copy(fileName, path);
+            }
+            return new Attachment(mate, path, displayName, isShortcut);
+        }
+
+        /// <summary>Deletes the attachment's copy in the workgroup folder; a shortcut's file is left alone.</summary>
+        public void DeleteAttachment(Attachment attachment, object record)
+        {
+            if (attachment != null && !attachment.IsShortcut && File.Exists(attachment.FileName))
+                File.Delete(attachment.FileName);
+        }
+    }
+}

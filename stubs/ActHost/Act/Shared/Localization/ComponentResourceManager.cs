@@ -1,0 +1,12 @@
+// Stand-in for the CRM host's localized resource manager (Act.Shared.Localization.ComponentResourceManager): reads the type's own resources, as the framework's does.
+using System;
+
+namespace Act.Shared.Localization
+{
+    public class ComponentResourceManager : System.ComponentModel.ComponentResourceManager
+    {
+        public ComponentResourceManager(Type t) : base(t)
+        {
+        }
+    }
+}

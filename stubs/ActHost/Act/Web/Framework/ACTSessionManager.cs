@@ -1,0 +1,64 @@
+// Stand-in for the CRM web program's session manager: the session, its framework, the menu and the layout tabs plug-ins add.
+using System;
+using System.Configuration;
+using System.Linq;
+using System.Reflection;
+using System.Web;
+using Act.Web.Framework.Core;
+using Act.Web.Framework.Core.Layouts;
+
+namespace Act.Web.Framework
+{
+    /// <summary>
+    /// Outside a web server, a start makes one (new ACTSessionManager()), logs its Framework on and calls each plug-in's
+    /// Init; Current then gives it. Under ASP.NET, Current keeps one per HTTP session: the first request logs it on with
+    /// the appSettings ActHost.Pad, ActHost.User and ActHost.Password and calls Init of the IWebPlugin types of the
+    /// assemblies that ActHost.WebPlugins lists (comma-separated names, loaded from bin).
+    /// </summary>
+    public class ACTSessionManager : SessionManager
+    {
+        private const string SessionKey = "ActHost.ACTSessionManager";
+        private static ACTSessionManager current;
+
+        public ACTSessionManager() : this(new MemorySessionState(), "/")
+        {
+            current = this;
+        }
+
+        private ACTSessionManager(HttpSessionStateBase session, string appPath) : base(session, appPath)
+        {
+            LayoutTabs = new LayoutTabs(this);
+        }
+
+        public WebMenu Menu { get; } = new WebMenu();
+        public LayoutTabs LayoutTabs { get; }
+
+        /// <summary>The session manager of the current HTTP session, else the last one made outside a web server.</summary>
+        public static ACTSessionManager Current
+        {
+            get
+            {
+                HttpContext context = HttpContext.Current;
+                if (context?.Session == null) return current;
+                ACTSessionManager manager = context.Session[SessionKey] as ACTSessionManager;
+                if (manager == null)
+                {
+                    manager = new ACTSessionManager(new HttpSessionStateWrapper(context.Session), VirtualPathUtility.AppendTrailingSlash(context.Request.ApplicationPath));
+                    context.Session[SessionKey] = manager;
+                    manager.StartFromSettings(context);
+                }
+                return manager;
+            }
+        }
+
+        private void StartFromSettings(HttpContext context)
+        {
+            string pad = ConfigurationManager.AppSettings["ActHost.Pad"];
+            if (string.IsNullOrEmpty(pad)) return;
+            Framework.LogOn(context.Server.MapPath(pad), ConfigurationManager.AppSettings["ActHost.User"], ConfigurationManager.AppSettings["ActHost.Password"] ?? "");
+            foreach (string name in (ConfigurationManager.AppSettings["ActHost.WebPlugins"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (Type type in Assembly.Load(name.Trim()).GetExportedTypes().Where(t => typeof(IWebPlugin).IsAssignableFrom(t) && !t.IsAbstract))
+                    ((IWebPlugin)Activator.CreateInstance(type)).Init(this);
+        }
+    }
+}
