@@ -268,7 +268,7 @@ namespace APFWOffice2007Addin
         private string RetrieveId(object docProps)
         {
             // Walks the property collection late-bound through reflection, so it works on any
-            // enumerable COM property set. It returns the first "APFWProcessId" value, or an empty
+            // enumerable property set, COM or not. It returns the first "APFWProcessId" value, or an empty
             // string when docProps is null or has no such property.
             string remoteId = string.Empty;
 
@@ -276,10 +276,10 @@ namespace APFWOffice2007Addin
             {
                 foreach (object prop in ((IEnumerable)docProps))
                 {
-                    string name = prop.GetType().InvokeMember("Name", BindingFlags.Instance | BindingFlags.GetProperty, null, prop, new object[0]).ToString();
+                    string name = prop.GetType().InvokeMember("Name", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, prop, new object[0]).ToString();
                     if (name == "APFWProcessId")
                     {
-                        remoteId = prop.GetType().InvokeMember("Value", BindingFlags.Instance | BindingFlags.GetProperty, null, prop, new object[0]).ToString();
+                        remoteId = prop.GetType().InvokeMember("Value", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, prop, new object[0]).ToString();
                         break;
                     }
 

@@ -2,6 +2,7 @@
 // PowerPoint), starts the add-in assembly named on the command line as Office does, puts the given mails in the Inbox
 // or Outbox, then raises the events or clicks the ribbon controls named, and shuts down.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -18,6 +19,7 @@ namespace OutlookHost
     public static class Program
     {
         private const string Usage = "usage: OutlookHost <add-in assembly> [<event or ribbon control id> ...] [--mail from,to,subject,body] [--outbox from,to,subject,body] [--user address] [--app outlook|word|excel|powerpoint]\n" +
+            "  [--doc file] [--property name=value] [--variable name=value] (word: the open document, its custom properties and variables) [--answer ok|cancel] (the add-in's dialogs)\n" +
             "events: NewMail (deliver the --mail mails now), Send (send the Outbox), Open (open the first mail in an inspector)";
 
         private static readonly List<KeyValuePair<XElement, object>> Ribbons = new List<KeyValuePair<XElement, object>>();
@@ -29,16 +31,22 @@ namespace OutlookHost
             var actions = new List<string>();
             var inbox = new List<string[]>();
             var outbox = new List<string[]>();
-            string user = "user@example.com", kind = "outlook";
+            var properties = new List<string[]>();
+            var variables = new List<string[]>();
+            string user = "user@example.com", kind = "outlook", doc = null, answer = null;
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "--mail" && i + 1 < args.Length) inbox.Add(args[++i].Split(new[] { ',' }, 4));
                 else if (args[i] == "--outbox" && i + 1 < args.Length) outbox.Add(args[++i].Split(new[] { ',' }, 4));
                 else if (args[i] == "--user" && i + 1 < args.Length) user = args[++i];
                 else if (args[i] == "--app" && i + 1 < args.Length) kind = args[++i];
+                else if (args[i] == "--doc" && i + 1 < args.Length) doc = args[++i];
+                else if (args[i] == "--property" && i + 1 < args.Length) properties.Add(args[++i].Split(new[] { '=' }, 2));
+                else if (args[i] == "--variable" && i + 1 < args.Length) variables.Add(args[++i].Split(new[] { '=' }, 2));
+                else if (args[i] == "--answer" && i + 1 < args.Length) answer = args[++i];
                 else actions.Add(args[i]);
             }
-            if (args.Length == 0 || inbox.Concat(outbox).Any(m => m.Length < 4))
+            if (args.Length == 0 || inbox.Concat(outbox).Any(m => m.Length < 4) || properties.Concat(variables).Any(p => p.Length < 2))
             {
                 Console.WriteLine(Usage);
                 return 1;
@@ -48,6 +56,20 @@ namespace OutlookHost
             application = outlook ?? (kind == "word" ? new Microsoft.Office.Interop.Word.ApplicationClass()
                 : kind == "excel" ? new Microsoft.Office.Interop.Excel.ApplicationClass()
                 : (object)new Microsoft.Office.Interop.PowerPoint.ApplicationClass());
+            if (application is Microsoft.Office.Interop.Word._Application word)
+            {
+                // The document Word was started with, as whoever opened it left it.
+                var document = word.ActiveDocument;
+                if (doc != null) ((System.Runtime.InteropServices.ComTypes.IPersistFile)document).Load(Path.GetFullPath(doc), 0);
+                foreach (string[] p in properties) ((IList)document.CustomDocumentProperties).Add(new DocumentProperty(p[0], p[1]));
+                foreach (string[] v in variables)
+                {
+                    object value = v[1];
+                    document.Variables.Add(v[0], ref value);
+                }
+                Console.WriteLine($"Word document '{document.Name}'");
+            }
+            System.Windows.Forms.Timer answering = answer != null ? AnswerDialogs(answer) : null;
 
             // The add-in's own references load from its folder, as Office loads them.
             string addInFolder = Path.GetDirectoryName(Path.GetFullPath(args[0]));
@@ -141,6 +163,7 @@ namespace OutlookHost
                 Step("OnBeginShutdown", () => ext.OnBeginShutdown(ref custom));
                 Step("OnDisconnection", () => ext.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom));
             }
+            answering?.Dispose();
             if (outlook != null)
                 foreach (var f in new[] { Outlook.OlDefaultFolders.olFolderInbox, Outlook.OlDefaultFolders.olFolderOutbox, Outlook.OlDefaultFolders.olFolderSentMail })
                 {
@@ -148,6 +171,25 @@ namespace OutlookHost
                     Console.WriteLine($"{folder.Name}: {folder.Items.Count}");
                 }
             return 0;
+        }
+
+        // Answers each dialog the add-in shows by pressing its OK (AcceptButton) or Cancel (CancelButton) button.
+        private static System.Windows.Forms.Timer AnswerDialogs(string answer)
+        {
+            var seen = new HashSet<System.Windows.Forms.Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+                {
+                    if (!f.Modal || !f.Visible || !seen.Add(f)) continue;
+                    var button = answer == "cancel" ? f.CancelButton : f.AcceptButton;
+                    Console.WriteLine($"  dialog '{f.Text}'" + (button != null ? ": " + answer : ""));
+                    button?.PerformClick();
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         // Asks the add-in for the ribbon of one window kind and calls its onLoad callback.

@@ -131,7 +131,7 @@ namespace APFWMailMergeSrvc
                         HttpContext.Current.Session.Remove("framework");
                     }
                     else
-                        ServiceHelper.WriteHistory(framework, historyInfo, attachments);
+                        msg = ServiceHelper.WriteHistory(framework, historyInfo, attachments);
                 }
                 else
                     msg = "Logon to ACT! database failed.";

@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using Act.Framework.Activities;
+using Act.Framework.CalendarDelegates;
 using Act.Framework.Companies;
 using Act.Framework.Contacts;
 using Act.Framework.CustomEntities;
@@ -43,7 +44,10 @@ namespace Act.Framework
             SupplementalFileManager = new SupplementalFileManager(this);
             CustomEntities = new CustomEntityManager(this);
             Preferences = new PreferenceManager(this);
+            CalendarDelegates = new CalendarDelegateManager(this);
             LicenseManager = new LicenseManager();
+            PhoneManager = new Phones.PhoneManager(this);
+            StageManager = new StageManager(this);
         }
 
         internal DataStore Store
@@ -74,7 +78,10 @@ namespace Act.Framework
         public SupplementalFileManager SupplementalFileManager { get; }
         public CustomEntityManager CustomEntities { get; }
         public PreferenceManager Preferences { get; }
+        public CalendarDelegateManager CalendarDelegates { get; }
         public LicenseManager LicenseManager { get; }
+        public Phones.PhoneManager PhoneManager { get; }
+        public StageManager StageManager { get; }
 
         /// <summary>Logs on to the database the .pad file names.</summary>
         public void LogOn(string padFile, string userName, string password)

@@ -23,7 +23,8 @@ namespace Act.Framework
     internal sealed class DataStore
     {
         internal const string Contact = "TBL_CONTACT", Company = "TBL_COMPANY", Group = "TBL_GROUP",
-            Opportunity = "TBL_OPPORTUNITY", Activity = "TBL_ACTIVITY", History = "TBL_HISTORY", Note = "TBL_NOTE";
+            Opportunity = "TBL_OPPORTUNITY", Activity = "TBL_ACTIVITY", History = "TBL_HISTORY", Note = "TBL_NOTE",
+            OpportunityProduct = "TBL_OPPORTUNITYPRODUCT";
 
         private static readonly object Sync = new object();
         private static readonly Dictionary<string, PADFile> Pads = new Dictionary<string, PADFile>(StringComparer.OrdinalIgnoreCase);
@@ -38,6 +39,8 @@ namespace Act.Framework
         internal List<User> Users { get; } = new List<User>();
         internal List<HistoryType> HistoryTypes { get; } = new List<HistoryType>();
         internal List<ActivityType> ActivityTypes { get; } = new List<ActivityType>();
+        internal List<ActivityPriority> ActivityPriorities { get; } = new List<ActivityPriority>();
+        internal List<Opportunities.Process> Processes { get; } = new List<Opportunities.Process>();
         /// <summary>Preferences by "user\nname"; the user part is empty for the database's own preferences.</summary>
         internal Dictionary<string, string> Preferences { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>The workgroup folder that holds the supplemental files, under the temp folder.</summary>
@@ -185,6 +188,12 @@ namespace Act.Framework
             AddDates(t);
             t = AddTable(Opportunity, "Opportunity");
             t.AddColumn("NAME", "Opportunity Name", FieldDataType.Character);
+            t.AddColumn("STATUS", "Status", FieldDataType.Character);
+            t.AddColumn("PROBABILITY", "Probability", FieldDataType.Number);
+            t.AddColumn("PRODUCTTOTAL", "Product Total", FieldDataType.Currency);
+            t.AddColumn("PROCESSNAME", "Process", FieldDataType.Character);
+            t.AddColumn("STAGENAME", "Stage", FieldDataType.Character);
+            t.AddColumn("MANAGER", "Record Manager", FieldDataType.Character);
             AddDates(t);
             t = AddTable(Activity, "Activity");
             t.AddColumn("REGARDING", "Regarding", FieldDataType.Character);
@@ -192,6 +201,8 @@ namespace Act.Framework
             t.AddColumn("ENDTIME", "End Time", FieldDataType.DateTime);
             t.AddColumn("ACTIVITYTYPEID", "Activity Type", FieldDataType.Number);
             t.AddColumn("DETAILS", "Details", FieldDataType.Memo);
+            t.AddColumn("ISCLEARED", "Cleared", FieldDataType.YesNo);
+            t.AddColumn("ORGANIZEUSERID", "Scheduled By", FieldDataType.Character);
             AddDates(t);
             t = AddTable(History, "History");
             t.AddColumn("REGARDING", "Regarding", FieldDataType.Character);
@@ -204,6 +215,15 @@ namespace Act.Framework
             t = AddTable(Note, "Note");
             t.AddColumn("NOTETEXT", "Regarding", FieldDataType.Memo);
             t.AddColumn("NOTEDATE", "Date", FieldDataType.DateTime);
+            t.AddColumn("NOTETYPEID", "Type", FieldDataType.Number);
+            t.AddColumn("ISPRIVATE", "Private", FieldDataType.YesNo);
+            AddDates(t);
+            t = AddTable(OpportunityProduct, "Product");
+            t.AddColumn("NAME", "Name", FieldDataType.Character);
+            t.AddColumn("QUANTITY", "Quantity", FieldDataType.Decimal);
+            t.AddColumn("PRICE", "Price", FieldDataType.Currency);
+            t.AddColumn("DISCOUNT", "Discount", FieldDataType.Decimal);
+            t.AddColumn("COST", "Cost", FieldDataType.Currency);
             AddDates(t);
         }
 
@@ -251,11 +271,22 @@ namespace Act.Framework
                             Role.Get((string)e.Attribute("role") ?? "Standard"), contact)
                             { ID = contact != Guid.Empty ? contact : IdOf((string)e.Attribute("id") ?? (string)e.Attribute("name")) });
                         break;
+                    case "Role":
+                        // <Role name="Manager" features="Database_Maintenance …"/>: features the role holds.
+                        Role.Get((string)e.Attribute("name")).Features.UnionWith(((string)e.Attribute("features") ?? "").Split(new[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries));
+                        break;
                     case "HistoryType":
                         HistoryTypes.Add(new HistoryType((int)e.Attribute("id"), (string)e.Attribute("name")));
                         break;
                     case "ActivityType":
                         ActivityTypes.Add(new ActivityType((int)e.Attribute("id"), (string)e.Attribute("name")));
+                        break;
+                    case "ActivityPriority":
+                        ActivityPriorities.Add(new ActivityPriority((int)e.Attribute("id"), (string)e.Attribute("name"), (int?)e.Attribute("sort") ?? (int)e.Attribute("id")));
+                        break;
+                    case "Process":
+                        // An opportunity process and its stages, in order: <Process name="Sales" stages="Lead;Won"/>.
+                        Processes.Add(new Opportunities.Process((string)e.Attribute("name"), ((string)e.Attribute("stages") ?? "").Split(';')));
                         break;
                     case "Preference":
                         SetPreference((string)e.Attribute("user"), (string)e.Attribute("name"), (string)e.Attribute("value"));

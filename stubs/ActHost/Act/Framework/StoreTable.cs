@@ -67,6 +67,9 @@ namespace Act.Framework
         {
             if (!Rows.ContainsKey(id)) Order.Add(id);
             Rows[id] = new Dictionary<string, object>(values, StringComparer.OrdinalIgnoreCase);
+            // A yes/no column left empty is saved as false, as the database's bit columns default.
+            foreach (StoreColumn c in Columns)
+                if (c.Type == FieldDataType.YesNo && (!Rows[id].ContainsKey(c.Name) || Rows[id][c.Name] == null)) Rows[id][c.Name] = false;
         }
 
         internal void Delete(Guid id)

@@ -145,6 +145,22 @@ namespace Act.UI
             view.Dispose();
         }
 
+        /// <summary>Redraws the loaded view (the stand-in holds one at a time) with its records read again.</summary>
+        public void RefreshLoadedViews()
+        {
+            ViewForm view = CurrentView as ViewForm;
+            if (view == null) return;
+            ApplicationState.Reload();
+            view.Grid.DataSource = RecordsFor(view.Name);
+            view.RefreshView();
+        }
+
+        /// <summary>Redraws the view of that name when it is the loaded one.</summary>
+        public void RefreshView(string name)
+        {
+            if (CurrentViewName == name) RefreshLoadedViews();
+        }
+
         internal void OnCurrentContactChanged() => CurrentContactChanged?.Invoke(this, EventArgs.Empty);
         internal void OnCurrentCompanyChanged() => CurrentCompanyChanged?.Invoke(this, EventArgs.Empty);
 

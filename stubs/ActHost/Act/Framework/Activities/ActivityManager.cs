@@ -1,6 +1,9 @@
 // Stand-in for the CRM SDK's activity manager: activity records and the activity types of the database.
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Act.Framework.MutableEntities;
 using Act.Shared.Collections;
 
@@ -21,12 +24,79 @@ namespace Act.Framework.Activities
 
         public ActivityType[] GetActivityTypes() => Store.ActivityTypes.ToArray();
 
+        /// <summary>The activity priorities the data file declares, in list order (the flag is not used).</summary>
+        public ActivityPriority[] GetActivityPriorities(bool option) => Store.ActivityPriorities.OrderBy(p => p.SortId).ToArray();
+
+        /// <summary>The activities that start in the range and pass the filters, sorted (as GetTaskListItems).</summary>
+        public ActivityList GetActivities(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filters, DateTime start, DateTime end,
+            FirstInstanceRestriction restriction, bool option) => GetTaskListItems(sortCriteria, filters, start, end, restriction, option);
+
         /// <summary>The activity type of that name, or null.</summary>
         public ActivityType GetActivityType(string name) => Store.ActivityTypes.FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));
 
         public ActivityType GetActivityType(int id) => Store.ActivityTypes.FirstOrDefault(t => t.ActivityTypeId == id);
 
         public ActivityFieldDescriptor GetFieldDescriptor(string name) => (ActivityFieldDescriptor)GetMutableEntityFieldDescriptor(name);
+
+        /// <summary>The range of the database's small date-time columns.</summary>
+        public DateTime MIN_SMALL_DATE_TIME => new DateTime(1900, 1, 1);
+        public DateTime MAX_SMALL_DATE_TIME => new DateTime(2079, 6, 6, 23, 59, 0);
+
+        /// <summary>A new activity of that type, time and user; set its values, then Update saves it.</summary>
+        public ActivityTemplate CreateActivity(ActivityType type, DateTime start, DateTime end, Guid scheduledForId)
+        {
+            ActivityTemplate a = new ActivityTemplate { ID = Guid.NewGuid(), Manager = this, IsNew = true };
+            if (type != null) a.ActivityTypeId = type.ActivityTypeId;
+            a.StartTime = start;
+            a.EndTime = end;
+            a.Set("ORGANIZEUSERID", scheduledForId.ToString());
+            return a;
+        }
+
+        /// <summary>
+        /// The activities that start in the range and pass the filters, sorted. A database filter (IsDB) is a WHERE
+        /// fragment over the activity table, alias A; it is evaluated by System.Data over the activities' columns.
+        /// </summary>
+        public ActivityList GetTaskListItems(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filters, DateTime start, DateTime end,
+            FirstInstanceRestriction restriction, bool option)
+        {
+            List<Activity> list = Filter(Fetch<Activity>(null, null), filters).Where(a => a.StartTime >= start && a.StartTime <= end).ToList();
+            foreach (IActivityFilterCriteria f in filters ?? new IActivityFilterCriteria[0])
+                if (f != null && f.IsDB()) list = Where(list, f.GetClause());
+            return new ActivityList(Sort(list, new SortCriteria[] { sortCriteria }), GetMutableEntityFieldDescriptors());
+        }
+
+        /// <summary>The events shown to everyone: the activities whose activity type is named "Event".</summary>
+        public ActivityList GetGlobalEvents()
+        {
+            ActivityType type = GetActivityType("Event");
+            return new ActivityList(Fetch<Activity>(null, null).Where(a => type != null && a.ActivityTypeId == type.ActivityTypeId), GetMutableEntityFieldDescriptors());
+        }
+
+        public ActivityList GetActivityInstancesByActivityId(Guid[] activityIds) => List(activityIds, null);
+
+        /// <summary>Sets the repeats that were cleared, whose alarm was cleared, that were deleted or whose status differs, and saves the activity.</summary>
+        public void SetActivityExceptions(Activity activity, DateTime[] clearedDates, DateTime[] alarmClearedDates, DateTime[] deletedDates,
+            ActivityStatusException[] statusExceptions)
+        {
+            activity.Set("@CLEAREDDATES", clearedDates);
+            activity.Set("@ALARMCLEAREDDATES", alarmClearedDates);
+            activity.Set("@DELETEDDATES", deletedDates);
+            activity.Set("@STATUSEXCEPTIONS", statusExceptions);
+            Save(activity);
+        }
+
+        private List<Activity> Where(List<Activity> list, string clause)
+        {
+            if (string.IsNullOrEmpty(clause)) return list;
+            DataTable rows = new DataTable();
+            foreach (ActivityFieldDescriptor f in GetMutableEntityFieldDescriptors())
+                rows.Columns.Add(f.ColumnName, f.PropertyType);
+            foreach (Activity a in list)
+                rows.Rows.Add(rows.Columns.Cast<DataColumn>().Select(c => a.Get(c.ColumnName) ?? DBNull.Value).ToArray());
+            DataRow[] kept = rows.Select(Regex.Replace(clause, @"(?<![\w.])A\.", ""));
+            return kept.Select(r => list[rows.Rows.IndexOf(r)]).ToList();
+        }
 
         internal ActivityList List(Guid[] ids, SortCriteria[] sortCriteria) => new ActivityList(Fetch<Activity>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
     }

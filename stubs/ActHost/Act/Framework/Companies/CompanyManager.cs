@@ -17,6 +17,9 @@ namespace Act.Framework.Companies
 
         public CompanyList GetCompanies(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
 
+        public CompanyList GetCompanies(SortCriteria[] sortCriteria, IFilterCriteria[] filters) =>
+            new CompanyList(Filter(Fetch<Company>(null, sortCriteria), filters), GetMutableEntityFieldDescriptors());
+
         public CompanyList GetCompaniesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
 
         public CompanyList GetCompanyAsCompanyList(Company company) => List(new[] { company.ID }, null);

@@ -13,6 +13,8 @@ namespace Act.Framework.Contacts
         /// <summary>The contact's company name field.</summary>
         public string Company { get { return GetString("COMPANYNAME"); } set { Set("COMPANYNAME", value); } }
         public string EmailAddress { get { return GetString("EMAIL"); } set { Set("EMAIL", value); } }
+        /// <summary>The contact fields of the database.</summary>
+        public MutableEntityFieldDescriptor[] Fields => Manager.GetMutableEntityFieldDescriptors();
 
         /// <summary>The id of the company record the contact is linked to, or Guid.Empty.</summary>
         public Guid CompanyID => Manager.Store.Linked(ID, DataStore.Company).FirstOrDefault();

@@ -21,6 +21,12 @@ namespace Act.Framework.Contacts
 
         public ContactList GetContactAsContactList(Contact contact) => List(new[] { contact.ID }, null);
 
+        /// <summary>The secondary contacts of a contact: the contact records linked to it.</summary>
+        public ContactList GetSecondaryContacts(SortCriteria[] sortCriteria, Contact parent) => List(Store.Linked(parent.ID, TableName).ToArray(), sortCriteria);
+
+        /// <summary>The current user's own contact record, or null.</summary>
+        public Contact GetMyRecord() => Framework.Users.GetMyRecord(null);
+
         public ContactFieldDescriptor[] GetContactFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<ContactFieldDescriptor>().ToArray();
 
         public ContactFieldDescriptor GetContactFieldDescriptor(string name) => (ContactFieldDescriptor)GetMutableEntityFieldDescriptor(name);

@@ -19,6 +19,8 @@ namespace Act.Framework.Database
         URL,
         YesNo,
         AnnualEvent,
-        Email = 16
+        Email = 16,
+        Binary,
+        Boolean
     }
 }

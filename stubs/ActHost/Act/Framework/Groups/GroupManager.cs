@@ -19,6 +19,12 @@ namespace Act.Framework.Groups
 
         public GroupList GetGroupsByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
 
+        /// <summary>The groups the contact is a member of by name.</summary>
+        public GroupList GetGroupsByStaticContact(Contacts.Contact contact, SortCriteria[] sortCriteria) => contact.GetGroups(sortCriteria);
+
+        /// <summary>The groups whose query takes the contact in; the stand-in's groups have no queries, so none.</summary>
+        public GroupList GetContactDynamicGroupMembership(Contacts.Contact contact, SortCriteria[] sortCriteria) => List(new Guid[0], sortCriteria);
+
         public GroupList GetGroupAsGroupList(Group group) => List(new[] { group.ID }, null);
 
         public GroupFieldDescriptor[] GetGroupFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<GroupFieldDescriptor>().ToArray();

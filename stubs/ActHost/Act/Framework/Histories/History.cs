@@ -1,6 +1,10 @@
 // Stand-in for the CRM SDK's history record: what happened, when, of which type, for which records, with an attachment.
 using System;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+using Act.Framework.Groups;
 using Act.Framework.MutableEntities;
+using Act.Framework.Opportunities;
 using Act.Framework.SupplementalFiles;
 
 namespace Act.Framework.Histories
@@ -12,6 +16,17 @@ namespace Act.Framework.Histories
         public DateTime StartTime { get { return GetDate("STARTTIME"); } set { Set("STARTTIME", value); } }
         public DateTime EndTime { get { return GetDate("ENDTIME"); } set { Set("ENDTIME", value); } }
         public bool IsPrivate { get { return Get("ISPRIVATE") as bool? ?? false; } set { Set("ISPRIVATE", value); } }
+        public int HistoryTypeID => Convert.ToInt32(Get("HISTORYTYPEID") ?? 0);
+        /// <summary>The activity whose clearing recorded this history, or Guid.Empty.</summary>
+        public Guid ActivityClearedId => Get("ACTIVITYID") as Guid? ?? Guid.Empty;
+        /// <summary>The user who recorded the history.</summary>
+        public Guid CreateUserID => Get("CREATEUSERID") as Guid? ?? Guid.Empty;
+
+        /// <summary>The contacts the history is for; setting it links the history to these instead.</summary>
+        public ContactList ContactList { get { return GetContacts(); } set { SetLinks(DataStore.Contact, value); } }
+        public CompanyList CompanyList => GetCompanies();
+        public GroupList GroupList => GetGroups();
+        public OpportunityList OpportunityList => GetOpportunities();
 
         public HistoryType HistoryType
         {

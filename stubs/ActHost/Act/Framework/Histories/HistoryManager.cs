@@ -101,6 +101,17 @@ namespace Act.Framework.Histories
 
         public HistoryList GetHistoriesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
 
+        /// <summary>The histories linked to a record (the stand-in's links are all direct) that pass the filters.</summary>
+        public HistoryList GetHistories(SortCriteria[] sortCriteria, MutableEntity record, ComponentModel.AggregationType aggregation, IFilterCriteria[] filters, bool option) =>
+            new HistoryList(Filter(Fetch<History>(Store.Linked(record.ID, TableName), sortCriteria), filters), GetMutableEntityFieldDescriptors());
+
+        /// <summary>A history is recorded by the user who saves it first.</summary>
+        internal override void Save(MutableEntity entity)
+        {
+            if (entity.Get("CREATEUSERID") == null) entity.Set("CREATEUSERID", Framework.CurrentUser.ID);
+            base.Save(entity);
+        }
+
         public HistoryType[] GetHistoryTypes() => Store.HistoryTypes.ToArray();
 
         /// <summary>The history type of that name, or null.</summary>

@@ -13,6 +13,7 @@ namespace Act.Framework.Histories
 
         public int HistoryTypeId { get; }
         public string Name { get; }
+        public string ActivityTypeName => Name;
 
         public override string ToString() => Name;
     }

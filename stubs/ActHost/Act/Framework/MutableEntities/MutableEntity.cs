@@ -64,5 +64,12 @@ namespace Act.Framework.MutableEntities
         {
             if (record != null) Manager.Store.Link(ID, record.ID);
         }
+
+        /// <summary>Replaces this record's links to the records of one table with links to these records.</summary>
+        internal void SetLinks(string table, EntityList records)
+        {
+            foreach (Guid other in Manager.Store.Linked(ID, table)) Manager.Store.Unlink(ID, other);
+            LinkTo(records);
+        }
     }
 }

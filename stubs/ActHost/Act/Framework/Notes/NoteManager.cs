@@ -20,6 +20,23 @@ namespace Act.Framework.Notes
         /// <summary>The notes linked to a record.</summary>
         public NoteList GetNotes(SortCriteria[] sortCriteria, MutableEntity record) => List(Store.Linked(record.ID, TableName).ToArray(), sortCriteria);
 
+        /// <summary>The notes linked to a record (the stand-in's links are all direct) that pass the filters.</summary>
+        public NoteList GetNotes(SortCriteria[] sortCriteria, MutableEntity record, ComponentModel.AggregationType aggregation, IFilterCriteria[] filters, bool option) =>
+            new NoteList(Filter(Fetch<Note>(Store.Linked(record.ID, TableName), sortCriteria), filters), GetMutableEntityFieldDescriptors());
+
+        /// <summary>A note about these contacts, saved at once.</summary>
+        public Note CreateNote(NoteType type, string text, DateTime displayDate, bool isPrivate, Contacts.ContactList contacts)
+        {
+            Note n = Create<Note>();
+            n.NoteTypeID = type.NoteTypeId;
+            n.NoteText = text;
+            n.DisplayDate = displayDate;
+            n.IsPrivate = isPrivate;
+            n.Update();
+            n.LinkTo(contacts);
+            return n;
+        }
+
         public NoteFieldDescriptor GetFieldDescriptor(string name) => (NoteFieldDescriptor)GetMutableEntityFieldDescriptor(name);
 
         internal NoteList List(Guid[] ids, SortCriteria[] sortCriteria) => new NoteList(Fetch<Note>(ids, sortCriteria), GetMutableEntityFieldDescriptors());

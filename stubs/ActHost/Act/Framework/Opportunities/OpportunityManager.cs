@@ -17,6 +17,13 @@ namespace Act.Framework.Opportunities
 
         public OpportunityList GetOpportunities(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
 
+        public OpportunityList GetOpportunities(SortCriteria[] sortCriteria, IFilterCriteria[] filters) =>
+            new OpportunityList(Filter(Fetch<Opportunity>(null, sortCriteria), filters), GetMutableEntityFieldDescriptors());
+
+        public OpportunityList GetOpportunities(Guid[] ids, SortCriteria[] sortCriteria) => List(ids, sortCriteria);
+
+        public MutableEntityFieldDescriptor GetMutableEntityFieldDescriptor(StandardOpportunityField field) => GetMutableEntityFieldDescriptor(field.ToString());
+
         public OpportunityList GetOpportunitiesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
 
         public OpportunityList GetOpportunityAsOpportunityList(Opportunity opportunity) => List(new[] { opportunity.ID }, null);

@@ -13,6 +13,8 @@ namespace Act.Framework.Preferences
 
         public UserPreferences UserPreferences { get; }
 
+        public PreferenceStorageProvider PreferenceStorageProvider => new PreferenceStorageProvider(framework);
+
         /// <summary>A preference of the database, or null.</summary>
         public string GetPreference(string name) => framework.Store.GetPreference(null, name);
 

@@ -1,6 +1,7 @@
 // Stand-in for the CRM SDK's preferences of the logged-on user, kept as text in the in-memory database.
 using System;
 using System.Globalization;
+using System.Linq;
 
 namespace Act.Framework.Preferences
 {
@@ -26,6 +27,17 @@ namespace Act.Framework.Preferences
         }
 
         public void SetIntValue(string name, int value) => SetStringValue(name, value.ToString(CultureInfo.InvariantCulture));
+
+        /// <summary>A preference of another user, by the user's id (an id that is no user keeps its own preferences).</summary>
+        public int GetIntValue(string name, int defaultValue, Guid userId)
+        {
+            int value;
+            return int.TryParse(framework.Store.GetPreference(UserOf(userId), name), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        public void SetIntValue(string name, int value, Guid userId) => framework.Store.SetPreference(UserOf(userId), name, value.ToString(CultureInfo.InvariantCulture));
+
+        private string UserOf(Guid userId) => framework.Store.Users.FirstOrDefault(u => u.ID == userId)?.UserLogOn ?? userId.ToString();
 
         public bool GetBoolValue(string name, bool defaultValue)
         {

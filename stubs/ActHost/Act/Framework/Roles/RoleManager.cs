@@ -9,6 +9,6 @@ namespace Act.Framework.Roles
         public Role Role_Manager => Role.Get("Manager");
         public Role Role_Standard => Role.Get("Standard");
 
-        public Role GetRole(int roleId) => Role.Get(roleId);
+        public Role GetRole(System.Guid roleId) => Role.Get(roleId);
     }
 }

@@ -18,6 +18,13 @@ namespace Act.Framework.SupplementalFiles
         public string FileName { get; }
         public string DisplayName { get; }
         public bool IsShortcut { get; }
+        public string FileExtension => System.IO.Path.GetExtension(FileName);
+        public string FileType => FileExtension.TrimStart('.').ToUpperInvariant() + " File";
+        public long FileSize => System.IO.File.Exists(FileName) ? new System.IO.FileInfo(FileName).Length : 0;
+        public string FileSizeDisplay => (FileSize + 1023) / 1024 + " KB";
+        public DateTime LastModified => System.IO.File.GetLastWriteTime(FileName);
+        /// <summary>Whether only its owner sees the attachment; the stand-in's are shared.</summary>
+        public bool Personal => false;
 
         public void Dispose() { }
     }

@@ -22,6 +22,8 @@ namespace Act.Framework.Users
 
         public Guid ID { get; internal set; }
         public string UserLogOn { get; }
+        public string Name => UserLogOn;
+        public string UserName => UserLogOn;
         public Role Role { get; }
         public string DisplayName => Contact?.FullName ?? UserLogOn;
 

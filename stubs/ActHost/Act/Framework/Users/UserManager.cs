@@ -19,6 +19,8 @@ namespace Act.Framework.Users
         /// <summary>The users who may log on; the stand-in has no inactive users, so these are all users.</summary>
         public User[] ActiveUsers => Users;
 
+        public User[] GetAllUsers() => Users;
+
         /// <summary>The user of that log-on name, or null.</summary>
         public User GetUser(string logOnName) => Users.FirstOrDefault(u => string.Equals(u.UserLogOn, logOnName, StringComparison.OrdinalIgnoreCase));
 

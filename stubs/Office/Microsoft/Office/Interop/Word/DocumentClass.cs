@@ -56,7 +56,13 @@ namespace Microsoft.Office.Interop.Word
 
         public int IsDirty() => Saved ? 1 : 0;
 
-        public void Load(string pszFileName, int dwMode) => Text = File.ReadAllText(pszFileName);
+        // Opens the file: the document takes its text and its name.
+        public void Load(string pszFileName, int dwMode)
+        {
+            Text = File.ReadAllText(pszFileName);
+            FullName = Path.GetFullPath(pszFileName);
+            Name = Path.GetFileName(pszFileName);
+        }
 
         // Writes a copy; with fRemember the document takes the new name.
         public void Save(string pszFileName, bool fRemember)

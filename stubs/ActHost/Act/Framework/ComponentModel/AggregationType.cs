@@ -1,0 +1,8 @@
+// Stand-in for the CRM SDK's choice of records a list of notes or histories for a company or group holds (the stand-in's links are direct).
+namespace Act.Framework.ComponentModel
+{
+    public enum AggregationType
+    {
+        Direct
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CRM SDK's built-in note types.
+namespace Act.Framework.Notes
+{
+    public enum SystemNoteType
+    {
+        Notepad = 0
+    }
+}

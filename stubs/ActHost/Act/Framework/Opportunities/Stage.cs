@@ -1,0 +1,15 @@
+// Stand-in for the CRM SDK's stage of a sales process.
+namespace Act.Framework.Opportunities
+{
+    public class Stage
+    {
+        internal Stage(Process process, string name)
+        {
+            Process = process;
+            Name = name;
+        }
+
+        public Process Process { get; }
+        public string Name { get; }
+    }
+}
