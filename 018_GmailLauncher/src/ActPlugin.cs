@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Process = System.Diagnostics.Process;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;

@@ -4,6 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using GmailLauncher;
+using DateTimeReturn = ColorCoordinator.DateTimeReturn;
 
 namespace GmailLauncher
 {

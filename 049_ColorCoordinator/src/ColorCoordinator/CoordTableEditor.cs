@@ -4,7 +4,6 @@ using System.IO;
 using System.ComponentModel;
 
 using Act.Framework;
-using Act.Framework.WorkUnits;
 
 using App.Records;
 

@@ -126,7 +126,7 @@ namespace ColorCoordinator {
                     {
                         continue;
                     }
-                    id = activityType.ActivityTypeId;
+                    id = activityType.ID;
                     return true;
                 }
             }
@@ -152,7 +152,7 @@ namespace ColorCoordinator {
                 {
                     continue;
                 }
-                id = activityType.ActivityTypeId;
+                id = activityType.ID;
                 return true;
             }
             return false;

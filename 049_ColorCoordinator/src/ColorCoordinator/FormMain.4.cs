@@ -125,7 +125,7 @@ namespace ColorCoordinator
                 return;
             }
 
-            Snapshot snapshot = (Snapshot)ActivityStore.LoadDocument(activityPlugin.Framework);
+            Snapshot snapshot = (Snapshot)ActivityStore.LoadDocument(activityPlugin.GetFilePath());
             foreach (Entry entry in snapshot.Entries)
             {
                 User user;
@@ -206,7 +206,7 @@ namespace ColorCoordinator
             {
                 // The store is written before RunForItems, so a failure in RunForItems is reported
                 // even though the colors were already saved.
-                ActivityStore.SaveDocument(activityPlugin.Framework, activities);
+                ActivityStore.SaveDocument(activityPlugin.GetFilePath(), activities);
                 activityPlugin.RunForItems(activities);
 
                 MessageBox.Show(string.Format("Saved {0} color(s).", activities.Count), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 
-using Act.Extensions;
-using Act.Collections;
-using Act.Forms;
 using Act.Framework;
 using Act.Framework.Activities;
-using Act.Framework.WorkUnits;
 
 namespace ColorCoordinator
 {

@@ -215,22 +215,22 @@ namespace EVTAVIK.Concatenator
             var viewName = m_actApp.CurrentViewName ?? string.Empty;
 
             // The record types are tested in this order and the first match wins.
-            if (LocalizedStrings.IsViewOfRecordType(RecordType.Contact, viewName))
+            if (LocalizedStrings.MatchesRecordType(RecordType.Contact, viewName))
             {
                 recordType = RecordType.Contact;
                 mutableEntityeFieldDescriptors = m_actApp.ActFramework.Contacts.GetContactFieldDescriptors();
             }
-            else if (LocalizedStrings.IsViewOfRecordType(RecordType.Company, viewName))
+            else if (LocalizedStrings.MatchesRecordType(RecordType.Company, viewName))
             {
                 recordType = RecordType.Company;
                 mutableEntityeFieldDescriptors = m_actApp.ActFramework.Companies.GetCompanyFieldDescriptors();
             }
-            else if (LocalizedStrings.IsViewOfRecordType(RecordType.Group, viewName))
+            else if (LocalizedStrings.MatchesRecordType(RecordType.Group, viewName))
             {
                 recordType = RecordType.Group;
                 mutableEntityeFieldDescriptors = m_actApp.ActFramework.Groups.GetGroupFieldDescriptors();
             }
-            else if (LocalizedStrings.IsViewOfRecordType(RecordType.Opportunity, viewName))
+            else if (LocalizedStrings.MatchesRecordType(RecordType.Opportunity, viewName))
             {
                 recordType = RecordType.Opportunity;
                 mutableEntityeFieldDescriptors = m_actApp.ActFramework.Opportunities.GetMutableEntityFieldDescriptors();

@@ -149,7 +149,7 @@ namespace EVTAVIK.Concatenator
 
             // The user confirms the exact record count before any write. Any answer other than Yes
             // leaves the data untouched.
-            DialogResult dR = MessageBox.Show(string.Format(LocalizedStrings.JBON6DL5g5(), entities.Count, LocalizedStrings.GetRecordTypeLabel(this.recordType, true)),
+            DialogResult dR = MessageBox.Show(string.Format(LocalizedStrings.GetLocalizedText15(), entities.Count, LocalizedStrings.GetRecordTypeLabel(this.recordType, true)),
                                               StringResources.GetString2(),
                                               MessageBoxButtons.YesNo,
                                               MessageBoxIcon.Question);
@@ -196,7 +196,7 @@ namespace EVTAVIK.Concatenator
                         targetField.SetValue(entity, result);
                         // The value set on the previous line is only held on the entity until this
                         // call runs, so a failure here still counts the record as an error.
-                        AhTjVqw1n(entity);
+                        UpdateEntity(entity);
                     }
                     catch (Exception)
                     {

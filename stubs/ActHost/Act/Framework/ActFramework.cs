@@ -80,6 +80,8 @@ namespace Act.Framework
         public PreferenceManager Preferences { get; }
         public CalendarDelegateManager CalendarDelegates { get; }
         public LicenseManager LicenseManager { get; }
+        /// <summary>The contacts of the user's current lookup, as the program last set them.</summary>
+        public Contacts.ContactList CurrentLookupContactList { get; set; }
         public Phones.PhoneManager PhoneManager { get; }
         public StageManager StageManager { get; }
 

@@ -49,6 +49,7 @@ namespace Act.UI
         public Explorer Explorer { get; }
         public ApplicationState ApplicationState { get; }
         public IView CurrentView { get; private set; }
+        public Act.UI.Help.UIHelpManager UIHelpManager { get; } = new Act.UI.Help.UIHelpManager();
         /// <summary>The name of the current view, e.g. Act.UI.IContactDetailView; null when none is loaded.</summary>
         public string CurrentViewName => (CurrentView as Control)?.Name;
         public IReadOnlyList<IPlugin> Plugins => plugins;
@@ -124,6 +125,8 @@ namespace Act.UI
             ViewForm view = new ViewForm(name);
             view.Grid.DataSource = RecordsFor(name);
             view.Grid.SelectionChanged += (s, e) => SelectRecord(view);
+            DetailFields fields = DetailFields.For(this, name);
+            if (fields != null) view.Controls.Add(fields);
             Explorer.CommandBarCollection.Add(view.CommandBar);
             viewPanel.Controls.Add(view);
             view.Show();
@@ -145,14 +148,10 @@ namespace Act.UI
             view.Dispose();
         }
 
-        /// <summary>Redraws the loaded view (the stand-in holds one at a time) with its records read again.</summary>
+        /// <summary>Redraws the loaded view (the stand-in holds one at a time).</summary>
         public void RefreshLoadedViews()
         {
-            ViewForm view = CurrentView as ViewForm;
-            if (view == null) return;
-            ApplicationState.Reload();
-            view.Grid.DataSource = RecordsFor(view.Name);
-            view.RefreshView();
+            CurrentView?.RefreshView();
         }
 
         /// <summary>Redraws the view of that name when it is the loaded one.</summary>

@@ -6,5 +6,8 @@ namespace Act.Framework.Activities
     public class ActivityFieldDescriptor : MutableEntityFieldDescriptor
     {
         internal ActivityFieldDescriptor(StoreColumn column) : base(column) { }
+
+        public ActivityFieldDescriptor(ActivityField field)
+            : base(DataStore.Activity, field.ToString().ToUpperInvariant(), field.ToString(), Database.FieldDataType.Number) { }
     }
 }

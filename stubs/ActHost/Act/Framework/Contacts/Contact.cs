@@ -16,6 +16,11 @@ namespace Act.Framework.Contacts
         /// <summary>The contact fields of the database.</summary>
         public MutableEntityFieldDescriptor[] Fields => Manager.GetMutableEntityFieldDescriptors();
 
+        /// <summary>A user's own record ("My Record") is a User contact.</summary>
+        public ContactType ContactType => Manager.Store.Users.Any(u => u.ContactID == ID) ? ContactType.User : ContactType.Contact;
+
+        public override string ToString() => FullName;
+
         /// <summary>The id of the company record the contact is linked to, or Guid.Empty.</summary>
         public Guid CompanyID => Manager.Store.Linked(ID, DataStore.Company).FirstOrDefault();
     }

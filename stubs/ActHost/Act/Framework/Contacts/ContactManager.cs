@@ -35,6 +35,23 @@ namespace Act.Framework.Contacts
 
         public ContactFieldDescriptor GetFieldDescriptor(string name) => GetContactFieldDescriptor(name);
 
+        /// <summary>What the user may do with contacts: a Browse or Restricted user may only read them.</summary>
+        public ContactPermission ContactPermission
+        {
+            get
+            {
+                string role = Framework.CurrentUser.Role.Name;
+                return role == "Browse" || role == "Restricted" ? ContactPermission.Read
+                    : ContactPermission.Read | ContactPermission.Create | ContactPermission.Edit | ContactPermission.Delete;
+            }
+        }
+
+        public ContactNameParser ContactNameParser { get; } = new ContactNameParser();
+
+        /// <summary>The records of the list that are tagged in it.</summary>
+        public ContactList GetTaggedContacts(SortCriteria[] sortCriteria, ContactList contacts) =>
+            List(contacts.TaggedItems.Ids.Where(id => contacts.IndexOfKey(id) >= 0).ToArray(), sortCriteria);
+
         internal ContactList List(Guid[] ids, SortCriteria[] sortCriteria) => new ContactList(Fetch<Contact>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
     }
 }

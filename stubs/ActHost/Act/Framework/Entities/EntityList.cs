@@ -28,8 +28,9 @@ namespace Act.Framework.Entities
 
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
 
-        public bool Contains(object value) => Items.Contains(value as Entity);
-        public int IndexOf(object value) => Items.IndexOf(value as Entity);
+        /// <summary>A list holds a record when it holds a copy with its id.</summary>
+        public bool Contains(object value) => IndexOf(value) >= 0;
+        public int IndexOf(object value) => value is Entity ? Items.FindIndex(e => e.ID == ((Entity)value).ID) : -1;
         public bool IsReadOnly => true;
         public bool IsFixedSize => true;
         public bool IsSynchronized => false;

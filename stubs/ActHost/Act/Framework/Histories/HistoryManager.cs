@@ -78,6 +78,18 @@ namespace Act.Framework.Histories
             return h;
         }
 
+        public History CreateHistory(ContactList contacts, GroupList groups, CompanyList companies, Guid activityId, HistoryType type, bool isPrivate,
+            DateTime start, DateTime end, string regarding, string details, Attachment attachment) =>
+            CreateHistory(contacts, groups, companies, (OpportunityList)null, activityId, type, isPrivate, start, end, regarding, details, attachment, Guid.Empty, Guid.Empty);
+
+        public History CreateHistory(GroupList groups, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
+            string regarding, string details, Attachment attachment, Guid userId) =>
+            CreateHistory(null, groups, null, (OpportunityList)null, activityId, type, isPrivate, start, end, regarding, details, attachment, userId, Guid.Empty);
+
+        public History CreateHistory(ContactList contacts, GroupList groups, CompanyList companies, OpportunityList opportunities, Guid activityId,
+            HistoryType type, bool isPrivate, DateTime start, DateTime end, string regarding, string details, Attachment attachment, Guid userId) =>
+            CreateHistory(contacts, groups, companies, opportunities, activityId, type, isPrivate, start, end, regarding, details, attachment, userId, Guid.Empty);
+
         /// <summary>A history with these values, saved at once.</summary>
         private History New(Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end, string regarding, string details, Attachment attachment)
         {
@@ -113,6 +125,9 @@ namespace Act.Framework.Histories
         }
 
         public HistoryType[] GetHistoryTypes() => Store.HistoryTypes.ToArray();
+
+        /// <summary>All history types (the stand-in has no hidden or inactive ones, so the flags are not used).</summary>
+        public HistoryType[] GetHistoryTypes(bool option1, bool option2) => GetHistoryTypes();
 
         /// <summary>The history type of that name, or null.</summary>
         public HistoryType GetHistoryType(string name) => Store.HistoryTypes.FirstOrDefault(t => string.Equals(t.Name, name, StringComparison.OrdinalIgnoreCase));

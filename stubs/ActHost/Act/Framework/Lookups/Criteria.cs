@@ -10,19 +10,30 @@ namespace Act.Framework.Lookups
         public Criteria(LogicalOperator logicalOperator, int openParentheses, int closeParentheses, CriteriaColumn column, OperatorEnum op, object value)
         {
             LogicalOperator = logicalOperator;
+            OpenParentheses = openParentheses;
+            CloseParentheses = closeParentheses;
             Column = column;
             Operator = op;
             Value = value;
         }
 
-        public LogicalOperator LogicalOperator { get; }
+        public LogicalOperator LogicalOperator { get; set; }
         public CriteriaColumn Column { get; }
+        internal int OpenParentheses { get; }
+        internal int CloseParentheses { get; }
         public OperatorEnum Operator { get; }
         public object Value { get; }
 
         internal bool Test(Dictionary<string, object> row)
         {
             object field;
+            // ANY_ADDRESS stands for every e-mail column of the record: one passing is enough.
+            if (Column.ColumnName == LookupManager.AnyAddress)
+            {
+                foreach (var pair in row)
+                    if (pair.Key.IndexOf("EMAIL", StringComparison.OrdinalIgnoreCase) >= 0 && Test(pair.Value, Operator, Value)) return true;
+                return false;
+            }
             row.TryGetValue(Column.ColumnName, out field);
             return Test(field, Operator, Value);
         }

@@ -39,6 +39,8 @@ namespace Act.Framework.MutableEntities
             return column == null ? null : Descriptor(column);
         }
 
+        public MutableEntityFieldDescriptor GetMutableEntityFieldDescriptor(string name, bool isRealName) => GetMutableEntityFieldDescriptor(name);
+
         internal MutableEntityFieldDescriptor Descriptor(StoreColumn column)
         {
             if (column.Descriptor == null) column.Descriptor = NewDescriptor(column);

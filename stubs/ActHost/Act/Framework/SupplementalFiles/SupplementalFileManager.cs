@@ -15,6 +15,18 @@ namespace Act.Framework.SupplementalFiles
 
         public Workgroup Workgroup => new Workgroup(framework.Store.WorkgroupFolder);
 
+        /// <summary>Whether the database allows e-mail kept as attachments (its preference, true unless the data file says false).</summary>
+        public bool AllowEmailAttachments => Allowed("AllowEmailAttachments");
+        /// <summary>Whether e-mail may be attached to users' own records too.</summary>
+        public bool AllowUserEmailAttachments => Allowed("AllowUserEmailAttachments");
+        public bool AllowFileAttachments => Allowed("AllowFileAttachments");
+
+        private bool Allowed(string preference)
+        {
+            bool allowed;
+            return !bool.TryParse(framework.Store.GetPreference(null, preference), out allowed) || allowed;
+        }
+
         /// <summary>Copies the file into the workgroup's attachment folder (a shortcut leaves it where it is).</summary>
         public Attachment CreateAttachment(AttachmentMate mate, string fileName, string displayName, bool isShortcut)
         {

@@ -8,5 +8,8 @@ namespace Act.Shared.Localization
         public ComponentResourceManager(Type t) : base(t)
         {
         }
+
+        /// <summary>The culture the host is installed in: the stand-in's host is installed in the machine's culture.</summary>
+        public string GetInstalledCulture() => System.Globalization.CultureInfo.InstalledUICulture.Name;
     }
 }

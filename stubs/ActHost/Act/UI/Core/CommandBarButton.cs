@@ -18,5 +18,10 @@ namespace Act.UI.Core
             : this(text, toolTipText, click, command, (Image)null, (Image)null)
         {
         }
+
+        public CommandBarButton(string text, string toolTipText, EventHandler click, string command)
+            : this(text, toolTipText, click, command, (Image)null, (Image)null)
+        {
+        }
     }
 }

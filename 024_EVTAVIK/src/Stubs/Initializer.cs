@@ -1,0 +1,10 @@
+// Stand-in for the obfuscator's start-up hook: the hidden string table stand-in needs nothing set up, so it does nothing.
+namespace Stubs
+{
+    internal static class Initializer
+    {
+        internal static void Noop()
+        {
+        }
+    }
+}
