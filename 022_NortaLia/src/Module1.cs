@@ -11,10 +11,12 @@ internal partial class Module1
 {
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt", EntryPoint = "malloc")]
 	internal static extern unsafe void* NativeAlloc(uint p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt", EntryPoint = "free")]
 	internal static extern unsafe void NativeFree(void* p0);
 
 	/// <summary>

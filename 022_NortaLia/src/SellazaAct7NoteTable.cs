@@ -6,7 +6,7 @@ using LanroZo;
 using Act.Framework.Notes;		// for Note and NoteType
 using Act.Framework.SupplementalFiles;		// for SupplementalFileManger and Attachment
 
-internal class SellazaAct7NoteTable: SellazaAct7Table
+internal partial class SellazaAct7NoteTable: SellazaAct7Table
 {
 	public bool m_bIsMemo;
 	protected ListManager m_pNotes = null;

@@ -10,7 +10,7 @@ using LanroZo;
 
 namespace NortaLia
 {
-    class SellazaAct7ActivityTable : SellazaAct7Table
+    partial class SellazaAct7ActivityTable : SellazaAct7Table
     {
         protected ListManager m_pActivities;
         protected Act.Framework.Activities.Activity m_pActivity;
@@ -660,6 +660,7 @@ namespace NortaLia
 
             iCount = GetCount();
             sField = this.m_sSortField;
+            bool bAscending = this.m_bSortAscending;
             pActivityId = Guid.Empty;
             // The scan stops at the first match, so that match is the newest only when the list is
             // in descending date order. Any other sort, or an ascending one, is replaced with
@@ -706,7 +707,7 @@ namespace NortaLia
             // looks up the id in the caller's ordering.
             if (bNeedsResort == true)
             {
-                this.Sort(this.m_sSortTypes, sField, this.m_bSortAscending);
+                this.Sort(this.m_sSortTypes, sField, bAscending);
             }
             
             if (bFlag == false)

@@ -18,7 +18,7 @@ namespace NortaLia
     /// Company table. Like the group table it has no sub-records, and m_pCompany must be the
     /// current record before fields are used.
     /// </summary>
-    class SellazaAct7CompanyTable : SellazaAct7Table
+    partial class SellazaAct7CompanyTable : SellazaAct7Table
     {
 	    protected ListManager m_pCompanies;
 	    protected Company m_pCompany;

@@ -19,7 +19,7 @@ namespace NortaLia
     /// Exposes the current group as one table row; every field read and write goes through
     /// m_pGroup, so it must be set before any GetField or SetField call.
     /// </summary>
-    class SellazaAct7GroupTable : SellazaAct7Table
+    partial class SellazaAct7GroupTable : SellazaAct7Table
     {
 	    protected ListManager m_pGroups;
 	    protected Group m_pGroup;

@@ -19,7 +19,7 @@ namespace NortaLia
     /// Opportunity table; when the SUBRECORD flag is set, reads, writes and position refer to the
     /// current product (m_pOpportunityProduct) instead of the opportunity.
     /// </summary>
-    class SellazaAct7OpportunityTable : SellazaAct7Table
+    partial class SellazaAct7OpportunityTable : SellazaAct7Table
     {
 	    protected ListManager m_pOpportunities;
 	    protected Opportunity m_pOpportunity;

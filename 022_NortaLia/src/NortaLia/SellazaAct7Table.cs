@@ -18,7 +18,7 @@ namespace NortaLia
 	/// current record, the sort settings and the group the table is on, and it gives default
 	/// answers for the optional operations.
 	/// </summary>
-	internal abstract class SellazaAct7Table
+	internal abstract partial class SellazaAct7Table
 	{
 		protected Act.Framework.ActFramework			m_pActFW			= null;
 		/// <summary>
