@@ -23,6 +23,7 @@ using Act.Shared.Windows.Forms;
 using Act.UI.Help;
 using System.Security;
 using System.Data;
+using NetworkEnumerator;
 
 namespace MibeNo
 {

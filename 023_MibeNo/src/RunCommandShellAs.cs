@@ -187,6 +187,7 @@ namespace MibeNo
                 arguments.Append(" ");
                 arguments.Append(actPassword);
 
+                CreateProcessWithLogonW(username, domain, password, LogonFlags.LOGON_WITH_PROFILE, path, arguments.ToString(), 0, IntPtr.Zero, installPath, ref si, out pi);
                 WaitForSingleObject(pi.hProcess, -1);
                 int exitCode = 0;
                 GetExitCodeProcess(pi.hProcess, ref exitCode);
@@ -258,6 +259,7 @@ namespace MibeNo
                 arguments.Append( installPath );
                 arguments.Append( "\"");
 
+                CreateProcessWithLogonW(username, domain, password, LogonFlags.LOGON_WITH_PROFILE, path, arguments.ToString(), 0, IntPtr.Zero, installPath, ref si, out pi);
                 WaitForSingleObject(pi.hProcess, -1);
                 int exitCode = 0;
                 GetExitCodeProcess(pi.hProcess, ref exitCode);

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Act.Framework;
 using Act.Data;
+using Features = Act.Framework.Features;
 using System.Resources;
 using System.Threading;
 using System.Reflection;

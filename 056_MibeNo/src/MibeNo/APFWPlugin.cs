@@ -17,7 +17,6 @@ using Act.Shared;
 using NetworkEnumerator;
 using Act.Shared.Licensing;
 using Act.Shared.Win32;
-using Act.UI.Controls.Common;
 
 
 
@@ -257,7 +256,7 @@ namespace MibeNo
 				return;
 			}		
 
-			AdminPanel panel = new AdminPanel(actApp, this.installPath);		
+			AdminPanel panel = new AdminPanel(this.installPath);		
 			panel.ShowDialog();	
 		}
 

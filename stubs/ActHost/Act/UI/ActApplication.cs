@@ -104,8 +104,9 @@ namespace Act.UI
             ActFramework.LogOn(padFile, userName, password);
             ApplicationState.Load();
             Text = "ActHost - " + ActFramework.CurrentDatabase + " - " + ActFramework.CurrentUser.UserLogOn;
-            AfterLogon?.Invoke(this, EventArgs.Empty);
+            // The menus of the connected database are rebuilt first; plug-ins then add their items on AfterLogon.
             Explorer.OnBarsReset();
+            AfterLogon?.Invoke(this, EventArgs.Empty);
             AfterLogonFinalized?.Invoke(this, EventArgs.Empty);
         }
 

@@ -26,6 +26,9 @@ namespace Act.Framework.Entities
             return Get(column)?.ToString() ?? "";
         }
 
+        /// <summary>The record's name (FULLNAME, else NAME, else REGARDING), as lists show it.</summary>
+        public override string ToString() => (Get("FULLNAME") ?? Get("NAME") ?? Get("REGARDING"))?.ToString() ?? base.ToString();
+
         internal DateTime GetDate(string column)
         {
             object value = Get(column);

@@ -22,6 +22,8 @@ namespace Act.Security.Cryptography
 
         public string Decrypt(byte[] data, bool option) => Encoding.UTF8.GetString(Transform(data));
 
+        public byte[] EncryptToBytes(byte[] data, bool option) => Transform(data);
+
         public byte[] DecryptToBytes(byte[] data, bool option) => Transform(data);
 
         /// <summary>XORs the data with the AES key stream; the same call encrypts and decrypts.</summary>

@@ -68,9 +68,10 @@ namespace Act.UI.Core
 
         public bool ContainsSubItem(string command) => subItems.Any(i => i.Command == command);
 
-        /// <summary>Clicks the item as a user does: raises Click, then runs the command registered under its URN.</summary>
+        /// <summary>Clicks the item as a user does: raises Click, then runs the command registered under its URN; a disabled item does nothing.</summary>
         public void PerformClick()
         {
+            if (!Enabled) return;
             Click?.Invoke(this, EventArgs.Empty);
             Root.Bar?.Owner?.Application?.ExecuteCommand(Command);
         }

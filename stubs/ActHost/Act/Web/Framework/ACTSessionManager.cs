@@ -33,6 +33,20 @@ namespace Act.Web.Framework
         public WebMenu Menu { get; } = new WebMenu();
         public LayoutTabs LayoutTabs { get; }
 
+        private string currentContactID;
+
+        /// <summary>The id of the contact the user has open; the user's own record (as after log-on) until set.</summary>
+        public string CurrentContactID
+        {
+            get { return currentContactID ?? (Framework.IsLoggedOn ? Framework.CurrentUser.Contact?.ID.ToString() : null); }
+            set { currentContactID = value; }
+        }
+
+        /// <summary>The contacts the user is looking at (the current lookup).</summary>
+        public ContactLookup Contacts => new ContactLookup(Framework);
+        /// <summary>The user's calendar settings (time zone).</summary>
+        public CalendarInfo CalendarInfo { get; } = new CalendarInfo();
+
         /// <summary>The session manager of the current HTTP session, else the last one made outside a web server.</summary>
         public static ACTSessionManager Current
         {

@@ -3,6 +3,9 @@ namespace Act.Web.Framework
 {
     public class Page : System.Web.UI.Page
     {
-        public ACTSessionManager ACTSessionManager => ACTSessionManager.Current;
+        private ACTSessionManager manager;
+
+        /// <summary>The user's session manager, kept by the page once read (its background work has no HTTP context).</summary>
+        public ACTSessionManager ACTSessionManager => manager ?? (manager = ACTSessionManager.Current);
     }
 }
