@@ -48,6 +48,7 @@ namespace Act.Framework
             LicenseManager = new LicenseManager();
             PhoneManager = new Phones.PhoneManager(this);
             StageManager = new StageManager(this);
+            PickLists = new PickLists.PickListManager(this);
         }
 
         internal DataStore Store
@@ -84,6 +85,36 @@ namespace Act.Framework
         public Contacts.ContactList CurrentLookupContactList { get; set; }
         public Phones.PhoneManager PhoneManager { get; }
         public StageManager StageManager { get; }
+        public PickLists.PickListManager PickLists { get; }
+        /// <summary>The licensed features (none in the stand-in until a test allows one).</summary>
+        public Features.FeatureManager Features { get; } = new Features.FeatureManager();
+        public Core.SessionManager SessionManager { get; } = new Core.SessionManager();
+        public Synchronization.SynchronizationManager SynchronizationManager { get; } = new Synchronization.SynchronizationManager();
+        public global::Act.Framework.ActDatabase.ActDatabaseManager ActDatabase => actDatabase ?? (actDatabase = new global::Act.Framework.ActDatabase.ActDatabaseManager(this));
+        private global::Act.Framework.ActDatabase.ActDatabaseManager actDatabase;
+        public global::Act.Framework.Database.DatabaseManager Database => new global::Act.Framework.Database.DatabaseManager(this);
+        /// <summary>The schema: field definitions of each record type.</summary>
+        public global::Act.Framework.Database.FieldManager Fields => new global::Act.Framework.Database.FieldManager(this);
+        public Teams.TeamManager Teams => new Teams.TeamManager(this);
+        public Associations.AssociationsManager Associations => new Associations.AssociationsManager(this);
+        public global::Act.Framework.ActivitySeries.ActivitySeriesManager ActivitySeries => new global::Act.Framework.ActivitySeries.ActivitySeriesManager(this);
+        public ProductManager Products => new ProductManager(this);
+        public WebAPI.WebAPIManager WebAPI => new WebAPI.WebAPIManager(this);
+
+        /// <summary>The address of the web API the program itself runs (none here: the database preference gives it, see WebAPI).</summary>
+        public string GetAPC_API_URL() => null;
+
+        /// <summary>The database's serial number (the licence's, none in the stand-in).</summary>
+        public string GetAMASerialNumber() => LicenseManager.Serial;
+
+        /// <summary>The record with that id from whichever table holds it, or null.</summary>
+        internal MutableEntities.MutableEntity Fetch(Guid id)
+        {
+            StoreTable table = Store.TableOf(id);
+            MutableEntities.MutableEntityManager manager = table == null ? null
+                : new MutableEntities.MutableEntityManager[] { Contacts, Companies, Groups, Opportunities, Activities, Histories, Notes }.FirstOrDefault(m => m.TableName == table.Name);
+            return manager?.FetchOne<MutableEntities.MutableEntity>(id);
+        }
 
         /// <summary>Logs on to the database the .pad file names.</summary>
         public void LogOn(string padFile, string userName, string password)

@@ -24,7 +24,7 @@ namespace Act.Framework
     {
         internal const string Contact = "TBL_CONTACT", Company = "TBL_COMPANY", Group = "TBL_GROUP",
             Opportunity = "TBL_OPPORTUNITY", Activity = "TBL_ACTIVITY", History = "TBL_HISTORY", Note = "TBL_NOTE",
-            OpportunityProduct = "TBL_OPPORTUNITYPRODUCT";
+            OpportunityProduct = "TBL_OPPORTUNITYPRODUCT", Product = "TBL_PRODUCT";
 
         private static readonly object Sync = new object();
         private static readonly Dictionary<string, PADFile> Pads = new Dictionary<string, PADFile>(StringComparer.OrdinalIgnoreCase);
@@ -41,6 +41,12 @@ namespace Act.Framework
         internal List<ActivityType> ActivityTypes { get; } = new List<ActivityType>();
         internal List<ActivityPriority> ActivityPriorities { get; } = new List<ActivityPriority>();
         internal List<Opportunities.Process> Processes { get; } = new List<Opportunities.Process>();
+        internal List<PickLists.PickList> PickLists { get; } = new List<PickLists.PickList>();
+        internal List<Teams.Team> Teams { get; } = new List<Teams.Team>();
+        /// <summary>Associations (relationships) between two records: their ids and the role.</summary>
+        internal List<Tuple<Guid, Guid, string>> Associations { get; } = new List<Tuple<Guid, Guid, string>>();
+        /// <summary>The activity series templates, as the data file gives them.</summary>
+        internal List<XElement> ActivitySeries { get; } = new List<XElement>();
         /// <summary>Preferences by "user\nname"; the user part is empty for the database's own preferences.</summary>
         internal Dictionary<string, string> Preferences { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>The workgroup folder that holds the supplemental files, under the temp folder.</summary>
@@ -218,6 +224,12 @@ namespace Act.Framework
             t.AddColumn("NOTETYPEID", "Type", FieldDataType.Number);
             t.AddColumn("ISPRIVATE", "Private", FieldDataType.YesNo);
             AddDates(t);
+            t = AddTable(Product, "Product");
+            t.AddColumn("NAME", "Name", FieldDataType.Character);
+            t.AddColumn("ITEMNUMBER", "Item Number", FieldDataType.Character);
+            t.AddColumn("PRICE", "Price", FieldDataType.Currency);
+            t.AddColumn("COST", "Cost", FieldDataType.Currency);
+            AddDates(t);
             t = AddTable(OpportunityProduct, "Product");
             t.AddColumn("NAME", "Name", FieldDataType.Character);
             t.AddColumn("QUANTITY", "Quantity", FieldDataType.Decimal);
@@ -287,6 +299,21 @@ namespace Act.Framework
                     case "Process":
                         // An opportunity process and its stages, in order: <Process name="Sales" stages="Lead;Won"/>.
                         Processes.Add(new Opportunities.Process((string)e.Attribute("name"), ((string)e.Attribute("stages") ?? "").Split(';')));
+                        break;
+                    case "PickList":
+                        // <PickList id="…" name="Industry" items="Retail;Services"/>
+                        PickLists.Add(new PickLists.PickList(IdOf((string)e.Attribute("id") ?? (string)e.Attribute("name")), (string)e.Attribute("name"), ((string)e.Attribute("items") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)));
+                        break;
+                    case "Team":
+                        // <Team name="Sales" users="Chris Pat"/>
+                        Teams.Add(new Teams.Team((string)e.Attribute("name"), ((string)e.Attribute("users") ?? "").Split(new[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries)));
+                        break;
+                    case "Association":
+                        // <Association one="c1" two="c2" role="Spouse"/>
+                        Associations.Add(Tuple.Create(IdOf((string)e.Attribute("one")), IdOf((string)e.Attribute("two")), (string)e.Attribute("role")));
+                        break;
+                    case "ActivitySeries":
+                        ActivitySeries.Add(e);
                         break;
                     case "Preference":
                         SetPreference((string)e.Attribute("user"), (string)e.Attribute("name"), (string)e.Attribute("value"));

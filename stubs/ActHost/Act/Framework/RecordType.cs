@@ -6,6 +6,9 @@ namespace Act.Framework
         Contact,
         Company,
         Group,
-        Opportunity
+        Opportunity,
+        /// <summary>The groups (the same kind as Group, under the name some callers use).</summary>
+        Groups = Group,
+        Product
     }
 }

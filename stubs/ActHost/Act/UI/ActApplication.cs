@@ -50,8 +50,13 @@ namespace Act.UI
         public ApplicationState ApplicationState { get; }
         public IView CurrentView { get; private set; }
         public Act.UI.Help.UIHelpManager UIHelpManager { get; } = new Act.UI.Help.UIHelpManager();
+        public Act.UI.Contacts.UIContactManager UIContactManager => new Act.UI.Contacts.UIContactManager(this);
+        public Act.UI.Companies.UICompanyManager UICompanyManager => new Act.UI.Companies.UICompanyManager(this);
+        public Act.UI.Opportunities.UIOpportunityManager UIOpportunityManager => new Act.UI.Opportunities.UIOpportunityManager(this);
         /// <summary>The name of the current view, e.g. Act.UI.IContactDetailView; null when none is loaded.</summary>
         public string CurrentViewName => (CurrentView as Control)?.Name;
+        /// <summary>False: views show in the window's view panel (Controls[0]), not as MDI children.</summary>
+        public bool isMDI => false;
         public IReadOnlyList<IPlugin> Plugins => plugins;
 
         public event EventHandler AfterLogon;
@@ -88,7 +93,7 @@ namespace Act.UI
         {
             Assembly assembly = Assembly.LoadFrom(Path.GetFullPath(assemblyFile));
             var loaded = new List<IPlugin>();
-            foreach (Type type in assembly.GetExportedTypes().Where(t => typeof(IPlugin).IsAssignableFrom(t) && !t.IsAbstract))
+            foreach (Type type in PluginTypes(assembly))
             {
                 IPlugin plugin = (IPlugin)Activator.CreateInstance(type);
                 plugin.OnLoad(this);
@@ -96,6 +101,21 @@ namespace Act.UI
                 loaded.Add(plugin);
             }
             return loaded.ToArray();
+        }
+
+        /// <summary>The assembly's public IPlugin classes. On Mono a type whose fields are of WPF types cannot load (Mono has no WPF): it is passed over.</summary>
+        private static IEnumerable<Type> PluginTypes(Assembly assembly)
+        {
+            Type[] types;
+            try { types = assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            foreach (Type type in types)
+            {
+                bool plugin;
+                try { plugin = type.IsPublic && typeof(IPlugin).IsAssignableFrom(type) && !type.IsAbstract; }
+                catch (TypeLoadException) { plugin = false; }
+                if (plugin) yield return type;
+            }
         }
 
         /// <summary>Logs on to the database the .pad names, fills the current record lists and raises the log-on events.</summary>
@@ -127,7 +147,12 @@ namespace Act.UI
             view.Grid.DataSource = RecordsFor(name);
             view.Grid.SelectionChanged += (s, e) => SelectRecord(view);
             DetailFields fields = DetailFields.For(this, name);
-            if (fields != null) view.Controls.Add(fields);
+            if (fields != null)
+            {
+                // The splitter between the fields and the rest of the view; the fields are docked above it.
+                view.Controls.Add(new Act.UI.Widgets.ThemedSplitter { Name = "split", Dock = DockStyle.Top });
+                view.Controls.Add(fields);
+            }
             Explorer.CommandBarCollection.Add(view.CommandBar);
             viewPanel.Controls.Add(view);
             view.Show();

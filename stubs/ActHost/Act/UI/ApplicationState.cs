@@ -42,10 +42,11 @@ namespace Act.UI
         public event EventHandler LayoutLoaded;
         public event EventHandler LayoutChanged;
 
-        public void SetCurrentContactList(ContactList list, Contact current = null)
+        /// <summary>Makes the list (found by the source named) the current contact list, its first record the current contact.</summary>
+        public void SetCurrentContactList(ContactList list, IContactSource source = null)
         {
             CurrentContactList = list;
-            CurrentContact = current ?? (list != null && list.Count > 0 ? list[0] : null);
+            CurrentContact = list != null && list.Count > 0 ? list[0] : null;
         }
 
         internal void Load()

@@ -26,6 +26,7 @@ namespace Act.UI
         {
             this.application = application;
             this.contacts = contacts;
+            Name = "PanelDetail";
             Dock = DockStyle.Top;
             AutoScroll = true;
             MutableEntityFieldDescriptor[] fields = contacts

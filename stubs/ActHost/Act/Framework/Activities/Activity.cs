@@ -1,5 +1,6 @@
 // Stand-in for the CRM SDK's activity record: a scheduled call, meeting or task with the contacts it is for.
 using System;
+using System.Linq;
 using System.Drawing;
 using Act.Framework.CalendarDelegates;
 using Act.Framework.Contacts;
@@ -9,7 +10,7 @@ using Act.Framework.SupplementalFiles;
 
 namespace Act.Framework.Activities
 {
-    public class Activity : ActivityBase
+    public class Activity : ActivityBase, IActivity
     {
         public string Regarding { get { return GetString("REGARDING"); } set { Set("REGARDING", value); } }
         public string Details { get { return GetString("DETAILS"); } set { Set("DETAILS", value); } }
@@ -48,5 +49,29 @@ namespace Act.Framework.Activities
 
         /// <summary>Schedules the activity with these contacts instead of its current ones.</summary>
         public void SetContacts(ContactList contacts) => SetLinks(DataStore.Contact, contacts);
+
+        public string Location { get { return GetString("LOCATION"); } set { Set("LOCATION", value); } }
+        public bool IsTimeless { get { return Convert.ToBoolean(Get("ISTIMELESS") ?? false); } set { Set("ISTIMELESS", value); } }
+        public bool IsAlarmed { get { return Convert.ToBoolean(Get("ISALARMED") ?? false); } set { Set("ISALARMED", value); } }
+        public int LeadMinutes { get { return Convert.ToInt32(Get("LEADMINUTES") ?? 0); } set { Set("LEADMINUTES", value); } }
+        /// <summary>An id the activity has in another system.</summary>
+        public string ExternalId { get { return GetString("EXTERNALID"); } set { Set("EXTERNALID", value); } }
+        /// <summary>The activity series that scheduled the activity, or Guid.Empty.</summary>
+        public Guid ActivitySeriesAppliedId { get { return Get("SERIESID") as Guid? ?? Guid.Empty; } set { Set("SERIESID", value); } }
+        public ActivityContactCollection ActivityContacts => new ActivityContactCollection(this);
+        public ActivityType Type => ActivityType;
+        public ActivityPriority Priority { get { return Manager.Store.ActivityPriorities.FirstOrDefault(p => p.Id == Convert.ToInt32(Get("PRIORITYID") ?? 0)); } set { Set("PRIORITYID", value?.Id); } }
+        public DateTime OccurTime => StartTime;
+        public DateTime OccurEndTime => EndTime;
+        public string Duration => ActivityDateTimeUtilities.DurationString(EndTime - StartTime, false);
+        public string TimeAndDurationString => StartTime.ToShortTimeString() + " " + Duration;
+        private Contact FirstContact => GetContacts().Cast<Contact>().FirstOrDefault();
+        public string ScheduledWith => string.Join(", ", GetContacts().Cast<Contact>().Select(c => c.FullName));
+        public string ScheduledWithCompany => FirstContact?.Company ?? "";
+        public string ScheduledWithPhone => FirstContact?.GetString("BUSINESS_PHONE") ?? "";
+        public Guid OrganizeUserId => ScheduledFor;
+        private string UserName(Guid id) => Manager.Store.Users.FirstOrDefault(u => u.ID == id)?.UserLogOn ?? "";
+        public string ScheduledBy => UserName(Get("CREATEUSERID") as Guid? ?? ScheduledFor);
+        string IActivity.ScheduledFor => UserName(ScheduledFor);
     }
 }

@@ -10,8 +10,8 @@ namespace Act.Framework.Activities
     {
         /// <summary>The id of the user the activity is scheduled for (kept where CreateActivity puts it).</summary>
         public Guid ScheduledFor { get { Guid id; return Guid.TryParse(GetString("ORGANIZEUSERID"), out id) ? id : Guid.Empty; } set { Set("ORGANIZEUSERID", value.ToString()); } }
-        /// <summary>The grantor whose calendar the activity is on; setting it schedules the activity for that user.</summary>
-        public CalendarDelegateGrantor Organizer { get { return new CalendarDelegateGrantor(ScheduledFor); } set { ScheduledFor = value.UserID; } }
+        /// <summary>The grantor whose calendar the activity is on (null when it is scheduled for nobody); setting it schedules the activity for that user.</summary>
+        public CalendarDelegateGrantor Organizer { get { return ScheduledFor == Guid.Empty ? null : new CalendarDelegateGrantor(ScheduledFor); } set { ScheduledFor = value?.UserID ?? Guid.Empty; } }
         public Color BannerColor { get { return Color.FromArgb(Convert.ToInt32(Get("BANNERCOLOR") ?? 0)); } set { Set("BANNERCOLOR", value.ToArgb()); } }
     }
 }

@@ -3,6 +3,11 @@ namespace Act.Framework.Activities
 {
     public enum ActivityField
     {
-        ActivityTypeId
+        ActivityTypeId,
+        Start,
+        End,
+        ScheduledDateTime,
+        IsCleared,
+        Regarding
     }
 }

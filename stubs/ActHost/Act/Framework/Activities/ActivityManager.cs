@@ -98,6 +98,53 @@ namespace Act.Framework.Activities
             return kept.Select(r => list[rows.Rows.IndexOf(r)]).ToList();
         }
 
+        public ActivityType GetActivityType(StandardActivityType type) => GetActivityType(type.ToString());
+
+        /// <summary>All activity types (the stand-in has no hidden ones, so the flag is not used).</summary>
+        public ActivityType[] GetActivityTypes(bool option) => GetActivityTypes();
+
+        public ActivityList GetActivityList(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filters, DateTime start, DateTime end) =>
+            GetTaskListItems(sortCriteria, filters, start, end, FirstInstanceRestriction.None, false);
+
+        /// <summary>The activities on the calendars of these users (all, for none) that start in the range and pass the filters.</summary>
+        public Activity[] GetActivitiesForCalendar(IActivityFilterCriteria[] filters, ActivityAccessors.ActivityAccessor[] accessors, bool option, DateTime start, DateTime end) =>
+            Filter(Fetch<Activity>(null, null), filters).Where(a => a.StartTime >= start && a.StartTime < end
+                && (accessors == null || accessors.Length == 0 || accessors.Any(x => x.UserID == a.ScheduledFor))).ToArray();
+
+        public Contacts.ContactList ActivityContactsAsContactList(IActivity activity, SortCriteria[] sortCriteria) => ((Activity)activity).GetContacts(sortCriteria);
+
+        /// <summary>The contact's activities that pass the filters (the stand-in keeps one instance per activity).</summary>
+        public ActivityList GetActivitiesForContact(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filters, Contacts.Contact contact, FirstInstanceRestriction restriction) =>
+            new ActivityList(Filter(Fetch<Activity>(Store.Linked(contact.ID, TableName), new SortCriteria[] { sortCriteria }), filters), GetMutableEntityFieldDescriptors());
+
+        public void DeleteActivity(Activity activity, CalendarDelegates.CalendarDelegateGrantor grantor, bool option) => Remove(activity);
+
+        /// <summary>Adds an activity type with these results (history types), each a new history type of the database.</summary>
+        public void InsertCustomActivityType(string name, string description, System.Drawing.Image image, bool option, BareCustomHistoryType[] results)
+        {
+            var type = new ActivityType(Store.ActivityTypes.Select(t => t.ActivityTypeId).DefaultIfEmpty(0).Max() + 1, name) { Image = image };
+            Store.ActivityTypes.Add(type);
+            UpdateCustomActivityType(type, option, results);
+        }
+
+        /// <summary>Gives the activity type these results: a result with the id of a history type updates it, the others are added.</summary>
+        public void UpdateCustomActivityType(ActivityType type, bool option, BareCustomHistoryType[] results)
+        {
+            foreach (BareCustomHistoryType r in results.Where(r => r != null))
+            {
+                Histories.HistoryType h = r.HistoryTypeId.HasValue ? Store.HistoryTypes.FirstOrDefault(t => t.HistoryTypeId == r.HistoryTypeId) : null;
+                if (h == null)
+                    Store.HistoryTypes.Add(h = new Histories.HistoryType(Store.HistoryTypes.Select(t => t.HistoryTypeId).DefaultIfEmpty(0).Max() + 1, r.Name));
+                h.Description = r.Description;
+                h.ClearType = r.ClearType;
+                h.IsDefault = r.IsDefault;
+                h.ActivityTypeId = type.ActivityTypeId;
+            }
+        }
+
+        /// <summary>The regarding texts offered for the activity type: the pick list named as the type, or null.</summary>
+        public PickLists.PickList GetRegardingPicklist(ActivityType type) => Framework.PickLists.GetPickListByName(type.Name);
+
         internal ActivityList List(Guid[] ids, SortCriteria[] sortCriteria) => new ActivityList(Fetch<Activity>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
     }
 }

@@ -17,6 +17,8 @@ namespace Act.Framework.Activities
         /// <summary>The type's record id, made from its number.</summary>
         public Guid ID => DataStore.IdOf("ActivityType:" + ActivityTypeId);
         public Guid ActivityTypeGuid => ID;
+        /// <summary>The type's icon (none for the types a data file declares).</summary>
+        public System.Drawing.Image Image { get; internal set; }
 
         public override string ToString() => Name;
     }

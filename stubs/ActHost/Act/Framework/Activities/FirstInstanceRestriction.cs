@@ -4,6 +4,8 @@ namespace Act.Framework.Activities
     public enum FirstInstanceRestriction
     {
         None,
-        ExcludeRest
+        ExcludeRest,
+        FirstInstanceOnly,
+        AnyInstance
     }
 }

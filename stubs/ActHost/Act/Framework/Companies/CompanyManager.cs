@@ -15,6 +15,17 @@ namespace Act.Framework.Companies
 
         public Company CreateCompany() => Create<Company>();
 
+        /// <summary>A new company named as the contact's company field (not yet saved).</summary>
+        public Company CreateCompanyFromContact(Contacts.Contact contact)
+        {
+            Company company = CreateCompany();
+            company.Name = contact.Company;
+            return company;
+        }
+
+        /// <summary>The companies the contact is linked to.</summary>
+        public CompanyList GetCompaniesByStaticContact(Contacts.Contact contact, SortCriteria[] sortCriteria) => List(Store.Linked(contact.ID, TableName).ToArray(), sortCriteria);
+
         public CompanyList GetCompanies(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
 
         public CompanyList GetCompanies(SortCriteria[] sortCriteria, IFilterCriteria[] filters) =>
@@ -29,6 +40,10 @@ namespace Act.Framework.Companies
         public CompanyFieldDescriptor GetCompanyFieldDescriptor(string name) => (CompanyFieldDescriptor)GetMutableEntityFieldDescriptor(name);
 
         public CompanyFieldDescriptor GetCompanyFieldDescriptor(string name, bool isRealName) => GetCompanyFieldDescriptor(name);
+
+        public CompanyFieldDescriptor GetCompanyFieldDescriptor(string name, FieldNameType nameType) => GetCompanyFieldDescriptor(name);
+
+        public CompanyFieldDescriptor[] GetCompanyFieldDescriptors(Database.FieldDataType[] types) => Descriptors(types).Cast<CompanyFieldDescriptor>().ToArray();
 
         public CompanyFieldDescriptor GetFieldDescriptor(string name) => GetCompanyFieldDescriptor(name);
 

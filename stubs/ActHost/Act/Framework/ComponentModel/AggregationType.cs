@@ -3,6 +3,8 @@ namespace Act.Framework.ComponentModel
 {
     public enum AggregationType
     {
-        Direct
+        Direct,
+        /// <summary>The record's own and its sub-records' (the stand-in's links are direct, so the same).</summary>
+        MyselfAndChildrenRecursive
     }
 }

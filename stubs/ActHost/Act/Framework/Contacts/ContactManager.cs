@@ -15,9 +15,44 @@ namespace Act.Framework.Contacts
 
         public Contact CreateContact() => Create<Contact>();
 
+        /// <summary>A new contact with the company's name in its company field (not yet saved, not yet linked).</summary>
+        public Contact CreateContactFromCompany(Companies.Company company)
+        {
+            Contact contact = CreateContact();
+            contact.Company = company?.Name;
+            return contact;
+        }
+
         public ContactList GetContacts(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
 
-        public ContactList GetContactsByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+        public ContactList GetContactsByID(SortCriteria[] sortCriteria, params Guid[] ids) => List(ids, sortCriteria);
+
+        /// <summary>The users' own contact records.</summary>
+        public ContactList GetContactsUsers(SortCriteria[] sortCriteria) => List(Store.Users.Select(u => u.ContactID).Where(id => id != Guid.Empty).ToArray(), sortCriteria);
+
+        /// <summary>The company record the contact is linked to, or null.</summary>
+        public Companies.Company GetLinkedCompany(Contact contact) => contact.CompanyID == Guid.Empty ? null : Framework.Companies.FetchOne<Companies.Company>(contact.CompanyID);
+
+        public ContactFieldDescriptor GetContactFieldDescriptor(string name, FieldNameType nameType) => GetContactFieldDescriptor(name);
+
+        public ContactFieldDescriptor[] GetContactFieldDescriptors(Database.FieldDataType[] types) => Descriptors(types).Cast<ContactFieldDescriptor>().ToArray();
+
+        /// <summary>The fields of secondary contacts (contact records linked to a contact): the contact fields.</summary>
+        public ContactFieldDescriptor[] GetSecondaryContactFieldDescriptors() => GetContactFieldDescriptors();
+
+        /// <summary>Every user and team that can be given access to a record.</summary>
+        public MutableEntities.Accessor[] GetAccessors() =>
+            Store.Users.Select(u => new MutableEntities.Accessor(u.ID, u.DisplayName, MutableEntities.AccessorType.user))
+                .Concat(Store.Teams.Select(t => new MutableEntities.Accessor(t.ID, t.Name, MutableEntities.AccessorType.team))).ToArray();
+
+        public MutableEntities.Accessor[] GetAccessors(Guid[] ids) => GetAccessors().Where(a => ids.Contains(a.ID)).ToArray();
+
+        /// <summary>Gives these users and teams access to the (limited-access) record.</summary>
+        public void SetAccessors(MutableEntity record, MutableEntities.Accessor[] accessors)
+        {
+            record.Set("ACCESSORS", accessors.Select(a => a.ID).ToArray());
+            Save(record);
+        }
 
         public ContactList GetContactAsContactList(Contact contact) => List(new[] { contact.ID }, null);
 

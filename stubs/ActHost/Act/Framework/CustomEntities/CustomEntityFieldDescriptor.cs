@@ -6,5 +6,8 @@ namespace Act.Framework.CustomEntities
     public class CustomEntityFieldDescriptor : MutableEntityFieldDescriptor
     {
         internal CustomEntityFieldDescriptor(StoreColumn column) : base(column) { }
+
+        /// <summary>A text field's size (the stand-in's text columns hold 255 characters).</summary>
+        public override System.ComponentModel.AttributeCollection Attributes => new System.ComponentModel.AttributeCollection(new ComponentModel.StringSizeAttribute(255));
     }
 }

@@ -21,6 +21,12 @@ namespace Act.Framework.CustomEntities
 
         public CustomEntityFieldDescriptor[] GetCustomEntityFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<CustomEntityFieldDescriptor>().ToArray();
 
+        public CustomEntityFieldDescriptor[] GetCustomEntityFieldDescriptors(Database.FieldDataType[] types) => Descriptors(types).Cast<CustomEntityFieldDescriptor>().ToArray();
+
+        public CustomEntityFieldDescriptor GetCustomEntityFieldDescriptor(string name, FieldNameType nameType) => (CustomEntityFieldDescriptor)GetMutableEntityFieldDescriptor(name);
+
+        public ComponentModel.DBFieldDescriptor[] GetFieldDescriptors() => GetMutableEntityFieldDescriptors();
+
         private CustomEntityList<T> List(Guid[] ids, SortCriteria[] sortCriteria) => new CustomEntityList<T>(Fetch<T>(ids, sortCriteria), GetMutableEntityFieldDescriptors());
     }
 }

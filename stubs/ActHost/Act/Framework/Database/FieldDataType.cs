@@ -13,6 +13,7 @@ namespace Act.Framework.Database
         Memo,
         Number,
         Phone,
+        ftPhone = Phone,
         Picture,
         Time,
         Uppercase,

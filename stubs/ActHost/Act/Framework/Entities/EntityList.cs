@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Act.Framework.Entities
 {
-    public abstract class EntityList : IList, ITypedList
+    public abstract class EntityList : IList, ITypedList, Act.Shared.Collections.DataList
     {
         internal readonly List<Entity> Items;
         internal readonly PropertyDescriptor[] Fields;

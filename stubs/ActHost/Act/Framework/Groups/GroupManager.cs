@@ -33,6 +33,14 @@ namespace Act.Framework.Groups
 
         public GroupFieldDescriptor GetGroupFieldDescriptor(string name, bool isRealName) => GetGroupFieldDescriptor(name);
 
+        public GroupFieldDescriptor GetGroupFieldDescriptor(string name, FieldNameType nameType) => GetGroupFieldDescriptor(name);
+
+        public GroupFieldDescriptor[] GetGroupFieldDescriptors(Database.FieldDataType[] types) => Descriptors(types).Cast<GroupFieldDescriptor>().ToArray();
+
+        /// <summary>The groups whose parent is this group.</summary>
+        public GroupList GetSubGroups(Group parent, SortCriteria[] sortCriteria) =>
+            List(Table.Order.Where(id => Table.Rows[id].TryGetValue("PARENTID", out object p) && p is Guid && (Guid)p == parent.ID).ToArray(), sortCriteria);
+
         public GroupFieldDescriptor GetFieldDescriptor(string name) => GetGroupFieldDescriptor(name);
 
         internal GroupList List(Guid[] ids, SortCriteria[] sortCriteria) => new GroupList(Fetch<Group>(ids, sortCriteria), GetMutableEntityFieldDescriptors());

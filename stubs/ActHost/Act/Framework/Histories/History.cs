@@ -1,5 +1,6 @@
 // Stand-in for the CRM SDK's history record: what happened, when, of which type, for which records, with an attachment.
 using System;
+using System.Linq;
 using Act.Framework.Companies;
 using Act.Framework.Contacts;
 using Act.Framework.Groups;
@@ -36,5 +37,11 @@ namespace Act.Framework.Histories
 
         /// <summary>The file attached to the history, or null.</summary>
         public Attachment Attachment { get { return Get("@ATTACHMENT") as Attachment; } set { Set("@ATTACHMENT", value); } }
+        public bool HasAttachment => Attachment != null;
+        public string AttachmentFileName => Attachment?.FileName ?? "";
+        public string AttachmentDisplayName => Attachment?.DisplayName ?? "";
+        public string Duration => Activities.ActivityDateTimeUtilities.DurationString(EndTime - StartTime, false);
+        /// <summary>The log-on name of the user who manages the history.</summary>
+        public string ManageUserName => Manager.Store.Users.FirstOrDefault(u => u.ID == RecordManagerID)?.UserLogOn ?? "";
     }
 }

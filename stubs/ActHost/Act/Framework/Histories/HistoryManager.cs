@@ -82,6 +82,10 @@ namespace Act.Framework.Histories
             DateTime start, DateTime end, string regarding, string details, Attachment attachment) =>
             CreateHistory(contacts, groups, companies, (OpportunityList)null, activityId, type, isPrivate, start, end, regarding, details, attachment, Guid.Empty, Guid.Empty);
 
+        public History CreateHistory(ContactList contacts, GroupList groups, CompanyList companies, Guid activityId, HistoryType type, bool isPrivate,
+            DateTime start, DateTime end, string regarding, string details, Attachment attachment, Guid userId) =>
+            CreateHistory(contacts, groups, companies, (OpportunityList)null, activityId, type, isPrivate, start, end, regarding, details, attachment, userId, Guid.Empty);
+
         public History CreateHistory(GroupList groups, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
             string regarding, string details, Attachment attachment, Guid userId) =>
             CreateHistory(null, groups, null, (OpportunityList)null, activityId, type, isPrivate, start, end, regarding, details, attachment, userId, Guid.Empty);
@@ -125,6 +129,40 @@ namespace Act.Framework.Histories
         }
 
         public HistoryType[] GetHistoryTypes() => Store.HistoryTypes.ToArray();
+
+        /// <summary>The results (history types) of an activity type.</summary>
+        public HistoryType[] GetHistoryTypes(Activities.ActivityType activityType, bool option1, bool option2 = false) =>
+            Store.HistoryTypes.Where(t => t.ActivityTypeId == activityType.ActivityTypeId).ToArray();
+
+        /// <summary>The regarding texts offered for the history type: the pick list named as the type, or null.</summary>
+        public PickLists.PickList GetPicklistForHistoryType(HistoryType type) => Framework.PickLists.GetPickListByName(type.Name);
+
+        /// <summary>The histories recorded when the activity was cleared.</summary>
+        public HistoryList GetHistories(Activities.Activity activity) =>
+            new HistoryList(Fetch<History>(null, null).Where(h => h.ActivityClearedId == activity.ID), GetMutableEntityFieldDescriptors());
+
+        public HistoryList GetHistories(SortCriteria[] sortCriteria, MutableEntity record, IFilterCriteria[] filters, bool option) =>
+            GetHistories(sortCriteria, record, ComponentModel.AggregationType.Direct, filters, option);
+
+        /// <summary>A history for the contact, recorded by one user and managed by another, saved at once.</summary>
+        public History CreateHistory(Contact contact, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
+            string regarding, string details, Attachment attachment, Guid userId, Guid managerId)
+        {
+            History h = Create<History>();
+            h.HistoryType = type;
+            h.IsPrivate = isPrivate;
+            h.StartTime = start;
+            h.EndTime = end;
+            h.Regarding = regarding;
+            h.Details = details;
+            h.Attachment = attachment;
+            if (activityId != Guid.Empty) h.Set("ACTIVITYID", activityId);
+            h.Set("CREATEUSERID", userId);
+            h.Set("RECORDMANAGERID", managerId);
+            h.LinkTo(contact);
+            h.Update();
+            return h;
+        }
 
         /// <summary>All history types (the stand-in has no hidden or inactive ones, so the flags are not used).</summary>
         public HistoryType[] GetHistoryTypes(bool option1, bool option2) => GetHistoryTypes();

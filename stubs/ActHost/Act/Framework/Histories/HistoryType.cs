@@ -14,6 +14,12 @@ namespace Act.Framework.Histories
         public int HistoryTypeId { get; }
         public string Name { get; }
         public string ActivityTypeName => Name;
+        public string Description { get; internal set; } = "";
+        /// <summary>The result it records when an activity of its activity type is cleared.</summary>
+        public HistoryClearType ClearType { get; internal set; }
+        public bool IsDefault { get; internal set; }
+        /// <summary>The activity type whose result it is, or 0.</summary>
+        internal int ActivityTypeId { get; set; }
 
         public override string ToString() => Name;
     }

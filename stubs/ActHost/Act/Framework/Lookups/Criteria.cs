@@ -7,6 +7,12 @@ namespace Act.Framework.Lookups
 {
     public class Criteria
     {
+        /// <summary>Parentheses a criterion closes after itself (callers pass the number of them).</summary>
+        public enum PreOrPostParens : byte
+        {
+            None, One, Two, Three
+        }
+
         public Criteria(LogicalOperator logicalOperator, int openParentheses, int closeParentheses, CriteriaColumn column, OperatorEnum op, object value)
         {
             LogicalOperator = logicalOperator;

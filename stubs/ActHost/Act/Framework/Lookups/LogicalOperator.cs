@@ -3,6 +3,8 @@ namespace Act.Framework.Lookups
 {
     public enum LogicalOperator
     {
-        None, And, Or, End
+        None, And, Or, End,
+        // Other spellings callers use.
+        AND = And, Null = None
     }
 }

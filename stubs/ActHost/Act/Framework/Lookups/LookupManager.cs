@@ -36,6 +36,8 @@ namespace Act.Framework.Lookups
         public ContactLookup LookupContactsReplace(object value, OperatorEnum op, MutableEntityFieldDescriptor field, bool includePrivate, bool includeUsers) => new ContactLookup(framework, Find(DataStore.Contact, null, One(field, op, value)));
         public ContactLookup LookupContactsNarrow(ContactList contacts, object value, OperatorEnum op, MutableEntityFieldDescriptor field) => new ContactLookup(framework, Find(DataStore.Contact, contacts, One(field, op, value)));
         public ContactLookup LookupContactsNarrow(object value, OperatorEnum op, MutableEntityFieldDescriptor field, ContactLookup within) => new ContactLookup(framework, Find(DataStore.Contact, within.GetContacts(), One(field, op, value)));
+        /// <summary>The group's contacts whose field passes.</summary>
+        public ContactLookup LookupContactsNarrow(object value, OperatorEnum op, MutableEntityFieldDescriptor field, Groups.Group group) => new ContactLookup(framework, Find(DataStore.Contact, group.GetContacts(), One(field, op, value)));
         public CompanyLookup LookupCompaniesReplace(Criteria[] criteria) => new CompanyLookup(framework, Find(DataStore.Company, null, criteria));
         public CompanyLookup LookupCompaniesReplace(object value, OperatorEnum op, MutableEntityFieldDescriptor field) => new CompanyLookup(framework, Find(DataStore.Company, null, One(field, op, value)));
         public GroupLookup LookupGroupsReplace(Criteria[] criteria) => new GroupLookup(framework, Find(DataStore.Group, null, criteria));

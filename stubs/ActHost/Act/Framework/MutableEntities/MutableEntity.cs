@@ -17,6 +17,25 @@ namespace Act.Framework.MutableEntities
         /// <summary>True until the record is first saved.</summary>
         public bool IsNew { get; internal set; }
 
+        public DateTime CreateDate => GetDate("CREATEDATE");
+        public DateTime EditDate => GetDate("EDITDATE");
+
+        /// <summary>The id of the user who manages the record (its creator until set).</summary>
+        public Guid RecordManagerID => Get("RECORDMANAGERID") as Guid? ?? Guid.Empty;
+
+        public void SetRecordManager(Users.User user) => Set("RECORDMANAGERID", user.ID);
+
+        /// <summary>Who may see the record; a Limited record only its accessors (see ContactManager.SetAccessors).</summary>
+        public AccessType AccessType { get { return Get("ACCESSTYPE") as AccessType? ?? AccessType.Public; } set { Set("ACCESSTYPE", value); } }
+
+        public bool IsLimitedAccess() => AccessType == AccessType.Limited;
+
+        /// <summary>Links the record to these companies instead of its current ones.</summary>
+        public void SetCompanies(CompanyList companies) => SetLinks(DataStore.Company, companies);
+
+        /// <summary>Links the record to these opportunities instead of its current ones.</summary>
+        public void SetOpportunities(OpportunityList opportunities) => SetLinks(DataStore.Opportunity, opportunities);
+
         /// <summary>Saves the record's field values to the database.</summary>
         public virtual void Update()
         {

@@ -41,6 +41,17 @@ namespace Act.Framework.MutableEntities
 
         public MutableEntityFieldDescriptor GetMutableEntityFieldDescriptor(string name, bool isRealName) => GetMutableEntityFieldDescriptor(name);
 
+        /// <summary>The field by a name of that kind (the stand-in's alias and database name are the column name; a display name is found too).</summary>
+        public MutableEntityFieldDescriptor GetMutableEntityFieldDescriptor(string name, FieldNameType nameType) => GetMutableEntityFieldDescriptor(name);
+
+        /// <summary>The fields of these data types.</summary>
+        internal MutableEntityFieldDescriptor[] Descriptors(Database.FieldDataType[] types) =>
+            GetMutableEntityFieldDescriptors().Where(f => types == null || types.Contains(f.ACTFieldType)).ToArray();
+
+        /// <summary>The record's primary field: its name (FULLNAME, else NAME).</summary>
+        public MutableEntityFieldDescriptor[] GetPrimaryFieldDescriptors() =>
+            new[] { Table.FindColumn("FULLNAME") ?? Table.FindColumn("NAME") }.Where(c => c != null).Select(Descriptor).ToArray();
+
         internal MutableEntityFieldDescriptor Descriptor(StoreColumn column)
         {
             if (column.Descriptor == null) column.Descriptor = NewDescriptor(column);
@@ -90,6 +101,7 @@ namespace Act.Framework.MutableEntities
         {
             DateTime now = DateTime.Now;
             if (entity.Get("CREATEDATE") == null) entity.Set("CREATEDATE", now);
+            if (entity.Get("RECORDMANAGERID") == null && Framework.CurrentUser != null) entity.Set("RECORDMANAGERID", Framework.CurrentUser.ID);
             entity.Set("EDITDATE", now);
             Table.Save(entity.ID, entity.Values);
             entity.IsNew = false;

@@ -6,5 +6,7 @@ namespace Act.Framework.Notes
     public class NoteFieldDescriptor : MutableEntityFieldDescriptor
     {
         internal NoteFieldDescriptor(StoreColumn column) : base(column) { }
+
+        public NoteFieldDescriptor(NoteField field) : base(DataStore.Note, "NOTEDATE", field.ToString(), Database.FieldDataType.DateTime) { }
     }
 }

@@ -37,6 +37,29 @@ namespace Act.Framework.Notes
             return n;
         }
 
+        public NoteList GetNotes(SortCriteria[] sortCriteria, MutableEntity record, IFilterCriteria[] filters, bool option) =>
+            GetNotes(sortCriteria, record, ComponentModel.AggregationType.Direct, filters, option);
+
+        /// <summary>A note about these records, recorded by one user and managed by another, saved at once.</summary>
+        public Note CreateNote(NoteType type, string text, DateTime displayDate, bool isPrivate, Contacts.ContactList contacts, Groups.GroupList groups,
+            Companies.CompanyList companies, Opportunities.Opportunity opportunity, SupplementalFiles.Attachment attachment, Guid userId, Guid managerId)
+        {
+            Note n = Create<Note>();
+            n.NoteTypeID = type.NoteTypeId;
+            n.NoteText = text;
+            n.DisplayDate = displayDate;
+            n.IsPrivate = isPrivate;
+            n.Set("@ATTACHMENT", attachment);
+            n.Set("CREATEUSERID", userId);
+            n.Set("RECORDMANAGERID", managerId);
+            n.Update();
+            n.LinkTo(contacts);
+            n.LinkTo(groups);
+            n.LinkTo(companies);
+            n.LinkTo(opportunity);
+            return n;
+        }
+
         public NoteFieldDescriptor GetFieldDescriptor(string name) => (NoteFieldDescriptor)GetMutableEntityFieldDescriptor(name);
 
         internal NoteList List(Guid[] ids, SortCriteria[] sortCriteria) => new NoteList(Fetch<Note>(ids, sortCriteria), GetMutableEntityFieldDescriptors());

@@ -3,6 +3,7 @@ namespace Act.Framework.Notes
 {
     public enum SystemNoteType
     {
-        Notepad = 0
+        Notepad = 0,
+        Details = 1
     }
 }

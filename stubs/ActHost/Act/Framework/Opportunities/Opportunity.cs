@@ -32,7 +32,23 @@ namespace Act.Framework.Opportunities
         }
 
         /// <summary>The product lines of the opportunity.</summary>
-        public CustomEntityList<OpportunityProduct> GetProducts(SortCriteria[] sortCriteria)
+        /// <summary>The opportunity's status, kept in its STATUS field as the status name.</summary>
+        public OpportunityStatus Status
+        {
+            get { OpportunityStatus s; return Enum.TryParse(GetString("STATUS"), out s) ? s : OpportunityStatus.InProgress; }
+            set { Set("STATUS", value.ToString()); }
+        }
+
+        public string User1 { get { return GetString("USER1"); } set { Set("USER1", value); } }
+        public string User2 { get { return GetString("USER2"); } set { Set("USER2", value); } }
+        public string User3 { get { return GetString("USER3"); } set { Set("USER3", value); } }
+        public string User4 { get { return GetString("USER4"); } set { Set("USER4", value); } }
+        public string User5 { get { return GetString("USER5"); } set { Set("USER5", value); } }
+        public string User6 { get { return GetString("USER6"); } set { Set("USER6", value); } }
+        public string User7 { get { return GetString("USER7"); } set { Set("USER7", value); } }
+        public string User8 { get { return GetString("USER8"); } set { Set("USER8", value); } }
+
+        public CustomEntityList<OpportunityProduct> GetProducts(SortCriteria[] sortCriteria = null)
         {
             var m = new CustomEntityManager<OpportunityProduct>(base.Manager.Framework, DataStore.OpportunityProduct);
             return new CustomEntityList<OpportunityProduct>(m.Fetch<OpportunityProduct>(base.Manager.Store.Linked(ID, DataStore.OpportunityProduct), sortCriteria),

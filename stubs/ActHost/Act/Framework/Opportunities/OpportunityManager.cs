@@ -34,6 +34,10 @@ namespace Act.Framework.Opportunities
 
         public OpportunityFieldDescriptor GetOpportunityFieldDescriptor(string name, bool isRealName) => GetOpportunityFieldDescriptor(name);
 
+        public OpportunityFieldDescriptor GetOpportunityFieldDescriptor(string name, FieldNameType nameType) => GetOpportunityFieldDescriptor(name);
+
+        public OpportunityFieldDescriptor[] GetOpportunityFieldDescriptors(Database.FieldDataType[] types) => Descriptors(types).Cast<OpportunityFieldDescriptor>().ToArray();
+
         public OpportunityFieldDescriptor GetFieldDescriptor(string name) => GetOpportunityFieldDescriptor(name);
 
         internal OpportunityList List(Guid[] ids, SortCriteria[] sortCriteria) => new OpportunityList(Fetch<Opportunity>(ids, sortCriteria), GetMutableEntityFieldDescriptors());

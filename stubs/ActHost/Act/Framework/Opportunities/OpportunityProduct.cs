@@ -7,6 +7,7 @@ namespace Act.Framework.Opportunities
     public class OpportunityProduct : CustomEntity
     {
         public string Name { get { return GetString("NAME"); } set { Set("NAME", value); } }
+        public string ItemNumber { get { return GetString("ITEMNUMBER"); } set { Set("ITEMNUMBER", value); } }
         public decimal Quantity { get { return Number("QUANTITY"); } set { Set("QUANTITY", value); } }
         public decimal Price { get { return Number("PRICE"); } set { Set("PRICE", value); } }
         /// <summary>The discount in percent of the price.</summary>

@@ -11,5 +11,7 @@ namespace Act.Framework.Opportunities
 
         public Process Process { get; }
         public string Name { get; }
+        /// <summary>The stage's place in its process, from 1.</summary>
+        public int Number => System.Array.IndexOf(Process.Stages, this) + 1;
     }
 }

@@ -11,5 +11,8 @@ namespace Act.Framework.Opportunities
         }
 
         public Process[] Processes => framework.Store.Processes.ToArray();
+
+        /// <summary>The processes in use (the stand-in has no retired ones).</summary>
+        public Process[] ActiveProcesses => Processes;
     }
 }

@@ -39,6 +39,9 @@ namespace Act.Framework.SupplementalFiles
             return new Attachment(mate, path, displayName, isShortcut);
         }
 
+        /// <summary>An attachment that points at the file where it is (no copy is made).</summary>
+        public Attachment CreateShortcutAttachment(AttachmentMate mate, string fileName, string displayName, bool option) => CreateAttachment(mate, fileName, displayName, true);
+
         /// <summary>Deletes the attachment's copy in the workgroup folder; a shortcut's file is left alone.</summary>
         public void DeleteAttachment(Attachment attachment, object record)
         {

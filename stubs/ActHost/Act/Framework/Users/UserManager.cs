@@ -22,6 +22,8 @@ namespace Act.Framework.Users
         public User[] GetAllUsers() => Users;
 
         /// <summary>The user of that log-on name, or null.</summary>
+        public User GetUser(Guid id) => Users.FirstOrDefault(u => u.ID == id);
+
         public User GetUser(string logOnName) => Users.FirstOrDefault(u => string.Equals(u.UserLogOn, logOnName, StringComparison.OrdinalIgnoreCase));
 
         /// <summary>The user's own contact record; for null, the current user's.</summary>

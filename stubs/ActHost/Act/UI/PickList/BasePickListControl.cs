@@ -17,6 +17,7 @@ namespace Act.UI.PickList
         }
 
         public MutableEntityFieldDescriptor FieldDescriptor { get; }
+        public MutableEntityFieldDescriptor MutableEntityFieldDescriptor => FieldDescriptor;
 
         /// <summary>Shows the field's value of this record; what the user types is set on the record (saved by its Update).</summary>
         internal void Bind(MutableEntity current)

@@ -46,6 +46,8 @@ namespace Act.Web.Framework
         public ContactLookup Contacts => new ContactLookup(Framework);
         /// <summary>The user's calendar settings (time zone).</summary>
         public CalendarInfo CalendarInfo { get; } = new CalendarInfo();
+        /// <summary>The group the user has open.</summary>
+        public SessionGroups Groups { get; } = new SessionGroups();
 
         /// <summary>The session manager of the current HTTP session, else the last one made outside a web server.</summary>
         public static ACTSessionManager Current

@@ -9,5 +9,10 @@ namespace Act.Web.Framework
         {
             System.Diagnostics.Trace.WriteLine(source + " " + type + " " + eventId + ": " + message);
         }
+
+        public static void WriteEvent(System.Exception exception, string source)
+        {
+            WriteEvent(exception.ToString(), EventLogEntryType.Error, 0, source);
+        }
     }
 }

@@ -5,7 +5,13 @@ namespace Act.Web.Framework
     {
         private ACTSessionManager manager;
 
-        /// <summary>The user's session manager, kept by the page once read (its background work has no HTTP context).</summary>
+        /// <summary>The user's session manager, which the page keeps from its start (its background work has no HTTP context).</summary>
         public ACTSessionManager ACTSessionManager => manager ?? (manager = ACTSessionManager.Current);
+
+        protected override void OnInit(System.EventArgs e)
+        {
+            manager = ACTSessionManager.Current;
+            base.OnInit(e);
+        }
     }
 }

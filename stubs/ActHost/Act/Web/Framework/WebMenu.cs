@@ -8,6 +8,13 @@ namespace Act.Web.Framework
         public WebMenuItemCollection Items { get; } = new WebMenuItemCollection();
         public List<string> JavascriptIncludes { get; } = new List<string>();
 
+        /// <summary>The program's standard top-level menus, which plug-ins add their items to by key.</summary>
+        public WebMenu()
+        {
+            Items.Add("m", "Marketing", ActionType.Folder, "", true);
+            Items.Add("w", "Write", ActionType.Folder, "", true);
+        }
+
         public void AddJavascriptInclude(string path) => JavascriptIncludes.Add(path);
     }
 }

@@ -1,0 +1,1 @@
+<%@ Application Inherits="APFWOutlookSrvc.Global" Language="C#" %>

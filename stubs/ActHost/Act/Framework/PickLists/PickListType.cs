@@ -1,0 +1,8 @@
+// Stand-in for the CRM SDK's kinds of pick list.
+namespace Act.Framework.PickLists
+{
+    public enum PickListType
+    {
+        Standard, PickList
+    }
+}

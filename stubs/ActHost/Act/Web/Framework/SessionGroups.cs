@@ -1,0 +1,9 @@
+// Stand-in for the CRM web program's groups of a session (named apart from Act.Framework.Lookups.GroupLookup, which code importing both namespaces names): the group the user has open.
+namespace Act.Web.Framework
+{
+    public class SessionGroups
+    {
+        /// <summary>The id of the group the user has open (as the group detail view sets it); null until one is opened.</summary>
+        public string CurrentGroupID { get; set; }
+    }
+}
