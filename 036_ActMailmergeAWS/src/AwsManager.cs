@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Globalization;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -34,6 +35,14 @@ namespace ActMailmerge.AWS
             this.regionName = regionName;
             this.host = $"{serviceName}.{regionName}.amazonaws.com";
             this.endpoint = $"https://{host}/";
+            // The appSetting AWSEndpoint (a URL) sends the requests to another host, such as a local listener in runs,
+            // and they are signed for that host.
+            string setting = ConfigurationManager.AppSettings["AWSEndpoint"];
+            if (!string.IsNullOrEmpty(setting))
+            {
+                this.endpoint = setting;
+                this.host = new Uri(setting).Authority;
+            }
             this.httpClient = new HttpClient();
         }
 
@@ -56,7 +65,7 @@ namespace ActMailmerge.AWS
             };
 
             var json = JsonConvert.SerializeObject(request);
-            await SendRequestAsync(json, "PutItem");
+            await SendRequestAsync(json, "DynamoDB_20120810.PutItem");
         }
 
         public void SaveData(MailmergePreference data)
@@ -82,7 +91,7 @@ namespace ActMailmerge.AWS
 
             var json = JsonConvert.SerializeObject(item);
 
-            var data = await SendRequestAsync(json, "GetItem");
+            var data = await SendRequestAsync(json, "DynamoDB_20120810.GetItem");
 
             if (string.IsNullOrWhiteSpace(data))
             {
@@ -150,6 +159,8 @@ namespace ActMailmerge.AWS
             var dateStamp = now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
 
             var content = new StringContent(json, Encoding.UTF8, "application/x-amz-json-1.0");
+            // Sent as signed: StringContent adds "; charset=utf-8", which the signature does not cover.
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/x-amz-json-1.0");
 
             using (var request = new HttpRequestMessage(HttpMethod.Post, endpoint))
             {

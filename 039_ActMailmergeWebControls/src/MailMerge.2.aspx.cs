@@ -80,13 +80,13 @@ namespace ActMailmerge.Web.Controls
 
                 cbRecordHistory.Items.Add(Strings.MailMerge_Page_Load_No);
 
-                if (mergeType == "word")
+                if (mergeType == "0" || mergeType == "word")
                 {
                     cbMergeType.SelectedIndex = 0;
                     cbRecordHistory.Items.Add(Strings.MailMerge_Page_Load_Attach_document_to_history);
                     pageControl.TabPages[2].Visible = false;
                 }
-                else if (mergeType == "email")
+                else if (mergeType == "1" || mergeType == "email")
                 {
                     cbMergeType.SelectedIndex = 1;
                     cbRecordHistory.Items.Add(Strings.MailMerge_Page_Load_Email_subject);

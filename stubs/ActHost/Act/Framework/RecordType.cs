@@ -9,6 +9,6 @@ namespace Act.Framework
         Opportunity,
         /// <summary>The groups (the same kind as Group, under the name some callers use).</summary>
         Groups = Group,
-        Product
+        Product = 4
     }
 }

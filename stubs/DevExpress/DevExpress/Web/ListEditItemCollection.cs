@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 namespace DevExpress.Web {
 	public class ListEditItemCollection : List<ListEditItem> {
+		public ListEditItem Add(string text) { return Add(text, text); }
 		public ListEditItem Add(string text, object value) {
 			ListEditItem item = new ListEditItem(text, value);
 			Add(item);

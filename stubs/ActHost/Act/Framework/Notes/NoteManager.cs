@@ -42,7 +42,7 @@ namespace Act.Framework.Notes
 
         /// <summary>A note about these records, recorded by one user and managed by another, saved at once.</summary>
         public Note CreateNote(NoteType type, string text, DateTime displayDate, bool isPrivate, Contacts.ContactList contacts, Groups.GroupList groups,
-            Companies.CompanyList companies, Opportunities.Opportunity opportunity, SupplementalFiles.Attachment attachment, Guid userId, Guid managerId)
+            Companies.CompanyList companies, Opportunities.OpportunityList opportunities, SupplementalFiles.Attachment attachment, Guid userId, Guid managerId)
         {
             Note n = Create<Note>();
             n.NoteTypeID = type.NoteTypeId;
@@ -56,7 +56,7 @@ namespace Act.Framework.Notes
             n.LinkTo(contacts);
             n.LinkTo(groups);
             n.LinkTo(companies);
-            n.LinkTo(opportunity);
+            n.LinkTo(opportunities);
             return n;
         }
 

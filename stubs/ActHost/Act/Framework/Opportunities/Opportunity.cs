@@ -39,14 +39,14 @@ namespace Act.Framework.Opportunities
             set { Set("STATUS", value.ToString()); }
         }
 
-        public string User1 { get { return GetString("USER1"); } set { Set("USER1", value); } }
-        public string User2 { get { return GetString("USER2"); } set { Set("USER2", value); } }
-        public string User3 { get { return GetString("USER3"); } set { Set("USER3", value); } }
-        public string User4 { get { return GetString("USER4"); } set { Set("USER4", value); } }
-        public string User5 { get { return GetString("USER5"); } set { Set("USER5", value); } }
-        public string User6 { get { return GetString("USER6"); } set { Set("USER6", value); } }
-        public string User7 { get { return GetString("USER7"); } set { Set("USER7", value); } }
-        public string User8 { get { return GetString("USER8"); } set { Set("USER8", value); } }
+        public object User1 { get { return Get("USER1"); } set { Set("USER1", value); } }
+        public object User2 { get { return Get("USER2"); } set { Set("USER2", value); } }
+        public object User3 { get { return Get("USER3"); } set { Set("USER3", value); } }
+        public object User4 { get { return Get("USER4"); } set { Set("USER4", value); } }
+        public object User5 { get { return Get("USER5"); } set { Set("USER5", value); } }
+        public object User6 { get { return Get("USER6"); } set { Set("USER6", value); } }
+        public object User7 { get { return Get("USER7"); } set { Set("USER7", value); } }
+        public object User8 { get { return Get("USER8"); } set { Set("USER8", value); } }
 
         public CustomEntityList<OpportunityProduct> GetProducts(SortCriteria[] sortCriteria = null)
         {

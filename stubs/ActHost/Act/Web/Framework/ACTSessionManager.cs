@@ -12,7 +12,7 @@ namespace Act.Web.Framework
     /// <summary>
     /// Outside a web server, a start makes one (new ACTSessionManager()), logs its Framework on and calls each plug-in's
     /// Init; Current then gives it. Under ASP.NET, Current keeps one per HTTP session: the first request logs it on with
-    /// the appSettings ActHost.Pad, ActHost.User and ActHost.Password and calls Init of the IWebPlugin types of the
+    /// the appSettings ActHost.Pad, ActHost.User and ActHost.Password and calls Init of the IWebPlugin classes (public or not) of the
     /// assemblies that ActHost.WebPlugins lists (comma-separated names, loaded from bin).
     /// </summary>
     public class ACTSessionManager : SessionManager
@@ -48,6 +48,10 @@ namespace Act.Web.Framework
         public CalendarInfo CalendarInfo { get; } = new CalendarInfo();
         /// <summary>The group the user has open.</summary>
         public SessionGroups Groups { get; } = new SessionGroups();
+        /// <summary>The company the user has open.</summary>
+        public SessionCompanies Companies { get; } = new SessionCompanies();
+        /// <summary>The name of the view the user has open: Contacts (as after log-on) until set.</summary>
+        public string CurrentView { get; set; } = "Contacts";
 
         /// <summary>The session manager of the current HTTP session, else the last one made outside a web server.</summary>
         public static ACTSessionManager Current
@@ -73,7 +77,7 @@ namespace Act.Web.Framework
             if (string.IsNullOrEmpty(pad)) return;
             Framework.LogOn(context.Server.MapPath(pad), ConfigurationManager.AppSettings["ActHost.User"], ConfigurationManager.AppSettings["ActHost.Password"] ?? "");
             foreach (string name in (ConfigurationManager.AppSettings["ActHost.WebPlugins"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                foreach (Type type in Assembly.Load(name.Trim()).GetExportedTypes().Where(t => typeof(IWebPlugin).IsAssignableFrom(t) && !t.IsAbstract))
+                foreach (Type type in Assembly.Load(name.Trim()).GetTypes().Where(t => typeof(IWebPlugin).IsAssignableFrom(t) && !t.IsAbstract))
                     ((IWebPlugin)Activator.CreateInstance(type)).Init(this);
         }
     }

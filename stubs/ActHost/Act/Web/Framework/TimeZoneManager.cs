@@ -5,5 +5,8 @@ namespace Act.Web.Framework
     {
         /// <summary>The time zone's display name, e.g. "(UTC+01:00) Amsterdam, Berlin …".</summary>
         public string CurrentTimeZoneFriendlyName => System.TimeZoneInfo.Local.DisplayName;
+        public System.TimeZoneInfo CurrentTimeZone => System.TimeZoneInfo.Local;
+        /// <summary>The web server's time zone.</summary>
+        public System.TimeZoneInfo ServerTimeZone => System.TimeZoneInfo.Local;
     }
 }

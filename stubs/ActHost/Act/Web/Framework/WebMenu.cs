@@ -12,6 +12,8 @@ namespace Act.Web.Framework
         public WebMenu()
         {
             Items.Add("m", "Marketing", ActionType.Folder, "", true);
+            Items.Add("Extensions", "Extensions", ActionType.Folder, "", true);
+            Items.Add("Settings", "Settings", ActionType.Folder, "", true);
             Items.Add("w", "Write", ActionType.Folder, "", true);
         }
 

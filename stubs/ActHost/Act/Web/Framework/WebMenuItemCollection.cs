@@ -14,6 +14,11 @@ namespace Act.Web.Framework
 
         public int Count => items.Count;
 
+        /// <summary>The item at that place on this level.</summary>
+        public IWebMenuItem this[int index] => items[index];
+
+        public void RemoveAt(int index) => items.RemoveAt(index);
+
         public IWebMenuItem Add(string key, string caption, ActionType actionType, string action, bool visible) => AddAt(items.Count, key, caption, actionType, action, visible);
 
         public IWebMenuItem AddAt(int index, string key, string caption, ActionType actionType, string action, bool visible)
