@@ -161,6 +161,7 @@ namespace DataChartContent
                 DataSet ds = (DataSet)SessionManager.ACTSession[cacheKeyName];
                 if (ds != null && ds.Tables[0] != null)
                 {
+                    boolDoesDataSetContainContactId = ds.Tables[0].Columns.Contains("CONTACTID");
                     if (sortColObj.SortDirection == Infragistics.Web.UI.SortDirection.Ascending)
                     {
                         ds.Tables[0].DefaultView.Sort = sortColObj.ColumnKey + " asc";

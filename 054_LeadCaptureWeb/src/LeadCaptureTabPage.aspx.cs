@@ -156,7 +156,7 @@ namespace LeadCaptureWeb
                 {
                     EngageContacts.GetWebformIdsForSourceIdRequest getWebformIdsRequest = new EngageContacts.GetWebformIdsForSourceIdRequest();
                     getWebformIdsRequest.SourceId = currentGroupID;
-                    EngageContacts.WebFormIdList wfldList = cClient.GetWebformIdsForSourceId(getWebformIdsRequest);
+                    System.Guid[] wfldList = cClient.GetWebformIdsForSourceId(getWebformIdsRequest);
 
                     //for each wfid, build an option
                     foreach (Guid wfid in wfldList)

@@ -50,6 +50,7 @@ namespace Tests
             var request = (HttpWebRequest)WebRequest.Create(Url + path.TrimStart('/'));
             request.CookieContainer = Cookies;
             request.Timeout = 120000;
+            request.UserAgent = "Mozilla/5.0 (X11; Linux x86_64; rv:115.0) Gecko/20100101 Firefox/115.0"; // as a browser sends
             if (form != null)
             {
                 request.Method = "POST";
