@@ -211,6 +211,14 @@ namespace Infragistics.Win
 
 		#endregion // OnSubObjectPropChanged
 
+		// Called by the AppearanceData when its FontData is created or the owner is set, so the
+		// font data's changes reach OnSubObjectPropChanged.
+		internal void OnFontDataCreated( )
+		{
+			this.dataValue.FontData.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
+			this.dataValue.FontData.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+		}
+
 		#region Clone
 
 		/// <summary>

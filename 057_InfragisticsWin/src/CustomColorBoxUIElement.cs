@@ -409,7 +409,7 @@ namespace Infragistics.Win
 				if( this.toolTip == null )
 				{
 					// The ToolTip is created on first use and shared by all buckets.
-					this.toolTip = new ToolTip();
+					this.toolTip = new System.Windows.Forms.ToolTip();
 					this.toolTip.InitialDelay = 0;
 					// Setting AutomaticDelay also resets InitialDelay and AutoPopDelay, so
 					// AutoPopDelay is set after it to keep the explicit value.

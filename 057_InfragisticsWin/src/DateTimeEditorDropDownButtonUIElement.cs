@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security.Permissions;
 
-using Infragistics.Win.UltraWinEditors;
 using Infragistics.Shared;
 using Infragistics.Win.Design;
 

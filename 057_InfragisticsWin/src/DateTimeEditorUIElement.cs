@@ -6,11 +6,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security.Permissions;
 
-using Infragistics.Win.UltraWinEditors;
 using Infragistics.Shared;
 using Infragistics.Win.Design;
 using System.Drawing.Drawing2D;
-using Infragistics.Win.BorderEffects;
 using Infragistics.Shared.Serialization;
 #endregion Using directives 
 

@@ -7,7 +7,6 @@ using System.Drawing.Imaging;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Shared;
-using Infragistics.Win.BorderEffects;
 
 namespace Infragistics.Win
 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
-using Infragistics.Win.DataBinding;
 using Infragistics.Win.Design;
 using System.Drawing.Design;
 using Act.Shared.Diagnostics;

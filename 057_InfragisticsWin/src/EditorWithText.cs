@@ -1304,8 +1304,8 @@ namespace Infragistics.Win
                 if ( result != null )
                 {
                     // List text gets casing only when password masking did not apply.
-                    if ( !this.ApplyPasswordChar( element, ref result ) )
-                        this.ApplyCharacterCasing( element, ref result );
+                    if ( !ApplyPasswordChar( element, ref result ) )
+                        ApplyCharacterCasing( element, ref result );
 
                     return result;
                 }
@@ -1326,11 +1326,11 @@ namespace Infragistics.Win
 
             if (!ignorePasswordChar)
             {
-                if (!this.ApplyPasswordChar( element, ref result ))
-                    this.ApplyCharacterCasing( element, ref result );
+                if (!ApplyPasswordChar( element, ref result ))
+                    ApplyCharacterCasing( element, ref result );
             }
             else
-                this.ApplyCharacterCasing( element, ref result );
+                ApplyCharacterCasing( element, ref result );
 
             return result;
 		}

@@ -9,9 +9,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Shared.Serialization;
-using Infragistics.Win.AppStyling;
-using Infragistics.Win.AppStyling.Runtime;
-using Infragistics.Win.AppStyling.Definitions;
 using Infragistics.Win.Design;
 
 

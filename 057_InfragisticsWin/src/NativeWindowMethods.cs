@@ -182,6 +182,9 @@ namespace Infragistics.Win
         /// Get Min Max Info constants
         /// </summary>
         internal const int WM_GETMINMAXINFO = 0x0024;
+        internal const int WM_ENTERMENULOOP = 0x0211;
+        internal const int WM_EXITMENULOOP = 0x0212;
+        internal const int SRCCOPY = 0x00CC0020;
 
         /// <summary>
         /// PlaySound constants
@@ -1252,7 +1255,7 @@ namespace Infragistics.Win
             WS_EX_NOACTIVATE = 0x08000000
         }
 		
-        internal enum WindowMessages
+        internal enum WinMsg
         {
             WM_CREATE = 0x0001,
             WM_ERASEBKGND = 0x0014,

@@ -398,7 +398,7 @@ namespace Infragistics.Win
 		/// <summary>
 		/// Current state of selection
 		/// </summary>
-		protected enum SelectState
+		protected internal enum SelectState
 		{
 			/// <summary>
 			/// Specifies single select state.

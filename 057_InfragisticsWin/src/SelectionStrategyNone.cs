@@ -4,7 +4,6 @@ using Infragistics.Shared;
 using System.Windows.Forms;
 using Infragistics.Shared.Serialization;
 using System.Diagnostics;
-using Infragistics.Win.Layout;
 
 using SelectState = Infragistics.Win.SelectionStrategyBase.SelectState;
 

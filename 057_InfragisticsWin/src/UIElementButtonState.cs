@@ -9,6 +9,7 @@ namespace Infragistics.Win
 	[Flags]
 	public enum UIElementButtonState
 	{
+		Normal = 0x00,
 		MouseDown = 0x01,
 		MouseOver = 0x02,
 		/// <summary>

@@ -7,5 +7,6 @@ namespace Infragistics.Win
 	{
 		PushButton = 0,
 		Toggle = 1,
+		Button = PushButton,
 	}
 }

@@ -7,7 +7,7 @@ namespace Infragistics.Win
     using Infragistics.Shared;
     using Infragistics.Shared.Serialization;
     using System.Windows.Forms;
-    using Infragistics.Win.Layout;
+    using PropChangeHandler = Infragistics.Shared.SubObjectPropChangeEventHandler;
 	using System.Collections;
     
 	#region ValueListsCollection

@@ -667,7 +667,7 @@ namespace Infragistics.Win
 				internal static extern int IsThemeActive();
 
 			[DllImport("uxtheme.dll", SetLastError = true)]
-				internal static extern int OpenThemeData(int handle,
+				internal static extern int OpenThemeData(IntPtr handle,
 				[In][MarshalAs(UnmanagedType.LPWStr)] string psxClassList);
 
 			[DllImport("uxtheme.dll")]

@@ -10,6 +10,7 @@ using Infragistics.Win;
 using Infragistics.Shared;
 
 using Act.Shared.Diagnostics;
+using TraceLevel = System.Diagnostics.TraceLevel;
 
 namespace Infragistics.Win.Design
 {

@@ -3915,7 +3915,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			//
 			if ( null != text && text.Length > 1 && null != this.MaskInfo 
 				&& null != this.MaskEditElement && null != this.MaskEditElement.MaskedEditEmbeddableElement
-				&& this.MaskInfo.ClipMode == Infragistics.Win.UltraWinMaskedEdit.ClipMode.Default )
+				&& this.MaskInfo.ClipMode == EditorWithMask.DEFAULT_CLIP_MODE )
 			{
 				string decStrChar = this.MaskInfo.DecimalSeperatorChar.ToString( ) ?? "";
 				if ( text.EndsWith( decStrChar ) )

@@ -8,6 +8,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 	[Flags]
 	public enum MaskedEditState
 	{
+		None					= 0x0000,
 		Character				= 0x0001,
 		FirstCharacter			= 0x0002,
 		LastCharacter			= 0x0004,
@@ -25,5 +26,11 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		FirstEditSection =0x0800,
 		LastEditSection =0x1000,
 		NotInEditMode =0x2000,
+		CaretAtSectionStart = FirstSection,
+		OnCaretAtSectionStart = FirstSection,
+		InEditModeCaretAtSectionStart = FirstSection,
+		CaretAtSectionEnd = LastSection,
+		OnCaretAtSectionEnd = LastSection,
+		InEditModeCaretAtSectionEnd = LastSection,
 	}
 }

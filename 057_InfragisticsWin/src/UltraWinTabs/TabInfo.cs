@@ -13,8 +13,6 @@ using Infragistics.Win.Design;
 
 using Infragistics.Shared.Serialization;
 using Infragistics.Win;
-using Infragistics.Win.Printing;
-using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTabs;
 
 namespace Infragistics.Win.UltraWinTabs

@@ -1,0 +1,159 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinMaskedEdit;
+using Infragistics.Win.WelviLia;
+using Xunit;
+
+public class ControlTests
+{
+    /// <summary>Owner of one value for an editor, with an optional mask.</summary>
+    private sealed class Owner : EmbeddableEditorOwnerBase
+    {
+        public object Value;
+        public string Mask;
+        public EmbeddableEditorBase Editor;
+        public Control Host;
+
+        public override bool DesignMode { get { return false; } }
+        public override object GetValue(object ownerContext) { return this.Value; }
+        public override EmbeddableEditorBase GetEditor(object ownerContext) { return this.Editor; }
+        public override Control GetControl(object ownerContext) { return this.Host; }
+
+        public override bool GetMaskInfo(object ownerContext, out string mask, out MaskMode dataMode, out MaskMode displayMode, out MaskMode clipMode)
+        {
+            mask = this.Mask;
+            dataMode = MaskMode.Raw;
+            displayMode = MaskMode.IncludeLiterals;
+            clipMode = MaskMode.IncludeLiterals;
+            return this.Mask != null;
+        }
+    }
+
+    private sealed class ClickableColorBox : CustomColorBox
+    {
+        public void Click(Point point)
+        {
+            this.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+            this.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+        }
+    }
+
+    [Fact]
+    public void ClickOnAColourBucketChoosesItsColour()
+    {
+        using (Form form = new Form())
+        {
+            ClickableColorBox box = new ClickableColorBox { DisplayStyle = CustomColorBoxDisplayStyle.OfficeXP };
+            form.Controls.Add(box);
+            form.CreateControl();
+            UIElement main = ((IUltraControlElement)box).MainUIElement;
+            main.Rect = box.ClientRectangle;
+            main.VerifyChildElements(true);
+            string chosen = null;
+            box.ColorChanged += (s, e) => chosen = box.Color.Name;
+
+            // The first bucket of the Office XP palette, under the Automatic button, is black.
+            box.Click(new Point(10, 32));
+
+            Assert.Equal("Black", chosen);
+        }
+    }
+
+    [Fact]
+    public void TabbedColorPickerTakesTheColourChosenOnItsWebTab()
+    {
+        using (TabbedColorPicker picker = new TabbedColorPicker())
+        {
+            TabControl tabs = (TabControl)picker.Controls[0];
+            ColorListBox webColors = (ColorListBox)tabs.TabPages[1].Controls[0];
+
+            webColors.Color = Color.Red;
+            Assert.Equal(Color.Red, picker.Color);
+
+            // An unnamed colour matches no entry, so the selection and the picker's colour stay.
+            webColors.Color = Color.FromArgb(1, 2, 3);
+            Assert.Equal(Color.Red, picker.Color);
+        }
+    }
+
+    [Fact]
+    public void ValueListTranslatesBetweenDataValuesAndDisplayTexts()
+    {
+        ValueList list = new ValueList();
+        list.ValueListItems.Add(1, "One");
+        list.ValueListItems.Add(2, "Two");
+        IValueList values = list;
+        int index = -1;
+
+        Assert.Equal(2, values.ItemCount);
+        Assert.Equal("Two", values.GetText(2, ref index));
+        Assert.Equal(1, index);
+        index = -1;
+        Assert.Equal(1, values.GetValue("One", ref index));
+    }
+
+    [Fact]
+    public void MaskedEditorShowsAValueThroughTheOwnersMask()
+    {
+        Owner owner = new Owner { Value = "5551234", Mask = "###-####" };
+        EditorWithMask editor = new EditorWithMask(owner);
+        owner.Editor = editor;
+
+        Assert.Equal("555-1234", editor.DataValueToText(owner.Value, owner, null));
+    }
+
+    [Fact]
+    public void TextTypedIntoTheEmbeddableTextBoxBecomesTheEditorsValue()
+    {
+        using (Form form = new Form { ClientSize = new Size(200, 40) })
+        {
+            Owner owner = new Owner { Value = "Old" };
+            EditorWithText editor = new EditorWithText(owner);
+            owner.Editor = editor;
+            EmbeddableEditorRendererControl host = new EmbeddableEditorRendererControl { Size = new Size(180, 22) };
+            owner.Host = host;
+            host.Initialize(editor, owner, null);
+            form.Controls.Add(host);
+            form.Show();
+            host.Refresh();
+            EmbeddableUIElementBase element = (EmbeddableUIElementBase)((IUltraControlElement)host).MainUIElement.GetDescendant(typeof(EmbeddableUIElementBase));
+
+            Assert.True(editor.EnterEditMode(element));
+            Assert.Equal("Old", editor.TextBox.Text);
+            editor.TextBox.Text = "New";
+
+            Assert.Equal("New", editor.Value);
+            form.Close();
+        }
+    }
+
+    [Fact]
+    public void IGContextMenuDrawsInTheStandardStyleUntilItsHookIsInstalled()
+    {
+        using (IGContextMenu menu = new IGContextMenu(new MenuItem[] { new IGMenuItem("Copy") }) { Style = MenuStyle.OfficeXP })
+            Assert.Equal(MenuStyle.Standard, menu.StyleResolved);
+    }
+
+    private sealed class AccessKeyButton : IGButton
+    {
+        public bool Mnemonic(char c) { return this.ProcessMnemonic(c); }
+    }
+
+    [Fact]
+    public void ADisabledIGButtonIgnoresItsAccessKey()
+    {
+        using (Form form = new Form())
+        {
+            AccessKeyButton button = new AccessKeyButton { Text = "&Go", Enabled = false };
+            form.Controls.Add(button);
+            form.CreateControl();
+            bool clicked = false;
+            button.Click += (s, e) => clicked = true;
+
+            Assert.False(button.Mnemonic('g'));
+            Assert.False(clicked);
+        }
+    }
+}
