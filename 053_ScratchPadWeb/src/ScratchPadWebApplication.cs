@@ -8,7 +8,7 @@ using Act.Outlook.Service.Interfaces;
 using ScratchPad;
 using ScratchPad.Common.Persistence;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
 using ScratchPad.Common.ViewModel;
 using System.Resources;
 using ScratchPadWeb.Persistence;

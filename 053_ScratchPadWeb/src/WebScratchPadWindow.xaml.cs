@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using ScratchPad;
 using ScratchPad.Common;
 using System;

@@ -1,0 +1,4 @@
+// Stand-in for the Exchange client extension callback IExchangeRuleExtCallback (exchext.h): a native COM object, seen only through pointers.
+public struct IExchangeRuleExtCallback
+{
+}
