@@ -110,20 +110,20 @@ namespace Seldalin.CallManager
             {
                 direction = (string)acceptedLeg["direction"];
                 phone = direction == "Inbound"
-                    ? Module1.NormalizePhone((string)acceptedLeg["from"]?["phoneNumber"])
-                    : Module1.NormalizePhone((string)acceptedLeg["to"]?["phoneNumber"]);
+                    ? Module1.MatchableNumber((string)acceptedLeg["from"]?["phoneNumber"])
+                    : Module1.MatchableNumber((string)acceptedLeg["to"]?["phoneNumber"]);
             }
             else if (!string.IsNullOrEmpty(knownPhone))
             {
                 direction = knownDirection;
-                phone = Module1.NormalizePhone(knownPhone);
+                phone = Module1.MatchableNumber(knownPhone);
             }
             else
             {
                 direction = (string)leg["direction"];
                 phone = direction == "Inbound"
-                    ? Module1.NormalizePhone((string)leg["from"]?["phoneNumber"])
-                    : Module1.NormalizePhone((string)leg["to"]?["phoneNumber"]);
+                    ? Module1.MatchableNumber((string)leg["from"]?["phoneNumber"])
+                    : Module1.MatchableNumber((string)leg["to"]?["phoneNumber"]);
             }
 
             // Inbound calls the record marks as missed are dropped only when the caller passed no
@@ -140,7 +140,7 @@ namespace Seldalin.CallManager
             // Only the contact lookup uses the resolved direct number; numberShown below still
             // shows the extension.
             if (Module1.LooksLikeExtension(contactNumber))
-                contactNumber = Module1.NormalizePhone(await ResolveExtensionDirectNumberAsync(contactNumber));
+                contactNumber = Module1.MatchableNumber(await ResolveExtensionDirectNumberAsync(contactNumber));
 
             // No history is created when no contacts remain after user contacts are removed, and
             // the AI context is remembered only after a match.
@@ -218,7 +218,7 @@ namespace Seldalin.CallManager
             if (string.IsNullOrWhiteSpace(telephonySessionId))
                 return false;
 
-            JObject record = await GetCallLogRecordBySessionIdAsync(telephonySessionId);
+            JObject record = await FetchRingCentralCall(telephonySessionId);
             if (record == null)
                 return false;
 
@@ -237,7 +237,7 @@ namespace Seldalin.CallManager
                     ? knownDirection
                     : record["direction"]?.ToString();
                 string recordingUri = RecordingUriFromRecord(record);
-                await FinalizeAutomaticHistoryAsync(record, history, sessionId, recordingId, direction, recordingUri);
+                await AttachRingSenseIfAvailableAsync(record, history, sessionId, recordingId, direction, recordingUri);
             }
 
             return false;

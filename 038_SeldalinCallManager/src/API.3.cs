@@ -173,7 +173,7 @@ namespace Seldalin.CallManager
             if (string.IsNullOrWhiteSpace(recordingUrl) && string.IsNullOrWhiteSpace(recordingId))
                 return "";
 
-            string localFile = await DownloadRecordingOnceAsync(recordingUrl, recordingId);
+            string localFile = await DownloadRecordingFileAsync(recordingUrl, recordingId);
             if (string.IsNullOrWhiteSpace(localFile))
                 return "";
 
@@ -201,7 +201,7 @@ namespace Seldalin.CallManager
                 if (string.IsNullOrWhiteSpace(transcript))
                     return "";
 
-                string note = await GroqSummarizeAsync(transcript, existingNote, comment);
+                string note = await SummarizeCallAsync(transcript, existingNote, comment);
                 if (string.IsNullOrWhiteSpace(note))
                     return "";
                 return FormatCallNotesRtf(note);

@@ -11,6 +11,7 @@ using Act.Framework.Contacts.Addressing;
 using Act.Framework.Contacts.Phone;
 using System.Windows;
 using System.Diagnostics.CodeAnalysis; using System.Runtime.CompilerServices;
+using Settings = Seldalin.CallManager.My.MySettings;
 
 namespace Seldalin.CallManager
 {
@@ -197,7 +198,7 @@ namespace Seldalin.CallManager
             string localRecordingPath = "";
             if (attachRecording || flag)
             {
-                localRecordingPath = await API.DownloadRecordingOnceAsync(recordingId, recordingSource);
+                localRecordingPath = await API.DownloadRecordingFileAsync(recordingId, recordingSource);
             }
             object attachment = null;
             try
@@ -262,7 +263,7 @@ namespace Seldalin.CallManager
                     }
                     else
                     {
-                        aiText = await API.BuildSeldalinAiNotesAsync(recordingId, direction, recordingSource, text);
+                        aiText = await API.GetSeldalinCallNotesAsync(recordingId, direction, recordingSource, text);
                     }
                 }
                 result = (string.IsNullOrWhiteSpace(aiText) ? "" : aiText);

@@ -150,34 +150,6 @@ public static async void authenticate(){
 
         }
 
-        // Saves my direct and company phone number.
-        public static async Task<List<string>> GetExtensionPhoneNumbers()
-        {
-            var result = await sharedHttp.SendAsync(RcRequest(HttpMethod.Get,
-                "https://platform.ringcentral.com/restapi/v1.0/account/~/extension/~/phone-number", null, null, false));
-            string responseContent = await result.Content.ReadAsStringAsync();
-            JToken responseJson = JToken.Parse(responseContent);
-            if (responseJson["records"] != null && responseJson["records"].HasValues)
-            {
-                foreach (JToken phoneNumber in responseJson["records"])
-                {
-                    if ((string)phoneNumber["usageType"] == "DirectNumber")
-                    {
-                        string directNumber = phoneNumber["phoneNumber"].ToString();
-                        My.MySettingsProperty.Settings.directNumber = directNumber;
-                        My.MySettingsProperty.Settings.myNumber = directNumber;
-                        My.MySettingsProperty.Settings.Save();
-                    }
-                    else if ((string)phoneNumber["usageType"] == "MainCompanyNumber")
-                    {
-                        string companyNumber = phoneNumber["phoneNumber"].ToString();
-                        My.MySettingsProperty.Settings.companyNumber = companyNumber;
-                        My.MySettingsProperty.Settings.Save();
-                    }
-                }
-            }
-            return null;
-        }
         // The extension id cannot change while the app runs, so cache it after a
         // one-time lookup instead of hitting /extension/~ on every call / contact fetch.
         public static async Task<string> GetCurrentExtensionId()

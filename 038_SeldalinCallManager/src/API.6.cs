@@ -27,8 +27,6 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Web;
 using System.Windows.Forms;
-using static Act.Framework.Collections.Delegates;
-using static Act.Framework.Jobs.Delegates;
 
 
 namespace Seldalin.CallManager
@@ -111,26 +109,11 @@ namespace Seldalin.CallManager
             API.extensionMapsLoadedUtc = flag ? DateTime.UtcNow : DateTime.UtcNow - API.ExtensionMapTtl + TimeSpan.FromMinutes(5.0);
         }
 
-        /// <summary>
-        /// Returns null for any non-success status, so callers treat an HTTP failure the same as
-        /// "no data". Malformed JSON still throws from JObject.Parse.
-        /// </summary>
-        private static async Task<JObject> RcGetJsonAsync(string url)
-        {
-            using (HttpResponseMessage response = await sharedHttp.SendAsync(RcRequest(HttpMethod.Get, url, null, null, true)))
-            {
-                if (!response.IsSuccessStatusCode)
-                    return null;
-                string json = await response.Content.ReadAsStringAsync();
-                return JObject.Parse(json);
-            }
-        }
-
         private static async Task GetMainAccountOwner(string accessToken, string extensionId)
         {
             try
             {
-                RestClient client1 = new RestClient("https://platform.ringcentral.com/restapi/v1.0/account/~/extension/" + extensionId);
+                RestClient client1 = new RestClient(APIURL + "/restapi/v1.0/account/~/extension/" + extensionId);
                 RestRequest client2 = new RestRequest(Method.GET);
                 client2.AddHeader("Authorization", "Bearer " + accessToken);
                 client2.AddHeader("Accept", "application/json");
@@ -231,7 +214,7 @@ namespace Seldalin.CallManager
                         Encoding.UTF8,
                         "application/json");
                     var sendTextResponse = await sharedHttp.SendAsync(RcRequest(HttpMethod.Post,
-                        "https://platform.ringcentral.com/restapi/v1.0/account/~/extension/~/sms",
+                        API.APIURL + "/restapi/v1.0/account/~/extension/~/sms",
                         jsonRequest, null, false));
                     var sendTextResponseContent = await sendTextResponse.Content.ReadAsStringAsync();
                     // Cleared before each attempt so the error left from the previous send does
@@ -285,7 +268,7 @@ namespace Seldalin.CallManager
             try
             {
                 var endCallResponse = await sharedHttp.SendAsync(RcRequest(HttpMethod.Delete,
-                    $"https://platform.ringcentral.com/restapi/v1.0/account/~/telephony/sessions/{sessionID}", null, null, false));
+                    $"{APIURL}/restapi/v1.0/account/~/telephony/sessions/{sessionID}", null, null, false));
                 // On failure the toolbar buttons stay enabled. The exception is swallowed, so
                 // callers cannot tell the hang-up failed.
                 if (!endCallResponse.IsSuccessStatusCode)

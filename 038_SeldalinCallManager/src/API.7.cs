@@ -14,7 +14,7 @@ using Timer = System.Windows.Forms.Timer;
 
 namespace Seldalin.CallManager
 {
-    internal sealed partial class API
+    internal static partial class API
     {
         public async static Task HoldOrResumeCallAsync()
         {
@@ -33,13 +33,13 @@ namespace Seldalin.CallManager
                 if (Operators.ConditionalCompareObjectEqual(seldalinToolBar.holdResumeCall.Tag, "", false))
                 {
                     // Hold the call
-                    sURL = string.Format("https://platform.ringcentral.com/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}/hold", sessionID, partyID);
+                    sURL = string.Format(APIURL + "/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}/hold", sessionID, partyID);
                     seldalinToolBar.holdResumeCall.Tag = "Hold";
                 }
                 else
                 {
                     // Resume the call
-                    sURL = string.Format("https://platform.ringcentral.com/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}/unhold", sessionID, partyID);
+                    sURL = string.Format(APIURL + "/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}/unhold", sessionID, partyID);
                     seldalinToolBar.holdResumeCall.Tag = "";
                 }
                 var content = new StringContent("{}", Encoding.UTF8, "application/json");
@@ -96,7 +96,7 @@ namespace Seldalin.CallManager
                 // Parties API: PATCH /telephony/sessions/{sessionId}/parties/{partyId}
                 // Body: {"muted":true|false}
                 // A 404 is accepted as well as a success status.
-                string sURL = string.Format("https://platform.ringcentral.com/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}", sessionID, partyID);
+                string sURL = string.Format(APIURL + "/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}", sessionID, partyID);
                 string body = muted ? "{\"muted\":true}" : "{\"muted\":false}";
                 // The token is set directly here instead of through RcRequest, and the request is
                 // disposed once the status has been read.
@@ -124,7 +124,7 @@ namespace Seldalin.CallManager
             List<ValueTuple<string, string>> result;
             try
             {
-                var respon = await sharedHttp.SendAsync(RcRequest(HttpMethod.Get, string.Format("https://platform.ringcentral.com/restapi/v1.0/account/~/telephony/sessions/{0}", sessionID)));
+                var respon = await sharedHttp.SendAsync(RcRequest(HttpMethod.Get, string.Format(APIURL + "/restapi/v1.0/account/~/telephony/sessions/{0}", sessionID)));
                 JObject jObject = JObject.Parse(await respon.Content.ReadAsStringAsync());
                 List<ValueTuple<string, string>> list = new List<ValueTuple<string, string>>();
                 if (jObject.Property("parties") != null && jObject["parties"].HasValues)
@@ -177,7 +177,7 @@ namespace Seldalin.CallManager
                 {
                     throw new Exception("No active call found.");
                 }
-                string url = string.Format("https://platform.ringcentral.com/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}/recordings", sessionID, partyID);
+                string url = string.Format(APIURL + "/restapi/v1.0/account/~/telephony/sessions/{0}/parties/{1}/recordings", sessionID, partyID);
                 var content = new StringContent("{}", Encoding.UTF8, "application/json");
                 var response = await sharedHttp.SendAsync(RcRequest(HttpMethod.Post, url, content));
                 // The body is read before the status check so the error message can include the

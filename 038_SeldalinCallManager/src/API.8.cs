@@ -29,7 +29,7 @@ namespace Seldalin.CallManager
             try
             {
                 // Try to get the download URL first
-                string downloadUrl = await GetRecordingDownloadUrl(recordingId);
+                string downloadUrl = await GetRecordingContentUri(recordingId);
                 if (string.IsNullOrEmpty(downloadUrl))
                     return "";
                 // Any HTTP status is written to disk as-is, since the status code is never checked
@@ -67,7 +67,7 @@ namespace Seldalin.CallManager
             }
             dateFrom = ClampBackfillStart(dateFrom, now);
 
-            List<JObject> records = await GetCallLogRecordsAsync(dateFrom, now);
+            List<JObject> records = await GetCallLogAsync(dateFrom, now);
             List<JObject> ordered = records.OrderBy(r => RingCentralTime((string)r["startTime"]) ?? DateTime.MinValue).ToList();
             // Only the earliest MaxBackfillPerRun records are imported this run; the sort above
             // puts them first so the saved checkpoint can resume after them. A record with no
@@ -97,7 +97,7 @@ namespace Seldalin.CallManager
                     string recordingId = RecordingIdFromRecord(record);
                     string direction = record["direction"]?.ToString();
                     string recordingUri = RecordingUriFromRecord(record);
-                    await FinalizeAutomaticHistoryAsync(record, history, sessionId, recordingId, direction, recordingUri);
+                    await AttachRingSenseIfAvailableAsync(record, history, sessionId, recordingId, direction, recordingUri);
                 }
                 catch (Exception ex)
                 {
@@ -133,7 +133,7 @@ namespace Seldalin.CallManager
         {
             string localPath = "";
             if (!string.IsNullOrWhiteSpace(recordingUri))
-                localPath = await DownloadRecordingFromUrl(recordingUri);
+                localPath = await DownloadRingCentralBinaryAsync(recordingUri);
             // The id-based download is tried only when the URI was missing or its download
             // returned nothing.
             if (string.IsNullOrWhiteSpace(localPath) && !string.IsNullOrWhiteSpace(recordingId))
@@ -156,7 +156,7 @@ namespace Seldalin.CallManager
             }
             dateFrom = ClampBackfillStart(dateFrom, now);
 
-            List<JObject> records = await GetSmsRecordsAsync(dateFrom, now);
+            List<JObject> records = await FetchSmsRecordsAsync(dateFrom, now);
             // Messages are sorted by creation time so the cap keeps the oldest and the checkpoint
             // below can resume after them.
             List<JObject> ordered = records.OrderBy(r => SmsCreationTime(r)).ToList();

@@ -10,13 +10,18 @@ using Newtonsoft.Json.Linq;
 
 namespace Seldalin.CallManager;
 
-internal sealed partial class API
+internal static partial class API
 {
     public enum AceAccess
     {
         Available,
         NoPermission,
-        NotLicensed
+        NotLicensed,
+        Unknown,
+        // The same answers as spelled by AceAccessAsync and getACEPermission.
+        NoPlan = NotLicensed,
+        Allowed = Available,
+        Denied = NoPermission
     }
 
     /// <summary>

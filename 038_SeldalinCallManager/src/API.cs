@@ -29,7 +29,7 @@ using static Microsoft.VisualBasic.ControlChars;
 namespace Seldalin.CallManager;
 
 [global::Microsoft.VisualBasic.CompilerServices.StandardModule]
-internal sealed partial class API
+internal static partial class API
 {
 	private const string ClientID = "YOUR_RINGCENTRAL_CLIENT_ID";
 
@@ -55,7 +55,7 @@ internal sealed partial class API
 
 	private const int FirstCallLogWait = 10000;
 
-	private const string GroqBaseUrl = "https://api.groq.com/openai/v1";
+	private static string GroqBaseUrl => MySettingsProperty.Settings.groqUrl;
 
 	private const string GroqTranscribeModel = "whisper-large-v3-turbo";
 
@@ -74,13 +74,13 @@ internal sealed partial class API
 
 	private static string scope = "ReadMessages CallControl ReadAccounts RingOut SMS ReadCallLog ReadCallRecording RingSense";
 
-	public static string APIURL = "https://platform.ringcentral.com";
+	public static string APIURL => MySettingsProperty.Settings.ringCentralUrl;
 
-	public static string redirectURI = "http://localhost:8080/";
+	public static string redirectURI => MySettingsProperty.Settings.redirectUri;
 
-	private static string authorizationEndpoint = "https://platform.ringcentral.com/restapi/oauth/authorize";
+	private static string authorizationEndpoint => APIURL + "/restapi/oauth/authorize";
 
-	private static string tokenEndpoint = "https://platform.ringcentral.com/restapi/oauth/token";
+	private static string tokenEndpoint => APIURL + "/restapi/oauth/token";
 
 	public static string sessionID = "";
 
@@ -459,7 +459,7 @@ internal sealed partial class API
 		int obj2 = jObject.GetValue("expires_in").ToObject<int>();
 		DateTime tokenExpirationTime = DateTime.Now.AddSeconds(obj2);
 		RestRequest getWorkOrderDetails = new RestRequest("/restapi/v1.0/account/~/extension/~", Method.GET);
-		RestClient getWorkOrderClient = new RestClient("https://platform.ringcentral.com");
+		RestClient getWorkOrderClient = new RestClient(APIURL);
 		getWorkOrderClient.AddDefaultHeader("Authorization", "Bearer " + TokenStore.AccessToken);
 		await GetAccountOwnerDetails(TokenStore.AccessToken, getWorkOrderClient.Execute(getWorkOrderDetails).Content);
 		// The tokens are saved only after the account details call, so a failure there is reported
@@ -1023,7 +1023,7 @@ internal sealed partial class API
 								deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
 							}
 							deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null) }, new object[1] { NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 						}
 						else
 						{
@@ -1033,7 +1033,7 @@ internal sealed partial class API
 								deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
 							}
 							deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null) }, new object[1] { NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 						}
 					}
 					else
@@ -1048,7 +1048,7 @@ internal sealed partial class API
 							deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
 						}
 						deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null) }, new object[1] { NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 					}
 				}
 				// This is the same mobile-but-not-numberless test as above. Anything else skips
@@ -1065,18 +1065,18 @@ internal sealed partial class API
 					if (!deviceDictionary.ContainsKey(deviceDictionary[lastUsedDeviceName]))
 					{
 						deviceDictionary[lastUsedDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null) }, new object[1] { NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 					}
 					else
 					{
 						deviceDictionary[lastUsedDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null) }, new object[1] { NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 					}
 				}
 				else
 				{
 					deviceDictionary.Add(lastUsedDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
-					NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null) }, new object[1] { NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+					NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 				}
 			}
 			// Without a last-used entry, nothing further is set up, including the default device
@@ -1117,7 +1117,7 @@ internal sealed partial class API
 		    else
 		    {
 			    deviceDictionary[thisComputerDeviceName] = "This Computer";
-			    NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[1] { thisComputerDeviceName }, new object[1] { "This Computer" }, null, null, OptimisticSet: false, RValueBase: true);
+			    NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { thisComputerDeviceName, "This Computer" }, null, null, OptimisticSet: false, RValueBase: true);
 			    MySettingsProperty.Settings.Save();
 		    }
 

@@ -1263,7 +1263,7 @@ namespace Seldalin.CallManager
             {
                 // The new state is passed, not a toggle, so the server is asked for the state the
                 // button now shows.
-                await API.muteCall(isMutedState);
+                await API.MuteCallAsync(isMutedState);
             }
             catch { }
         }
@@ -1293,7 +1293,7 @@ namespace Seldalin.CallManager
                 recordingAskedAt = DateTime.UtcNow;
                 UpdateRecordVisual();
                 List<(string label, string uri)> parties = await API.GetSessionParties(API.sessionID);
-                await API.StartRecording(TokenStore.AccessToken, API.sessionID, API.partyID);
+                await API.StartCallRecordingAsync(TokenStore.AccessToken, API.sessionID, API.partyID);
             }
             catch
             {

@@ -26,6 +26,9 @@ public class RingCentralRetryHandler : DelegatingHandler
 
     private static DateTime lastRateLimitNote = DateTime.MinValue;
 
+    /// <summary>The response to the last request a caller is waiting on (callers clear it before a request).</summary>
+    public static HttpResponseMessage LastResponse;
+
     public RingCentralRetryHandler()
         : base(new HttpClientHandler())
     {

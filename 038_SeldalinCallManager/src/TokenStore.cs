@@ -43,6 +43,30 @@ public sealed class TokenStore
     }
 
     /// <summary>
+    /// Seconds the access token has left, from the expiry time saved with it (0 when none is saved).
+    /// </summary>
+    public static int AccessTokenExpiresIn
+    {
+        get
+        {
+            DateTime expires;
+            if (!DateTime.TryParse(MySettingsProperty.Settings.TokenExpirationTime, out expires))
+            {
+                return 0;
+            }
+            return Math.Max(0, (int)(expires - DateTime.Now).TotalSeconds);
+        }
+    }
+
+    /// <summary>
+    /// Saves the tokens with the other settings.
+    /// </summary>
+    public static void Save()
+    {
+        MySettingsProperty.Settings.Save();
+    }
+
+    /// <summary>
     /// Rewrites any plain-text tokens through the setters so they are stored encrypted, then saves;
     /// already protected values are simply re-protected.
     /// </summary>

@@ -138,7 +138,7 @@ namespace Seldalin.CallManager
             // The access token is checked first, because the websocket token request is authorised
             // with it.
             API.EnsureAccessTokenIsValid();
-            string url = "https://platform.ringcentral.com/restapi/oauth/wstoken";
+            string url = API.APIURL + "/restapi/oauth/wstoken";
             using (HttpClient client = new HttpClient())
             {
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", TokenStore.AccessToken);
@@ -945,7 +945,7 @@ namespace Seldalin.CallManager
                                     {
                                         try
                                         {
-                                            await API.ProcessSessionIdAsync(sessionId, endedSessionId, historyDirection, historyNumber, historyOutcome);
+                                            await API.LogCallFromSessionAsync(sessionId, endedSessionId, historyDirection, historyNumber, historyOutcome);
                                         }
                                         catch (Exception ex6)
                                         {

@@ -108,11 +108,11 @@ namespace Seldalin.CallManager
             {
                 if (insideField)
                 {
-                    return Properties.Resources.phone_field;
+                    return My.Resources.Resources.phone_field;
                 }
                 else
                 {
-                    return (useDark) ? Properties.Resources.phone_black : Properties.Resources.phone_white;
+                    return (useDark) ? My.Resources.Resources.phone_black : My.Resources.Resources.phone_white;
                 }
             }
         }
@@ -123,11 +123,11 @@ namespace Seldalin.CallManager
             {
                 if (insideField)
                 {
-                    return Properties.Resources.phone_field_hover;
+                    return My.Resources.Resources.phone_field_hover;
                 }
                 else
                 {
-                    return Properties.Resources.phone_green;
+                    return My.Resources.Resources.phone_green;
                 }
             }
         }
@@ -148,10 +148,10 @@ namespace Seldalin.CallManager
             // Operators.CompareString with false is a binary, case-sensitive comparison, so only
             // the exact setting "Dark" selects the black image; any other value, including "dark",
             // selects white.
-            useDark = Operators.CompareString(Properties.Settings.Default.buttonTheme, "Dark", false) == 0;
+            useDark = Operators.CompareString(My.MySettings.Default.buttonTheme, "Dark", false) == 0;
             // The themed image shown here stays until UseFieldGlyphs runs or the first mouse leave
             // replaces it with IdleImage.
-            phonePicture.Image = (useDark) ? Properties.Resources.phone_black : Properties.Resources.phone_white;
+            phonePicture.Image = (useDark) ? My.Resources.Resources.phone_black : My.Resources.Resources.phone_white;
             // The Tag gates behaviour: a click dials only while Tag is "Black", and hover and
             // leave swap images unless Tag is "Red".
             phonePicture.Tag = "Black";

@@ -588,7 +588,7 @@ namespace Seldalin.CallManager
 
 		private async Task<string> CallAiAsync(string systemPrompt, string userText, int maxTokens)
 		{
-			string result = await API.GroqChatAsync(systemPrompt, userText, maxTokens);
+			string result = await API.GroqSummarizeAsync(systemPrompt, userText, maxTokens);
 			return result;
 		}
 

@@ -134,6 +134,7 @@ namespace Seldalin.CallManager {
 
         public void OnLoad(ActApplication actrunning) {
             actApp = actrunning;
+            Module1.actapp = actrunning;
             Current = this;
 
             actApp.CurrentViewChanged += delegate { viewchanged(); };
@@ -313,6 +314,14 @@ namespace Seldalin.CallManager {
                     mybar.Items.Add(settingsBtn);
                 }
 
+                // The texting entry of the Tools menu opens the mass-text window; RefreshTextMenuState enables it only
+                // while an access token is held.
+                Module1.textMessageMenuUrn = "act-ui://com.act/application/menu/tools/seldalin-text-message";
+                Act.UI.Core.CommandBarControl tools = actApp.Explorer.CommandBarCollection["Connected Menus"].ControlCollection["act-ui://com.act/application/menu/tools"];
+                if (!tools.ContainsSubItem(Module1.textMessageMenuUrn))
+                    tools.AddSubItem(new Act.UI.Core.CommandBarButton("Send Text Message...", "Send a text message to several contacts", delegate { new massTextWindow().Show(); }, Module1.textMessageMenuUrn));
+                Module1.RefreshTextMenuState();
+
             } catch (Exception ex) {
             }
             AddBar();
@@ -321,6 +330,10 @@ namespace Seldalin.CallManager {
 
         public void afterlogonfinalized() {
             UpdateBar();
+            // A user who signed in to RingCentral before gets the live call and text events again.
+            if ((TokenStore.AccessToken ?? "") != "") {
+                API.startTimers();
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
@@ -405,7 +418,7 @@ namespace Seldalin.CallManager {
         public async void recordingCall() {
             try {
                 await API.GetSessionParties(API.sessionID);
-                await API.StartRecording(TokenStore.AccessToken, API.sessionID, API.partyID);
+                await API.StartCallRecordingAsync(TokenStore.AccessToken, API.sessionID, API.partyID);
             } catch (Exception ex) {
 
             }

@@ -1,6 +1,7 @@
 // Example: plays the CRM desktop program's part for a plug-in. It creates the program's window, loads the plug-in
 // assembly named (OnLoad), logs on, loads the view named, prints the menu items, toolbar items and buttons the
-// plug-in added, clicks the one named and prints the dialogs that open (answering them), under Xvfb.
+// plug-in added (also the items of tool strips it put into a view, and its own controls), clicks the one named and
+// prints the dialogs that open (answering them), under Xvfb.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,14 +50,31 @@ static class PluginHost
         var buttons = Buttons(app).ToList();
         foreach (Button b in buttons)
             Console.WriteLine("button: " + b.Name + " on " + b.Parent.Name + " at " + b.Location.X + "," + b.Location.Y);
-        if (!added.Any() && !buttons.Any()) Console.WriteLine("the plug-in added no menu item, toolbar item or button");
+        // Tool strips a plug-in put into a view, and the plug-in's own controls (e.g. glyphs beside fields).
+        var stripItems = StripItems(app).ToList();
+        foreach (var item in stripItems)
+            Console.WriteLine("strip item: " + item.Key + (item.Value.Enabled ? "" : " (disabled)") + (item.Value.Visible || item.Value.OwnerItem != null ? "" : " (hidden)"));
+        var plugins = new HashSet<System.Reflection.Assembly>(app.Plugins.Select(p => p.GetType().Assembly));
+        var controls = Descendants(app).Where(c => plugins.Contains(c.GetType().Assembly) && !(c is ToolStrip)).ToList();
+        foreach (Control c in controls)
+            Console.WriteLine("control: " + c.Name + " (" + c.GetType().Name + ") on " + c.Parent.Name + " at " + c.Location.X + "," + c.Location.Y + (c.Visible ? "" : " (hidden)"));
+        if (!added.Any() && !buttons.Any() && !stripItems.Any() && !controls.Any()) Console.WriteLine("the plug-in added no menu item, toolbar item or button");
         if (args.Length > 5)
         {
             string name = args[5];
             CommandBarControl item = Items(app).Select(i => i.Value).FirstOrDefault(i => i.Command == name || i.Text == name);
             Button button = buttons.FirstOrDefault(b => b.Name == name || b.Text == name || b.Name.StartsWith(name));
-            if (item == null && button == null) { Console.WriteLine("nothing to click named " + name); failures++; }
-            else Step("click " + name, () => { Console.WriteLine("click " + name); if (item != null) item.PerformClick(); else button.PerformClick(); });
+            ToolStripItem stripItem = stripItems.Select(i => i.Value).FirstOrDefault(i => i.Name == name || i.Text == name);
+            Control control = controls.FirstOrDefault(c => c.Name == name);
+            if (item == null && button == null && stripItem == null && control == null) { Console.WriteLine("nothing to click named " + name); failures++; }
+            else Step("click " + name, () =>
+            {
+                Console.WriteLine("click " + name);
+                if (item != null) item.PerformClick();
+                else if (button != null) button.PerformClick();
+                else if (stripItem != null) stripItem.PerformClick();
+                else ClickAtCentre(control);
+            });
         }
         int wait = int.Parse(Environment.GetEnvironmentVariable("PLUGINHOST_WAIT") ?? "0");
         if (wait > 0)
@@ -103,6 +121,32 @@ static class PluginHost
     // The program's window holds no buttons of its own: every button in it was added by a plug-in.
     static IEnumerable<Button> Buttons(Control root) =>
         root.Controls.Cast<Control>().SelectMany(c => (c is Button ? new[] { (Button)c } : new Button[0]).Concat(Buttons(c)));
+
+    static IEnumerable<Control> Descendants(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+    // The items (and drop-down items) of the tool strips inside the views; the window's own menu and toolbar are the host's.
+    static IEnumerable<KeyValuePair<string, ToolStripItem>> StripItems(ActApplication app) =>
+        Descendants(app).OfType<ToolStrip>().Where(s => s.Parent != app)
+            .SelectMany(s => s.Items.Cast<ToolStripItem>().SelectMany(i => WithDropDown(s.Name, i)));
+
+    static IEnumerable<KeyValuePair<string, ToolStripItem>> WithDropDown(string path, ToolStripItem item)
+    {
+        path += " > " + item.Text;
+        yield return new KeyValuePair<string, ToolStripItem>(path, item);
+        if (item is ToolStripDropDownItem)
+            foreach (ToolStripItem sub in ((ToolStripDropDownItem)item).DropDownItems)
+                foreach (var i in WithDropDown(path, sub)) yield return i;
+    }
+
+    // A mouse click lands on the innermost child under the control's centre.
+    static void ClickAtCentre(Control control)
+    {
+        Control hit = control;
+        var at = new System.Drawing.Point(control.Width / 2, control.Height / 2);
+        for (Control child; (child = hit.Controls.Cast<Control>().FirstOrDefault(c => c.Bounds.Contains(at))) != null; hit = child)
+            at.Offset(-child.Left, -child.Top);
+        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(hit, new object[] { EventArgs.Empty });
+    }
 
     // Prints each dialog the plug-in shows (a message box with its text) and closes it with the answer.
     static Timer AnswerDialogs(Form main, DialogResult answer)

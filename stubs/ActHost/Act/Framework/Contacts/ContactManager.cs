@@ -27,6 +27,10 @@ namespace Act.Framework.Contacts
 
         public ContactList GetContactsByID(SortCriteria[] sortCriteria, params Guid[] ids) => List(ids, sortCriteria);
 
+        /// <summary>The ids of the contacts one of whose e-mail fields holds the address (without case).</summary>
+        public Guid[] GetContactsByEmailAddress(string emailAddress) => Framework.Lookups.LookupContactsReplace(new[] { new Lookups.Criteria(Lookups.LogicalOperator.None, 0, 0,
+            new Lookups.CriteriaColumn(TableName, Lookups.LookupManager.AnyAddress), Lookups.OperatorEnum.Equal, emailAddress) }, true, true).Ids;
+
         /// <summary>The users' own contact records.</summary>
         public ContactList GetContactsUsers(SortCriteria[] sortCriteria) => List(Store.Users.Select(u => u.ContactID).Where(id => id != Guid.Empty).ToArray(), sortCriteria);
 

@@ -37,6 +37,11 @@ namespace Act.Framework.Histories
             return h;
         }
 
+        /// <summary>A history for the contacts and groups (either may be null), saved at once.</summary>
+        public History CreateHistory(ContactList contacts, GroupList groups, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
+            string regarding, string details) =>
+            CreateHistory(contacts, groups, (CompanyList)null, activityId, type, isPrivate, start, end, regarding, details, null);
+
         public History CreateHistory(Group group, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end,
             string regarding, string details, Attachment attachment, Guid userId)
         {

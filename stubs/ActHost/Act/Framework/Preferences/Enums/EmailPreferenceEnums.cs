@@ -21,7 +21,10 @@ namespace Act.Framework.Preferences.Enums
         From,
         FromTo,
         FromCC,
-        AllContacts
+        AllContacts,
+        RecipientsOnly,
+        SenderAndRecipients,
+        Unspecified
     }
 
     public enum OutlookInvitationAlarmsType
