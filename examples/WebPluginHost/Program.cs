@@ -19,11 +19,11 @@ static class WebPluginHost
             return 1;
         }
         if (args.Length > 4)
-            Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = new CultureInfo(args[4]);
+            Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = Culture(args[4]);
         var session = new ACTSessionManager();
         session.Framework.LogOn(args[1], args[2], args[3]);
         Console.WriteLine("Logged on as " + session.Framework.CurrentUser.UserLogOn);
-        foreach (var type in Assembly.LoadFrom(args[0]).GetExportedTypes().Where(t => typeof(IWebPlugin).IsAssignableFrom(t) && !t.IsAbstract))
+        foreach (var type in Assembly.LoadFrom(args[0]).GetTypes().Where(t => typeof(IWebPlugin).IsAssignableFrom(t) && !t.IsAbstract))
         {
             Console.WriteLine("Init " + type.FullName);
             try { ((IWebPlugin)Activator.CreateInstance(type)).Init(session); }
@@ -35,6 +35,23 @@ static class WebPluginHost
             foreach (var tab in session.LayoutTabs.GetTabs(layout))
                 Console.WriteLine("Tab on " + layout + ": " + tab.Key + " -> " + tab.Value);
         return 0;
+    }
+
+    // Windows makes a culture for any well-formed name (e.g. "dk"); Mono knows only its own list, so a name it does not
+    // know becomes the invariant culture under that name.
+    static CultureInfo Culture(string name)
+    {
+        try { return new CultureInfo(name); }
+        catch (CultureNotFoundException) { return new NamedCulture(name); }
+    }
+
+    sealed class NamedCulture : CultureInfo
+    {
+        private readonly string name;
+        public NamedCulture(string name) : base("") { this.name = name; }
+        public override string Name => name;
+        public override string TwoLetterISOLanguageName => name.Split('-')[0];
+        public override CultureInfo Parent => InvariantCulture;
     }
 
     static void Print(WebMenuItemCollection items, string indent)

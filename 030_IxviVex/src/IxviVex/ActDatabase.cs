@@ -29,7 +29,7 @@ namespace IxviVex
             {
                 // This stores the assembly that called the constructor, not the version of this
                 // one.
-                Version = Assembly.GetCallingAssembly();	//Record the caller (CheckPoint or Tools)
+                Version = new Assembly(System.Reflection.Assembly.GetCallingAssembly());	//Record the caller (CheckPoint or Tools)
                 this.actfwk = actFwk;
 
                 // Reading the schema version makes the constructor fail at once if the database is

@@ -18,7 +18,7 @@ using Act.Framework.SupplementalFiles;
 using Act.Shared.Collections;
 using Act.Shared;
 
-using Reflection = IxviVex.Dynamic.Reflection;
+using Reflection = IxviVex.Reflection;
 
 using Act.Web.Framework.DataEntry;
 using Act.Shared.Extensions;
@@ -76,6 +76,16 @@ namespace IxviVex
             else
                 Reflection.invokeMethod(actfwk, "LogOn", new Object[] { _Username, _Password, "", _DatabaseHost, _DatabaseName, true, true, true, true, true, (LogonTrack)2 });
 
+            initialiseMembers();
+        }
+
+        /// <summary>
+        /// Wraps a framework that is already logged on (a web page's session framework).
+        /// </summary>
+        public ActLibrary(ActFramework _ActFramework)
+        {
+            instance = this;
+            actfwk = _ActFramework;
             initialiseMembers();
         }
 
@@ -142,8 +152,7 @@ namespace IxviVex
         {
             get
             {
-                clsRegistry Reg = new clsRegistry();
-                string ret = Reg.GetStringValue(Microsoft.Win32.Registry.LocalMachine, @"Software\Actด\Actด Today", "WorkDir");
+                string ret = WOW64.RegGetValue(WOW64.RegHive.HKEY_LOCAL_MACHINE, WOW64.RegView.Default, @"Software\Actด\Actด Today", "WorkDir") as string;
                 if (string.IsNullOrWhiteSpace(ret))
                     ret = "INSTALL_PATH";
 

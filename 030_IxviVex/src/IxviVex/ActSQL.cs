@@ -15,7 +15,7 @@ namespace IxviVex
     /// <summary>
     ///     This class provides a collection of methods that facilitates executing SQL statements.
     /// </summary>
-    internal class ActSQL
+    public class ActSQL
     {
         #region Members
 

@@ -28,6 +28,18 @@ namespace IxviVex
         private System.Reflection.Assembly myAssembly;
 
         /// <summary>
+        /// Describes the given component; null describes this library.
+        /// </summary>
+        public Assembly(System.Reflection.Assembly assembly)
+        {
+            this.myAssembly = assembly ?? System.Reflection.Assembly.GetExecutingAssembly();
+            this.Name = this.getAssemblyName(this.myAssembly);
+            this.Id = this.getAssemblyGuid(this.myAssembly);
+            this.Version = this.getFileVersion(this.myAssembly);
+            this.SeparateVersion();
+        }
+
+        /// <summary>
         /// Gives the full file path of the component that holds this code, not the path of
         /// whichever component calls it.
         /// </summary>

@@ -36,6 +36,11 @@ namespace IxviVex
 
         private List<string> TrueValues;
 
+        public MutableEntities(ActLibrary actlibrary, RecordType type) : this(actlibrary)
+        {
+            recordType = type;
+        }
+
         public MutableEntities(ActLibrary actlibrary)
         {
             ac = actlibrary;

@@ -24,6 +24,10 @@ namespace IxviVex
     /// </summary>
     public class Opportunities : MutableEntities
     {
+        public Opportunities(ActLibrary actLibrary) : base(actLibrary, RecordType.Opportunity)
+        {
+        }
+
         /// <summary>
         /// Calculates the total discount amount of an opportunity's products.
         /// </summary>

@@ -39,6 +39,11 @@ namespace IxviVex
 		}
 		readonly private ActLibrary ha;
 
+		public Relationships(ActLibrary _ActLibrary)
+		{
+			ha = _ActLibrary;
+		}
+
 		public Association[] getRelatedContacts(Contact _Contact)
 		{
 			AssociationManager t_AssociationsManager = al.actfwk.Associations.GetAssociationManager(_Contact, _Contact);

@@ -11,6 +11,12 @@ namespace IxviVex
         private ActLibrary ac;
         private ActFramework actfwk;
 
+        public Teams(ActLibrary _ActLibrary)
+        {
+            ac = _ActLibrary;
+            actfwk = ac.actfwk;
+        }
+
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Team getTeam(string teamName)
         {

@@ -21,6 +21,11 @@ namespace IxviVex
 	{
 		ActLibrary ac;
 
+		public TextMerge(ActLibrary _ActLibrary)
+		{
+			ac = _ActLibrary;
+		}
+
 		public char FieldSeparator { get; set; }
 
 		public char OpenBracket { get; set; }

@@ -14,6 +14,12 @@ namespace IxviVex
         private ActLibrary ac;
         private ActFramework actfwk;
 
+        public Users(ActLibrary _ActLibrary)
+        {
+            ac = _ActLibrary;
+            actfwk = ac.actfwk;
+        }
+
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Contact GetMyRecord(User user = null)
         {

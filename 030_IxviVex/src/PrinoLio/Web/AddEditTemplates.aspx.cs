@@ -64,7 +64,7 @@ namespace PrinoLio.Web
 			string databaseTemplatePath = Path.GetDirectoryName( ACTSessionManager.Framework.ActDatabase.DatabasePath );
 			templatePath = ACTSessionManager.Framework.CurrentDatabase;
 
-			templatePath = databaseTemplatePath + @"Resources\" + templatePath + @"\Templates\";
+			templatePath = databaseTemplatePath + @"\" + templatePath + @"\Templates\";
 		}
 		catch( Exception ex )
 		{

@@ -23,7 +23,7 @@ using Act.Shared.Collections;
 using Act.Web.Framework.Core;
 
 using Act.Framework.Preferences;
-using static PrinoLio.PrinoLio;
+using static PrinoLio.Web.PrinoLio;
 
 namespace PrinoLio.Web
 {

@@ -59,6 +59,14 @@ namespace PrinoLio.Web
             actfwk = actFramework;
         }
 
+        /// <summary>
+        /// For a web page: the session's framework, and its time zones for the times histories are recorded at.
+        /// </summary>
+        public PrinoLio(ACTSessionManager session) : this(session.Framework)
+        {
+            actTzManager = session.CalendarInfo.TZManager;
+        }
+
         #endregion
         #region plugin
         /// <summary>
@@ -1349,7 +1357,7 @@ namespace PrinoLio.Web
 
             // A missing folder yields an empty array rather than an exception.
             if (Directory.Exists(templatesFolder) == true)
-                return Directory.GetFiles(templatesFolder, "*.cshtml");
+                return Directory.GetFiles(templatesFolder, "*.xml");
             else
                 return new string[0];
 

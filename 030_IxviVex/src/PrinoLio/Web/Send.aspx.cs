@@ -368,7 +368,7 @@ namespace PrinoLio.Web
             var prinoLio = new PrinoLio(ACTSessionManager.Framework);
             var loc = prinoLio.GetMySMSRegion();
 
-            Session["edc"] = loc;
+            Session["MySMSRegion"] = loc;
             myAccount = PrinoLio.LoadPreferences(ACTSessionManager.Framework.WebAPI.WebAPIURL,
                 ACTSessionManager.Framework.CurrentDatabase,
                 ACTSessionManager.Framework.CurrentUser.UserLogOn,

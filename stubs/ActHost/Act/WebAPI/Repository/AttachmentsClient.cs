@@ -1,5 +1,6 @@
 // Stand-in for the CRM web API client library's attachment client: the uploaded file is kept in the database's workgroup
 // folder as the history's attachment.
+using System;
 using System.IO;
 using System.Net;
 using System.Threading;
@@ -25,7 +26,7 @@ namespace Act.WebAPI.Repository
             ActFramework fw = WebApiServer.Of(configuration);
             FwHistory history = fw.Histories.FetchOne<FwHistory>(WebApiServer.Id(historyId));
             if (history == null) return Task.FromResult(new ApiResponse(HttpStatusCode.NotFound));
-            string upload = Path.Combine(Path.GetTempPath(), Path.GetFileName(file.FileName));
+            string upload = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName));
             using (FileStream copy = File.Create(upload)) file.Data.CopyTo(copy);
             history.Attachment = fw.SupplementalFileManager.CreateAttachment(AttachmentMate.History, upload, Path.GetFileName(file.FileName), false);
             history.Update();
