@@ -39,6 +39,7 @@ namespace Act.Outlook.Addin.Shared
         private Microsoft.Office.Interop.Outlook.Application application;
         private IRibbonUI ribbon;
         private bool upToDate = true;
+        private int selectedEmailsLeft = -1;
 
         public Connect(IServiceProvider serviceProvider, string progId, bool recordThroughWebService)
         {
@@ -195,9 +196,19 @@ namespace Act.Outlook.Addin.Shared
             var storage = new ApplicationStorage(Logger);
             bool createContacts;
             bool.TryParse(storage.GetValue(ApplicationStorage.AttachCreateContacts), out createContacts);
-            foreach (MailItem mail in SelectedMails())
+            List<MailItem> mails = SelectedMails();
+            try
             {
-                AddItemToQueue(mail, OutlookHistoryType.QuickAttach, null, false, AttachFormat, Handler.DefaultDatabase, true, true, createContacts);
+                for (int i = 0; i < mails.Count; i++)
+                {
+                    // How many selected e-mails follow this one (0: the last), so a flavour that records them can sum them up.
+                    selectedEmailsLeft = mails.Count - 1 - i;
+                    AddItemToQueue(mails[i], OutlookHistoryType.QuickAttach, null, false, AttachFormat, Handler.DefaultDatabase, true, true, createContacts);
+                }
+            }
+            finally
+            {
+                selectedEmailsLeft = -1;
             }
         }
 
@@ -318,7 +329,8 @@ namespace Act.Outlook.Addin.Shared
                 args.HistoryBag["ExcludeMyRecordAA"] = history.ExcludeMyRecord_AutoAttach;
                 args.HistoryBag["ExcludeMyRecordQA"] = history.ExcludeMyRecord_QuickAttach;
                 args.HistoryBag["CreateMissingContacts"] = createMissingContacts;
-                args.HistoryBag["QuickAttach"] = bIsQuickAttach ? (object)(int)history.QuickAttachContactType : null;
+                args.HistoryBag["QuickAttach"] = bIsQuickAttach ? (object)(int)AttachContactType(storage) : null;
+                args.HistoryBag["SelectedEmailCount"] = selectedEmailsLeft;
                 args.HistoryBag["DisplayDate"] = Date(mailItem);
                 args.HistoryBag["EndDate"] = Date(mailItem);
                 args.HistoryBag["Sender"] = sender.EmailAddress;
@@ -350,6 +362,14 @@ namespace Act.Outlook.Addin.Shared
             }
         }
 
+        /// <summary>The attach options' contact choice (the sender unless chosen otherwise).</summary>
+        private static EmailHistoryContactType AttachContactType(ApplicationStorage storage)
+        {
+            EmailHistoryContactType type;
+            Enum.TryParse(storage.GetValue(ApplicationStorage.AttachContactType), out type);
+            return type;
+        }
+
         /// <summary>The addresses a quick attach records to, from the attach options' contact choice (the sender unless chosen otherwise).</summary>
         private static QuickAttachContactType QuickAttachType(string option)
         {
@@ -359,7 +379,9 @@ namespace Act.Outlook.Addin.Shared
             {
                 case EmailHistoryContactType.FromTo: return QuickAttachContactType.ToAndSender;
                 case EmailHistoryContactType.FromCC: return QuickAttachContactType.CcAndSender;
-                case EmailHistoryContactType.AllContacts: return QuickAttachContactType.ToAndCcAndSender;
+                case EmailHistoryContactType.AllContacts:
+                case EmailHistoryContactType.SenderAndRecipients:
+                case EmailHistoryContactType.RecipientsOnly: return QuickAttachContactType.ToAndCcAndSender;
                 default: return QuickAttachContactType.SenderOnly;
             }
         }

@@ -668,8 +668,8 @@ namespace Act.Office.Outlook.Addin
         private string Decrypt(string hexString2Decrypt)
         {
             Shared.AppTraceLogger.LogMessage("Decrypt");
-            Act.Security.Cryptography.Security security;
-            DebugHelper.InitDebugSession(out security);
+            Act.Security.Cryptography.Security security = null;
+            DebugHelper.InitDebugSession(ref security);
             // The call below is the essential portion of this solution.  It is the simple call to decrypt the encrypted hex string password
             return security.Decrypt(hexString2Decrypt);
         }

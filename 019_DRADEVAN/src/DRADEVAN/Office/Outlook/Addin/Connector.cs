@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Act.Outlook.Service.Interfaces;
+using DalviDorDRADEVAN = DalviDorAPFW;
 
 namespace DRADEVAN.Office.Outlook.Addin
 {
