@@ -41,13 +41,15 @@ namespace Act.Outlook.API
         public enum SyncRequestType
         {
             Outlook = 0,
-            Google = 1
+            Google = 1,
+            Manual = 2
         }
 
         public enum ServiceProviderType
         {
             Windows = 0,
-            Web = 1
+            Web = 1,
+            ActOutlookQUAREVAN = 2
         }
 
         private readonly bool _syncIsAvailable;

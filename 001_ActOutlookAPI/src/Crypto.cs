@@ -4,6 +4,8 @@ using System.Dynamic;
 
 namespace Act.Outlook.API
 {
+    using Security = Act.Security.Cryptography.Security;
+
     static class Crypto
     {
         internal static string Decrypt(string inPassword)

@@ -13,7 +13,7 @@ namespace DalviDor
 {
     public partial class ActMailComposeRibbon : RibbonBase
     {
-        private IActPreferencesService _prefService;
+        private IPreferenceService _prefService;
         private HistoryRecordingLookup _options;
 
         private void ActMailComposeRibbon_Load(object sender, RibbonUIEventArgs e)

@@ -913,7 +913,7 @@ namespace DalviDor
                         changedPreferences.Add(new SystemPreference(
                             preferences.InitialOutlookSetupKey,
                             DateTime.Now.ToString().ToUpper()));
-                        await primaryServer.Preferences.SavePreferenceChanges(changedPreferences);
+                        await primaryServer.Preferences.SetPreferences(changedPreferences);
                     });
                 }
             }

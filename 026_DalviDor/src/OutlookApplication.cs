@@ -1038,7 +1038,7 @@ namespace DalviDor
                 // this mail uses the value from before the reset.
                 prefSvc.SetRecordingOptions();
 
-                if (!prefs.AllowUserToUserHistory)
+                if (!prefs.AllowUserToUserHistoryAttachments)
                 {
                     // Contacts that are users are dropped unless user-to-user history is allowed.
                     contactsFromEmail.RemoveAll(c => c.IsUser.GetValueOrDefault());
@@ -1166,7 +1166,7 @@ namespace DalviDor
                 }
 
                 // Do not show user to user activities in Editing
-                if (!prefs.AllowUserToUserHistory)
+                if (!prefs.AllowUserToUserHistoryAttachments)
                 {
                     // Same user-to-user filter as for sent mail.
                     contactMatches.RemoveAll(c => c.IsUser.GetValueOrDefault());

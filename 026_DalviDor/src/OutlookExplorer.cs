@@ -46,6 +46,31 @@ namespace DalviDor
         public event EventHandler<InvalidateEventArgs> InvalidateControl;
 
         /// <summary>
+        /// Wraps an explorer window and follows its events until it closes.
+        /// </summary>
+        public OutlookExplorer(Microsoft.Office.Interop.Outlook.Explorer explorer)
+        {
+            _log = Act.Outlook.API.ServiceContainer.Current.Get<ILogSupport>();
+            m_Explorer = explorer;
+            m_Explorer.FolderSwitch += OutlookExplorer_FolderSwitch;
+            m_Explorer.SelectionChange += OutlookExplorer_SelectionChange;
+            ((ExplorerEvents_10_Event)m_Explorer).Close += OutlookExplorer_Close;
+            InvalidateControl += OutlookExplorer_InvalidateControl;
+        }
+
+        /// <summary>
+        /// Stops following the window and tells the owner it closed.
+        /// </summary>
+        private void OutlookExplorer_Close()
+        {
+            m_Explorer.FolderSwitch -= OutlookExplorer_FolderSwitch;
+            m_Explorer.SelectionChange -= OutlookExplorer_SelectionChange;
+            ((ExplorerEvents_10_Event)m_Explorer).Close -= OutlookExplorer_Close;
+            InvalidateControl -= OutlookExplorer_InvalidateControl;
+            Close?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// Folder Switch event for the current Outlook folder.
         /// </summary>
         private void OutlookExplorer_FolderSwitch()

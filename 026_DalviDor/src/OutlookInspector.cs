@@ -47,6 +47,31 @@ namespace DalviDor
         public event EventHandler<InvalidateEventArgs> InvalidateControl;
 
         /// <summary>
+        /// Wraps an item window (its mail, appointment or contact) and follows it until it closes.
+        /// </summary>
+        public OutlookInspector(Microsoft.Office.Interop.Outlook.Inspector inspector)
+        {
+            _log = Act.Outlook.API.ServiceContainer.Current.Get<ILogSupport>();
+            m_Inspector = inspector;
+            object item = inspector.CurrentItem;
+            m_Mail = item as MailItem;
+            m_Appointment = item as AppointmentItem;
+            m_Contact = item as ContactItem;
+            ((InspectorEvents_10_Event)m_Inspector).Close += OutlookInspector_Close;
+            InvalidateControl += OutlookInspector_InvalidateControl;
+        }
+
+        /// <summary>
+        /// Stops following the window and tells the owner it closed.
+        /// </summary>
+        private void OutlookInspector_Close()
+        {
+            ((InspectorEvents_10_Event)m_Inspector).Close -= OutlookInspector_Close;
+            InvalidateControl -= OutlookInspector_InvalidateControl;
+            Close?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// The sender must be an OutlookInspector; a bad cast throws and is only logged.
         /// </summary>
         private void OutlookInspector_InvalidateControl(object sender, InvalidateEventArgs e)

@@ -82,8 +82,8 @@ namespace OutlookHost
             Type[] types;
             try { types = assembly.GetTypes(); }
             catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-            Type vsto = types.FirstOrDefault(t => typeof(OutlookAddInBase).IsAssignableFrom(t) && !t.IsAbstract);
-            Type com = types.FirstOrDefault(t => typeof(IDTExtensibility2).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface);
+            Type vsto = types.FirstOrDefault(t => Is(typeof(OutlookAddInBase), t) && !t.IsAbstract);
+            Type com = types.FirstOrDefault(t => Is(typeof(IDTExtensibility2), t) && !t.IsAbstract && !t.IsInterface);
             if (vsto == null && com == null)
             {
                 Console.WriteLine("no add-in class (IDTExtensibility2 or OutlookAddInBase) in " + args[0]);
@@ -237,6 +237,13 @@ namespace OutlookHost
         private static object Callback(string name, params object[] args)
         {
             return ribbon.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public).Invoke(ribbon, args);
+        }
+
+        // A type whose fields name an assembly the runtime lacks (WPF on Mono) does not load: it is no add-in class.
+        private static bool Is(Type kind, Type t)
+        {
+            try { return kind.IsAssignableFrom(t); }
+            catch (TypeLoadException) { return false; }
         }
 
         private static string Id(XElement e) => (string)e.Attribute("id") ?? (string)e.Attribute("idMso");

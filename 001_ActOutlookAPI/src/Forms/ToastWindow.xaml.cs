@@ -15,7 +15,7 @@ namespace Act.Outlook.API.Forms
     /// </summary>
     public partial class ToastWindow : Window, INotifyPropertyChanged
     {
-        private Forms.Timer timer;
+        private System.Windows.Forms.Timer timer;
         private string _header;
         private string _message;
 
@@ -57,7 +57,7 @@ namespace Act.Outlook.API.Forms
             Header = title;
             // A Windows Forms timer raises Tick on the creating thread, so Tick can call Close
             // directly. 5000 ms gives the five-second lifetime.
-            timer = new Forms.Timer() { Interval = 5000 };
+            timer = new System.Windows.Forms.Timer() { Interval = 5000 };
             timer.Tick += Timer_Tick;
         }
 
@@ -69,7 +69,7 @@ namespace Act.Outlook.API.Forms
 
             //get current screen
             var windowInteropHelper = new WindowInteropHelper(this);
-            var screen = Forms.Screen.FromHandle(windowInteropHelper.Handle);
+            var screen = System.Windows.Forms.Screen.FromHandle(windowInteropHelper.Handle);
 
             //get dpi settings
             var presentationSource = PresentationSource.FromVisual(this);
@@ -107,10 +107,10 @@ namespace Act.Outlook.API.Forms
             Close();
         }
 
-        private Forms.Screen GetPrimaryScreen()
+        private System.Windows.Forms.Screen GetPrimaryScreen()
         {
-            Forms.Screen[] screens = Forms.Screen.AllScreens;
-            foreach (Forms.Screen screen in screens)
+            System.Windows.Forms.Screen[] screens = System.Windows.Forms.Screen.AllScreens;
+            foreach (System.Windows.Forms.Screen screen in screens)
             {
                 if (screen.Primary)
                 {

@@ -59,7 +59,7 @@ namespace Act.Outlook.API.Services
         /// <param name="isPrivate">If the history is private</param>
         /// <param name="isAutoAttach">If from auto attach</param>
         /// <returns>History Id added or string empty</returns>
-        Task<string> AddContactHistory(EmailOrigination origination, IEnumerable<EmbeddedContact> contacts, MailItemData mailItemData, HistoryEmailRecordingOption historyEmailRecordingOption, bool allowEmailAttachments, bool isPrivate, bool isAutoAttach);
+        Task<string> AddContactHistory(EmailOrigination origination, IEnumerable<EmbeddedContact> contacts, MailItemData mailItemData, HistoryEmailRecordingOption historyEmailRecordingOption, bool allowEmailAttachments, bool isPrivate, bool isAutoAttach = false);
 
         /// <summary>
         /// Adds history to the ACT database from a <see cref="MailItemData"/> object and <see cref="HistoryEmailRecordingOption"/> instruction
@@ -72,7 +72,7 @@ namespace Act.Outlook.API.Services
         /// <param name="isPrivate">True when the email history should create private history</param>
         /// <param name="isAutoAttach">True when history auto attach is in effect</param>
         /// <returns>The ID of the new history record</returns>
-        Task<string> AddHistory(EmailOrigination emailOriginator, IEnumerable<Contact> contacts, MailItemData mailItemData, HistoryEmailRecordingOption historyEmailRecordingOption, bool allowEmailAttachments, bool isPrivate, bool isAutoAttach);
+        Task<string> AddHistory(EmailOrigination emailOriginator, IEnumerable<Contact> contacts, MailItemData mailItemData, HistoryEmailRecordingOption historyEmailRecordingOption, bool allowEmailAttachments, bool isPrivate, bool isAutoAttach = false);
 
         /// <summary>
         /// Adds a history record and optionally links it to the a contact record

@@ -56,7 +56,7 @@ namespace Act.Outlook.API.Services
         /// <param name="emailAddress">email address to lookup</param>
         /// <param name="additionalSearchFields">Additional Per database search fields</param>
         /// <returns>a <c>Contact</c> entity or <c>null</c>, if one or more contacts match the email address provided</returns>
-        Task<List<Contact>> GetContactFromEmail(string emailAddress, List<string> additionalSearchFields);
+        Task<List<Contact>> GetContactFromEmail(string emailAddress, List<string> additionalSearchFields = null);
 
         /// <summary>
         /// Returns a list of contacts that match any of the provided emails

@@ -24,7 +24,12 @@ namespace Act.Outlook.API.Services
         /// <summary>
         /// A informational notification
         /// </summary>
-        Info
+        Info,
+
+        /// <summary>
+        /// A informational notification (the name the add-in uses)
+        /// </summary>
+        Information = Info
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ namespace DalviDor.Commands
             var primaryServer = ServiceContainer.Current.Get<IActDatabaseService>().PrimaryDatabase;
             Preferences preferenceDialog = new Preferences();
             // Preferences are invalidated before the dialog is shown.
-            await primaryServer.Preferences.Invalidate();
+            await primaryServer.Preferences.LoadPreferences();
             log.LogDebug("ChangePreferences_Click * Dialog created");
             try
             {
@@ -90,7 +90,7 @@ namespace DalviDor.Commands
                     {
                         IPreferenceService preferenceService = primaryServer.Preferences;
                         Dictionary<string, SystemPreferenceList> changeSummary =
-                            await preferenceService.SavePreferenceChanges(preferenceDialog.ChangedPreferences);
+                            await preferenceService.SetPreferences(preferenceDialog.ChangedPreferences);
                         // Categories are listed in the order Edited, Added, Failed. A category
                         // missing from the summary adds no line.
                         GetSummaryMessage("EDITED", "Edited:", changeSummary, changeSummaryMessages);

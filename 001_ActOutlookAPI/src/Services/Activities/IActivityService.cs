@@ -14,6 +14,17 @@ namespace Act.Outlook.API.Services.Activities
         /// Received by ACT user
         /// </summary>
         Recieved,
+
+        /// <summary>
+        /// Sent by ACT user (the name the ribbon uses)
+        /// </summary>
+        Send = Sent,
+
+        /// <summary>
+        /// Received by ACT user (the names the ribbon and the automatic history use)
+        /// </summary>
+        Receive = Recieved,
+        Received = Recieved,
     }
 
     /// <summary>
@@ -45,6 +56,11 @@ namespace Act.Outlook.API.Services.Activities
         /// All
         /// </summary>
         All,
+
+        /// <summary>
+        /// Every address of the mail, for matching contacts (the name Attach to Contacts uses)
+        /// </summary>
+        MatchingContacts = All,
     }
 
     /// <summary>
@@ -97,5 +113,10 @@ namespace Act.Outlook.API.Services.Activities
         /// Edit and Create; Show user input dialog for editing and saving
         /// </summary>
         EditAndCreate,
+
+        /// <summary>
+        /// Edit and Create (the name the appointment handler uses)
+        /// </summary>
+        Edit = EditAndCreate,
     }
 }

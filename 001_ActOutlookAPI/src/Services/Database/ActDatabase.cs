@@ -148,11 +148,11 @@ namespace Act.Outlook.API.Services.Database
                     this.Api.Connected = false;
                     // Invoke blocks until the UI thread has shown the notification, so this must
                     // not run on a thread the dispatcher is waiting on.
-                    dispatcher.Invoke(
+                    dispatcher.Invoke(DispatcherPriority.Send, new Action(
                         () =>
                         {
                             ServiceContainer.Notifications.ShowUnableToConnectNotification();
-                        });
+                        }));
                     break;
                 // PaymentRequired falls into the default branch on purpose; it and any other
                 // status of 400 or more mark the connection down and warn the user, while codes
@@ -174,11 +174,11 @@ namespace Act.Outlook.API.Services.Database
                     if (code >= 400)
                     {
                         this.Api.Connected = false;
-                        dispatcher.Invoke(
+                        dispatcher.Invoke(DispatcherPriority.Send, new Action(
                             () =>
                             {
                                 ServiceContainer.Notifications.ShowUnableToConnectNotification();
-                            });
+                            }));
                     }
 
                     break;
@@ -214,13 +214,13 @@ namespace Act.Outlook.API.Services.Database
             {
                 // Launching the external tool is marshalled to the UI thread and any failure, such
                 // as a missing install path or executable, is logged rather than thrown.
-                dispatcher.Invoke(
+                dispatcher.Invoke(DispatcherPriority.Send, new Action(
                     () =>
                     {
                         var actFolder = AddinQUAREVANHelper.GetActInstallPath(AddinQUAREVANHelper.ServiceProviderType.Windows);
                         var filepath = System.IO.Path.Combine(actFolder, "Act!.integration.exe");
                         System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo { FileName = filepath, Arguments = "relog" });
-                    });
+                    }));
             }
             catch (Exception ex)
             {

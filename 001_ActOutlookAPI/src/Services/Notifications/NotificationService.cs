@@ -18,6 +18,14 @@ namespace Act.Outlook.API.Services.Notifications
             notification.ShowNotifications();
         }
 
+        /// <summary>
+        /// The toast docks to the bottom right of the screen and has one look, whatever corner and type are asked for.
+        /// </summary>
+        public void ShowNotification(string title, string message, Corner corner, ToastType type)
+        {
+            ShowNotification(title, message);
+        }
+
         private void WindowClosed(object sender, System.EventArgs e)
         {
             var window = sender as ToastWindow;

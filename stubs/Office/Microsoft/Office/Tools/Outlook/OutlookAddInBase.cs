@@ -66,9 +66,19 @@ namespace Microsoft.Office.Tools.Outlook
         // Every designer ribbon in the add-in's assembly.
         protected virtual IRibbonExtension[] CreateRibbonObjects()
         {
-            return GetType().Assembly.GetTypes()
-                .Where(t => typeof(RibbonBase).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+            Type[] types;
+            try { types = GetType().Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            return types
+                .Where(t => IsRibbon(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                 .Select(t => (IRibbonExtension)Activator.CreateInstance(t)).ToArray();
+        }
+
+        // A type whose fields name an assembly the runtime lacks (WPF on Mono) does not load: it is no ribbon.
+        private static bool IsRibbon(Type t)
+        {
+            try { return typeof(RibbonBase).IsAssignableFrom(t); }
+            catch (TypeLoadException) { return false; }
         }
 
         protected virtual IRibbonExtensibility CreateRibbonExtensibilityObject()
