@@ -9,6 +9,16 @@ namespace ValroTix.Utilities
         INFO,
         WARNING,
         ERROR,
-        FATAL
+        FATAL,
+        // The spellings the callers use, each the same level as its upper-case name.
+        Debug = DEBUG,
+        debug = DEBUG,
+        Info = INFO,
+        INFORMATION = INFO,
+        Warning = WARNING,
+        Severity_Low = WARNING,
+        Error = ERROR,
+        Fatal = FATAL,
+        Critical = FATAL
     }
 }

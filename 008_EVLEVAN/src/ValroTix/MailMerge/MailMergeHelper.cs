@@ -18,6 +18,7 @@ using ValroTix.Lang;
 using ValroTix.Lic;
 using ValroTix.Shared;
 using ValroTix.Utilities;
+using Process = System.Diagnostics.Process;
 
 namespace ValroTix.MailMerge
 {

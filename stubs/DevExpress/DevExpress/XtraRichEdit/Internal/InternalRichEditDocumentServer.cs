@@ -1,4 +1,4 @@
-// Stand-in for DevExpress.XtraRichEdit.Internal.InternalRichEditDocumentServer: holds a document model and reads and writes it as .docx (DocumentFormat.OpenXml), .rtf, .txt and .html; a "Doc" file is read by its content and written as RTF, which Word opens under a .doc name (binary .doc is not read).
+// Stand-in for DevExpress.XtraRichEdit.Internal.InternalRichEditDocumentServer: holds a document model and reads and writes it as .docx (DocumentFormat.OpenXml), .rtf, .txt and .html (and writes .mht); a "Doc" file is read by its content and written as RTF, which Word opens under a .doc name (binary .doc is not read).
 using System;
 using System.IO;
 using System.Linq;
@@ -8,6 +8,7 @@ using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraRichEdit.API.Native.Implementation;
 using DevExpress.XtraRichEdit.Export;
 using DevExpress.XtraRichEdit.Export.Html;
+using DevExpress.XtraRichEdit.Export.Mht;
 using DevExpress.XtraRichEdit.Export.OpenXml;
 using DevExpress.XtraRichEdit.Export.Rtf;
 using DevExpress.XtraRichEdit.Import.OpenXml;
@@ -66,6 +67,7 @@ namespace DevExpress.XtraRichEdit.Internal {
 				case DocumentFormat.Rtf:
 				case DocumentFormat.Doc: WriteText(stream, RtfExporter.Export(DocumentModel), Encoding.ASCII); break;
 				case DocumentFormat.Html: WriteText(stream, HtmlExporter.Export(DocumentModel), new UTF8Encoding(false)); break;
+				case DocumentFormat.Mht: WriteText(stream, MhtExporter.Export(DocumentModel), Encoding.ASCII); break;
 				case DocumentFormat.PlainText: WriteText(stream, Text, new UTF8Encoding(false)); break;
 				default: throw new NotSupportedException("Writing " + format + " documents is not supported.");
 			}

@@ -27,5 +27,22 @@ namespace DevExpress.XtraRichEdit.Model {
 			if (textRun != null && textRun.Field != null) PieceTable.Fields.Add(textRun.Field);
 			PieceTable.UpdatePositions();
 		}
+		// Inserts a run before the run at index (at the end when index is the count); the piece table's fields stay in document order.
+		public void InsertRun(int index, TextRunBase run) {
+			run.Paragraph = this;
+			runs.Insert(index, run);
+			PieceTable.UpdatePositions();
+			TextRun textRun = run as TextRun;
+			if (textRun != null && textRun.Field != null) {
+				PieceTable.Fields.Add(textRun.Field);
+				PieceTable.Fields.Sort((a, b) => a.Code.Start.CompareTo(b.Code.Start));
+			}
+		}
+		public void RemoveRun(TextRunBase run) {
+			runs.Remove(run);
+			TextRun textRun = run as TextRun;
+			if (textRun != null && textRun.Field != null) PieceTable.Fields.Remove(textRun.Field);
+			PieceTable.UpdatePositions();
+		}
 	}
 }

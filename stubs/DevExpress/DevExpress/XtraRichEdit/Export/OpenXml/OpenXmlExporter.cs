@@ -38,9 +38,10 @@ namespace DevExpress.XtraRichEdit.Export.OpenXml {
 				if (info.DoubleFontSize > 0) properties.Append(new W.FontSize { Val = info.DoubleFontSize.ToString() });
 				run.Append(properties);
 			}
-			string[] parts = Regex.Split(text, "([\\t\\v])");
+			string[] parts = Regex.Split(text, "([\\t\\v\\f])");
 			foreach (string part in parts) {
 				if (part == "\t") run.Append(new W.TabChar());
+				else if (part == "\f") run.Append(new W.Break { Type = W.BreakValues.Page });
 				else if (part == "\v") run.Append(new W.Break());
 				else if (part.Length > 0) run.Append(new W.Text(part) { Space = SpaceProcessingModeValues.Preserve });
 			}

@@ -35,6 +35,7 @@ namespace DevExpress.XtraRichEdit.Export.Rtf {
 				if (c == '\\' || c == '{' || c == '}') result.Append('\\').Append(c);
 				else if (c == '\t') result.Append("\\tab ");
 				else if (c == '\v') result.Append("\\line ");
+				else if (c == '\f') result.Append("\\page ");
 				else if (c > 127) result.Append("\\u").Append((short)c).Append('?');
 				else result.Append(c);
 			}
