@@ -22,5 +22,6 @@ namespace Infragistics.Win
 		Button3DOldStyle = 13,
 		WindowsXPCommandButton = 14,
 		Office2003ToolbarButton = 15,
+		Office2007RibbonButton = 16,
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System;
 using System.Drawing;
+using Infragistics.Shared;
 
 namespace Infragistics.Win.UltraWinSchedule
 {

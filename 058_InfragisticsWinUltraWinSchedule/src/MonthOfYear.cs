@@ -636,7 +636,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <param name="index">Starting index to copy to within the list</param>
 		public void CopyTo ( MonthOfYear[] array, int index )
 		{
-			((DisposableObjectCollectionBase)this).CopyTo ( (Array) array, index );
+			base.CopyTo ( (Array) array, index );
 		}
 		#endregion CopyTo
 	}
@@ -850,7 +850,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <param name="index">Starting index to copy to within the list</param>
 		public void CopyTo ( MonthLook[] array, int index )
 		{
-			((DisposableObjectCollectionBase)this).CopyTo ( (Array) array, index );
+			base.CopyTo ( (Array) array, index );
 		}
 		#endregion CopyTo
 	}

@@ -10,7 +10,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// Date time editor that allows an empty value to remain empty.
 	/// </summary>
-	public class NullableDateTimeEditor : DateTimeEditor
+	public class NullableDateTimeEditor : System.ComponentModel.Design.DateTimeEditor
 	{
 		/// <summary>
 		/// Edits the specified value using the editor style indicated by the <see cref="System.Drawing.Design.UITypeEditor.GetEditStyle()"/> method.

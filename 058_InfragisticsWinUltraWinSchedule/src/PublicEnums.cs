@@ -70,7 +70,25 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		/// <summary>Identifies the event raised when the <see cref="UltraCalendarCombo.Text"/> has changed.
 		/// </summary>
-		TextChanged
+		TextChanged,
+
+		BeforeCloseUp,
+
+		BeforeCloseDropDown,
+
+		AfterCloseDropDown,
+
+		AfterDropDownCalculator,
+
+		AfterCloseDropDownCalculator,
+
+		BeforeEnterEditMode,
+
+		AfterEnterEditMode,
+
+		BeforeExitEditMode,
+
+		AfterExitEditMode
 	}
 	#endregion
 
@@ -236,6 +254,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <summary>Indicates CalendarLook ChangedEventId event
 		/// </summary>
 		CalendarLookChanged = 0,
+
+		Invalid = -1,
 	}
 	#endregion
     
@@ -304,7 +324,19 @@ namespace Infragistics.Win.UltraWinSchedule
                 
 		/// <summary>Indicates AfterScroll event
 		/// </summary>
-		AfterScroll = 14		
+		AfterScroll = 14,
+
+		BeforeDayViewScroll = BeforeScroll,
+
+		AfterDayViewScroll = AfterScroll,
+
+		BeforeSelectionChanged = 15,
+
+		AfterSelectionChanged = 16,
+
+		BeforeActiveDateChanged = 17,
+
+		AfterActiveDateChanged = 18
 	}
 
 	#endregion
@@ -347,6 +379,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		AfterDisplayContextMenu = 7,
 		#endregion
+
+		BeforeGotoNextMonth = 8,
+
+		AfterGotoNextMonth = 9,
+
+		BeforeGotoPrevMonth = 10,
+
+		AfterGotoPrevMonth = 11,
 
 	}
 
@@ -1069,31 +1109,31 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <summary>
 		/// Sunday
 		/// </summary>
-		Sunday = DayOfWeek.Sunday,
+		Sunday = System.DayOfWeek.Sunday,
 		/// <summary>
 		/// Monday
 		/// </summary>
-		Monday = DayOfWeek.Monday,
+		Monday = System.DayOfWeek.Monday,
 		/// <summary>
 		/// Tueday
 		/// </summary>
-		Tuesday = DayOfWeek.Tuesday,
+		Tuesday = System.DayOfWeek.Tuesday,
 		/// <summary>
 		/// Wednesday
 		/// </summary>
-		Wednesday = DayOfWeek.Wednesday,
+		Wednesday = System.DayOfWeek.Wednesday,
 		/// <summary>
 		/// Thursday
 		/// </summary>
-		Thursday = DayOfWeek.Thursday,
+		Thursday = System.DayOfWeek.Thursday,
 		/// <summary>
 		/// Friday
 		/// </summary>
-		Friday = DayOfWeek.Friday,
+		Friday = System.DayOfWeek.Friday,
 		/// <summary>
 		/// Saturday
 		/// </summary>
-		Saturday = DayOfWeek.Saturday,
+		Saturday = System.DayOfWeek.Saturday,
 		/// <summary>
 		/// System Value. This value will be converted to the current culture's first day of week
 		/// </summary>

@@ -27,6 +27,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	[Designer(typeof(UltraCalendarComboDesigner))]
 	[DefaultProperty("Value")]
 	[DefaultEvent("BeforeDropDown")]
+	[System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
 	public class UltraCalendarCombo : UltraMonthViewMultiBase, IUltraLicensedComponent, ISupportInitialize, IProvidesEmbeddableEditor
 	{
 		#region Constants
@@ -744,7 +745,7 @@ namespace Infragistics.Win.UltraWinSchedule
     case PropertyIds.ActiveDay:
      // Only the cells of the old and new active day are repainted. If the new active day is not in
      // a visible month, its month is scrolled into view instead.
-     if (this.DropDownManager.IsDroppedDown(this))
+     if (DropDownManager.IsDroppedDown(this))
      {
       if (this.oldActiveDay != null)
       {
@@ -1042,7 +1043,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		protected override void InvalidateCalendarControlUIElement()
 		{
-			if (this.DropDownManager.IsDroppedDown(this))
+			if (DropDownManager.IsDroppedDown(this))
 			{
 				this.CalendarDropDownUIElement.Invalidate();
 			}
@@ -1067,7 +1068,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			// Scroll buttons exist only in the open dropdown.
 			if (this.ScrollButtonsVisible == false ||
-				this.DropDownManager.IsDroppedDown(this) == false)
+				DropDownManager.IsDroppedDown(this) == false)
 			{
 				return;
 			}
@@ -1328,7 +1329,7 @@ namespace Infragistics.Win.UltraWinSchedule
 						this.FireEvent( CalendarComboEventIds.ValueChanged, args );
 					}
 
-					if ( this.DropDownManager.IsDroppedDown( this ) )
+					if ( DropDownManager.IsDroppedDown( this ) )
 						this.InternalEnsureVisible( newDate );
 				}
 			}
@@ -1551,7 +1552,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region ToggleDropDown
 		internal void ToggleDropDown()
 		{
-			if ( this.DropDownManager.IsDroppedDown( this ) )
+			if ( DropDownManager.IsDroppedDown( this ) )
 				this.CloseUp();
 			else
 				this.DropDown();
@@ -2450,7 +2451,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					}
 					this.dateButtonAppearance.Collection = this.Appearances;
 					this.dateButtonAppearance.Appearance = value;
-					if (this.DropDownManager.IsDroppedDown(this))
+					if (DropDownManager.IsDroppedDown(this))
 						this.CalendarDropDownUIElement.Invalidate();
 					this.NotifyPropChange(PropertyIds.DateButtonAppearance);
 				}
@@ -2484,7 +2485,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (this.HasDateButtonAppearance)
 			{
 				this.dateButtonAppearance.Reset();
-				if (this.DropDownManager.IsDroppedDown(this))
+				if (DropDownManager.IsDroppedDown(this))
 					this.CalendarDropDownUIElement.Invalidate();
 			}
 		}
@@ -2521,7 +2522,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					}
 					this.dateButtonAreaAppearance.Collection = this.Appearances;
 					this.dateButtonAreaAppearance.Appearance = value;
-					if (this.DropDownManager.IsDroppedDown(this))
+					if (DropDownManager.IsDroppedDown(this))
 						this.CalendarDropDownUIElement.Invalidate();
 					this.NotifyPropChange(PropertyIds.DateButtonAreaAppearance);
 				}
@@ -2555,7 +2556,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (this.HasDateButtonAreaAppearance)
 			{
 				this.dateButtonAreaAppearance.Reset();
-				if (this.DropDownManager.IsDroppedDown(this))
+				if (DropDownManager.IsDroppedDown(this))
 					this.CalendarDropDownUIElement.Invalidate();
 			}
 		}
@@ -2811,7 +2812,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			get
 			{
-				return this.DropDownManager.IsDroppedDown(this);
+				return DropDownManager.IsDroppedDown(this);
 			}
 
 			set
@@ -3354,7 +3355,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				{
 					returnState |= CalendarComboState.EditReadOnly;
 				}
-				if (this.DropDownManager.IsDroppedDown(this))
+				if (DropDownManager.IsDroppedDown(this))
 				{
 					returnState |= CalendarComboState.DroppedDown;
 				}
@@ -3364,7 +3365,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				}
 				// The month popup is opened from the dropdown control, so it shows as that control
 				// being dropped down.
-				if (this.DropDownManager.IsDroppedDown(this.CalendarDropDownControl))
+				if (DropDownManager.IsDroppedDown(this.CalendarDropDownControl))
 				{
 					returnState |= CalendarComboState.MonthPopupDisplayed;
 				}
@@ -4749,7 +4750,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
-			if (this.DropDownManager.IsDroppedDown(this))
+			if (DropDownManager.IsDroppedDown(this))
 			{
 				// if the control is resized, we must close up, or we get an ugly mess
 				// that only a paint event can fix.
@@ -4761,7 +4762,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		protected override void OnRightToLeftChanged(EventArgs e)
 		{
 			this.ControlUIElement.Invalidate();
-			if (this.DropDownManager.IsDroppedDown(this))
+			if (DropDownManager.IsDroppedDown(this))
 			{
 				this.CalendarDropDownUIElement.Invalidate();
 			}
@@ -5423,7 +5424,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				// itself add the default Today button.
 				foreach(Infragistics.Win.UltraWinSchedule.CalendarCombo.DateButton db in this.DateButtons)
 				{
-					if (db.Type == Infragistics.Win.UltraWinSchedule.CalendarCombo.DateButtonType.Today)
+					if (db.Type == Infragistics.Win.UltraWinSchedule.DateButtonType.Today)
 						revButton = db;
 				}
 

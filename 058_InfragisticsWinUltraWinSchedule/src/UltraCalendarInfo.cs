@@ -37,6 +37,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	[ DefaultProperty("MinDate")]
 	
 	[ ToolboxItemFilter( "System.Windows.Forms", System.ComponentModel.ToolboxItemFilterType.Allow ) ]
+	[System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
 	public class UltraCalendarInfo : System.ComponentModel.Component, Infragistics.Shared.IUltraLicensedComponent
 	{
 		#region Private Members
@@ -1604,7 +1605,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			
 			if ( propChangeInfo.Source.GetType( ) == typeof( Year ) )
 				this.FireCalendarInfoChangedEventHelper( propChangeInfo,PropertyIds.YearsList );
-			else if ( propChangeInfo.Source.GetType( ) == typeof( Infragistics.Win.UltraWinSchedule.AppearancesCollection ) )
+			else if ( propChangeInfo.Source.GetType( ) == typeof( Infragistics.Win.AppearancesCollection ) )
 				this.FireCalendarInfoChangedEventHelper( propChangeInfo,PropertyIds.Appearances );
 			else if ( propChangeInfo.Source.GetType( ) == typeof( Infragistics.Win.UltraWinSchedule.AppointmentsCollection ) )
 				this.FireCalendarInfoChangedEventHelper( propChangeInfo,PropertyIds.Appointments );

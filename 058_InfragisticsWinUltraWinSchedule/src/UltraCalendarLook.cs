@@ -20,6 +20,7 @@ namespace Infragistics.Win.UltraWinSchedule
     [ToolboxItemFilter("System.Windows.Forms"), System.Drawing.ToolboxBitmapAttribute(typeof(UltraCalendarLook)), DesignerAttribute(typeof(UltraComponentDesigner))]
     [DefaultEvent("CalendarLookChanged")]
     [DefaultProperty("DayAppearance")]
+    [System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
     public class UltraCalendarLook : Component, IUltraLicensedComponent
     {
         private Infragistics.Shared.UltraLicense license = null;
@@ -3758,6 +3759,12 @@ namespace Infragistics.Win.UltraWinSchedule
 			return this.HasAppearance(index) && this.GetAppearance(index).ShouldSerialize();
 		}
                                     
+		// Called before a control measures again after a look change. The look keeps no font of
+		// its own: every measure resolves the appearances afresh, so nothing is held here.
+		internal void CaptureFont()
+		{
+		}
+
 		internal void ResetAppearance(CalendarLookAppearanceIndex index)
 		{
 			if ( null == this.appearanceHolders)

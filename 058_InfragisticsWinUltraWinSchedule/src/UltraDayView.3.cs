@@ -406,7 +406,7 @@ namespace Infragistics.Win.UltraWinSchedule
             if ( typeof( AppointmentUIElement ) == uiElement.GetType( ) )
                 return ((AppointmentUIElement)uiElement).Appointment;
             else if ( typeof( AllDayEventUIElement ) == uiElement.GetType( ) )
-                return ((AllDayEventUIElement)uiElement).AllDayEvent;
+                return ((AllDayEventUIElement)uiElement).AllDayEvent as Appointment;
 
             return null;
 		}

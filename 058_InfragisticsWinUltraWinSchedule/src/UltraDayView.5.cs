@@ -569,8 +569,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			DateTime	dateToReturn = date;
 
-			ClosestDayToReturn	eClosestDayToReturn =	directionForward ? ClosestDayToReturn.NextDay : 
-														ClosestDayToReturn.PreviousDay;
+			ClosestDayToReturn	eClosestDayToReturn =	directionForward ? ClosestDayToReturn.After : 
+														ClosestDayToReturn.Before;
 
 			CalendarInfo.GetClosestSelectableDate( date, eClosestDayToReturn, ref dateToReturn );
 

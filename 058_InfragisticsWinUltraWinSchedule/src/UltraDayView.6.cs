@@ -738,12 +738,12 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		#region AppointmentResizeData
 
-		internal Infragistics.Win.UltraWinSchedule.DayView.AppointmentResizeData AppointmentResizeData
+		internal Infragistics.Win.UltraWinSchedule.AppointmentResizeData AppointmentResizeData
 		{
 			get 
 			{ 
 				if ( null == apptResizeData )
-					apptResizeData = new Infragistics.Win.UltraWinSchedule.DayView.AppointmentResizeData();
+					apptResizeData = new Infragistics.Win.UltraWinSchedule.AppointmentResizeData();
 
 				return apptResizeData;
 			}
@@ -792,7 +792,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		#region AppointmentDragData
 
-		internal Infragistics.Win.UltraWinSchedule.DayView.AppointmentDragData AppointmentDragData
+		internal Infragistics.Win.UltraWinSchedule.AppointmentDragData AppointmentDragData
 		{
 			get{ return appointmentDragData; }
 			set{ appointmentDragData = value; }

@@ -20,6 +20,7 @@ namespace Infragistics.Win.UltraWinSchedule
     /// UltraDayView Class handles day view appointments.
     /// </summary>
     [Designer(typeof(UltraControlDesigner)), ToolboxBitmap(typeof(UltraDayView)), DefaultProperty("TimeSlotInterval"), DefaultEvent("BeforeTimeSlotSelectionChanged")]
+    [System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
     public partial class UltraDayView : UltraScheduleControlBase, Infragistics.Shared.IUltraLicensedComponent, ISelectionManager, IInPlaceTextBoxOwner, System.ComponentModel.ISupportInitialize, ISilentTextBoxOwner
     {
 

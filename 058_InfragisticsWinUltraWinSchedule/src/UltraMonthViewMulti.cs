@@ -23,6 +23,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	[ Designer (typeof(UltraMonthViewMultiDesigner), typeof(System.ComponentModel.Design.IDesigner))]
 	[ DefaultProperty ("MonthDimensions") ]
     [ DefaultEvent("BeforeMonthScroll") ]
+	[System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
 	public class UltraMonthViewMulti : UltraMonthViewMultiBase, IUltraLicensedComponent
 	{
 		#region Private Instance Variables

@@ -13,8 +13,8 @@ namespace Infragistics.Win.UltraWinSchedule
 				UltraMonthViewMulti ultraMonthViewMulti = base.Control as UltraMonthViewMulti;
 				if (ultraMonthViewMulti != null)
 				{
-					UltraMonthViewMulti.ResizeModes resizeMode = ultraMonthViewMulti.ResizeMode;
-					if (resizeMode == UltraMonthViewMulti.ResizeModes.Automatic)
+					ResizeMode resizeMode = ultraMonthViewMulti.ResizeMode;
+					if (resizeMode == ResizeMode.SizeToCalendar)
 					{
 						// Clearing the top and left grips keeps the control's position fixed while
 						// it sizes itself; only bottom and right edges stay draggable.

@@ -15,6 +15,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	[ToolboxBitmap(typeof(UltraMonthViewSingle))]
 	[DefaultProperty("Name")]
 	[DefaultEvent("Click")]
+	[System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
 	public class UltraMonthViewSingle : UltraMonthViewSingleBase, IUltraLicensedComponent
 	{
 		/// <summary>
@@ -987,9 +988,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		[DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden ), Browsable( false )]
 		[LocalizedDescription("LD_UltraMonthViewSingle_P_UIElement")]
 		[LocalizedCategory("LC_Data")]
-		public Infragistics.Win.UltraWinSchedule.MonthViewSingle.UltraMonthViewSingleUIElement UIElement
+		public Infragistics.Win.UltraWinSchedule.UltraMonthViewSingleUIElement UIElement
 		{
-			get{ return (Infragistics.Win.UltraWinSchedule.MonthViewSingle.UltraMonthViewSingleUIElement)this.ControlUIElement; }
+			get{ return (Infragistics.Win.UltraWinSchedule.UltraMonthViewSingleUIElement)this.ControlUIElement; }
 		}
 
 

@@ -17,7 +17,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	/// <summary>
 	/// The base class for the UltraScheduleControl and UltraScheduleView classes.
 	/// </summary>
-	public abstract class UltraScheduleControlBase : UltraControlBase
+	public abstract class UltraScheduleControlBase : UltraControlBase, ISilentTextBoxOwner
 	{
 		#region Constants
 
@@ -357,6 +357,15 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			this.OnKeyUp( e );
 		}
+
+		void ISilentTextBoxOwner.OnKeyDown( KeyEventArgs e ) { this.OnKeyDownForwarded( e ); }
+
+		void ISilentTextBoxOwner.OnKeyPress( KeyPressEventArgs e ) { this.OnKeyPressForwarded( e ); }
+
+		void ISilentTextBoxOwner.OnKeyUp( KeyEventArgs e ) { this.OnKeyUpForwarded( e ); }
+
+		// A key the control takes as input stays with the control; any other goes to dialog processing.
+		bool ISilentTextBoxOwner.ShouldProcessDialogKey( Keys keyData ) { return !this.IsInputKey( keyData ); }
 
 		internal void ForwardMouseUp( MouseEventArgs e )
 		{

@@ -19,6 +19,7 @@ namespace Infragistics.Win.UltraWinSchedule
 	[Designer(typeof(Infragistics.Win.UltraControlDesigner))]
 	[System.ComponentModel.DefaultProperty("Name")]
 	[System.ComponentModel.DefaultEvent("Click")]
+	[System.ComponentModel.LicenseProvider(typeof(Infragistics.Shared.UltraLicenseProvider))]
 	public class UltraWeekView : UltraMonthViewSingleBase, Infragistics.Shared.IUltraLicensedComponent
 	{
 		#region Member Variables

@@ -180,12 +180,12 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (null != this.weeksOfYear)
 			{
 				this.weeksOfYear.InitCalendarLook(this.CalendarLook);
-				this.weeksOfYear.SubObjectPropChanged += new Infragistics.Shared.PropChangeEventHandler(this.SubObjectPropChangeHandler);
+				this.weeksOfYear.SubObjectPropChanged += new Infragistics.Shared.SubObjectPropChangeEventHandler(this.SubObjectPropChangeHandler);
 			}
 			if (null != this.monthsOfYear)
 			{
 				this.monthsOfYear.InitCalendarLook(this.CalendarLook);
-				this.monthsOfYear.SubObjectPropChanged += new Infragistics.Shared.PropChangeEventHandler(this.SubObjectPropChangeHandler);
+				this.monthsOfYear.SubObjectPropChanged += new Infragistics.Shared.SubObjectPropChangeEventHandler(this.SubObjectPropChangeHandler);
 			}
 		}
 

@@ -40,6 +40,12 @@ namespace Infragistics.Win
             }
         }
 
+        /// <summary>Loads the default mappings if they are not loaded yet.</summary>
+        protected void VerifyMappingsAreLoaded()
+        {
+            ArrayList list = this.List;
+        }
+
         public int Add(KeyActionMappingBase mapping)
         {
             return this.InternalAdd(mapping);

@@ -49,10 +49,19 @@ namespace Infragistics.Win
             get
             {
                 if (this.childElementsCollection == null)
-                    this.childElementsCollection = new UIElementsCollection(4);
+                    this.childElementsCollection = new UIElementsCollection(this.ChildElementArrayCapacity);
                 return this.childElementsCollection;
             }
         }
+
+        /// <summary>The first size of the child element collection.</summary>
+        protected virtual int ChildElementArrayCapacity { get { return 4; } }
+
+        /// <summary>True for an element that scrolls its content when the mouse pans vertically over it.</summary>
+        protected virtual bool SupportsVerticalMousePanning { get { return false; } }
+
+        /// <summary>Scrolls the content by the panned distance (negative: up).</summary>
+        protected virtual void OnMousePanVertical(int delta) { }
 
         public bool HasChildElementsCollection { get { return this.childElementsCollection != null; } }
 
@@ -325,6 +334,15 @@ namespace Infragistics.Win
 
         protected virtual void InternalSetElementsChanged() { }
 
+        /// <summary>Moves the element, and with recursive its descendants, by the distance given.</summary>
+        public void Offset(int deltaX, int deltaY, bool recursive)
+        {
+            this.rectValue.Offset(deltaX, deltaY);
+            if (recursive && this.childElementsCollection != null)
+                foreach (UIElement child in this.childElementsCollection)
+                    child.Offset(deltaX, deltaY, true);
+        }
+
         public void Invalidate() { this.Invalidate(false); }
 
         public void Invalidate(bool invalidateChildren)
@@ -349,6 +367,8 @@ namespace Infragistics.Win
         public bool Contains(Point point) { return this.Contains(point, false); }
 
         public bool PointInElement(Point point) { return this.Contains(point, false); }
+
+        public bool PointInElement(Point point, bool ignoreClipping) { return this.Contains(point, ignoreClipping); }
 
         /// <summary>The element's shape when it is not its rectangle; null for a rectangle.</summary>
         public virtual Region Region { get { return null; } }
@@ -433,8 +453,13 @@ namespace Infragistics.Win
                 this.parentElement.OnMouseMove(e);
         }
 
+        /// <summary>Raised when the element is clicked, before the click is passed to its parent.</summary>
+        public event EventHandler Clicked;
+
         protected internal virtual void OnClick()
         {
+            if (this.Clicked != null)
+                this.Clicked(this, EventArgs.Empty);
             if (this.parentElement != null)
                 this.parentElement.OnClick();
         }
@@ -460,13 +485,19 @@ namespace Infragistics.Win
         /// <summary>Draws the element and its children into the graphics, within the invalid rectangle.</summary>
         public virtual void Draw(Graphics graphics, Rectangle invalidRectangle, bool doubleBuffer, AlphaBlendMode alphaBlendMode)
         {
+            this.Draw(graphics, invalidRectangle, doubleBuffer, alphaBlendMode, false);
+        }
+
+        /// <summary>Draws the element and its children; forceDrawAsFocused draws the focus cue whether or not the control has the focus.</summary>
+        public void Draw(Graphics graphics, Rectangle invalidRectangle, bool doubleBuffer, AlphaBlendMode alphaBlendMode, bool forceDrawAsFocused)
+        {
             ControlUIElementBase controlElement = this.ControlElement;
             IUltraControl ultraControl = GetUltraControl(controlElement);
             bool usesThemes = ultraControl != null && ultraControl.SupportThemes && XPThemes.IsThemeActive;
             using (DrawCache cache = new DrawCache(graphics, this, alphaBlendMode, doubleBuffer))
             {
                 AppearanceData appearance = new AppearanceData();
-                UIElementDrawParams drawParams = new UIElementDrawParams(this, cache, invalidRectangle, ref appearance, false, usesThemes, false);
+                UIElementDrawParams drawParams = new UIElementDrawParams(this, cache, invalidRectangle, ref appearance, false, usesThemes, forceDrawAsFocused);
                 this.DrawElement(ref drawParams, invalidRectangle, ultraControl != null ? ultraControl.DrawFilter : null, ref appearance, false);
             }
         }
@@ -538,7 +569,10 @@ namespace Infragistics.Win
                     this.DrawForeground(ref drawParams);
                 this.Filter(filter, phases, DrawPhase.AfterDrawForeground, ref drawParams);
 
-                this.DrawChildElements(ref drawParams, invalid, filter, ref appearance);
+                this.childDrawInvalid = invalid;
+                this.childDrawFilter = filter;
+                drawParams.ReInitParams(this, ref appearance);
+                this.DrawChildElements(ref drawParams);
                 drawParams.ReInitParams(this, ref appearance);
                 drawParams.InitUIElement(this, invalid);
 
@@ -562,6 +596,16 @@ namespace Infragistics.Win
         {
             drawParams.SetDrawPhase(phase);
             return (phases & phase) != 0 && filter.DrawElement(phase, ref drawParams);
+        }
+
+        private Rectangle childDrawInvalid;
+        private IUIElementDrawFilter childDrawFilter;
+
+        /// <summary>Draws the child elements within the invalid part of this element, with the appearance the draw params hold.</summary>
+        protected virtual void DrawChildElements(ref UIElementDrawParams drawParams)
+        {
+            AppearanceData appearance = drawParams.AppearanceData;
+            this.DrawChildElements(ref drawParams, this.childDrawInvalid, this.childDrawFilter, ref appearance);
         }
 
         private void DrawChildElements(ref UIElementDrawParams drawParams, Rectangle invalid, IUIElementDrawFilter filter, ref AppearanceData appearance)

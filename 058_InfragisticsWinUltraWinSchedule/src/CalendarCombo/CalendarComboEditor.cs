@@ -164,7 +164,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 
             // AutoSelect only applies when day selection is enabled; with SelectTypeDay None the
             // existing selection is kept untouched.
-            if ( CalendarSelectType.None != this.CalendarComboControl.CalendarInfo.SelectTypeDay &&
+            if ( SelectType.None != this.CalendarComboControl.CalendarInfo.SelectTypeDay &&
                 this.CalendarComboControl.AutoSelect )
             {
                 bool bCancel = false;

@@ -236,7 +236,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
         protected override void DrawForeground( ref UIElementDrawParams drawParams )
         {
 
-            Pen drawPen = drawParams.GetPen(DrawCache.PenType.Pen, SystemColors.ControlDarkDark);
+            Pen drawPen = drawParams.GetPen(DrawCache.PenType.Solid, SystemColors.ControlDarkDark);
 
             Rectangle outlineRect = this.RectInsideBorders;
             outlineRect.X = outlineRect.X+1;
@@ -440,7 +440,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		/// Called when an element is dragged or double-clicked; used to determine which object (if any) will be sent to the control's Click events.
 		/// Note that only elements which have a non-NULL FocusItem property are eligible.
 		/// </summary>
-        public override ISelectableItem SelectableItem
+        public override Infragistics.Shared.ISelectableItem SelectableItem
 		{
 			get
 			{

@@ -489,7 +489,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
             get
             {
                 DateTime visibleDayDate = ((DateTime)(this.GetContext(typeof(DateTime)))).Date;
-				VisibleDayCollection visibleDays = DayView.VisibleDays;
+				VisibleDaysCollection visibleDays = DayView.VisibleDays;
 				// Looks up the visible day by the date part of the context.
 				return visibleDays[visibleDayDate];
             }

@@ -4,7 +4,7 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinSchedule.DayView
 {
-	public class HourUIElement : Infragistics.Win.UltraWinSchedule.DayView.TextUIElement
+	public class HourUIElement : Infragistics.Win.TextUIElement
 	{
         /// <summary>
         /// Hour label for a descriptor block; the "99" passed to the base is kept as given and its

@@ -92,7 +92,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 		/// <param name="requestedProps">Required appearance properties to be initialized.</param>
 		protected override void InitAppearance( ref AppearanceData appearance, ref AppearancePropFlags requestedProps )
 		{
-            if ( this.DayView.VisibleDays[visibleDayIndex].IsSelected )
+            if ( ((Infragistics.Shared.ISelectableItem)this.DayView.VisibleDays[visibleDayIndex]).IsSelected )
             {
                 if ( this.DayView.HasSelectedVisibleDayAppearance )
                 {

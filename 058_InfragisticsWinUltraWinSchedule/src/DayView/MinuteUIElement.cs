@@ -7,7 +7,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 	/// <summary>
 	/// Minute or AM/PM label shown next to the hour label of a multi-slot descriptor.
 	/// </summary>
-	public class MinuteUIElement : Infragistics.Win.UltraWinSchedule.DayView.TextUIElement
+	public class MinuteUIElement : Infragistics.Win.TextUIElement
 	{
         public MinuteUIElement(UIElement parent) : base(parent, "99")
         {

@@ -73,7 +73,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 
                 // The right edge of the hour label sits left of the short divider lines. The +8
                 // shift and +2 width are pixel offsets taken as given.
-                int hourElementRight = this.ContainingElement.RectInsideBorders.Right - this.DayView.TimeSlotDescriptorAreaMetrics.DividerLineEdgePadding - this.DayView.TimeSlotDescriptorAreaMetrics.ShortDividerLineLength;
+                int hourElementRight = this.Parent.RectInsideBorders.Right - this.DayView.TimeSlotDescriptorAreaMetrics.DividerLineEdgePadding - this.DayView.TimeSlotDescriptorAreaMetrics.ShortDividerLineLength;
 				r.X = hourElementRight 
 					- ( this.DayView.TimeSlotDescriptorAreaMetrics.HourSize.Width + 2 );
 				r.X += 8;

@@ -259,10 +259,10 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
             if ( appearance.HasPropertyBeenSet(AppearancePropFlags.BorderColor) )
             {
                 timeSlotBorderColor = appearance.BorderColor;
-                colorPen = drawParams.GetPen( DrawCache.PenType.ControlDrawPen, timeSlotBorderColor);
+                colorPen = drawParams.GetPen( DrawCache.PenType.Control, timeSlotBorderColor);
             }
-            controlDarkPen = drawParams.GetPen(DrawCache.PenType.ControlDarkPen, SystemColors.ControlDark);
-            controlDarkDarkPen = drawParams.GetPen(DrawCache.PenType.ControlDarkDarkPen, SystemColors.ControlDarkDark);
+            controlDarkPen = drawParams.GetPen(DrawCache.PenType.ControlDark, SystemColors.ControlDark);
+            controlDarkDarkPen = drawParams.GetPen(DrawCache.PenType.ControlDarkDark, SystemColors.ControlDarkDark);
 
             // Draw the line at the top and bottom of the time slot rectangle
             //

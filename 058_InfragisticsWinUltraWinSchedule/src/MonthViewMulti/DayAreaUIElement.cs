@@ -122,7 +122,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 			do
 			{
 				// skip the dates that fall on days of the week which are not visible
-				while ( firstDate.DayOfWeek != dayOfWeek.DayOfTheWeek )
+				while ( (int)firstDate.DayOfWeek != (int)dayOfWeek.DayOfTheWeek )
 				{
 					// Dates on hidden weekdays are skipped, so each column lines up with its
 					// header weekday.

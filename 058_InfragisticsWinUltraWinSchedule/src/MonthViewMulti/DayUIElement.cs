@@ -298,7 +298,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 		protected override void DrawImage( ref UIElementDrawParams drawParams )
 		{
 			// In text-only mode no image is drawn even when the appearance has one.
-			if ( monthViewMulti.DayDisplayStyle == DayDisplayStyle.Text )
+			if ( monthViewMulti.DayDisplayStyle == DayDisplayStyle.DayNumber )
 				return;
 			if ( !( drawParams.AppearanceData.Image is Image ) )
 				return;

@@ -142,7 +142,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 					monthElem.Reset( visibleMonth );
 
                 Rectangle elemRect;
-                if ( DayOfWeekDisplayStyle.TopOfEachMonth == dowStyle )
+                if ( DayOfWeekDisplayStyle.AllMonths == dowStyle )
                 {
 					elemRect = new Rectangle( visibleMonth.Col * cellSize.Width + childArea.Left,
 						visibleMonth.Row * cellSize.Height + childArea.Top,

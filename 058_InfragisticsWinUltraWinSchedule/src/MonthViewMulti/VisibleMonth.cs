@@ -103,7 +103,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
                 // For Vertical, months fill columns first. With Height 2, index 3 gives row 3%2 =
                 // 1.
                 Size monthDimensions = this.owningControl.MonthDimensionsResolved;
-                if (this.owningControl.MonthOrientation == MonthOrientation.Horizontal)
+                if (this.owningControl.MonthOrientation == MonthOrientation.AcrossThenDown)
                     return this.Index / monthDimensions.Width;
                 else
                     return this.Index % monthDimensions.Height;
@@ -131,7 +131,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
                 // This mirrors Row. Horizontal with Width 3 and index 4 gives column 4%3 = 1.
                 // Vertical with Height 2 and index 3 gives column 3/2 = 1.
                 Size monthDimensions = this.owningControl.MonthDimensionsResolved;
-                if (this.owningControl.MonthOrientation == MonthOrientation.Horizontal)
+                if (this.owningControl.MonthOrientation == MonthOrientation.AcrossThenDown)
                     return this.Index % monthDimensions.Width;
                 else
                     return this.Index / monthDimensions.Height;

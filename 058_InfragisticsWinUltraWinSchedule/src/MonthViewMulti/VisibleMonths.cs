@@ -132,7 +132,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 				// This is the inverse of VisibleMonth.Row and Col. With Horizontal and Width 3,
 				// row 1 col 1 gives index 4. With Vertical and Height 2, row 1 col 1 gives index
 				// 3.
-				if (this.owningControl.MonthOrientation == MonthOrientation.Horizontal)
+				if (this.owningControl.MonthOrientation == MonthOrientation.AcrossThenDown)
 					return this[row * monthDimensions.Width + col];
 				else
 					return this[ (col * monthDimensions.Height + row) ];

@@ -245,7 +245,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
 			//If is weekend style short and saturday return link text
 			if( 
-				( VisibilityStyleEnum.None == monthView.InternalGetWeekendDisplayStyle() ) &&
+				( WeekendDisplayStyleEnum.Compressed == monthView.InternalGetWeekendDisplayStyle() ) &&
 				( DayOfWeekEnum.Saturday == this.dayOfWeek.DayOfTheWeek )
 				)
 			{
@@ -257,7 +257,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			//See if all days of weeks full display fits
 			//If so return full display for weekday, if not see if short all fit
 			//if so return short display, otherwise return first letter of display
-			else if ( DayDisplayStyleEnum.None == monthView.DayOfWeekHeaderDisplayStyle )
+			else if ( DayDisplayStyleEnum.Auto == monthView.DayOfWeekHeaderDisplayStyle )
 			{
 				//Let's see what's the widest of the "filler" days and get amount we could have used
 				//for that day and still have seven fit in our control last we want to retain enough
@@ -333,7 +333,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
 			// Repeats the caller's check, so any other day or weekend setting yields an empty
 			// string.
-			if( ( VisibilityStyleEnum.None == monthView.InternalGetWeekendDisplayStyle() ) && 
+			if( ( WeekendDisplayStyleEnum.Compressed == monthView.InternalGetWeekendDisplayStyle() ) && 
 				( DayOfWeekEnum.Saturday == this.dayOfWeek.DayOfTheWeek )
 				)
 			{

@@ -520,7 +520,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			string format = string.Empty;
 			string monthFormat = string.Empty;
 
-			if ( DayDisplayStyleEnum.None == monthView.DayDisplayStyle )
+			if ( DayDisplayStyleEnum.Auto == monthView.DayDisplayStyle )
 			{
 				// The long date pattern minus its weekday parts becomes the format for a
 				// month-and-day label.
@@ -638,7 +638,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		private bool IsCompressedSaturday()
 		{
 			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
-			if ( VisibilityStyleEnum.None == monthView.InternalGetWeekendDisplayStyle() &&
+			if ( WeekendDisplayStyleEnum.Compressed == monthView.InternalGetWeekendDisplayStyle() &&
 				this.Date.DayOfWeek == System.DayOfWeek.Saturday )
 				return true;
 
@@ -650,7 +650,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 		private bool IsCompressedSunday()
 		{
 			UltraMonthViewSingle monthView = (UltraMonthViewSingle)this.Control;
-			if ( VisibilityStyleEnum.None == monthView.InternalGetWeekendDisplayStyle() &&
+			if ( WeekendDisplayStyleEnum.Compressed == monthView.InternalGetWeekendDisplayStyle() &&
 				this.Date.DayOfWeek == System.DayOfWeek.Sunday )
 				return true;
 

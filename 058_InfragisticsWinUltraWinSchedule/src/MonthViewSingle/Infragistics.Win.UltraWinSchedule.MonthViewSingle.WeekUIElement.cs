@@ -237,7 +237,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                         // a bar cannot be continued into it.
                         if ( !lookingForMultidayActivity )
                         {
-                            if ( dayUIElement.Date.DayOfWeek == DayOfWeek.Sunday )
+                            if ( dayUIElement.Date.DayOfWeek == System.DayOfWeek.Sunday )
                             {
                                 if ( currentDate >= multiDayStartDate && currentDate <= multiDayEndDate )
                                     AddMoreActivityUIElement( dayUIElement );
@@ -249,7 +249,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                         {
                             if ( compressWeekends && monthViewSingle.IsWeekendDay( dayUIElement.Date ) )
                             {
-                                if ( dayUIElement.Date.DayOfWeek == DayOfWeek.Saturday )
+                                if ( dayUIElement.Date.DayOfWeek == System.DayOfWeek.Saturday )
                                 {
                                     // A bar carried in from the weekdays that would reach past the
                                     // bottom of the Saturday half-cell is closed at Friday. A new
@@ -544,7 +544,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                 {
                     dayHeight = this.RectInsideBorders.Height /2;
 
-					if ( currentDate.DayOfWeek == DayOfWeek.Saturday )
+					if ( currentDate.DayOfWeek == System.DayOfWeek.Saturday )
 					{
 						dayTop = RectInsideBorders.Top;
 						rect = new Rectangle( dayLeft, dayTop, dayWidth, dayHeight );
@@ -552,7 +552,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                         currentDate = monthViewSingle.GetNextVisibleDay( currentDate );
 					}
 
-                    if ( currentDate.DayOfWeek == DayOfWeek.Sunday )
+                    if ( currentDate.DayOfWeek == System.DayOfWeek.Sunday )
 					{
 						dayTop = RectInsideBorders.Top + dayHeight;
 

@@ -296,7 +296,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			{
 				// With no border style no sides are drawn, whatever the grid position.
 				if ( this.BorderStyle == UIElementBorderStyle.None )
-					return Border3DSide.None;
+					return (Border3DSide)0;
 				
 				return this.GetBorderSides();
 			}
@@ -444,7 +444,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			DashboardUltraWeekView ctl = (DashboardUltraWeekView)this.Control;
 			// Default picks the longest format that fits the width; Full, Medium and Short always
 			// apply one fixed shortening of the long date pattern.
-			if ( ctl.DayDisplayStyle == DayDisplayStyleEnum.Default )
+			if ( ctl.DayDisplayStyle == DayDisplayStyleEnum.Auto )
 			{
 				string formatString = this.GetFormatString();
 				// The single "d" format is handled separately because DateTime.ToString treats a

@@ -206,7 +206,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
                     // Sunday the bottom half of the same cell, so a 7-day week fits in 6 cells.
                     if ( this.BothWeekendDaysVisible() && isSuggestedLayout )
                     {
-                        if (date.DayOfWeek == DayOfWeek.Saturday)
+                        if (date.DayOfWeek == System.DayOfWeek.Saturday)
                         {
                             rect = new Rectangle( left, top, width, height / 2 );
                             positionInfo = DaySizeAndPositionInfo.TopHalfOfRow;
@@ -214,7 +214,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
                             // Saturday.
                             needToIncrementCol = true;
                         }
-                        if ( date.DayOfWeek == DayOfWeek.Sunday )
+                        if ( date.DayOfWeek == System.DayOfWeek.Sunday )
                         {
                             top += ( height / 2 );
                             rect = new Rectangle( left, top, width, height / 2 );

@@ -48,7 +48,15 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <summary>
 		/// Scroll to the next month.
 		/// </summary>
-		ScrollNextMonth
+		ScrollNextMonth,
+
+		NextDay, PreviousDay, DayToTheRight, DayToTheLeft, FirstDayInWeek, LastDayInWeek,
+
+		ScrollUpByLargeChange, ScrollDownByLargeChange, NextActivityByTab, PreviousActivityByTab, ToggleDaySelection,
+
+		EnterEditMode, ExitEditModeAndSaveChanges, ExitEditModeAndCancelChanges, DisplayAppointmentDialog,
+
+		AddNewAppointment, RemoveSelectedActivities
 	}
 	#endregion // UltraWeekViewAction enum
     
@@ -68,7 +76,33 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 		/// <summary>
 		/// UltraWeekView is ReadOnly
 		/// </summary>
-		ReadOnly				= 0x0001
+		ReadOnly				= 0x0001,
+
+		// The control's CurrentState sets these flags under the first name; the key mappings
+		// read them under the second.
+		ActiveDay = 0x0002, Day = ActiveDay,
+
+		IsEditing = 0x0004, ActivityInEditMode = IsEditing,
+
+		PivotItemIsDay = 0x0008,
+
+		PivotItemExists = 0x0010, PivotItemIsActivity = PivotItemExists,
+
+		FirstVisibleDayIsActive = 0x0020, DayFirst = FirstVisibleDayIsActive,
+
+		LastVisibleDayIsActive = 0x0040,
+
+		TopHalfOfRow = 0x0080,
+
+		BottomHalfOfRow = 0x0100,
+
+		HasSelectedAppointments = 0x0200, SelectedAppointments = HasSelectedAppointments,
+
+		NoSelectedActivities = 0x0400,
+
+		AutoAppointment = 0x0800, AutoAppointmentDialogEnabled = AutoAppointment,
+
+		LockedAppointmentActivity = 0x1000, ActivityIsLocked = LockedAppointmentActivity
 	}
 
 	#endregion // UltraWeekViewState

@@ -434,14 +434,14 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 					{
 						// Saturday takes the top half of the cell. hasMerged steps col back so the
 						// next day, expected to be Sunday, lands in the same cell.
-						if (date.DayOfWeek == DayOfWeek.Saturday)
+						if (date.DayOfWeek == System.DayOfWeek.Saturday)
 						{
 							rect = new Rectangle(elementLeft, elementTop, elementWidthRemainder, elementHeightRemainder / 2);
 							daySizeAndPositionInfo = DaySizeAndPositionInfo.TopHalfOfRow;
 							hasMerged = true;
 						}
 
-						if (date.DayOfWeek == DayOfWeek.Sunday)
+						if (date.DayOfWeek == System.DayOfWeek.Sunday)
 						{
 							// With a cell height of 101, Saturday gets rows 0 to 49. Sunday starts
 							// at +50 and is 50 high.
@@ -449,7 +449,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 							rect = new Rectangle(elementLeft, elementTop, elementWidthRemainder, elementHeightRemainder / 2);
 							daySizeAndPositionInfo = DaySizeAndPositionInfo.BottomHalfOfRow;
 							hasMerged = false;
-							this.compressedDayOfWeek = (int)DayOfWeek.Sunday;
+							this.compressedDayOfWeek = (int)System.DayOfWeek.Sunday;
 						}
 					}
 					else if (specialArrangement && row == this.numRows - 1 && col == this.numCols - 1)

@@ -47,6 +47,17 @@ namespace Infragistics.Win.UltraWinScrollBar
                 }
                 return this.scrollBarLook;
             }
+            set
+            {
+                if (this.scrollBarLook == value)
+                    return;
+                if (this.scrollBarLook != null)
+                    this.scrollBarLook.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
+                this.scrollBarLook = value;
+                if (value != null)
+                    value.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+                this.NotifyPropChange(ScrollBarPropertyIds.ScrollBarLook, null);
+            }
         }
 
         public Orientation Orientation { get { return this.orientation; } set { this.Set(ref this.orientation, value, ScrollBarPropertyIds.Orientation); } }

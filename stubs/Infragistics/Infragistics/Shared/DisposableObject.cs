@@ -8,6 +8,7 @@ namespace Infragistics.Shared
     {
         private bool disposed;
 
+        [System.ComponentModel.Browsable(false)]
         public bool Disposed { get { return this.disposed; } }
 
         public void Dispose()
@@ -16,10 +17,29 @@ namespace Infragistics.Shared
                 return;
             this.disposed = true;
             this.OnDispose();
+            this.AfterDispose();
             GC.SuppressFinalize(this);
         }
 
         protected virtual void OnDispose() { }
+
+        /// <summary>Runs after OnDispose, whatever the overrides of OnDispose do.</summary>
+        internal virtual void AfterDispose() { }
+
+        /// <summary>A deep copy of a serializable object, made by serializing it and reading it back through the binder.</summary>
+        public static object CloneSerializableObject(object source, System.Runtime.Serialization.SerializationBinder binder)
+        {
+            if (source == null)
+                return null;
+            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            {
+                formatter.Serialize(stream, source);
+                stream.Position = 0;
+                formatter.Binder = binder;
+                return formatter.Deserialize(stream);
+            }
+        }
 
         /// <summary>
         /// True when the type's assembly is signed with the same public key as this library. An unsigned

@@ -31,6 +31,24 @@ namespace Infragistics.Shared
             return null;
         }
 
+        /// <summary>The change at the bottom of the chain that set this one off (from the given object's record on, or from this one when none is given).</summary>
+        public PropChangeInfo FindTrigger(object sourceObject)
+        {
+            PropChangeInfo info = sourceObject == null ? this : this.FindSource(sourceObject);
+            while (info != null && info.trigger != null)
+                info = info.trigger;
+            return info;
+        }
+
+        /// <summary>The first object in the chain, this record's source included, that is of the given type.</summary>
+        public object FindSource(Type type)
+        {
+            for (PropChangeInfo info = this; info != null; info = info.trigger)
+                if (info.source != null && type.IsInstanceOfType(info.source))
+                    return info.source;
+            return null;
+        }
+
         /// <summary>The first record in the chain, this one included, that came from the given object.</summary>
         public PropChangeInfo FindSource(object sourceObject)
         {

@@ -5,10 +5,9 @@ using System.Runtime.Serialization;
 
 namespace Infragistics.Shared
 {
-    public abstract class SubObjectBase : IDisposable
+    public abstract class SubObjectBase : DisposableObject
     {
         private SubObjectPropChangeEventHandler propChangeHandler;
-        private bool disposed;
         /// <summary>The Tag, kept here so derived classes can copy it.</summary>
         protected object tagValue;
 
@@ -31,9 +30,6 @@ namespace Infragistics.Shared
 
         /// <summary>True while anyone listens to SubObjectPropChanged.</summary>
         protected bool HasListeners { get { return this.SubObjectPropChanged != null; } }
-
-        [Browsable(false)]
-        public bool Disposed { get { return this.disposed; } }
 
         /// <summary>Any object the application keeps with this one.</summary>
         [Browsable(false), DefaultValue(null)]
@@ -76,19 +72,14 @@ namespace Infragistics.Shared
                 handler(new PropChangeInfo(this, propId, trigger));
         }
 
-        public void Dispose()
+        /// <summary>Tells the listeners the object is gone, then drops them.</summary>
+        internal override void AfterDispose()
         {
-            if (this.disposed)
-                return;
-            this.disposed = true;
-            this.OnDispose();
             SubObjectDisposedEventHandler handler = this.SubObjectDisposed;
             if (handler != null)
                 handler(this);
             this.SubObjectPropChanged = null;
             this.SubObjectDisposed = null;
         }
-
-        protected virtual void OnDispose() { }
     }
 }

@@ -26,13 +26,19 @@ namespace Infragistics.Shared
         }
 
         [Browsable(false)]
-        public int Count { get { return this.list == null ? 0 : this.list.Count; } }
+        public virtual int Count { get { return this.List.Count; } }
 
         /// <summary>A copy of the items as an array.</summary>
         [Browsable(false)]
         public virtual object[] All
         {
-            get { return this.list == null ? new object[0] : this.list.ToArray(); }
+            get
+            {
+                object[] array = this.CreateArray();
+                if (this.list != null)
+                    this.list.CopyTo(0, array, 0, Math.Min(array.Length, this.list.Count));
+                return array;
+            }
             set
             {
                 this.InternalClear();
@@ -42,9 +48,12 @@ namespace Infragistics.Shared
             }
         }
 
-        protected virtual object GetItem(int index) { return this.List[index]; }
+        /// <summary>The array the All property fills: one slot per item, of the collection's item type.</summary>
+        protected virtual object[] CreateArray() { return new object[this.Count]; }
 
-        public int IndexOf(object item) { return this.list == null ? -1 : this.list.IndexOf(item); }
+        public virtual object GetItem(int index) { return this.List[index]; }
+
+        public virtual int IndexOf(object item) { return this.list == null ? -1 : this.list.IndexOf(item); }
 
         public bool Contains(object item) { return this.IndexOf(item) >= 0; }
 
@@ -100,7 +109,7 @@ namespace Infragistics.Shared
                 sub.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
         }
 
-        public void CopyTo(Array array, int index) { this.List.CopyTo(array, index); }
+        public virtual void CopyTo(Array array, int index) { this.List.CopyTo(array, index); }
 
         public IEnumerator GetEnumerator() { return this.List.GetEnumerator(); }
 
