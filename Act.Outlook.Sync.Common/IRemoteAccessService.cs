@@ -12,5 +12,8 @@ namespace Act.Outlook.Sync.Common
 
         [OperationContract]
         SyncInfo GetSyncInfo();
+
+        [OperationContract]
+        OutlookSyncInfo GetOutlookSyncInfo();
     }
 }

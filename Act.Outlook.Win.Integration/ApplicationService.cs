@@ -12,5 +12,13 @@ namespace Act.Outlook.Win.Integration
         }
 
         public IDatabaseInfo DatabaseInfo { get; }
+
+        /// <summary>The service shows no log-on window.</summary>
+        public IValidationService ValidationService => null;
+
+        /// <summary>Nothing stays logged on between calls: each works on the database information.</summary>
+        public void Logoff()
+        {
+        }
     }
 }

@@ -32,7 +32,11 @@ namespace DalviDor
             /// <summary>
             /// Web instance
             /// </summary>
-            Web
+            Web,
+            /// <summary>
+            /// The sync program's own instance (its install path is read as for Web)
+            /// </summary>
+            QUAREVAN
         }
 
         private const string SYNC_PROCESS_PATH = @"Integration Services Patch for Act!\QUAREVAN.EXE";

@@ -20,6 +20,8 @@ namespace Act.Framework
         /// <summary>The table name without its TBL_ prefix, e.g. CONTACT.</summary>
         internal string Kind => Name.StartsWith("TBL_") ? Name.Substring(4) : Name;
         internal bool Custom { get; set; }
+        /// <summary>A custom table's name as it was created (its table name is TBL_ and the name in capitals).</summary>
+        internal string EntityName { get; set; }
         internal string ParentTable { get; set; }
         internal List<StoreColumn> Columns { get; } = new List<StoreColumn>();
         /// <summary>Rows by record id, in the order they were added.</summary>

@@ -23,6 +23,7 @@ using System.ServiceModel;
 using System.Windows.Forms;
 using System.Linq;
 using act.web.api.contracts;
+using DalviDor;
 using Trace = Act.Shared.Diagnostics.Trace;
 
 namespace Act.Outlook.Sync
@@ -86,6 +87,7 @@ namespace Act.Outlook.Sync
 
             scheduler.SyncAllHandler += this.OnSyncAll;
             scheduler.ReloadSettingsHandler += this.OnReloadSettings;
+            scheduler.SynchronizationComplete += this.OnSynchronizationCompleted;
 
             googleScheduler = new GoogleScheduler();
             googleScheduler.bff = LOG_SOURCE;
@@ -97,6 +99,7 @@ namespace Act.Outlook.Sync
             //we need this delegate to be hooked before the scheduler.Run.
             googleScheduler.SyncAllHandler += this.OnGoogleSyncAll;
             googleScheduler.ReloadSettingsHandler += this.OnGoogleReloadSettings;
+            googleScheduler.SynchronizationComplete += this.OnSynchronizationCompleted;
             GoogleScheduler.GlobalGoogleScheduler = googleScheduler;
 
             this.arguments = arguments;

@@ -6,5 +6,10 @@ namespace Act.Shared.Sync
     [ServiceContract]
     public interface IApplicationService
     {
+        /// <summary>The service that checks the user and the program's version; null where it has no log-on window.</summary>
+        IValidationService ValidationService { get; }
+
+        [OperationContract]
+        void Logoff();
     }
 }
