@@ -10,6 +10,11 @@ namespace ValroTix.Core
         /// </summary>
         Opporunity,
         CustomTable,
-        Product
+        Product,
+        // The same record types under the names 050's layout export uses.
+        ContactRecord = Contact,
+        GroupRecord = Group,
+        CompanyRecord = Company,
+        OpportunityRecord = Opporunity
     }
 }

@@ -4,7 +4,7 @@ namespace ValroTix.Core
     using System.Runtime.CompilerServices;
     using System.ComponentModel;
     using ValroTix.Shared;
-    using Security.Helpers;
+    using global::Security.Helpers;
     using Act.Shared.Collections;
     using Act.Framework.CustomEntities;
     using Act.Framework.Contacts;

@@ -15,6 +15,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
     /// <summary>
     /// Wraps one custom entity descriptor with its fields, extended field settings and per-table
     /// key column. Equality and hashing follow the descriptor, while ordering follows the display

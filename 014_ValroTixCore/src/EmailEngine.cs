@@ -17,6 +17,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
     /// <summary>
     /// Builds and sends mail through one Chilkat MailMan. Call ReloadSMTPSettings after changing
     /// any account property, because the MailMan only picks up values there.
@@ -605,7 +606,7 @@ namespace ValroTix.Core
             oauthManager = new OAuthFramework();
             oauthManager.OnOAuthCompleted += new OAuthFramework.OAuthCompletedEventHandler(OAuthCompleted);
             // Start the OAuth flow
-            oauthManager.StartOAuth(oauthType);
+            oauthManager.StartOAuth((EVLEVAN.OAuth.Enums.OAuthType)oauthType);
         }
 
         private void OAuthCompleted(object sender, OAuthCompletedEventArgs e)
@@ -645,7 +646,7 @@ namespace ValroTix.Core
         {
             // Returns null when no access token came back. Otherwise the values are placed in a
             // new OAuthTokens.
-            EVLEVAN.OAuth.OAuthTokens tokens = ((EVLEVAN.OAuth.OAuthTokens)oauthManager.RefreshToken(oAuthType, refreshToken));
+            EVLEVAN.OAuth.OAuthTokens tokens = ((EVLEVAN.OAuth.OAuthTokens)oauthManager.RefreshToken((EVLEVAN.OAuth.Enums.OAuthType)oAuthType, refreshToken));
 
             string oauthToken = tokens != null ? tokens.AccessToken : null;
             if (string.IsNullOrEmpty(oauthToken))

@@ -24,6 +24,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
 	[Serializable]
 	public sealed class LookupEngine2 {
         private SqlConnection lookupConnection;

@@ -7,6 +7,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
     public class OAuthManager
     {
         private string _exchangeTokens = "";

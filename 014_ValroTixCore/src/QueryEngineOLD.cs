@@ -10,6 +10,7 @@ using Act.Framework.MutableEntities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
     public class QueryEngineOLD
     {
         private ActFramework _ActFramework;

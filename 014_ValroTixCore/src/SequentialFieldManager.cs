@@ -9,6 +9,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
     /// <summary>
     /// A class for managing sequential fields and their settings.
     /// </summary>

@@ -18,6 +18,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Core
 {
+    using Logger = ValroTix.Utilities.Logger;
     /// <summary>
     /// This singleton holds the open connection, the loaded schema, the custom tables and the
     /// base-entity field lists for the current database.

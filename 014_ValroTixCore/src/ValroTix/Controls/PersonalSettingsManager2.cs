@@ -15,6 +15,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public class PersonalSettingsManager
     {
         /// <summary>

@@ -12,8 +12,9 @@ namespace ValroTix.Security
     /// </summary>
     internal sealed class SymmetricStringCipher
     {
-        private static object key;
-        private static object iv;
+        // Placeholder key material, as in the add-on's other ciphers.
+        private static object key = new byte[32];
+        private static object iv = new byte[16];
         private object encryptor;
         private object decryptor;
         private object encoding;

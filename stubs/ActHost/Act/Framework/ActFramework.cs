@@ -65,6 +65,9 @@ namespace Act.Framework
         /// <summary>The name of the logged-on database.</summary>
         public string CurrentDatabase => store?.Name;
         public string DatabaseHost => store?.Host;
+        public string CurrentHost => Store.Host;
+        /// <summary>The connection string of the CRM's OLE DB provider for the logged-on database.</summary>
+        public string CurrentACTOLEDB2 => "Provider=ACT!.1;Data Source=" + Store.Pad.FileName + ";User ID=" + CurrentUser.UserLogOn;
 
         public ContactManager Contacts { get; }
         public CompanyManager Companies { get; }

@@ -3,6 +3,6 @@ namespace Act.Framework
 {
     public enum FieldNameType
     {
-        Alias, Column, Database, Display
+        Alias, Column, Database, Display, ID
     }
 }

@@ -9,6 +9,8 @@ namespace Act.Framework
         Opportunity,
         /// <summary>The groups (the same kind as Group, under the name some callers use).</summary>
         Groups = Group,
-        Product = 4
+        Product = 4,
+        /// <summary>The records of a custom table.</summary>
+        CustomEntity
     }
 }

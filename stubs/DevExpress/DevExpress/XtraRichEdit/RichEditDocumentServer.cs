@@ -2,6 +2,7 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using DevExpress.XtraRichEdit.API.Native.Implementation;
 using DevExpress.XtraRichEdit.Internal;
 using DevExpress.XtraRichEdit.Model;
@@ -11,6 +12,14 @@ namespace DevExpress.XtraRichEdit {
 		public virtual void Dispose() { }
 		public void CreateNewDocument(bool raiseDocumentClosing) { CreateNewDocument(); }
 		public void LoadDocumentTemplate(string fileName, DocumentFormat format) { LoadDocument(fileName, format); DocumentModel.DocumentSaveOptions.CurrentFileName = null; }
+		// The document becomes the HTML's text: <br> and block ends break lines, other white space is one space, tags are dropped.
+		public string HtmlText {
+			set {
+				string text = Regex.Replace(Regex.Replace(value ?? "", @"\s+", " "), @"<br\s*/?>|</(p|div|tr|li|h\d)>", "\n", RegexOptions.IgnoreCase);
+				text = System.Web.HttpUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
+				LoadDocument(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(Regex.Replace(text, " *\n *", "\n").Trim())), DocumentFormat.PlainText);
+			}
+		}
 		public void BeginUpdate() { DocumentModel.BeginUpdate(); }
 		public void EndUpdate() { DocumentModel.EndUpdate(); }
 		// One copy of the document per record, each after a page break; a merge field whose name is a column (any case) shows that

@@ -1,5 +1,5 @@
 // Stand-in for the CRM SDK's description of a custom table (as the data file declares it or CreateCustomSubEntity made it): its name, table name, display name and parent tables.
-using System.Linq;
+using System;
 
 namespace Act.Framework.CustomEntities
 {
@@ -21,11 +21,21 @@ namespace Act.Framework.CustomEntities
         /// <summary>The parent tables, separated by spaces.</summary>
         public string ParentTable { get; }
 
-        /// <summary>The kinds of record the table hangs under, from its parent tables.</summary>
-        public ParentEntity ParentEntity =>
-            (ParentTable ?? "").Split(' ').Aggregate(ParentEntity.None, (all, parent) => all | (
-                parent == DataStore.Contact ? ParentEntity.Contact : parent == DataStore.Group ? ParentEntity.Group :
-                parent == DataStore.Company ? ParentEntity.Company : parent == DataStore.Opportunity ? ParentEntity.Opportunity : ParentEntity.None));
+        /// <summary>The kinds of record the table hangs under, from its parent tables (TBL_CONTACT or Contact …).</summary>
+        public ParentEntity ParentEntity
+        {
+            get
+            {
+                ParentEntity all = ParentEntity.None;
+                foreach (string parent in (ParentTable ?? "").ToUpperInvariant().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string table = parent.StartsWith("TBL_") ? parent : "TBL_" + parent;
+                    all |= table == DataStore.Contact ? ParentEntity.Contact : table == DataStore.Group ? ParentEntity.Group
+                        : table == DataStore.Company ? ParentEntity.Company : table == DataStore.Opportunity ? ParentEntity.Opportunity : ParentEntity.None;
+                }
+                return all;
+            }
+        }
 
         public override bool Equals(object obj) => obj is CustomEntityDescriptor other && other.TableName == TableName;
 

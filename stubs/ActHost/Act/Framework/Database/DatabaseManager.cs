@@ -18,6 +18,17 @@ namespace Act.Framework.Database
             lock (Locks) return Locks.TryGetValue(store, out DatabaseLockType type) ? type : DatabaseLockType.Unlocked;
         }
 
+        /// <summary>Locks the database for all its sessions.</summary>
+        public void LockDatabase(DatabaseLockReason reason)
+        {
+            lock (Locks) Locks[framework.Store] = DatabaseLockType.Locked;
+        }
+
+        public void UnlockDatabase()
+        {
+            lock (Locks) Locks.Remove(framework.Store);
+        }
+
         /// <summary>True when the database is unlocked and no other session of it is open.</summary>
         public bool CanILockImmediately() => LockOf(framework.Store) == DatabaseLockType.Unlocked && ActDatabase.ActDatabaseManager.Sessions(framework).Count <= 1;
     }

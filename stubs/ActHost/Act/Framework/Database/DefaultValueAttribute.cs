@@ -4,5 +4,7 @@ namespace Act.Framework.Database
     public class DefaultValueAttribute : FieldDescriptorAttribute
     {
         public DefaultValueAttribute(object value) : base(value) { }
+
+        public object DefaultValue => Value;
     }
 }

@@ -22,6 +22,8 @@ namespace Act.Framework.Database
         AnnualEvent,
         Email = 16,
         Binary,
-        Boolean
+        Boolean,
+        /// <summary>A field whose value the database calculates from a formula.</summary>
+        Calculate
     }
 }

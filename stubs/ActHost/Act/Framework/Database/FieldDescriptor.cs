@@ -14,6 +14,9 @@ namespace Act.Framework.Database
         }
 
         public string ColumnName { get; }
+        public string Name => ColumnName;
+        public FieldDataType FieldDataType => FieldType;
+        public bool IsReadOnly { get; internal set; }
         public string Alias { get; }
         public RecordType RecordType { get; }
         public FieldDataType FieldType { get; }
@@ -22,6 +25,6 @@ namespace Act.Framework.Database
         public bool IsTracked { get; set; }
         /// <summary>The address template the field belongs to, or 0.</summary>
         public int VirtualTypeID { get; internal set; }
-        public Dictionary<FieldProperty, FieldDescriptorAttribute> Attributes { get; } = new Dictionary<FieldProperty, FieldDescriptorAttribute>();
+        public FieldDescriptorAttributeCollection Attributes { get; } = new FieldDescriptorAttributeCollection();
     }
 }

@@ -17,6 +17,13 @@ namespace Act.Framework.Database
         public FieldDescriptorCollection GetFields(RecordType type) =>
             new FieldDescriptorCollection(TableOf(type).Columns.Select(c => new FieldDescriptor(c.Name, c.DisplayName, type, c.Type)));
 
+        /// <summary>The field definitions of a custom table.</summary>
+        public FieldDescriptorCollection GetFields(CustomEntities.CustomEntityDescriptor table) =>
+            new FieldDescriptorCollection(framework.Store.Table(table.TableName).Columns.Select(c => new FieldDescriptor(c.Name, c.DisplayName, RecordType.CustomEntity, c.Type) { IsReadOnly = c.ReadOnly }));
+
+        /// <summary>Reads the schema again; the stand-in's schema is always current, so there is nothing to read.</summary>
+        public void RefreshSchema(bool force) { }
+
         /// <summary>Adds the field to its record type's table (an existing column takes the new definition).</summary>
         public void Save(FieldDescriptor field) => TableOf(field.RecordType).AddColumn(field.ColumnName, field.Alias, field.FieldType);
     }

@@ -3,6 +3,7 @@ namespace Act.Framework.Database
 {
     public enum FieldProperty
     {
-        Length, DefaultValue, Mask, PickListID, DecimalPrecision
+        Length, DefaultValue, Mask, PickListID, DecimalPrecision,
+        Picklist = PickListID
     }
 }

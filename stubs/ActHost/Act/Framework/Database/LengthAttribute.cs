@@ -4,5 +4,7 @@ namespace Act.Framework.Database
     public class LengthAttribute : FieldDescriptorAttribute
     {
         public LengthAttribute(int length) : base(length) { }
+
+        public int Length => (int)Value;
     }
 }

@@ -17,6 +17,13 @@ namespace Act.Framework.MutableEntities
             set { Descriptor(name).SetValue(entity, value); }
         }
 
+        /// <summary>The same by a name of that kind (the stand-in finds any of its names).</summary>
+        public object this[string name, FieldNameType nameType]
+        {
+            get { return this[name, true]; }
+            set { this[name, true] = value; }
+        }
+
         private MutableEntityFieldDescriptor Descriptor(string name) =>
             entity.Manager.GetMutableEntityFieldDescriptor(name) ?? throw new System.ArgumentException("No field " + name + " in " + entity.Manager.TableName + ".");
 

@@ -28,6 +28,8 @@ namespace Act.Framework.PickLists
         /// <summary>Whether a field bound to the list takes only its items, or many of them.</summary>
         public bool LimitToList { get; set; }
         public bool MultiSelect { get; set; }
+        /// <summary>Whether users may add and change the list's items.</summary>
+        public bool IsEditable { get; set; }
         public PickListItemCollection Items { get; }
     }
 }

@@ -9,9 +9,16 @@ namespace Act.Framework.PickLists
         {
             LimitToList = limitToList;
             MultiSelect = multiSelect;
+            ShowDescription = showDescription;
         }
 
         public bool LimitToList { get; }
         public bool MultiSelect { get; }
+        public bool ShowDescription { get; }
+        /// <summary>Whether typing in the field completes from the list.</summary>
+        public bool IsTypeAhead { get; set; }
+        public System.Guid PickListID => ((PickList)Value).ID;
+        public bool IsMultiSelect => MultiSelect;
+        public bool IsLimitToList => LimitToList;
     }
 }

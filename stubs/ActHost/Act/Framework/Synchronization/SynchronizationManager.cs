@@ -11,6 +11,9 @@ namespace Act.Framework.Synchronization
 
         internal SynchronizationManager() { }
 
+        /// <summary>The id of the database this one is a remote copy of; the stand-in's databases are no copies, so it is empty.</summary>
+        public System.Guid PubDBGuid { get; internal set; }
+
         /// <summary>Logs the file (by its path) as added, changed or deleted for the next synchronisation.</summary>
         public void AddFileToSyncLogs(string path, SupplementalFileType type, SyncOperationType operation)
         {

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
+using DevExpress.Utils.Menu;
 namespace DevExpress.XtraBars.Ribbon {
-	public class RibbonControl : Control, ISupportInitialize {
+	public class RibbonControl : Control, ISupportInitialize, IDXMenuManager {
 		public RibbonControl() {
 			Dock = DockStyle.Top;
 			Items = new List<BarItem>();

@@ -1,0 +1,9 @@
+// Stand-in for DevExpress.XtraEditors.Controls.EditorButtonCollection: a button editor's buttons.
+using System.Collections.ObjectModel;
+namespace DevExpress.XtraEditors.Controls {
+	public class EditorButtonCollection : Collection<EditorButton> {
+		public void AddRange(EditorButton[] buttons) {
+			foreach (EditorButton button in buttons) Add(button);
+		}
+	}
+}

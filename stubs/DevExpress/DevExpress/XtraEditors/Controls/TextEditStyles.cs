@@ -1,0 +1,4 @@
+// Stand-in for DevExpress.XtraEditors.Controls.TextEditStyles: whether a button editor's text can be typed.
+namespace DevExpress.XtraEditors.Controls {
+	public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+}

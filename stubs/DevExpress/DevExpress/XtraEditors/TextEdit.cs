@@ -1,0 +1,45 @@
+// Stand-in for DevExpress.XtraEditors.TextEdit: a one-line text editor (a TextBox inside the edit); its text is its edit value.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+namespace DevExpress.XtraEditors {
+	public class TextEdit : BaseEdit {
+		readonly Control box;
+		bool syncing;
+		public TextEdit() {
+			box = CreateBox();
+			box.Dock = DockStyle.Fill;
+			box.TextChanged += (s, e) => { if (!syncing) EditValue = box.Text; };
+			box.Click += (s, e) => OnClick(e);
+			box.DoubleClick += (s, e) => OnDoubleClick(e);
+			Controls.Add(box);
+			Size = new Size(100, 20);
+		}
+		protected virtual Control CreateBox() { return new TextBox(); }
+		protected Control Box { get { return box; } }
+		protected override RepositoryItem CreateRepositoryItem() { return new RepositoryItemTextEdit(); }
+		public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
+		public override string Text {
+			get { return box == null ? base.Text : box.Text; }
+			set { EditValue = value; }
+		}
+		public override object EditValue {
+			get { return base.EditValue; }
+			set {
+				syncing = true;
+				try { box.Text = Convert.ToString(value); } finally { syncing = false; }
+				base.EditValue = value;
+			}
+		}
+		protected internal override void OnPropertiesChanged() {
+			TextBox textBox = box as TextBox;
+			if (textBox != null) {
+				textBox.PasswordChar = Properties.PasswordChar;
+				textBox.ReadOnly = Properties.ReadOnly;
+			}
+			if (Properties.Appearance.Options.UseFont && Properties.Appearance.Font != null) box.Font = Properties.Appearance.Font;
+			if (Properties.Appearance.Options.UseForeColor) box.ForeColor = Properties.Appearance.ForeColor;
+		}
+	}
+}
