@@ -26,12 +26,12 @@ namespace ValroTix.Core
 {
     using Logger = ValroTix.Utilities.Logger;
 	[Serializable]
-	public sealed class LookupEngine2 {
+	public sealed class LookupEngine {
         private SqlConnection lookupConnection;
 		public ActFramework _actFwk;
 		private TableManager _databaseManager;
 
-		public LookupEngine2() {
+		public LookupEngine() {
 		}
 
 		public void Initialize(ActFramework o, TableManager x) {

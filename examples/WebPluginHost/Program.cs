@@ -1,5 +1,5 @@
 // Example: plays the CRM web program's part for a web plug-in. It makes the session, logs it on, calls Init on the
-// plug-in and prints the menu items and layout tabs the plug-in added.
+// plug-in and prints the menu items, layout tabs and navigation bar buttons the plug-in added.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -34,6 +34,8 @@ static class WebPluginHost
         foreach (LayoutType layout in Enum.GetValues(typeof(LayoutType)))
             foreach (var tab in session.LayoutTabs.GetTabs(layout))
                 Console.WriteLine("Tab on " + layout + ": " + tab.Key + " -> " + tab.Value);
+        foreach (string[] button in session.NavBar.GetButtons())
+            Console.WriteLine("Navbar button " + button[0] + " \"" + button[1] + "\" " + button[2]);
         return 0;
     }
 

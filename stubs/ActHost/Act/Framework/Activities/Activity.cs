@@ -59,9 +59,7 @@ namespace Act.Framework.Activities
         /// <summary>The activity series that scheduled the activity, or Guid.Empty.</summary>
         public Guid ActivitySeriesAppliedId { get { return Get("SERIESID") as Guid? ?? Guid.Empty; } set { Set("SERIESID", value); } }
         public ActivityContactCollection ActivityContacts => new ActivityContactCollection(this);
-        public ActivityType Type => ActivityType;
         public ActivityPriority Priority { get { return Manager.Store.ActivityPriorities.FirstOrDefault(p => p.Id == Convert.ToInt32(Get("PRIORITYID") ?? 0)); } set { Set("PRIORITYID", value?.Id); } }
-        public DateTime OccurTime => StartTime;
         public DateTime OccurEndTime => EndTime;
         public string Duration => ActivityDateTimeUtilities.DurationString(EndTime - StartTime, false);
         public string TimeAndDurationString => StartTime.ToShortTimeString() + " " + Duration;

@@ -1,9 +1,12 @@
-// Stand-in for the CRM web program's session manager: the session, its framework, the menu and the layout tabs plug-ins add.
+// Stand-in for the CRM web program's session manager: the session, its framework, the menu, the layout tabs and the navigation bar plug-ins add.
 using System;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Web;
+using System.Web.SessionState;
+using Act.Web.Framework.Controls;
 using Act.Web.Framework.Core;
 using Act.Web.Framework.Core.Layouts;
 
@@ -11,7 +14,9 @@ namespace Act.Web.Framework
 {
     /// <summary>
     /// Outside a web server, a start makes one (new ACTSessionManager()), logs its Framework on and calls each plug-in's
-    /// Init; Current then gives it. Under ASP.NET, Current keeps one per HTTP session: the first request logs it on with
+    /// Init; Current then gives it. Plug-ins run in the web program's log-on request, so outside a web server the session
+    /// manager makes that request (http://localhost/Default.aspx, with an in-memory ASP.NET session) the thread's current
+    /// HTTP context. Under ASP.NET, Current keeps one per HTTP session: the first request logs it on with
     /// the appSettings ActHost.Pad, ActHost.User and ActHost.Password and calls Init of the IWebPlugin classes (public or not) of the
     /// assemblies that ActHost.WebPlugins lists (comma-separated names, loaded from bin).
     /// </summary>
@@ -20,18 +25,36 @@ namespace Act.Web.Framework
         private const string SessionKey = "ActHost.ACTSessionManager";
         private static ACTSessionManager current;
 
-        public ACTSessionManager() : this(new MemorySessionState(), "/")
+        public ACTSessionManager() : this(LogOnRequest().Session, "/")
         {
             current = this;
+            ACTSession[SessionKey] = this;
         }
 
-        private ACTSessionManager(HttpSessionStateBase session, string appPath) : base(session, appPath)
+        private ACTSessionManager(HttpSessionState session, string appPath) : base(session, appPath)
         {
             LayoutTabs = new LayoutTabs(this);
+            NavBar = new NavBar(this);
+        }
+
+        private static HttpContext LogOnRequest()
+        {
+            // Mono's System.Web reads its settings for the current request from the request's web application: outside a
+            // web server that is this program's folder at the root.
+            if (HttpRuntime.AppDomainAppVirtualPath == null)
+            {
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
+                AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            }
+            var context = new HttpContext(new HttpRequest("Default.aspx", "http://localhost/Default.aspx", ""), new HttpResponse(TextWriter.Null));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"), new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            return HttpContext.Current = context;
         }
 
         public WebMenu Menu { get; } = new WebMenu();
         public LayoutTabs LayoutTabs { get; }
+        public NavBar NavBar { get; }
 
         private string currentContactID;
 
@@ -63,7 +86,7 @@ namespace Act.Web.Framework
                 ACTSessionManager manager = context.Session[SessionKey] as ACTSessionManager;
                 if (manager == null)
                 {
-                    manager = new ACTSessionManager(new HttpSessionStateWrapper(context.Session), VirtualPathUtility.AppendTrailingSlash(context.Request.ApplicationPath));
+                    manager = new ACTSessionManager(context.Session, VirtualPathUtility.AppendTrailingSlash(context.Request.ApplicationPath));
                     context.Session[SessionKey] = manager;
                     manager.StartFromSettings(context);
                 }
