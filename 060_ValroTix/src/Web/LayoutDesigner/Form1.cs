@@ -115,6 +115,12 @@ namespace ValroTix.Web.LayoutDesigner
 
         private DevExpress.XtraEditors.GroupControl databaseGroup;
         #endregion
+
+        public Form1()
+        {
+            InitializeComponent();
+            this.cultureName = Thread.CurrentThread.CurrentUICulture.Name;
+        }
         
         #region UI Codes
 

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Web.ASPxListEdit: the base of the list editors; items (from markup or code, kept in view
-// state), the selected one (posted back as its index) and a caption; rendered as a drop-down list.
+// state), the selected one (posted back as its index; its value is the editor's Value) and a caption; rendered as a
+// drop-down list.
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -8,7 +9,7 @@ using System.Web;
 using System.Web.UI;
 namespace DevExpress.Web {
 	[ParseChildren(true), PersistChildren(false)]
-	public abstract class ASPxListEdit : ASPxWebControl, IPostBackDataHandler {
+	public abstract class ASPxListEdit : ASPxEditBase, IPostBackDataHandler {
 		string text;
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public ListEditItemCollection Items { get; } = new ListEditItemCollection();
@@ -18,6 +19,10 @@ namespace DevExpress.Web {
 		public string Text {
 			get { return SelectedItem?.Text ?? text ?? ""; }
 			set { text = value; SelectedIndex = Items.FindIndex(i => i.Text == value); }
+		}
+		public override object Value {
+			get { return SelectedItem?.Value; }
+			set { SelectedIndex = Items.FindIndex(i => Equals(i.Value, value)); }
 		}
 		public string Caption { get; set; }
 		public bool AutoPostBack { get; set; }
@@ -39,7 +44,8 @@ namespace DevExpress.Web {
 			SelectedIndex = index;
 			return true;
 		}
-		void IPostBackDataHandler.RaisePostDataChangedEvent() { SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
+		void IPostBackDataHandler.RaisePostDataChangedEvent() { OnSelectedIndexChanged(); }
+		protected void OnSelectedIndexChanged() { SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
 
 		protected string PostBackScript { get { return AutoPostBack ? " onchange=\"" + Page.ClientScript.GetPostBackEventReference(this, "") + "\"" : ""; } }
 		protected override void Render(HtmlTextWriter writer) {

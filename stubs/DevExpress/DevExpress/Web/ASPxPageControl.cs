@@ -5,10 +5,12 @@ using System.Web.UI;
 namespace DevExpress.Web {
 	[ParseChildren(false)]
 	public class ASPxPageControl : ASPxWebControl {
-		public IList<TabPage> TabPages { get { return Controls.OfType<TabPage>().ToList(); } }
+		public TabPageCollection TabPages { get { return new TabPageCollection(this); } }
+		/// <summary>Whether the pages' controls are made again on each request (they are, here, by the page).</summary>
+		public bool EnableHierarchyRecreation { get; set; }
 		public int ActiveTabIndex { get { return (int?)ViewState["ActiveTabIndex"] ?? 0; } set { ViewState["ActiveTabIndex"] = value; } }
 		protected override void OnPreRender(System.EventArgs e) {
-			IList<TabPage> pages = TabPages;
+			TabPageCollection pages = TabPages;
 			for (int i = 0; i < pages.Count; i++) pages[i].CssClass = i == ActiveTabIndex ? "dxtcActiveTab" : "dxtcTab";
 			base.OnPreRender(e);
 		}

@@ -8,5 +8,9 @@ namespace DevExpress.Web {
 			Add(item);
 			return item;
 		}
+		/// <summary>Adds an entry for each value (its text is the value's text).</summary>
+		public void AddRange(System.Collections.IEnumerable values) {
+			foreach (object value in values) Add(value == null ? "" : value.ToString(), value);
+		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 namespace DevExpress.Web {
 	public class TabPage : Panel {
 		public string Text { get; set; }
+		public string Name { get; set; }
 		/// <summary>False renders the page hidden, for the page's script to show.</summary>
 		public bool ClientVisible { get { return (bool?)ViewState["ClientVisible"] ?? true; } set { ViewState["ClientVisible"] = value; } }
 		protected override void AddAttributesToRender(HtmlTextWriter writer) {

@@ -5,6 +5,7 @@ namespace DevExpress.Web {
 		readonly HttpPostedFile file;
 		public UploadedFile(HttpPostedFile file) { this.file = file; }
 		public string FileName { get { return file.FileName; } }
+		public System.IO.Stream FileContent { get { return file.InputStream; } }
 		public void SaveAs(string fileName) { file.SaveAs(fileName); }
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraGrid.GridControl: a grid (a DataGridView inside the control) that shows its data source through its main view.
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid.Views.Base;
@@ -7,7 +8,7 @@ namespace DevExpress.XtraGrid {
 	public class GridControl : Control, ISupportInitialize {
 		readonly DataGridView grid = new DataGridView {
 			Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
-			SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false
+			SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, BackgroundColor = SystemColors.Window
 		};
 		object dataSource;
 		BaseView mainView;
