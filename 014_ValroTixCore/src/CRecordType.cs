@@ -15,6 +15,21 @@ namespace ValroTix.Core
         ContactRecord = Contact,
         GroupRecord = Group,
         CompanyRecord = Company,
-        OpportunityRecord = Opporunity
+        OpportunityRecord = Opporunity,
+        // The same record types under the names 025's pages use (a custom table's own fields; a main record's table).
+        Opportunity = Opporunity,
+        // The same record types under the names 037's grid uses.
+        Contacts = Contact,
+        Companies = Company,
+        Groups = Group,
+        Opportunities = Opporunity,
+        Custom = CustomTable,
+        ContactTable = Contact,
+        CompanyTable = Company,
+        GroupTable = Group,
+        OpportunityTable = Opporunity,
+        // A field of a child table (025's grids), and of the memo table (025's schema import).
+        Child = 6,
+        Memo
     }
 }

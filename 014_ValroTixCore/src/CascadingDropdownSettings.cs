@@ -20,6 +20,10 @@ namespace ValroTix.Core
         private List<string> _ValuesList;
         #endregion
         #region Properties
+        /// <summary>The source field's value, under the name 037's form reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string CascadeByValue => SourceFieldValue;
+
         public string SourceFieldValue
         {
             get { return _SourceFieldValue; }
@@ -67,6 +71,12 @@ namespace ValroTix.Core
             get { return _SourceFieldAlias; }
             set { _SourceFieldAlias = value; }
         }
+
+        // The source and target fields under the names 037's form reads.
+        [Newtonsoft.Json.JsonIgnore]
+        public string CascadedFieldName => SourceFieldAlias;
+        [Newtonsoft.Json.JsonIgnore]
+        public string ReligatedFieldName => TargetFieldAlias;
 
         public string TargetFieldAlias
         {

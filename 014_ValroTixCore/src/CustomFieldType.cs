@@ -25,6 +25,9 @@ namespace ValroTix.Core
         AnnualEvent,
         TinyInt,
         Progress,
-        Link
+        Link,
+        // The same types under the names 025's pages use.
+        URL = Url,
+        Relationship = Link
     }
 }

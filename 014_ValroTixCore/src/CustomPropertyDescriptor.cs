@@ -24,7 +24,11 @@ namespace ValroTix.Core
         ContactLink = 2,
         CompanyLink = 3,
         GroupLink = 4,
-        OpportunityLink = 5
+        OpportunityLink = 5,
+        // The same kinds under the names 025's grids use: a plain field, and an activity field (shown as a link that runs a script).
+        Normal = None,
+        Action = Activity,
+        CallScript = Activity
     }
 
     public partial class CustomPropertyDescriptor : PropertyDescriptor

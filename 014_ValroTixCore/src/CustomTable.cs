@@ -76,6 +76,15 @@ namespace ValroTix.Core
 
         public string TableName => Table?.Name;
 
+        // The same table under the names 037's grid and form read: its name, the descriptor, its parent tables.
+        public string Name => TableName;
+        public string EntityName => TableName;
+        public string LookupTable => TableName;
+        public CustomEntityDescriptor Descriptor => Table;
+        public CustomEntityDescriptor EntityDescriptor => Table;
+        public CustomEntityDescriptor Data => Table;
+        public string ParentTable => Table?.ParentTable;
+
         public override bool Equals(object obj)
         {
             try

@@ -10,6 +10,11 @@ namespace ValroTix.Core
         public string Name { get; set; }
         public string LayoutXML { get; set; }
         public bool IsDefault { get; set; }
+        /// <summary>The layout's name (under the name 037's form reads) and how the form's layout list drops down.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string LayoutName { get => Name; set => Name = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public System.Windows.Forms.ComboBoxStyle DefaultDropdown { get; set; }
 
         public Dictionary<string, LayoutAppearanceSchema> FieldAppearanceSettings { get; set; }
 

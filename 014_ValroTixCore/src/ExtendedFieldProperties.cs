@@ -61,6 +61,9 @@ namespace ValroTix.Core
         /// none, so reading this throws.
         /// </summary>
         public string FieldDescriptorName { get => FieldDescriptor.Name; }
+        /// <summary>The field's name in its table (the column), and whether it takes its values from a pick list.</summary>
+        public string FieldName => FieldDescriptor?.ColumnName;
+        public bool IsPickField => IsPickListLinked;
 
 
 
@@ -185,6 +188,11 @@ namespace ValroTix.Core
         public string ParentTableName { get; set; }
         public string FieldName { get; set; }
         public string DisplayFieldAlias { get; set; }
+        // The same link under the names 037's grid reads.
+        [Newtonsoft.Json.JsonIgnore]
+        public string TableName => ParentTableName;
+        [Newtonsoft.Json.JsonIgnore]
+        public string DisplayAlias => DisplayFieldAlias;
 
         public ParentTableLinkSettings(string parentTableName, string parentFieldName)
         {

@@ -58,6 +58,12 @@ namespace ValroTix.Core
     {
         private string _TableName;
         public string TableName { get => _TableName; set => _TableName = value; }
+        /// <summary>The link field's own ID, the kind of record it picks from (its table) and the host's link type of that kind.</summary>
+        public System.Guid Guid { get; set; }
+        [JsonIgnore]
+        public string PickFrom => TableName;
+        [JsonIgnore]
+        public Act.Framework.Database.LinkType LinkType => Act.Framework.Database.LinkType.ForTable(TableName);
         public LinkFieldProperties()
         {
             // Starts empty rather than null, so a new instance has no linked table but a non-null

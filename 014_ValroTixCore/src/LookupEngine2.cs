@@ -34,6 +34,27 @@ namespace ValroTix.Core
 		public LookupEngine() {
 		}
 
+		/// <summary>The same as Initialize, under the name 037's grid calls.</summary>
+		public void UpdateFormDetailsSettings(ActFramework o, TableManager x) {
+			Initialize(o, x);
+		}
+
+		/// <summary>
+		/// The IDs of the records of one kind (contacts, companies, groups or opportunities) the given records of a
+		/// custom table are linked to, each once.
+		/// </summary>
+		public List<Guid> LookupMainEntities(RecordType type, HashSet<Guid> recordIds, string tableName) {
+			CustomEntityDescriptor table = _actFwk.CustomEntities.GetEntityDescriptor(tableName);
+			var linked = new List<Guid>();
+			foreach (CustomSubEntity record in _actFwk.CustomEntities.GetSubEntityManager<CustomSubEntity>(table).GetCustomEntitiesByID(new Act.Shared.Collections.SortCriteria[0], recordIds.ToArray())) {
+				EntityList list = type == RecordType.Company ? (EntityList)record.GetCompanies() : type == RecordType.Group ? (EntityList)record.GetGroups()
+					: type == RecordType.Opportunity ? (EntityList)record.GetOpportunities() : record.GetContacts();
+				foreach (Entity entity in list)
+					if (!linked.Contains(entity.ID)) linked.Add(entity.ID);
+			}
+			return linked;
+		}
+
 		public void Initialize(ActFramework o, TableManager x) {
 			_actFwk = o;
 			_databaseManager = x;

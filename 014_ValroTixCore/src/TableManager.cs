@@ -96,6 +96,45 @@ namespace ValroTix.Core
             get { return instance; }
         }
 
+        // The schema, the logged-on user and the database's users under the names 037's grid and form read.
+        public TableSchema TableSchema => Schema;
+        public Act.Framework.Users.User User => ActFwk.CurrentUser;
+        public Act.Framework.Users.User[] DbContainer => ActFwk.Users.GetAllUsers();
+
+        /// <summary>Each table's schema settings by table name (a table without settings reads null).</summary>
+        public System.Collections.Hashtable AllTablesSchemaSettings
+        {
+            get
+            {
+                if (Schema == null) return null;
+                var all = new System.Collections.Hashtable();
+                foreach (TableSchemaSettings settings in Schema.TableSchemaSettings)
+                    if (settings.TableName != null && !all.ContainsKey(settings.TableName)) all.Add(settings.TableName, settings);
+                return all;
+            }
+        }
+
+        /// <summary>The fields of every custom table.</summary>
+        public System.Collections.ArrayList CustomTableFields()
+        {
+            var fields = new System.Collections.ArrayList();
+            foreach (CustomTable table in CustomTables ?? new List<CustomTable>())
+                fields.AddRange(table.CustomFields.OfType<CustomEntityFieldDescriptor>().ToList());
+            return fields;
+        }
+
+        // A record of the database by ID (null when there is none), and lists of records by ID, for 037's grid.
+        public static Act.Framework.Contacts.Contact GetContactByID(Guid id) { var list = GetInstance.ActFwk.Contacts.GetContactsByID(null, new[] { id }); return list != null && list.Count > 0 ? list[0] : null; }
+        public static Act.Framework.Companies.Company GetCompanyByID(Guid id) { var list = GetInstance.ActFwk.Companies.GetCompaniesByID(null, new[] { id }); return list != null && list.Count > 0 ? list[0] : null; }
+        public static Act.Framework.Groups.Group GetGroupByID(Guid id) { var list = GetInstance.ActFwk.Groups.GetGroupsByID(null, new[] { id }); return list != null && list.Count > 0 ? list[0] : null; }
+        public static Act.Framework.Opportunities.Opportunity GetOpportunityByID(Guid id) { var list = GetInstance.ActFwk.Opportunities.GetOpportunitiesByID(null, new[] { id }); return list != null && list.Count > 0 ? list[0] : null; }
+
+        /// <summary>The records of these IDs, sorted, for a grid (whose own record IDs are given first).</summary>
+        public static Act.Framework.Contacts.ContactList GetNewContactList(Guid[] gridIds, Act.Shared.Collections.SortCriteria[] sort, Guid[] ids) => GetInstance.ActFwk.Contacts.GetContactsByID(sort, ids);
+        public static Act.Framework.Companies.CompanyList GetNewCompanyList(Guid[] gridIds, Act.Shared.Collections.SortCriteria[] sort, Guid[] ids) => GetInstance.ActFwk.Companies.GetCompaniesByID(sort, ids);
+        public static Act.Framework.Groups.GroupList GetNewGroupList(Guid[] gridIds, Act.Shared.Collections.SortCriteria[] sort, Guid[] ids) => GetInstance.ActFwk.Groups.GetGroupsByID(sort, ids);
+        public static Act.Framework.Opportunities.OpportunityList GetNewOpportunityList(Guid[] gridIds, Act.Shared.Collections.SortCriteria[] sort, Guid[] ids) => GetInstance.ActFwk.Opportunities.GetOpportunitiesByID(sort, ids);
+
         public List<CustomTable> CustomTables
         {
             get { return customTables; }

@@ -190,6 +190,10 @@ namespace ValroTix.Core
         /// <summary>
         /// Same as the display name lookup, but matches on the table name.
         /// </summary>
+        // The same lookup under the names 037's grid and form call.
+        public TableSchemaSettings GetSchemaSettings(string tableName) => GetSchemaSettingsByTableName(tableName);
+        public TableSchemaSettings GetTableSchemaSettings(string tableName) => GetSchemaSettingsByTableName(tableName);
+
         public TableSchemaSettings GetSchemaSettingsByTableName(string tableName)
         {
             if (IsBlankString(tableName))

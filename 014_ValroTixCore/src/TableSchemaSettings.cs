@@ -217,6 +217,20 @@ namespace ValroTix.Core
         /// <summary>
         /// How will this table appear through the system
         /// </summary>
+        // The same settings under the names 037's grid and form read.
+        [JsonIgnore]
+        public string DisplayName { get => TableDisplayName; set => TableDisplayName = value; }
+        [JsonIgnore]
+        public Image Image => TableIcon;
+        /// <summary>The parent links by the name of the field that holds the parent record's ID.</summary>
+        [JsonIgnore]
+        public Dictionary<string, ParentTableLinkSettings> ParentTableLinks => ParentTables.GroupBy(p => p.FieldName ?? "").ToDictionary(g => g.Key, g => g.First());
+        public ParentTableLinkSettings FindParentLinkByFieldAlias(string fieldAlias) => GetParentSettingsByFieldAlias(fieldAlias);
+        public ParentTableLinkSettings GetParentRecordLink(string fieldAlias) => GetParentSettingsByFieldAlias(fieldAlias);
+
+        /// <summary>The script run before a record form of the table fills its fields (empty: none).</summary>
+        public string PreLoadJavascript { get; set; }
+
         public string TableDisplayName
         {
             get

@@ -45,8 +45,8 @@ namespace ValroTix.Web.Controls
         {
             var lho = new LayoutHelperObject();
             lho.LayoutItem = control;
-            lho.X = y;
-            lho.Y = x;
+            lho.PositionX = y;
+            lho.PositionY = x;
 
             Table table = null;
             TableRow lastRow = null;

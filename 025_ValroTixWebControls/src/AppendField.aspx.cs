@@ -17,6 +17,7 @@ using System.Linq;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class AppendField : Act.Web.Framework.Page
     {
         TableManager mobjTableManager;

@@ -69,7 +69,7 @@ namespace ValroTix.Web.Controls
 
             // This can be null if the session holds no TableManager. Later uses then throw:
             // LoadDropdowns shows the message, and the callback returns the exception text.
-            tableManager = (TableManager)Session[TableManager.KEY_NAME];
+            tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
 
             // This runs on every request, callbacks included, so a delete can't bypass the
             // administrator check.

@@ -21,6 +21,7 @@ using ValroTix.Lang;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
 	public class CompanyPicker : Act.Web.Framework.Page
 	{
 		private ActFramework objFramework;

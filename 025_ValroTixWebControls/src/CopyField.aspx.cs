@@ -19,6 +19,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class CopyField : Act.Web.Framework.Page
     {
          TableManager TableManager;

@@ -17,6 +17,7 @@ using Act.Web.Framework;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class CustomizeColumns : Page
     {
         Core.TableManager tableManager;

@@ -97,8 +97,8 @@ namespace ValroTix.Web.Controls
                     // never sees them.
                     if (oFieldMapping.sFieldName == LookupText(8296))
                     {
-                        cValue = ((BRADEVIOContactPicker)oCtrl).MetaText;
-                        // A null MetaText leaves the existing contact links as they are, so an
+                        cValue = ((BRADEVIOContactPicker)oCtrl).EditValue;
+                        // A null EditValue leaves the existing contact links as they are, so an
                         // untouched picker does not clear them.
                         if (cValue == null)
                             continue;
@@ -111,7 +111,7 @@ namespace ValroTix.Web.Controls
                         if (oCurrentContacts == null && (oContactList == null || GetDataListCount(oContactList) == 0))
                             continue;
 
-                        // A non-empty list replaces the links. An empty list, or a MetaText that
+                        // A non-empty list replaces the links. An empty list, or an EditValue that
                         // is not a ContactList, clears all contact links.
                         if (oContactList != null && GetDataListCount(oContactList) != 0)
                             SetSubEntityContacts(Record, oContactList);
@@ -122,7 +122,7 @@ namespace ValroTix.Web.Controls
                     }
                     else if (oFieldMapping.sFieldName == LookupText(8324))
                     {
-                        cValue = ((BRADEVIOCompanyPicker)oCtrl).MetaText;
+                        cValue = ((BRADEVIOCompanyPicker)oCtrl).EditValue;
                         // Same rules as the contact picker: null leaves the links alone, and an
                         // empty or mistyped list clears them.
                         if (cValue == null)
@@ -143,7 +143,7 @@ namespace ValroTix.Web.Controls
                     }
                     else if (oFieldMapping.sFieldName == LookupText(8352))
                     {
-                        cValue = ((BRADEVIOGroupPicker)oCtrl).MetaText;
+                        cValue = ((BRADEVIOGroupPicker)oCtrl).EditValue;
                         // Same rules as the contact picker, applied to group links.
                         if (cValue == null)
                             continue;
@@ -163,7 +163,7 @@ namespace ValroTix.Web.Controls
                     }
                     else if (oFieldMapping.sFieldName == LookupText(8376))
                     {
-                        cValue = ((BRADEVIOOppPicker)oCtrl).MetaText;
+                        cValue = ((BRADEVIOOppPicker)oCtrl).EditValue;
                         // Same rules as the contact picker, applied to opportunity links.
                         if (cValue == null)
                             continue;
@@ -192,7 +192,7 @@ namespace ValroTix.Web.Controls
                     }
                     else if (oCtrl is BRADEVIOUrlControl)
                     {
-                        cValue = ((BRADEVIOUrlControl)oCtrl).DataText;
+                        cValue = ((BRADEVIOUrlControl)oCtrl).Value;
                     }
                     else if (oCtrl is ValroTix.Web.Controls.Controls.BRADEVIOActivityControl)
                     {
@@ -201,7 +201,7 @@ namespace ValroTix.Web.Controls
                     }
                     else if (oCtrl is BRADEVIOEmailControl)
                     {
-                        cValue = ((BRADEVIOEmailControl)oCtrl).DataText;
+                        cValue = ((BRADEVIOEmailControl)oCtrl).Value;
                     }
                     else if (oCtrl is WebDropDown)
                     {
@@ -242,11 +242,11 @@ namespace ValroTix.Web.Controls
                     {
                         // The as-casts here and for link fields assume the control type matches
                         // the field kind. Any other control would give a null reference error.
-                        cValue = (oCtrl as BRADEVIOImageControl).ImageData;
+                        cValue = (oCtrl as BRADEVIOImageControl).EditValue;
                     }
                     else if (bLinkField)
                     {
-                        cValue = (oCtrl as BRADEVIOLinkControl).MetaText;
+                        cValue = (oCtrl as BRADEVIOLinkControl).EditValue;
                     }
 
                     ExtendedFieldProperties oEFP = customTable.ExtendedFieldProperties.Where(oDescriptorMatcher.MatchesDescriptor).FirstOrDefault();
@@ -275,7 +275,7 @@ namespace ValroTix.Web.Controls
 
             catch (Exception ex)
             {
-                logger.LogError(GetSaveErrorMessage() + ex.ToString());
+                logger.Log(GetSaveErrorMessage() + ex.ToString(), LogLevel.Error);
                 LogPageError(ex);
             }
 

@@ -79,12 +79,12 @@ namespace ValroTix.Web.Controls
 
           // This throws before anything is written, so a missing or blank design never leaves a
           // temp file behind.
-          if (currentLayout == null || String.IsNullOrWhiteSpace(currentLayout.LayoutXml))
+          if (currentLayout == null || String.IsNullOrWhiteSpace(currentLayout.LayoutXML))
           {
             throw new MissingLayoutException((string)GetNoDefaultLayoutMessage());
           }
 
-          File.WriteAllText(layoutFile, currentLayout.LayoutXml);
+          File.WriteAllText(layoutFile, currentLayout.LayoutXML);
           dataLayoutControl.RestoreLayoutFromXml(layoutFile);
 
           // This is recorded after the restore, so it holds the control height that the saved
@@ -129,7 +129,7 @@ namespace ValroTix.Web.Controls
             appearance.Options.UseTextOptions = appearanceSetting.Value.Options.UseTextOptions;
           }
 
-          MapLayoutControls(currentLayout.LayoutXml, dataLayoutControl);
+          MapLayoutControls(currentLayout.LayoutXML, dataLayoutControl);
           File.Delete(layoutFile);
 
           //Create table to hold grouping controls

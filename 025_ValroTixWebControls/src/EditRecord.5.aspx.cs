@@ -94,10 +94,10 @@ namespace ValroTix.Web.Controls
 		{
 			WebDropDown edit = (WebDropDown)sender;
 
-			foreach (CascadingDropdownSettings fld in cascadeSettings.Where(t => t.SourceDropDownLinkId == edit.ID))
+			foreach (CascadingDropdownSettings fld in cascadeSettings.Where(t => t.SourceFieldAlias == edit.ID))
 			{
-				MutableEntityFieldDescriptor targetField = customTable.CustomFields.FirstOrDefault(t => t.Name == fld.TargetField);
-				WebDropDown tarField = dropDowns.FirstOrDefault(t => t.ID == fld.TargetDropDownLinkId);
+				MutableEntityFieldDescriptor targetField = customTable.CustomFields.FirstOrDefault(t => t.Name == fld.TargetFieldAlias);
+				WebDropDown tarField = dropDowns.FirstOrDefault(t => t.ID == fld.TargetFieldAlias);
 
 				if (tarField != null)
 				{
@@ -106,7 +106,7 @@ namespace ValroTix.Web.Controls
 					int index = int.Parse(args.NewSelection.ToString());
 					string sCurVal = edit.Items[index].Value;
 
-					CascadeValueSettings csetting = fld.CascadeValueSettings.FirstOrDefault(c => c.Value == sCurVal);
+					CascadeValueSettings csetting = fld.CascadeValueSettings.FirstOrDefault(c => c.SourceFieldValue == sCurVal);
 					// If no setting matches the chosen value, a default with DisplayAllValues is
 					// used, so the target shows the whole pick list instead of nothing.
 					if (csetting == null) { csetting = new CascadeValueSettings { DisplayAllValues = true }; }
@@ -114,8 +114,8 @@ namespace ValroTix.Web.Controls
 					// choice never remain.
 					tarField.Items.Clear();
 					tarField.CurrentValue = "";
-					ExtendedFieldProperties xfld = customTable.ExtendedFieldProperties.FirstOrDefault(t => t.Fieldname == targetField.Name);
-					if (xfld.DescriptionVisible)
+					ExtendedFieldProperties xfld = customTable.ExtendedFieldProperties.FirstOrDefault(t => t.FieldDescriptorName == targetField.Name);
+					if (xfld.IsDescriptionVisible)
 					{
 						foreach (PickListItemValue v in xfld.PickListValues)
 						{
@@ -245,7 +245,7 @@ namespace ValroTix.Web.Controls
 			foreach (int k in byConditions.Keys)
 			{
 				// Reset is called once per column key before that key's items are added.
-				intoGroup.Reset();
+				intoGroup.BuildTable();
 				foreach (BaseLayoutItem item in byConditions[k])
 				{
 					if (item.ParentName == intoGroup.ID)
@@ -256,8 +256,8 @@ namespace ValroTix.Web.Controls
 							ngrp = (ASPxGroupControl)Page.LoadControl(LookupText(8720));
 
 							ngrp.ID = item.Name;
-							ngrp.GroupBoxCaption = item.Text;
-							intoGroup.Items.Add(ngrp, FindColumnId(item.Name), FindLookupEntryId(item.Name));
+							ngrp.Text = item.Text;
+							intoGroup.AddControl(ngrp, FindColumnId(item.Name), FindLookupEntryId(item.Name));
 							// The recursion passes conditionId through unchanged to every nested
 							// level.
 							BuildLayoutGroups(items, ngrp, conditionId);
@@ -271,7 +271,7 @@ namespace ValroTix.Web.Controls
 
 							pcont.EnableHierarchyRecreation = false;
 
-							intoGroup.Items.Add(pcont, FindColumnId(item.Name), FindLookupEntryId(item.Name));
+							intoGroup.AddControl(pcont, FindColumnId(item.Name), FindLookupEntryId(item.Name));
 
 							foreach (DevExpress.XtraLayout.LayoutGroup page in tab.TabPages)
 							{
@@ -296,7 +296,7 @@ namespace ValroTix.Web.Controls
 						{
 							ValroTixLayoutItem ddEdit = null;
 							ddEdit = BuildFieldLayoutItem(item, conditionId);
-							intoGroup.Items.Add(ddEdit, FindColumnId(item.Name), FindLookupEntryId(item.Name));
+							intoGroup.AddControl(ddEdit, FindColumnId(item.Name), FindLookupEntryId(item.Name));
 						}
 					}
 				}

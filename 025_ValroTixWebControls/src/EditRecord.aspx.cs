@@ -19,6 +19,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class EditRecord : Act.Web.Framework.Page
     {
         string TableName;
@@ -149,7 +150,7 @@ namespace ValroTix.Web.Controls
                     }
                     catch (Exception ex)
                     {
-                        logger.WriteLine(ex.ToString(), LogLevel.Error);
+                        logger.Log(ex.ToString(), LogLevel.Error);
                         ClientScript.RegisterStartupScript(GetType(), (string)LookupText(2514), string.Format((string)LookupText(2534), EncodeForJavaScript(GetRecordNotFoundMessage())));
                         return;
                     }
@@ -165,10 +166,10 @@ namespace ValroTix.Web.Controls
                     CustomSubEntity parent = Session[LookupText(8062) + PendingText] as CustomSubEntity;
                     if (parent != null)
                     {
-                        ParentTableLinkSettings link = tableSettings.GetParentLink(PendingText);
+                        ParentTableLinkSettings link = tableSettings.GetParentSettingsByTableName(PendingText);
                         if (link != null)
                         {
-                            MutableEntityFieldDescriptor parentReference = customTable.CustomFields.Where(x => x.CustomFieldID == link.ColumnNameHere).FirstOrDefault();
+                            MutableEntityFieldDescriptor parentReference = customTable.CustomFields.Where(x => x.CustomFieldID == link.FieldName).FirstOrDefault();
                             if (parentReference != null)
                             {                                
                                 // The link column receives the parent's Guid as a string, not as a
@@ -198,7 +199,7 @@ namespace ValroTix.Web.Controls
             }
             catch (Exception ex)
             {
-                logger.WriteLine(@"ERROR STARTING WebEntityEditPage: " + ex.ToString(), LogLevel.Error);
+                logger.Log(@"ERROR STARTING WebEntityEditPage: " + ex.ToString(), LogLevel.Error);
 
                 LogPageError(ex);
             }
@@ -206,7 +207,7 @@ namespace ValroTix.Web.Controls
 
         private void LoadLayouts()
         {
-            PersonalSettingsObject psoObject = new PersonalSettingsManager((string)GetCurrentDatabase(activeFramework), (string)GetUserLogOn(GetCurrentUser(activeFramework))).GetContent();
+            PersonalSettingsObject psoObject = new PersonalSettingsManager((string)GetCurrentDatabase(activeFramework), (string)GetUserLogOn(GetCurrentUser(activeFramework))).LoadConfig();
             if (psoObject == null)
                 psoObject = new PersonalSettingsObject();
 
@@ -234,7 +235,7 @@ namespace ValroTix.Web.Controls
             {
                 foreach (ListEditItem item in cbLayout.Items)
                 {
-                    if (defaultLayout != null && defaultLayout.Layout == item.Text)
+                    if (defaultLayout != null && defaultLayout.LayoutName == item.Text)
                     {
                         cbLayout.Text = item.Text;
                         break;
@@ -277,7 +278,7 @@ namespace ValroTix.Web.Controls
         protected void btnApplyLayout_Click(object sender, EventArgs e)
         {
             PersonalSettingsManager personalSettings = new PersonalSettingsManager((string)GetCurrentDatabase(activeFramework), (string)GetUserLogOn(GetCurrentUser(activeFramework)));
-            PersonalSettingsObject psoObject = personalSettings.GetContent() ?? new PersonalSettingsObject();
+            PersonalSettingsObject psoObject = personalSettings.LoadConfig() ?? new PersonalSettingsObject();
             // Each table keeps at most one saved layout entry. An existing entry is overwritten,
             // not duplicated.
             DefaultLayout savedLayout = psoObject.DefaultLayouts.FirstOrDefault(MatchesDefaultLayout);
@@ -285,18 +286,18 @@ namespace ValroTix.Web.Controls
             {
                 psoObject.DefaultLayouts.Add(new DefaultLayout()
                 {
-                    Layout = cbLayout.Text,
-                    TableID = TableName,
+                    LayoutName = cbLayout.Text,
+                    TableName = TableName,
                 });
             }
             else
             {
-                savedLayout.Layout = cbLayout.Text;
-                savedLayout.TableID = TableName;
+                savedLayout.LayoutName = cbLayout.Text;
+                savedLayout.TableName = TableName;
             }
             // The whole personal settings object is written back, so the layouts saved for other
             // tables are preserved.
-            personalSettings.SaveContent(psoObject);
+            personalSettings.SaveConfig(psoObject);
         }
 
 

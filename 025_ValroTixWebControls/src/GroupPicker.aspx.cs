@@ -23,6 +23,7 @@ using DevExpress.Web;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     /// <summary>
     /// Group picker code behind
     /// </summary>
@@ -464,7 +465,7 @@ namespace ValroTix.Web.Controls
 		public static string GetSelectedRecordIDs()
 		{
 			string ids = "";
-			GroupList selectedGroups = (GroupList)ACTSessionManager.ACTSession[Constants.FIELD_POSTBACK_GROUPS];
+			GroupList selectedGroups = (GroupList)ACTSessionManager.Current.ACTSession[Constants.FIELD_POSTBACK_GROUPS];
 			if(selectedGroups != null)
 			{
 				foreach(Entity item in selectedGroups)

@@ -29,6 +29,7 @@ using ValroTix.Logger;
 using DevExpress.Spreadsheet;
 
 using AppStrings = ValroTix.Lang.Strings;
+using FieldDataType = Act.Framework.Database.FieldDataType;
 
 namespace ValroTix.Web.Controls
 {

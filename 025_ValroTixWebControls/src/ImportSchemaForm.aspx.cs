@@ -83,7 +83,7 @@ namespace ValroTix.Web.Controls
         protected void Page_Load(object sender, EventArgs e)
         {
             // Loads settings needed by this web page
-            tableManager = (TableManager)Session[ValroTix.Shared.ActHelper.TableManagerSessionVariable];
+            tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
             actFwk = (ActFramework)tableManager.ActFwk;
 
             //****************************************************************************
@@ -309,7 +309,7 @@ namespace ValroTix.Web.Controls
             try
             {
                 LanguageSelector.GetInstance().SetCurrentCulture();
-                TableManager tableManager = (TableManager)Session[ValroTix.Shared.ActHelper.TableManagerSessionVariable];
+                TableManager tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
                 actFwk = (ActFramework)tableManager.ActFwk;
 
                 // Lock the database
@@ -966,8 +966,8 @@ namespace ValroTix.Web.Controls
                         }
                     }
 
-                    ((TableManager)Session[ValroTix.Shared.ActHelper.TableManagerSessionVariable]).ReloadTables();
-                    ((TableManager)Session[ValroTix.Shared.ActHelper.TableManagerSessionVariable]).ReloadBaseEntityFields();
+                    ((TableManager)Session[WebConstants.VAR_TABLEMANAGER]).ReloadTables();
+                    ((TableManager)Session[WebConstants.VAR_TABLEMANAGER]).ReloadBaseEntityFields();
                 }
 
                 // Notifications are resumed and the schema refreshed before layouts are written,

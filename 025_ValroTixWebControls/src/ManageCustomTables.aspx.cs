@@ -13,6 +13,7 @@ using ValroTix.Web.Shared;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public class ManageCustomTables : Page
     {
         private ActFramework framework;

@@ -16,6 +16,7 @@ using ValroTix.Utilities;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
   public partial class ManageField : Act.Web.Framework.Page
   {
     ActFramework Framework = null;

@@ -1,5 +1,6 @@
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     #region Using Directives
 
     using System;

@@ -27,6 +27,7 @@ using System.Data;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public class ParentPicker : Act.Web.Framework.Page
     {
         /// <summary>

@@ -19,6 +19,7 @@ using ValroTix.Lang;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class QueryEditor : Act.Web.Framework.Page
     {
         private TableManager _TableManager;

@@ -15,6 +15,7 @@ using Act.Framework.MutableEntities;
 using System.Web;
 
 namespace ValroTix.Web.Controls {
+    using Logger = ValroTix.Utilities.Logger;
     public class ReplaceField : Act.Web.Framework.Page {
 
         private TableManager dsFun;

@@ -6,6 +6,7 @@ using System.Web.UI.HtmlControls;
 
 using ValroTix.Web.Interop;
 using ValroTix.Core;
+using ExtendedFieldProperties = ValroTix.Web.Interop.ExtendedFieldProperties;
 using Act.Framework;
 using Act.Framework.MutableEntities;
 using Newtonsoft.Json;

@@ -17,6 +17,7 @@ using ValroTix.Web.Interop;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     /// <summary>
     /// swap field values
     /// </summary>

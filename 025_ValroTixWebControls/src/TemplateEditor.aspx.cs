@@ -18,6 +18,7 @@ using DevExpress.Utils;
 
 namespace ValroTix.Web.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public class TemplateEditor : Page
     {
         #region "Public Methods"

@@ -76,7 +76,7 @@ namespace ValroTix.Web.Controls
 					return;
 				}
 
-				ValroTix.Core.ExtendedFieldProperties ExtendedFieldProp = customTable.ExtendedFieldProperties.Where(x => x.FieldName == e.FieldName).FirstOrDefault();
+				ValroTix.Core.ExtendedFieldProperties ExtendedFieldProp = customTable.ExtendedFieldProperties.Where(x => x.FieldDescriptorName == e.FieldName).FirstOrDefault();
 
 				object alias = GetFieldAlias(fd);
 				// A field whose alias matches a parent table's settings is edited as a link to
@@ -327,7 +327,7 @@ namespace ValroTix.Web.Controls
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object LookupText(int index)
+		internal static string LookupText(int index)
 		{
 			return ResourceLookup.ResourceStrings.GetString(index);
 		}

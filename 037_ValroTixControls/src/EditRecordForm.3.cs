@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Act.Framework.CustomEntities;
 using ValroTix.Utilities;
+using ValroTix.Common;
 using ValroTix.Shared;
 using ValroTix.Core;
 using Act.UI;
@@ -107,7 +108,7 @@ namespace ValroTix.Controls
         objRecordID = new Guid(strRecordID);
       } catch { };
 
-      lsRecords = Globals.ActApplication.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(objTable.Data).GetCustomEntitiesByID(new SortCriteria[0], new Guid[] { objRecordID });
+      lsRecords = Launcher.ActApplication.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(objTable.Data).GetCustomEntitiesByID(new SortCriteria[0], new Guid[] { objRecordID });
 
       // Returns the first match, or null when the manager returns null or no records.
       if (lsRecords == null)
@@ -151,7 +152,7 @@ namespace ValroTix.Controls
       try {
         customTable = this.tableManager.CustomTables.Where(x => x.Name == this.TableName).FirstOrDefault();
         TableSettings = (TableSchemaSettings)this.tableManager.Schema.GetSchemaSettings(this.TableName);
-        PersonalSettingsObject objPersonalSettings = (PersonalSettingsObject)new PersonalSettingsManager(Globals.ActApplication.ActFramework.CurrentDatabase).GetPropertiesObject();
+        PersonalSettingsObject objPersonalSettings = (PersonalSettingsObject)new PersonalSettingsManager(Launcher.ActApplication.ActFramework.CurrentDatabase).GetPropertiesObject();
         
         if (objPersonalSettings == null)
           objPersonalSettings = new PersonalSettingsObject();
@@ -230,7 +231,7 @@ namespace ValroTix.Controls
 
       objWatch = Stopwatch.StartNew();
 
-      this.formSizeSettings = new FormSizeSettingsManager(this.TableName, this.RecordType, Globals.ActApplication.ActFramework.CurrentDatabase);
+      this.formSizeSettings = new FormSizeSettingsManager(this.TableName, this.RecordType, Launcher.ActApplication.ActFramework.CurrentDatabase);
 
       objFormSettings = (FormPropertiesObject)this.formSizeSettings.GetPropertiesObject();
 
@@ -281,7 +282,7 @@ namespace ValroTix.Controls
       if (!this.IsEditing) {
         this.logger.Enqueue("");
 
-        objEntityManager = Globals.ActApplication.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(this.customTable.Data);
+        objEntityManager = Launcher.ActApplication.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(this.customTable.Data);
 
         this.Record = objEntityManager.CreateCustomEntity();
       };

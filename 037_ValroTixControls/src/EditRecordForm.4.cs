@@ -149,8 +149,8 @@ namespace ValroTix.Controls
 
         private void LoadButtonCaptions()
         {
-            cancelButton.Text = GetOkCaption();
-            okButton.Text = GetCancelCaption();
+            okButton.Text = GetOkCaption();
+            cancelButton.Text = GetCancelCaption();
             statusLabel.Text = GetLayoutCaption();
             helpButton.Text = GetApplyCaption();
         }

@@ -19,6 +19,7 @@ using ValroTix.Core;
 using ValroTix.Shared;
 using ValroTix.Utilities;
 using ValroTix.Scripting;
+using ItemCheckEventArgs = DevExpress.XtraEditors.Controls.ItemCheckEventArgs;
 
 namespace ValroTix.Controls
 {
@@ -319,11 +320,11 @@ namespace ValroTix.Controls
 				// Set only after the write succeeds, so a failed save leaves ReloadLayout
 				// unchanged.
 				ReloadLayout = true;
-				MessageBox.Show(Localizer.GetString("StringLayoutSaved"), Localizer.GetString("TitleEditRecord"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(ValroTix.Lang.Strings.ResourceManager.GetString("StringLayoutSaved"), ValroTix.Lang.Strings.ResourceManager.GetString("TitleEditRecord"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.Message, Localizer.GetString("TitleEditRecord"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(ex.Message, ValroTix.Lang.Strings.ResourceManager.GetString("TitleEditRecord"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 

@@ -359,22 +359,22 @@ namespace ValroTix.Controls
             return ((Dictionary<string, string>)dictionary).Count;
         }
 
-        internal static object GetOkCaption()
+        internal static string GetOkCaption()
         {
             return ValroTix.Lang.Strings.CAPTION_OK;
         }
 
-        internal static object GetCancelCaption()
+        internal static string GetCancelCaption()
         {
             return ValroTix.Lang.Strings.CAPTION_CANCEL;
         }
 
-        internal static object GetLayoutCaption()
+        internal static string GetLayoutCaption()
         {
             return ValroTix.Lang.Strings.EditRecordForm_LoadLanguageStrings_Layout;
         }
 
-        internal static object GetApplyCaption()
+        internal static string GetApplyCaption()
         {
             return ValroTix.Lang.Strings.CAPTION_Apply;
         }
@@ -759,7 +759,7 @@ namespace ValroTix.Controls
         /// </summary>
         internal static void DisposeForm(object form, bool disposing)
         {
-            ((XtraForm)form).Dispose(disposing);
+            ((EditRecordForm)form).Dispose(disposing);
         }
 
         /// <summary>

@@ -14,7 +14,15 @@ namespace ValroTix.Controls
 
         ChildView,
 
-        Lookup
+        Lookup,
+
+        // The kinds the grid's set-up also names: a grid no host kind is set for (it loads itself when shown), a grid of
+        // a custom table's own view, and the parent picker's grid.
+        None,
+
+        CustomTable,
+
+        Parent
 
     }
 

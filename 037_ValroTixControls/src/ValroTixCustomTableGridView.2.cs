@@ -203,13 +203,13 @@ namespace ValroTix.Controls
 
                 catch (Exception ex)
                 {
-                    logger.writeLogMessage(StaticResMan.ResMan("CustomTableGrid", "ReloadCustomTableDGV_Ex", "Error Reloading Custom Table, Error returned: ", true) + ex.Message);
+                    logger.writeLogMessage((Strings.ResourceManager.GetString("ReloadCustomTableDGV_Ex") ?? "Error Reloading Custom Table, Error returned: ") + ex.Message);
                     logger.writeLogMessage(ex.ToString(), LogLevel.debug);
 
                 }
                 
                 // The caption is set even when the reload above failed, in which case it shows 0.
-                filterStatusItem.Caption = StaticResMan.ResMan("strCustomTablesGridView", "V4Total", "Total:", true) + totalRecords;
+                filterStatusItem.Caption = (Strings.ResourceManager.GetString("V4Total") ?? "Total:") + totalRecords;
                 try
                 {
                     // Failures while closing the wait form are ignored. The finally block closes

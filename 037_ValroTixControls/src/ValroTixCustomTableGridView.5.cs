@@ -31,6 +31,7 @@ using ValroTix.Utilities;
 using System.IO;
 using System.Diagnostics;
 using DevExpress.XtraBars;
+using Process = System.Diagnostics.Process;
 
 namespace ValroTix.Controls
 {
@@ -41,7 +42,7 @@ namespace ValroTix.Controls
             try
             {
                 SaveFileDialog sdlg = new SaveFileDialog();
-                sdlg.Filter = StringLib.GetString("FILTER_CSV");
+                sdlg.Filter = Strings.ResourceManager.GetString("FILTER_CSV");
 
                 sdlg.RestoreDirectory = true;
                 
@@ -54,7 +55,7 @@ namespace ValroTix.Controls
                 // Text mode writes the displayed text of each cell instead of the typed value.
                 csvExportOptions.TextExportMode = DevExpress.XtraPrinting.TextExportMode.Text;
 
-                sdlg.FileName = this.TableName + StringLib.GetString("HTML_SAVE_CSV");
+                sdlg.FileName = this.TableName + Strings.ResourceManager.GetString("HTML_SAVE_CSV");
 
                 if (sdlg.ShowDialog() == DialogResult.OK)
                 {
@@ -128,7 +129,7 @@ namespace ValroTix.Controls
             try
             {
                 // The confirmation text takes the selected row count as its {0} argument.
-                if (MessageBox.Show(string.Format(GetReassignConfirmText(), view.SelectedRowsCount), StringLib.GetString("TITLE_ACT4"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                if (MessageBox.Show(string.Format(GetReassignConfirmText(), view.SelectedRowsCount), Strings.ResourceManager.GetString("TITLE_ACT4"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 {
                     return;
                 }
@@ -216,7 +217,7 @@ namespace ValroTix.Controls
                         }
                         catch { }
                         // Yes aborts the remaining rows. No continues with the next selected row.
-                        if (MessageBox.Show(StringLib.GetString(ErrorStrings.REASSIGNING_ERROR) + Environment.NewLine + ActHelper.GetErrorMessage(error), StringLib.GetString("TITLE_ACT4"), MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes)
+                        if (MessageBox.Show(Strings.ResourceManager.GetString(ErrorStrings.REASSIGNING_ERROR) + Environment.NewLine + ActHelper.GetErrorMessage(error), Strings.ResourceManager.GetString("TITLE_ACT4"), MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes)
                         {
                             break;
                         }
@@ -228,7 +229,7 @@ namespace ValroTix.Controls
                     splashManager.CloseWaitForm();
                 }
                 catch { }
-                MessageBox.Show(string.Format(StringLib.GetString("NOTICE_REASSIGNED"), ret), StringLib.GetString("TITLE_ACT4"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(string.Format(Strings.ResourceManager.GetString("NOTICE_REASSIGNED"), ret), Strings.ResourceManager.GetString("TITLE_ACT4"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             }
             catch { }
@@ -326,7 +327,7 @@ namespace ValroTix.Controls
             if (view.SelectedRowsCount > 0)
             {
                 OpenFileDialog browse = new OpenFileDialog();
-                browse.Filter = StringLib.GetString("FILTER_HTML");
+                browse.Filter = Strings.ResourceManager.GetString("FILTER_HTML");
 
                 browse.InitialDirectory = GetTemplatesFolderPath();
 
@@ -406,18 +407,18 @@ namespace ValroTix.Controls
                 MailMergeHelper mergeHelper = null;
 
                 OpenFileDialog browse = new OpenFileDialog();
-                browse.Filter = StringLib.GetString("FILTER_DOCX");
+                browse.Filter = Strings.ResourceManager.GetString("FILTER_DOCX");
 
                 browse.InitialDirectory = GetTemplatesFolderPath();
 
                 if (browse.ShowDialog() == DialogResult.OK)
                 {
                     SaveFileDialog output = new SaveFileDialog();
-                    output.Filter = StringLib.GetString("FILTER_MERGE");
+                    output.Filter = Strings.ResourceManager.GetString("FILTER_MERGE");
 
                     output.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
-                    output.Title = StringLib.GetString("FILENAME_DOCUMENT");
+                    output.Title = Strings.ResourceManager.GetString("FILENAME_DOCUMENT");
 
                     if (output.ShowDialog() == DialogResult.OK)
                     {
@@ -514,7 +515,7 @@ namespace ValroTix.Controls
                                                 List<string> cols = mergeHelper.GetChildTableFields(tempXML, childTable);
 
                                                 List<CustomizeColumnsObject> lstCols = new List<CustomizeColumnsObject>();
-                                                cols.ForEach(col => lstCols.Add(new CustomizeColumnsObject(col, col)));
+                                                cols.ForEach(col => lstCols.Add(new CustomizeColumnsObject(CRecordType.CustomTable, col)));
 
                                                 // Linked child records are fetched by this row's OID
                                                 // through the relation named in the children
@@ -564,7 +565,7 @@ namespace ValroTix.Controls
                                 {
                                     // Answering Yes stops the loop. No skips this row and
                                     // continues, and the rows merged so far are still exported.
-                                    if (MessageBox.Show(StringLib.GetString(ErrorStrings.MAILMERGE_ERROR) + Environment.NewLine + ActHelper.GetErrorMessage(write), StringLib.GetString("TITLE_ACT4"), MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes)
+                                    if (MessageBox.Show(Strings.ResourceManager.GetString(ErrorStrings.MAILMERGE_ERROR) + Environment.NewLine + ActHelper.GetErrorMessage(write), Strings.ResourceManager.GetString("TITLE_ACT4"), MessageBoxButtons.YesNo, MessageBoxIcon.Error) == DialogResult.Yes)
                                     {
                                         break;
                                     }

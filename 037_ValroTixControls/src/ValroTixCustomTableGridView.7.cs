@@ -76,7 +76,7 @@ namespace ValroTix.Controls
                     // user gets the localized warning and the current view stays as it is.
                     if(contacts == null || contacts.Count == 0)
                     {
-                        XtraMessageBox.Show(this.FindForm(), SharedLocalizedSettings.GetTextSettings().GetLocalizedText(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        XtraMessageBox.Show(this.FindForm(), ResourceLookup.hpn(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
 
@@ -160,7 +160,7 @@ namespace ValroTix.Controls
                     }
                     if(companies== null || companies.Count == 0)
                     {
-                        XtraMessageBox.Show(this.FindForm(), SharedLocalizedSettings.GetTextSettings().GetLocalizedText(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        XtraMessageBox.Show(this.FindForm(), ResourceLookup.hpn(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
                     if (GridType == GridLinkType.ListView)
@@ -239,7 +239,7 @@ namespace ValroTix.Controls
                     }
                     if(groups== null || groups.Count == 0)
                     {
-                        XtraMessageBox.Show(this.FindForm(), SharedLocalizedSettings.GetTextSettings().GetLocalizedText(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        XtraMessageBox.Show(this.FindForm(), ResourceLookup.hpn(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
                     if (GridType == GridLinkType.ListView)
@@ -318,7 +318,7 @@ namespace ValroTix.Controls
 
                     if(opps == null || opps.Count == 0)
                     {
-                        XtraMessageBox.Show(this.FindForm(), SharedLocalizedSettings.GetTextSettings().GetLocalizedText(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        XtraMessageBox.Show(this.FindForm(), ResourceLookup.hpn(628), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
 

@@ -54,10 +54,10 @@ namespace ValroTix.Controls
                 // written.
                 if (holder == null)
                 {
-                    logger.Write(LanguageManager.GetText(6442), LogLevel.Debug);
+                    logger.Write(ResourceLookup.hpn(6442), LogLevel.Debug);
                     return;
                 }
-                logger.Write(LanguageManager.GetText(6528) + holder.ToString());
+                logger.Write(ResourceLookup.hpn(6528) + holder.ToString());
                 using var linkform = new ParentLinkForm(TableName);
                 SetAssignFormFlag(linkform, true);
                 linkform.ShowDialog();

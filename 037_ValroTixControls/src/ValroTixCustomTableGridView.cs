@@ -19,6 +19,7 @@ using Message = ValroTix.Utilities.Message;
 
 namespace ValroTix.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class ValroTixCustomTableGridView : DevExpress.XtraEditors.XtraUserControl
     {
         public string TableName { get; set; }
@@ -199,7 +200,7 @@ namespace ValroTix.Controls
             }
             catch
             {
-                LoadDefaultFieldSettings();
+                lstColumnPreferences.Columns = LoadDefaultFieldSettings(TableName);
             }
 
             InitializeCustomTable();
@@ -225,10 +226,10 @@ namespace ValroTix.Controls
             // show the query picker.
             if (GridType == GridLinkType.ListView)
             {
-                barButtonItem11.Visibility = BarItemVisibility.Always;
+                barEditItem2.Visibility = BarItemVisibility.Always;
                 LoadQueries();
                 // The picker starts on the empty entry, which means "no query, all records".
-                barButtonItem11.EditValue = string.Empty;
+                barEditItem2.EditValue = string.Empty;
             }
             #endregion
 
@@ -246,7 +247,7 @@ namespace ValroTix.Controls
             // default field settings are used.
             if (lstColumnPrefs == null)
             {
-                LoadDefaultFieldSettings();
+                lstColumnPreferences.Columns = LoadDefaultFieldSettings(TableName);
                 return;
             }
 
@@ -259,8 +260,8 @@ namespace ValroTix.Controls
         /// </summary>
         private void LoadStrings()
         {
-            SetButtonToolTipTitle(barButtonItem3, Strings.ValroTixCustomTableGridView_ADD_);
-            SetButtonToolTipText(barButtonItem3, Strings.ValroTixCustomTableGridView_ADD_DESCRIPTION_);
+            SetButtonToolTipTitle(btnAdd, Strings.ValroTixCustomTableGridView_ADD_);
+            SetButtonToolTipText(btnAdd, Strings.ValroTixCustomTableGridView_ADD_DESCRIPTION_);
             SetButtonToolTipTitle(BarButtonEdit, Strings.ValroTixCustomTableGridView_EDIT_);
             SetButtonToolTipText(BarButtonEdit, Strings.ValroTixCustomTableGridView_EDIT_DESCRIPTION_);
             SetButtonToolTipTitle(barStaticItemStatus, Strings.ValroTixCustomTableGridView_STATUS_);
@@ -276,7 +277,7 @@ namespace ValroTix.Controls
 
             barButtonItem1.Caption = Strings.ValroTixCustomTableGridView_REFRESH_GRID_;
             confirmDeleteItem.Caption = Strings.ValroTixCustomTableGridView_CONFIRM_DELETE_;
-            barButtonItem3.Caption = Strings.ValroTixCustomTableGridView_ADD_;
+            btnAdd.Caption = Strings.ValroTixCustomTableGridView_ADD_;
             BarButtonEdit.Caption = Strings.ValroTixCustomTableGridView_EDIT_;
             barStaticItemStatus.Caption = Strings.ValroTixCustomTableGridView_STATUS_;
             groupToggleItem.Caption = Strings.ValroTixCustomTableGridView_GROUP_;
@@ -285,10 +286,10 @@ namespace ValroTix.Controls
             ExportXlsx.Caption = Strings.ValroTixCustomTableGridView_EXPORTXLSX_;
             barButtonItem2.Caption = Strings.ValroTixCustomTableGridView_RELOAD_DATA_;
             ExportCsv.Caption = Strings.ValroTixCustomTableGridView_EXPORTCSV_;
-            barButtonItem11.Caption = Strings.ValroTixCustomTableGridView_QUERIED_RECORDS_;
+            barEditItem2.Caption = Strings.ValroTixCustomTableGridView_QUERIED_RECORDS_;
 
-            SetButtonToolTipTitle(barButtonItem3, Strings.ValroTixCustomTableGridView_ADD_);
-            SetButtonToolTipText(barButtonItem3, Strings.ValroTixCustomTableGridView_ADD_DESCRIPTION_);
+            SetButtonToolTipTitle(btnAdd, Strings.ValroTixCustomTableGridView_ADD_);
+            SetButtonToolTipText(btnAdd, Strings.ValroTixCustomTableGridView_ADD_DESCRIPTION_);
             SetButtonToolTipTitle(barStaticItemStatus, Strings.ValroTixCustomTableGridView_STATUS_);
             SetButtonToolTipText(barStaticItemStatus, Strings.ValroTixCustomTableGridView_STATUS_DESCRIPTION_);
             SetButtonToolTipTitle(groupToggleItem, Strings.ValroTixCustomTableGridView_GROUP_);
@@ -393,7 +394,7 @@ namespace ValroTix.Controls
         {
             // The picker's edit value is the query name shown in the list, which is the file name
             // without its extension.
-            String SelectedQuery = barButtonItem11.EditValue.ToString();
+            String SelectedQuery = barEditItem2.EditValue.ToString();
 
             if (SelectedQuery == "")
             {

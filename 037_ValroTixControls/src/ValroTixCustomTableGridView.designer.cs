@@ -41,6 +41,9 @@ namespace ValroTix.Controls
             DevExpress.Utils.SuperToolTip superToolTip9 = new DevExpress.Utils.SuperToolTip();
             DevExpress.Utils.ToolTipTitleItem toolTipTitleItem9 = new DevExpress.Utils.ToolTipTitleItem();
             DevExpress.Utils.ToolTipItem toolTipItem9 = new DevExpress.Utils.ToolTipItem();
+            DevExpress.Utils.SuperToolTip superToolTip10 = new DevExpress.Utils.SuperToolTip();
+            DevExpress.Utils.ToolTipTitleItem toolTipTitleItem10 = new DevExpress.Utils.ToolTipTitleItem();
+            DevExpress.Utils.ToolTipItem toolTipItem10 = new DevExpress.Utils.ToolTipItem();
             this.secondaryGridView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.gridControl = new DevExpress.XtraGrid.GridControl();
             this.mainGridView = new DevExpress.XtraGrid.Views.Grid.GridView();
@@ -475,6 +478,12 @@ namespace ValroTix.Controls
             this.btnExportToCSV.ImageOptions.Image = ((System.Drawing.Image)(resources.GetObject("btnExportToCSV.ImageOptions.Image")));
             this.btnExportToCSV.ImageOptions.LargeImage = ((System.Drawing.Image)(resources.GetObject("btnExportToCSV.ImageOptions.LargeImage")));
             this.btnExportToCSV.Name = "btnExportToCSV";
+            toolTipTitleItem10.Text = "Export to CSV";
+            toolTipItem10.LeftIndent = 6;
+            toolTipItem10.Text = "Exports the records shown in the grid to a CSV file.";
+            superToolTip10.Items.Add(toolTipTitleItem10);
+            superToolTip10.Items.Add(toolTipItem10);
+            this.btnExportToCSV.SuperTip = superToolTip10;
             this.btnExportToCSV.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.btnExportToCSV_ItemClick);
             // 
             // btnPrint

@@ -5,7 +5,8 @@ namespace ValroTix.Web.Shared
 
     public partial class CustomActPropertyDescriptor
     {
-        private readonly MutableEntityFieldDescriptor @field;
+        /// <summary>The field the column shows (null for an ID column); the pickers read it.</summary>
+        public readonly MutableEntityFieldDescriptor @field;
         private readonly NonStandardFieldType ah;
         private readonly Type ae;
         private readonly Type af;

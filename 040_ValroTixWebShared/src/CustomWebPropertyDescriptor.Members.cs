@@ -6,7 +6,8 @@ namespace ValroTix.Web.Shared
 
     public partial class CustomWebPropertyDescriptor
     {
-        private readonly MutableEntityFieldDescriptor @field;
+        /// <summary>The field the column shows (null for an ID column); the pickers read it.</summary>
+        public readonly MutableEntityFieldDescriptor @field;
         private readonly CRecordType recordType;
         private readonly FieldLinkType linkType;
         private readonly Type ax;

@@ -10,7 +10,25 @@ namespace ValroTix.Web.Shared
         ListView,
         ChildView,
         DefaultColumns,
-        QueryPreview
+        QueryPreview,
+        // The same kinds under the names 025's pages use.
+        Child = ChildView,
+        List = ListView,
+        Query = QueryPreview,
+        // Further kinds of grid 025's pages open.
+        Table,
+        Card,
+        Lookup,
+        Dynamic,
+        Parent,
+        FromParent,
+        ParentPicker,
+        TaskLinks,
+        All,
+        ParentOnly,
+        ChildOnly,
+        QUESTIONNAIREGRIDVIEW,
+        MANAGERGRIDVIEW
     }
 
 }

@@ -8,7 +8,10 @@ namespace ValroTix.Web.Shared
     {
         None,
         ID,
-        RecordManager
+        RecordManager,
+        // The same kinds under the names 025's pickers use.
+        _Standard = None,
+        RecordId = ID
     }
 
 }

@@ -20,6 +20,10 @@ namespace ValroTix.Web.Shared
 {
 	public static class WebHelper
 	{
+		/// <summary>The session key of the query being edited (the query editor keeps its WebQueryConfig there).</summary>
+		public const string SES_MODEL_SCOPE = "QueryConfig";
+		/// <summary>The page-refresh value that asks the opening page for no refresh.</summary>
+		public const string REFRESH_NONE = "0";
 		/// <summary>
 		/// Returns true if the current user's Role is acting as an Administrator.
 		/// </summary>

@@ -63,6 +63,19 @@ namespace ValroTix.Utilities
         }
 
         /// <summary>
+        /// The same instance as GetInstance, under the name 037's grid reads.
+        /// </summary>
+        public static Logger Instance => GetInstance;
+
+        // The names 037's pieces write under; each writes at once, like Log.
+        public void Write(string message, LogLevel level = LogLevel.INFO) => Log(message, level);
+        public void LogMessage(string message, LogLevel level = LogLevel.INFO) => Log(message, level);
+        public void writeLogMessage(string message, LogLevel level = LogLevel.INFO) => Log(message, level);
+        public void WriteTrace(string message) => Log(message, LogLevel.DEBUG);
+        public void Error(string message) => Log(message, LogLevel.ERROR);
+        public void LogError(string message) => Log(message, LogLevel.ERROR);
+
+        /// <summary>
         /// Logs the text as an error and shows it to the user.
         /// </summary>
         public void LogAndPromptError(string message)

@@ -75,7 +75,7 @@ namespace ValroTix.Web.Controls.Controls
                     strFilterField = (string)GetLinkFieldNameByParent(GetTableSchema(tableManager), sTableName, sParentTableName);
                     if (!IsStringEmpty(strFilterField))
                     {
-                        field = (CustomEntityFieldDescriptor)GetCustomEntityDescriptor(subEntityManager, strFilterField, FieldNameType.Private);
+                        field = (CustomEntityFieldDescriptor)GetCustomEntityDescriptor(subEntityManager, strFilterField, Act.Framework.FieldNameType.Private);
                         if (field == null)
                         {
                             LogMessage(logger, ConcatStrings(GetStringById(18910), strFilterField), LogLevel.ERROR);

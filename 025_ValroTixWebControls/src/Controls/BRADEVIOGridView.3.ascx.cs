@@ -418,20 +418,6 @@ namespace ValroTix.Web.Controls.Controls
             }
         }
 
-        private static bool IsPathInsideFolder(string baseFolder, string path)
-        {
-            // Resolves the base to an absolute path. A null or empty base stands for the current
-            // directory.
-            string root = Path.GetFullPath(string.IsNullOrEmpty(baseFolder) ? "." : baseFolder);
-            // Appends a trailing separator so that only real children match. Without it a base of
-            // C:\T would also accept C:\Tx\file, because the plain string prefix would still
-            // match.
-            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
-                root += Path.DirectorySeparatorChar;
-            // Both sides are full paths, so any ".." segments in the template path are resolved
-            // before the comparison. The comparison ignores case, as Windows file paths do.
-            return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
-        }
         #endregion
     }
 }

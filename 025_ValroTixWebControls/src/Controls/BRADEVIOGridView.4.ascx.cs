@@ -188,7 +188,7 @@ namespace ValroTix.Web.Controls.Controls {
                             childTableFields.ForEach(cField =>
                             {
                                 CustomizeColumnsObject obj = new CustomizeColumnsObject();
-                                obj.Key = cField;
+                                obj.FieldName = cField;
                                 lstCols.Add(obj);
                             });
                             DataSet childTableData = lookupEngine.LookupLinkedRecords(key, lstCols, childTables[key], parentId);

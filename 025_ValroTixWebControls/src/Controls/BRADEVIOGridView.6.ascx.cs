@@ -19,11 +19,12 @@ using ValroTix.MailMerge;
 using ValroTix.Shared;
 using ValroTix.Utilities;
 using ValroTix.Web.Shared;
-using Table = Act.Framework.CustomEntities.Table;
+using Table = Act.Framework.CustomEntities.CustomEntityDescriptor;
 using System.Data;
 
 namespace ValroTix.Web.Controls.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
     public partial class BRADEVIOGridView : Act.Web.Framework.WebUserControl
     {
         /// <summary>
@@ -138,7 +139,7 @@ namespace ValroTix.Web.Controls.Controls
                                 List<String> lstChildTableFields = mailHelper.GetChildTableFields(strATSFile, strChildTable);
 
                                 List<CustomizeColumnsObject> lstCols = new List<CustomizeColumnsObject>();
-                                lstChildTableFields.ForEach(x => lstCols.Add(new CustomizeColumnsObject(x, x)));
+                                lstChildTableFields.ForEach(x => lstCols.Add(new CustomizeColumnsObject { FieldName = x }));
                                 // Linked child records are looked up by the current row's ID,
                                 // using the relation value stored for that child table.
                                 DataSet dsChildTableData = le.LookupLinkedRecords(strChildTable, lstCols, childTableDict[strChildTable], currentEntityID);

@@ -20,6 +20,7 @@ using Logger = ValroTix.Utilities.Logger;
 
 namespace ValroTix.Web.Controls.Controls
 {
+    using Logger = ValroTix.Utilities.Logger;
 	public partial class BRADEVIOGridView : Act.Web.Framework.WebUserControl
 	{
 		private string tableName;

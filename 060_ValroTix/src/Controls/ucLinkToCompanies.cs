@@ -21,6 +21,11 @@ namespace ValroTix.Controls
 
 		public object EditValue { get; set; }
 
+		/// <summary>The companies linked (the edit value), whether only the lead company is, and the record the links belong to.</summary>
+		public object SelectedCompanies { get { return EditValue; } }
+		public bool IsForLeadCompany { get; set; }
+		public object Entity { get; set; }
+
 		void Button_Edit_Click(object sender, EventArgs e)
 		{
 		}

@@ -24,6 +24,11 @@ namespace ValroTix.Controls
 
 		public object EditValue { get; set; }
 
+		/// <summary>The contacts linked (the edit value), whether only one may be, and the record the links belong to.</summary>
+		public object SelectedContacts { get { return EditValue; } }
+		public bool IsSingleRecord { get; set; }
+		public object Entity { get; set; }
+
 		void Button_Edit_Click(object sender, EventArgs e)
 		{
 		}

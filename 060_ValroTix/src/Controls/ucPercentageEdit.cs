@@ -44,6 +44,9 @@ namespace ValroTix.Controls
             base.Dispose(disposing);
         }
 
+        /// <summary>The percentage shown (the edit value).</summary>
+        public object Value { get { return EditValue; } }
+
         public object EditValue
         {
             get

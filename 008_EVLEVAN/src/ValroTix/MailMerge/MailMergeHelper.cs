@@ -119,6 +119,13 @@ namespace ValroTix.MailMerge
 			return text;
 		}
 
+		// The merge to one Word document under the names 037's grid calls.
+		public void InitializeWordMerge() => InitializeForMerge2Word();
+		public string GetWordMerge(string templateFilename, DataTable table) => PerformMailMerge(templateFilename, table);
+		public void MergeToWord(string sFilePath, int iDocCount) => AppendDocumentForMerge2Word(sFilePath, iDocCount);
+		public void Export(string sOutputFile) => SaveDocumentForMerge2Word(sOutputFile);
+		public void MergeChildTableToParentXML(string sTemplateFilePath, string childTableName, DataSet childTableDataSet) => InsertChildTableData(sTemplateFilePath, childTableName, childTableDataSet);
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InitializeForMerge2Word()
 		{

@@ -712,6 +712,9 @@ namespace ValroTix.Shared
             }
         }
 
+        /// <summary>The text an error is shown with: its innermost exception's message.</summary>
+        public static string GetErrorMessage(Exception error) => ValroTix.Utilities.Extensions.ExceptionExtensions.TrueMessage(error);
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MakeValidFileName(String name, char? replacementChar = '_', bool replaceQuotesAndSlashes = true)
         {

@@ -42,6 +42,7 @@ namespace ValroTix.Shared
 
 		// The same operators under the spellings of 014's LookupEngine2 and QueryEngineOLD.
 		EqualExact = EqualTo,
+		Equal = EqualTo,
 		Equals = EqualTo,
 		NotEqualExact = NotEqualTo,
 		NotEquals = NotEqualTo,

@@ -13,6 +13,10 @@ namespace ValroTix.Shared
             get { return _TableName; }
             set { _TableName = value; }
         }
+
+        /// <summary>The query's table, under the name 037's grid reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Table => TableName;
         private List<QueryLineItem> _QueryLineItems;
         public List<QueryLineItem> QueryLineItems
         {
@@ -28,6 +32,12 @@ namespace ValroTix.Shared
 
     public class QueryConfigManager
     {
+        /// <summary>The folder the saved queries are kept in (ActHelper.GetQueriesFolder).</summary>
+        public static string GetQueriesFolderPath() => ActHelper.GetQueriesFolder();
+
+        /// <summary>The same as LoadConfig, under the name 037's grid calls.</summary>
+        public object Load(string aFileName) => LoadConfig(aFileName);
+
         public QueryConfig LoadConfig(string aFileName)
         {
             System.IO.FileStream aStream = null;

@@ -50,6 +50,8 @@ namespace ValroTix.Controls
         /// The name of the layout.
         /// </value>
         public string LayoutName { get { return _layoutName; } set { _layoutName = value; } }
+        [Newtonsoft.Json.JsonIgnore]
+        public string DefaultLayoutName { get { return LayoutName; } set { LayoutName = value; } }
 
         #endregion Fields 
 		#endregion Fields 

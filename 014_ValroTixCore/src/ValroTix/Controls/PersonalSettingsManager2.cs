@@ -99,6 +99,11 @@ namespace ValroTix.Controls
 		/// <returns>
 		///   <c>true</c> if [is configuration saved] [the specified ps object]; otherwise, <c>false</c>.
 		/// </returns>
+        // The same reading and writing under the names 037's form calls.
+        public object GetPropertiesObject() => LoadConfig();
+        public object ReadPersonalSettings() => LoadConfig();
+        public bool WritePersonalSettings(PersonalSettingsObject psObject) => SaveConfig(psObject);
+
         public bool SaveConfig(PersonalSettingsObject psObject)
         {
             try

@@ -64,6 +64,7 @@ namespace Act.Framework
         public User CurrentUser { get; private set; }
         /// <summary>The name of the logged-on database.</summary>
         public string CurrentDatabase => store?.Name;
+        public string DatabaseName => CurrentDatabase;
         public string DatabaseHost => store?.Host;
         public string CurrentHost => Store.Host;
         /// <summary>The connection string of the CRM's OLE DB provider for the logged-on database.</summary>
@@ -91,6 +92,8 @@ namespace Act.Framework
         public PickLists.PickListManager PickLists { get; }
         /// <summary>The licensed features (none in the stand-in until a test allows one).</summary>
         public Features.FeatureManager Features { get; } = new Features.FeatureManager();
+        /// <summary>The database's currency: that of the culture the program runs in.</summary>
+        public Multilanguage.Currency Currency => new Multilanguage.Currency(System.Globalization.CultureInfo.CurrentCulture);
         public Core.SessionManager SessionManager { get; } = new Core.SessionManager();
         public Synchronization.SynchronizationManager SynchronizationManager { get; } = new Synchronization.SynchronizationManager();
         public global::Act.Framework.ActDatabase.ActDatabaseManager ActDatabase => actDatabase ?? (actDatabase = new global::Act.Framework.ActDatabase.ActDatabaseManager(this));

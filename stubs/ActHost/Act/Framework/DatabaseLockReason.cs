@@ -3,6 +3,6 @@ namespace Act.Framework
 {
     public enum DatabaseLockReason
     {
-        SystemMaintenance, InternalMaintenance, CreateCustomTable
+        SystemMaintenance, InternalMaintenance, CreateCustomTable, FieldDefinition
     }
 }

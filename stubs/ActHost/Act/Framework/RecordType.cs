@@ -11,6 +11,8 @@ namespace Act.Framework
         Groups = Group,
         Product = 4,
         /// <summary>The records of a custom table.</summary>
-        CustomEntity
+        CustomEntity,
+        /// <summary>A memo table (the kind of record a custom field may be defined for).</summary>
+        Memo
     }
 }

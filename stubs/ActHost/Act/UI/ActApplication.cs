@@ -53,6 +53,8 @@ namespace Act.UI
         public Act.UI.Contacts.UIContactManager UIContactManager => new Act.UI.Contacts.UIContactManager(this);
         public Act.UI.Companies.UICompanyManager UICompanyManager => new Act.UI.Companies.UICompanyManager(this);
         public Act.UI.Opportunities.UIOpportunityManager UIOpportunityManager => new Act.UI.Opportunities.UIOpportunityManager(this);
+        public Act.UI.Groups.UIGroupManager UIGroupManager => new Act.UI.Groups.UIGroupManager(this);
+        public Act.UI.Lookups.UILookupManager UILookupManager => new Act.UI.Lookups.UILookupManager(this);
         /// <summary>The name of the current view, e.g. Act.UI.IContactDetailView; null when none is loaded.</summary>
         public string CurrentViewName => (CurrentView as Control)?.Name;
         /// <summary>False: views show in the window's view panel (Controls[0]), not as MDI children.</summary>

@@ -21,9 +21,10 @@ namespace Act.UI
         }
 
         public ContactList CurrentContactList { get; private set; }
-        public CompanyList CurrentCompanyList { get; private set; }
-        public GroupList CurrentGroupList { get; private set; }
+        public CompanyList CurrentCompanyList { get; set; }
+        public GroupList CurrentGroupList { get; set; }
         public OpportunityList CurrentOpportunities { get; private set; }
+        public OpportunityList CurrentOpportunityList { get { return CurrentOpportunities; } set { CurrentOpportunities = value; } }
         public Group CurrentGroup { get; internal set; }
         public Opportunity CurrentOpportunity { get; internal set; }
 

@@ -31,6 +31,8 @@ namespace DevExpress.Web {
 
 		/// <summary>The row shown at that index (a DataRowView for tables), else null.</summary>
 		public object GetRow(int visibleIndex) { return visibleIndex >= 0 && visibleIndex < rows.Count ? rows[visibleIndex] : null; }
+		/// <summary>The data row shown at that index (rows bound from a table), else null.</summary>
+		public DataRow GetDataRow(int visibleIndex) { object row = GetRow(visibleIndex); return row is DataRowView ? ((DataRowView)row).Row : row as DataRow; }
 		public object GetRowValues(int visibleIndex, string fieldName) { return GetFieldValue(GetRow(visibleIndex), fieldName); }
 		public object GetRowKey(int visibleIndex) { return GetRowValues(visibleIndex, KeyFieldName); }
 

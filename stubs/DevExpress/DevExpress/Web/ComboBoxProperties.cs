@@ -1,6 +1,7 @@
-// Stand-in for DevExpress.Web.ComboBoxProperties: the type of a combo box's item values.
+// Stand-in for DevExpress.Web.ComboBoxProperties: a combo box's items and the type of their values.
 namespace DevExpress.Web {
-	public class ComboBoxProperties {
+	public class ComboBoxProperties : EditPropertiesBase {
 		public System.Type ValueType { get; set; }
+		public ListEditItemCollection Items { get; } = new ListEditItemCollection();
 	}
 }

@@ -18,7 +18,7 @@ namespace DevExpress.XtraDataLayout {
 				if (FieldRetrieving != null) FieldRetrieving(this, e);
 				Control editor = (Control)Activator.CreateInstance(e.Handled && e.EditorType != null ? e.EditorType : typeof(TextEdit));
 				editor.Name = field.Name;
-				AddItem(new LayoutControlItem { Name = field.Name, Text = field.DisplayName, Control = editor });
+				AddItem(new LayoutControlItem { Name = field.Name, Text = field.DisplayName, Control = editor, Tag = field.Name });
 			}
 			ArrangeItems();
 		}

@@ -24,6 +24,17 @@ namespace DevExpress.XtraEditors {
 			}
 		}
 		public event EventHandler EditValueChanged;
+		public bool ReadOnly { get { return properties.ReadOnly; } set { properties.ReadOnly = value; } }
+		/// <summary>Raised for the text an editor shows for its value; a handler may change it.</summary>
+		public event DevExpress.XtraEditors.Controls.CustomDisplayTextEventHandler CustomDisplayText;
+		// The text shown for a value: the display format's, then what CustomDisplayText makes of it.
+		protected internal string GetDisplayText(object value) {
+			string text = properties.DisplayFormat.GetDisplayText(value);
+			if (CustomDisplayText == null) return text;
+			DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs e = new DevExpress.XtraEditors.Controls.CustomDisplayTextEventArgs(value, text);
+			CustomDisplayText(this, e);
+			return e.DisplayText;
+		}
 		public IDXMenuManager MenuManager { get; set; }
 		public string ToolTip { get; set; }
 		public UserLookAndFeel LookAndFeel { get; private set; }

@@ -9,9 +9,14 @@ namespace DevExpress.XtraLayout {
 	public class LayoutControl : Panel {
 		public LayoutControl() {
 			AutoScroll = true;
-			Items = new List<BaseLayoutItem>();
+			Items = new ReadOnlyItemCollection();
 		}
-		public List<BaseLayoutItem> Items { get; private set; }
+		public ReadOnlyItemCollection Items { get; private set; }
+		/// <summary>The root group; items not put in another group stand in it.</summary>
+		public LayoutControlGroup Root { get; set; } = new LayoutControlGroup();
+		public bool AllowCustomization { get; set; } = true;
+		public LayoutSerializationOptions OptionsSerialization { get; } = new LayoutSerializationOptions();
+		public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
 		internal void AddItem(BaseLayoutItem item) {
 			item.Owner = this;
 			Items.Add(item);

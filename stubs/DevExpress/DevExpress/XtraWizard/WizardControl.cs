@@ -19,7 +19,11 @@ namespace DevExpress.XtraWizard {
 				if (Neighbour(1) >= 0) Step(1);
 				else FinishClick?.Invoke(this, new CancelEventArgs());
 			};
-			cancel.Click += (s, e) => { Form form = FindForm(); if (form != null) form.Close(); };
+			cancel.Click += (s, e) => {
+				if (CancelClick != null) { CancelClick(this, new CancelEventArgs()); return; }
+				Form form = FindForm();
+				if (form != null) form.Close();
+			};
 			Controls.AddRange(new Control[] { title, description, back, next, cancel });
 		}
 		public WizardPageCollection Pages { get; private set; }
@@ -30,6 +34,8 @@ namespace DevExpress.XtraWizard {
 		public event WizardPageChangingEventHandler SelectedPageChanging;
 		public event WizardPageChangedEventHandler SelectedPageChanged;
 		public event CancelEventHandler FinishClick;
+		/// <summary>Raised by Cancel; without a handler Cancel closes the form.</summary>
+		public event CancelEventHandler CancelClick;
 		void Select(BaseWizardPage page) {
 			BaseWizardPage prev = selected;
 			if (page == prev) return;

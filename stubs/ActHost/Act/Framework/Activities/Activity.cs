@@ -19,6 +19,8 @@ namespace Act.Framework.Activities
         public int ActivityTypeId { get { return Convert.ToInt32(Get("ACTIVITYTYPEID") ?? 0); } set { Set("ACTIVITYTYPEID", value); } }
         /// <summary>The id of the activity (the stand-in keeps one instance per activity, so it is the record's id).</summary>
         public Guid ActivityId => ID;
+        /// <summary>The id of the activity as its accessors (those it is shared with) know it: the same id here.</summary>
+        public Guid AccessorActivityId => ID;
         public DateTime CreateDate => GetDate("CREATEDATE");
         public Attachment Attachment { get { return Get("@ATTACHMENT") as Attachment; } set { Set("@ATTACHMENT", value); } }
 

@@ -14,7 +14,11 @@ namespace Act.Framework.Activities
         public CalendarDelegateGrantor Organizer { get { return ScheduledFor == Guid.Empty ? null : new CalendarDelegateGrantor(ScheduledFor); } set { ScheduledFor = value?.UserID ?? Guid.Empty; } }
         public Color BannerColor { get { return Color.FromArgb(Convert.ToInt32(Get("BANNERCOLOR") ?? 0)); } set { Set("BANNERCOLOR", value.ToArgb()); } }
         /// <summary>The activity's type (by its ACTIVITYTYPEID).</summary>
-        public ActivityType Type => Manager.Framework.Activities.GetActivityType(Convert.ToInt32(Get("ACTIVITYTYPEID") ?? 0));
+        public ActivityType Type
+        {
+            get { return Manager.Framework.Activities.GetActivityType(Convert.ToInt32(Get("ACTIVITYTYPEID") ?? 0)); }
+            set { Set("ACTIVITYTYPEID", value?.ActivityTypeId ?? 0); }
+        }
         /// <summary>When the activity occurs: its start time.</summary>
         public DateTime OccurTime => GetDate("STARTTIME");
     }

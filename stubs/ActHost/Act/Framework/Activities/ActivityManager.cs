@@ -16,7 +16,8 @@ namespace Act.Framework.Activities
         internal override MutableEntity NewEntity() => new Activity();
         internal override MutableEntityFieldDescriptor NewDescriptor(StoreColumn column) => new ActivityFieldDescriptor(column);
 
-        public Activity CreateActivity() => Create<Activity>();
+        /// <summary>A new activity (a template: set its values, then Update saves it).</summary>
+        public Activity CreateActivity() => new ActivityTemplate { ID = Guid.NewGuid(), Manager = this, IsNew = true };
 
         public ActivityList GetActivities(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
 

@@ -5,7 +5,7 @@ using Act.Framework.MutableEntities;
 
 namespace Act.Framework.Contacts
 {
-    public class ContactList : MutableEntityList
+    public class ContactList : MutableEntityList, IEnumerable<Contact>
     {
         internal ContactList(IEnumerable<Contact> items, PropertyDescriptor[] fields) : base(items, fields)
         {
@@ -13,6 +13,9 @@ namespace Act.Framework.Contacts
         }
 
         public Contact this[int index] => (Contact)Items[index];
+
+        /// <summary>The records, typed, for foreach and LINQ.</summary>
+        public new IEnumerator<Contact> GetEnumerator() { foreach (var e in Items) yield return (Contact)e; }
 
         /// <summary>The ids of the list's records, in order.</summary>
         public System.Guid[] Keys => Items.ConvertAll(e => e.ID).ToArray();

@@ -42,6 +42,9 @@ namespace Act.Framework.CustomEntities
             return new CustomEntityDescriptor(table);
         }
 
+        /// <summary>Gives the custom table another display name.</summary>
+        public void UpdateCustomEntityDisplayName(CustomEntityDescriptor descriptor, string displayName) => framework.Store.Table(descriptor.TableName).DisplayName = displayName;
+
         /// <summary>Removes the custom table with its records.</summary>
         public void DeleteCustomEntity(CustomEntityDescriptor descriptor)
         {

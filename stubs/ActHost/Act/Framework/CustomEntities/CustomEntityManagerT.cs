@@ -17,7 +17,13 @@ namespace Act.Framework.CustomEntities
 
         public CustomEntityList<T> GetCustomEntities(SortCriteria[] sortCriteria = null) => List(null, sortCriteria);
 
-        public CustomEntityList<T> GetCustomEntitiesByID(SortCriteria[] sortCriteria, Guid[] ids) => List(ids, sortCriteria);
+        /// <summary>The records that pass every filter.</summary>
+        public CustomEntityList<T> GetCustomEntities(SortCriteria[] sortCriteria, IFilterCriteria[] filterCriteria) => new CustomEntityList<T>(Filter(Fetch<T>(null, sortCriteria), filterCriteria), GetMutableEntityFieldDescriptors());
+
+        /// <summary>Deletes the record (and its links).</summary>
+        public void DeleteCustomEntity(T entity) => Remove(entity);
+
+        public CustomEntityList<T> GetCustomEntitiesByID(SortCriteria[] sortCriteria, params Guid[] ids) => List(ids, sortCriteria);
 
         public CustomEntityFieldDescriptor[] GetCustomEntityFieldDescriptors() => GetMutableEntityFieldDescriptors().Cast<CustomEntityFieldDescriptor>().ToArray();
 

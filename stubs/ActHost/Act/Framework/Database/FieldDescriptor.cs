@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Act.Framework.Database
 {
-    public class FieldDescriptor
+    public class FieldDescriptor : DescriptorBase
     {
         public FieldDescriptor(string name, string alias, RecordType recordType, FieldDataType type)
         {
@@ -13,9 +13,26 @@ namespace Act.Framework.Database
             FieldType = type;
         }
 
+        /// <summary>A new field of a custom table.</summary>
+        public FieldDescriptor(string name, string alias, CustomEntities.CustomEntityDescriptor table, FieldDataType type)
+            : this(name, alias, RecordType.CustomEntity, type)
+        {
+            Table = table;
+        }
+
+        private string name;
+
         public string ColumnName { get; }
-        public string Name => ColumnName;
+        /// <summary>The field's name; setting it renames the field when it is saved.</summary>
+        public override string Name { get { return name ?? ColumnName; } set { name = value; } }
+        /// <summary>The custom table the field belongs to, or null for a main record type's field.</summary>
+        public CustomEntities.CustomEntityDescriptor Table { get; internal set; }
+        /// <summary>A calculated field: its formula, the fields the formula shows, and whether it is calculated.</summary>
+        public string ColumnCalDefinition { get; set; }
+        public string ColumnCalDisplay { get; set; }
+        public bool IsCalculated { get; set; }
         public FieldDataType FieldDataType => FieldType;
+        public FieldDataType DataType => FieldType;
         public bool IsReadOnly { get; internal set; }
         public string Alias { get; }
         public RecordType RecordType { get; }

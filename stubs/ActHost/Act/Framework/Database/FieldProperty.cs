@@ -4,6 +4,8 @@ namespace Act.Framework.Database
     public enum FieldProperty
     {
         Length, DefaultValue, Mask, PickListID, DecimalPrecision,
-        Picklist = PickListID
+        Picklist = PickListID,
+        PickList = PickListID,
+        Precision = DecimalPrecision
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Act.Framework.Entities
 {
-    public abstract class Entity
+    public abstract class Entity : Act.Shared.Collections.IData
     {
         internal Dictionary<string, object> Values { get; set; } = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Act.Framework.Entities
 {
-    public abstract class EntityList : IList, ITypedList, Act.Shared.Collections.DataList
+    public abstract class EntityList : IList, ITypedList, Act.Shared.Collections.DataList, Act.Shared.Collections.DataList<Act.Shared.Collections.IData>
     {
         internal readonly List<Entity> Items;
         internal readonly PropertyDescriptor[] Fields;
@@ -42,7 +42,12 @@ namespace Act.Framework.Entities
         void IList.Remove(object value) { throw new NotSupportedException(); }
         void IList.RemoveAt(int index) { throw new NotSupportedException(); }
 
-        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) => new PropertyDescriptorCollection(Fields);
+        private PropertyDescriptorCollection fieldDescriptors;
+
+        /// <summary>The columns the list shows when bound; a caller may replace them (clear, then add its own).</summary>
+        public PropertyDescriptorCollection FieldDescriptors => fieldDescriptors ?? (fieldDescriptors = new PropertyDescriptorCollection(Fields));
+
+        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) => FieldDescriptors;
         public string GetListName(PropertyDescriptor[] listAccessors) => GetType().Name;
     }
 }

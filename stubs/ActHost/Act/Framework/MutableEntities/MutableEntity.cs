@@ -10,7 +10,7 @@ using Act.Shared.Collections;
 
 namespace Act.Framework.MutableEntities
 {
-    public abstract class MutableEntity : Entity
+    public abstract class MutableEntity : Entity, IDisposable
     {
         internal MutableEntityManager Manager { get; set; }
 
@@ -25,6 +25,11 @@ namespace Act.Framework.MutableEntities
 
         public void SetRecordManager(Users.User user) => Set("RECORDMANAGERID", user.ID);
 
+        /// <summary>The record's manager, and the names of the users who made it and last changed it.</summary>
+        public Users.User RecordManager => Manager.Framework.Users.GetUser(RecordManagerID);
+        public string RecordCreator => GetString("CREATEUSER");
+        public string LastEditedBy => GetString("EDITUSER");
+
         /// <summary>Who may see the record; a Limited record only its accessors (see ContactManager.SetAccessors).</summary>
         public AccessType AccessType { get { return Get("ACCESSTYPE") as AccessType? ?? AccessType.Public; } set { Set("ACCESSTYPE", value); } }
 
@@ -35,6 +40,18 @@ namespace Act.Framework.MutableEntities
 
         /// <summary>Links the record to these opportunities instead of its current ones.</summary>
         public void SetOpportunities(OpportunityList opportunities) => SetLinks(DataStore.Opportunity, opportunities);
+
+        /// <summary>Links the record to these groups instead of its current ones.</summary>
+        public void SetGroups(GroupList groups) => SetLinks(DataStore.Group, groups);
+
+        /// <summary>Removes the record's links to records of one kind.</summary>
+        public void ClearContacts() => SetLinks(DataStore.Contact, null);
+        public void ClearCompanies() => SetLinks(DataStore.Company, null);
+        public void ClearGroups() => SetLinks(DataStore.Group, null);
+        public void ClearOpportunities() => SetLinks(DataStore.Opportunity, null);
+
+        /// <summary>Lets the record go; a record in memory holds nothing to release.</summary>
+        public void Dispose() { }
 
         /// <summary>Saves the record's field values to the database.</summary>
         public virtual void Update()

@@ -103,6 +103,11 @@ namespace Act.Framework.MutableEntities
             if (entity.Get("CREATEDATE") == null) entity.Set("CREATEDATE", now);
             if (entity.Get("RECORDMANAGERID") == null && Framework.CurrentUser != null) entity.Set("RECORDMANAGERID", Framework.CurrentUser.ID);
             entity.Set("EDITDATE", now);
+            if (Framework.CurrentUser != null)
+            {
+                if (entity.Get("CREATEUSER") == null) entity.Set("CREATEUSER", Framework.CurrentUser.DisplayName);
+                entity.Set("EDITUSER", Framework.CurrentUser.DisplayName);
+            }
             Table.Save(entity.ID, entity.Values);
             entity.IsNew = false;
         }

@@ -30,6 +30,8 @@ namespace Act.Framework.PickLists
         public bool MultiSelect { get; set; }
         /// <summary>Whether users may add and change the list's items.</summary>
         public bool IsEditable { get; set; }
+        /// <summary>Whether a value typed into a bound field that the list lacks is added to it.</summary>
+        public bool IsAutoInsert { get; set; }
         public PickListItemCollection Items { get; }
     }
 }

@@ -12,12 +12,15 @@ namespace Act.Framework.PickLists
             ShowDescription = showDescription;
         }
 
+        /// <summary>No pick list: a field given this attribute takes its values freely.</summary>
+        public static readonly PickListAttribute None = new PickListAttribute(null, false, false, false, false);
+
         public bool LimitToList { get; }
         public bool MultiSelect { get; }
         public bool ShowDescription { get; }
         /// <summary>Whether typing in the field completes from the list.</summary>
         public bool IsTypeAhead { get; set; }
-        public System.Guid PickListID => ((PickList)Value).ID;
+        public System.Guid PickListID => ((PickList)Value)?.ID ?? System.Guid.Empty;
         public bool IsMultiSelect => MultiSelect;
         public bool IsLimitToList => LimitToList;
     }

@@ -3,6 +3,8 @@ namespace Act.Framework.PickLists
 {
     public enum PickListType
     {
-        Standard, PickList
+        Standard, PickList,
+        /// <summary>A list of text values.</summary>
+        Character
     }
 }

@@ -39,6 +39,8 @@ namespace Act.Framework.SupplementalFiles
             return new Attachment(mate, path, displayName, isShortcut);
         }
 
+        public Attachment CreateFileAttachment(AttachmentMate mate, string fileName, string displayName, bool isShortcut) => CreateAttachment(mate, fileName, displayName, isShortcut);
+
         /// <summary>An attachment that points at the file where it is (no copy is made).</summary>
         public Attachment CreateShortcutAttachment(AttachmentMate mate, string fileName, string displayName, bool option) => CreateAttachment(mate, fileName, displayName, true);
 

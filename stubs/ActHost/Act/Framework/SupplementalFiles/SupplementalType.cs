@@ -5,7 +5,7 @@ namespace Act.Framework.SupplementalFiles
     {
         Attachment, Backup, CheckImage, Clipart, CustomLayout, Document, Editor, EnvelopeSpecifications, ExternalTables,
         FormLetterTemplates, GridStyle, Image, ImportExport, LabelSpecifications, Layouts, Letter, MailMergeTemplate,
-        MiscTables, MyADSIQueryFiles, Object, OleTemplates, Print, Queries, Query, Report, ReportDefinition, Reports,
+        MiscTables, MyADSIQueryFiles, Object, OleTemplates, Print, Queries, Query, query = Query, Report, ReportDefinition, Reports,
         Resource, Scratchpad, Sound, Spelling, Style, Support, Template, Templates, Tip, UserLetterNormal, UserSettings,
         Word, WordDocument, WorkgroupSharedSettings
     }

@@ -26,6 +26,18 @@ namespace Act.Framework.Users
 
         public User GetUser(string logOnName) => Users.FirstOrDefault(u => string.Equals(u.UserLogOn, logOnName, StringComparison.OrdinalIgnoreCase));
 
+        /// <summary>Adds a user of the database with that role, whose own record is the contact given.</summary>
+        public User CreateUser(string logOnName, string password, Act.Framework.Roles.Role role, Contact contact, Status status, bool allowHandheldDeviceSync, bool useAccountingLink)
+        {
+            if (GetUser(logOnName) != null) throw new ArgumentException("A user named " + logOnName + " already exists.", nameof(logOnName));
+            User user = new User(logOnName, password ?? "", role, contact?.ID ?? Guid.Empty) { ID = contact?.ID ?? DataStore.IdOf("User:" + logOnName) };
+            user.Status = status;
+            user.AllowHandheldDeviceSync = allowHandheldDeviceSync;
+            user.UseAccountingLink = useAccountingLink;
+            framework.Store.Users.Add(user);
+            return user.BoundTo(framework);
+        }
+
         /// <summary>The user's own contact record; for null, the current user's.</summary>
         public Contact GetMyRecord(User user) => (user ?? framework.CurrentUser)?.BoundTo(framework).Contact;
     }

@@ -12,6 +12,11 @@ namespace Act.UI.Companies
             this.application = application;
         }
 
+        public Company CurrentCompany { get { return application.ApplicationState.CurrentCompany; } set { application.ApplicationState.CurrentCompany = value; } }
+
+        public void ShowCompanyDetailView() => application.LoadView("Act.UI.ICompanyDetailView");
+        public void ShowCompanyListView() => application.LoadView("Act.UI.ICompanyListView");
+
         public void ShowCompany(Company company)
         {
             application.ApplicationState.CurrentCompany = company;

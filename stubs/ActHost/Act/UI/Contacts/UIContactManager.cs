@@ -27,6 +27,9 @@ namespace Act.UI.Contacts
 
         public void ShowListView() => application.LoadView("Act.UI.IContactListView");
 
+        public void ShowContactDetailView() => ShowDetailView();
+        public void ShowContactListView() => ShowListView();
+
         /// <summary>Creates a new contact with the contact's company and company fields, makes it the current contact and shows it.</summary>
         public void DuplicateContact(Contact contact, out Contact duplicate)
         {

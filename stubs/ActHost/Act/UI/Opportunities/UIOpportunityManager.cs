@@ -12,6 +12,11 @@ namespace Act.UI.Opportunities
             this.application = application;
         }
 
+        public Opportunity CurrentOpportunity { get { return application.ApplicationState.CurrentOpportunity; } set { application.ApplicationState.CurrentOpportunity = value; } }
+
+        public void ShowOpportunityDetailView() => application.LoadView("Act.UI.IOpportunityDetailView");
+        public void ShowOpportunityListView() => application.LoadView("Act.UI.IOpportunityListView");
+
         /// <summary>Creates an opportunity linked to the current contact and makes it the current one (the command URN names where it was asked for).</summary>
         public void NewOpportunity(string commandUrn)
         {

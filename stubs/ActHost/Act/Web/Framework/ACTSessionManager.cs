@@ -66,13 +66,16 @@ namespace Act.Web.Framework
         }
 
         /// <summary>The contacts the user is looking at (the current lookup).</summary>
-        public ContactLookup Contacts => new ContactLookup(Framework);
+        private ContactLookup contacts;
+        public ContactLookup Contacts => contacts ?? (contacts = new ContactLookup(Framework));
         /// <summary>The user's calendar settings (time zone).</summary>
         public CalendarInfo CalendarInfo { get; } = new CalendarInfo();
         /// <summary>The group the user has open.</summary>
         public SessionGroups Groups { get; } = new SessionGroups();
         /// <summary>The company the user has open.</summary>
         public SessionCompanies Companies { get; } = new SessionCompanies();
+        /// <summary>The opportunities the user is looking at.</summary>
+        public SessionOpportunities Opportunities { get; } = new SessionOpportunities();
         /// <summary>The name of the view the user has open: Contacts (as after log-on) until set.</summary>
         public string CurrentView { get; set; } = "Contacts";
 

@@ -5,5 +5,8 @@ namespace Act.Web.Framework
     {
         public TimeZoneManager TZManager { get; } = new TimeZoneManager();
         public ActivityFormatUtils ActivityFormatUtils { get; } = new ActivityFormatUtils();
+
+        /// <summary>The user's date and time formats (those of the date culture).</summary>
+        public CalendarPreferenceUtils CalendarPreferenceUtils => new CalendarPreferenceUtils(ActivityFormatUtils.DateCulture);
     }
 }

@@ -13,6 +13,19 @@ namespace Act.Web.Framework
             this.framework = framework;
         }
 
-        public ContactList CurrentContactList => framework.Contacts.GetContacts(null);
+        private ContactList current;
+
+        /// <summary>The contacts of the current lookup: all contacts until a lookup is set.</summary>
+        public ContactList CurrentContactList => current ?? framework.Contacts.GetContacts(null);
+
+        /// <summary>The name of the current lookup (null for an unnamed one).</summary>
+        public string CurrentLookupName { get; private set; }
+
+        /// <summary>Makes these contacts the current lookup, as the contact list view then shows them.</summary>
+        public void SetCurrentContactList(ContactList contacts, string lookupName)
+        {
+            current = contacts;
+            CurrentLookupName = lookupName;
+        }
     }
 }

@@ -5,5 +5,15 @@ namespace Act.Web.Framework
     {
         /// <summary>The id of the group the user has open (as the group detail view sets it); null until one is opened.</summary>
         public string CurrentGroupID { get; set; }
+
+        /// <summary>The groups of the current lookup (null until one is set) and its name.</summary>
+        public Act.Framework.Groups.GroupList CurrentGroupList { get; private set; }
+        public string CurrentLookupName { get; private set; }
+
+        public void SetCurrentGroupList(Act.Framework.Groups.GroupList groups, string lookupName)
+        {
+            CurrentGroupList = groups;
+            CurrentLookupName = lookupName;
+        }
     }
 }

@@ -3,6 +3,13 @@ namespace Act.Web.Framework
 {
     public class WebUserControl : System.Web.UI.UserControl
     {
-        public ACTSessionManager ACTSessionManager => ACTSessionManager.Current;
+        private ACTSessionManager manager;
+
+        /// <summary>The session manager of the current request, unless the page hands the control one.</summary>
+        public ACTSessionManager ACTSessionManager
+        {
+            get { return manager ?? ACTSessionManager.Current; }
+            set { manager = value; }
+        }
     }
 }

@@ -8,12 +8,12 @@ namespace DevExpress.XtraBars.Ribbon {
 	public class RibbonControl : Control, ISupportInitialize, IDXMenuManager {
 		public RibbonControl() {
 			Dock = DockStyle.Top;
-			Items = new List<BarItem>();
+			Items = new BarItems();
 			ExpandCollapseItem = new BarItem();
 			Toolbar = new RibbonQuickAccessToolbar();
 		}
 		// Every item the ribbon knows; an item shows only where a page group places it.
-		public List<BarItem> Items { get; private set; }
+		public BarItems Items { get; private set; }
 		public BarItem ExpandCollapseItem { get; private set; }
 		public RibbonQuickAccessToolbar Toolbar { get; private set; }
 		public int MaxItemId { get; set; }

@@ -5,6 +5,7 @@ namespace DevExpress.XtraEditors.Controls {
 	public class ComboBoxItemCollection : Collection<object> {
 		readonly Action changed;
 		public ComboBoxItemCollection(Action changed) { this.changed = changed; }
+		public void AddRange(System.Collections.IEnumerable items) { foreach (object item in items) Add(item); }
 		protected override void InsertItem(int index, object item) { base.InsertItem(index, item); changed(); }
 		protected override void SetItem(int index, object item) { base.SetItem(index, item); changed(); }
 		protected override void RemoveItem(int index) { base.RemoveItem(index); changed(); }

@@ -5,7 +5,17 @@ namespace DevExpress.XtraEditors.Repository {
 	public class RepositoryItem : Component, ISupportInitialize {
 		int initCount;
 		bool readOnly;
-		public RepositoryItem() { Appearance = new AppearanceObject(); }
+		public RepositoryItem() {
+			Appearance = new AppearanceObject();
+			DisplayFormat = new FormatInfo();
+			EditFormat = new FormatInfo();
+		}
+		public string Name { get; set; }
+		public FormatInfo DisplayFormat { get; private set; }
+		public FormatInfo EditFormat { get; private set; }
+		public DefaultBoolean AllowNullInput { get; set; }
+		public bool AutoHeight { get; set; } = true;
+		public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
 		internal BaseEdit OwnerEdit { get; set; }
 		public AppearanceObject Appearance { get; private set; }
 		public bool ReadOnly { get { return readOnly; } set { readOnly = value; OnPropertiesChanged(); } }

@@ -2,6 +2,7 @@
 namespace DevExpress.XtraEditors.Repository {
 	public class RepositoryItemProgressBar : RepositoryItemBaseProgressBar {
 		int maximum = 100;
+		public int Minimum { get; set; }
 		public int Maximum { get { return maximum; } set { maximum = value; OnPropertiesChanged(); } }
 	}
 }

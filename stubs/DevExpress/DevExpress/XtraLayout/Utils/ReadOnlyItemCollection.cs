@@ -1,7 +1,6 @@
-// Stand-in for DevExpress.XtraLayout.Utils.ReadOnlyItemCollection: the items of a layout control, read only.
+// Stand-in for DevExpress.XtraLayout.Utils.ReadOnlyItemCollection: the items of a layout control, in order.
 using System.Collections.Generic;
 namespace DevExpress.XtraLayout.Utils {
-	public class ReadOnlyItemCollection : System.Collections.ObjectModel.ReadOnlyCollection<DevExpress.XtraLayout.BaseLayoutItem> {
-		public ReadOnlyItemCollection(IList<DevExpress.XtraLayout.BaseLayoutItem> items) : base(items) { }
+	public class ReadOnlyItemCollection : List<DevExpress.XtraLayout.BaseLayoutItem> {
 	}
 }

@@ -4,5 +4,6 @@ namespace DevExpress.XtraGrid.Views.Grid {
 	public class GridOptionsMenu : BaseOptions {
 		public GridOptionsMenu() { EnableColumnMenu = true; }
 		public bool EnableColumnMenu { get; set; }
+		public bool ShowConditionalFormattingItem { get; set; }
 	}
 }

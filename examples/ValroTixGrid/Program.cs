@@ -1,0 +1,152 @@
+// Example: the add-on's desktop plug-in is not part of the project, so this plays its part for the custom-table grid.
+// It logs the host program (the CRM stand-in) on to Projects.pad (a custom table "Project" of three records linked to
+// contacts), sets up the add-on's table manager as the plug-in does, places a ValroTixCustomTableGridView for the table
+// on a form, hands it the table's records (what the add-on's SQL lookup would fetch: each record's ID, its fields and its
+// first contact's name and e-mail) and opens EditRecordForm for the first record. Message boxes are printed and answered
+// OK. The window stays up VALROTIXGRID_WAIT seconds (default: until it is closed).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Act.Framework;
+using Act.Framework.Contacts;
+using Act.Framework.CustomEntities;
+using Act.UI;
+using ValroTix.Common;
+using ValroTix.Controls;
+using ValroTix.Core;
+
+static class ValroTixGrid
+{
+    [STAThread]
+    static int Main(string[] args)
+    {
+        string pad = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects.pad");
+        string table = args.Length > 1 ? args[1] : "Project";
+        var app = new ActApplication();
+        app.LogOn(pad, args.Length > 2 ? args[2] : "Chris", args.Length > 3 ? args[3] : "secret");
+        Console.WriteLine("logged on to " + app.ActFramework.CurrentDatabase + " as " + app.ActFramework.CurrentUser.UserLogOn);
+        var answers = AnswerMessages();
+
+        // The plug-in's start: the add-on's table manager over the logged-on database.
+        TableManager tables = Launcher.tableManager;
+        tables.ActFwk = app.ActFramework;
+        try
+        {
+            tables.Initialize(true);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("TableManager.Initialize stopped: " + e.GetType().Name + ": " + e.Message);
+            tables.LoadSchema();
+            tables.ReloadBaseEntityFields();
+        }
+        Console.WriteLine("custom tables read: " + tables.CustomTables.Count);
+        if (tables.Schema.GetSchemaSettingsByTableName(table) == null)
+        {
+            var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
+            settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
+            tables.Schema.TableSchemaSettings.Add(settings);
+        }
+
+        // The user's columns of the grid (as its Field Names dialog keeps them): the contact and e-mail of each record.
+        var columns = new GridColumnPreferences();
+        columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "Contact"));
+        columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "E-mail"));
+        new ColumnSettingsManager(table, GridLinkType.ALayoutItem, "example").SaveConfig(columns);
+
+        var form = new Form { Text = table + " - ValroTixCustomTableGridView", Width = 900, Height = 420 };
+        var grid = new ValroTixCustomTableGridView(table, GridRecordType.Contact, GridLinkType.ListView) { Dock = DockStyle.Fill };
+        form.Controls.Add(grid);
+        form.Show();
+        if (string.IsNullOrEmpty(grid.TableName))
+        {
+            Console.WriteLine("the grid did not take the table (no custom table was read); the host names it");
+            grid.TableName = table;
+        }
+        grid.DataSource = Records(app.ActFramework, table);
+        Console.WriteLine("grid rows: " + grid.DataSource.Rows.Count);
+        foreach (DataGridView c in Descendants(grid).OfType<DataGridView>())
+            Console.WriteLine("grid columns: " + string.Join(", ", c.Columns.Cast<DataGridViewColumn>().Where(col => col.Visible).Select(col => col.HeaderText)));
+        Application.DoEvents();
+
+        Guid first = (Guid)grid.DataSource.Rows[0][0];
+        Console.WriteLine("open record " + first);
+        try
+        {
+            grid.TriggerOpenRecord(first);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("EditRecordForm: " + e.GetType().Name + ": " + e.Message);
+            Console.WriteLine(e.StackTrace);
+        }
+
+        int wait;
+        if (int.TryParse(Environment.GetEnvironmentVariable("VALROTIXGRID_WAIT"), out wait))
+        {
+            var close = new Timer { Interval = Math.Max(1, wait) * 1000 };
+            close.Tick += (s, e) => form.Close();
+            close.Start();
+        }
+        Application.Run(form);
+        answers.Dispose();
+        return 0;
+    }
+
+    // The records of the custom table as the add-on's lookup returns them: the record's ID first, then its fields and
+    // the fields of its first linked contact.
+    static DataTable Records(ActFramework framework, string tableName)
+    {
+        var table = new DataTable(tableName);
+        table.Columns.Add("ID", typeof(Guid));
+        CustomEntityDescriptor descriptor = framework.CustomEntities.GetEntityDescriptor(tableName);
+        var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(descriptor);
+        var fields = manager.GetMutableEntityFieldDescriptors().Where(f => !f.IsReadOnly).ToList();
+        foreach (var field in fields) table.Columns.Add(field.ColumnName, field.PropertyType);
+        table.Columns.Add("FULLNAME");
+        table.Columns.Add("EMAIL");
+        foreach (CustomSubEntity record in manager.GetCustomEntities())
+        {
+            var row = table.NewRow();
+            row[0] = record.ID;
+            foreach (var field in fields) row[field.ColumnName] = field.GetValue(record) ?? DBNull.Value;
+            ContactList contacts = record.GetContacts();
+            if (contacts.Count > 0)
+            {
+                row["FULLNAME"] = contacts[0].FullName;
+                row["EMAIL"] = contacts[0].EmailAddress;
+            }
+            table.Rows.Add(row);
+        }
+        return table;
+    }
+
+    static IEnumerable<Control> Descendants(Control control)
+    {
+        foreach (Control child in control.Controls)
+        {
+            yield return child;
+            foreach (Control inner in Descendants(child)) yield return inner;
+        }
+    }
+
+    // Prints each message box (or other dialog) that opens and answers it OK.
+    static Timer AnswerMessages()
+    {
+        var timer = new Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+            {
+                object text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
+                Console.WriteLine("dialog " + (text != null ? "message" : f.GetType().Name) + " \"" + f.Text + "\"" + (text != null ? ": " + text : "") + " -> OK");
+                f.DialogResult = DialogResult.OK;
+            }
+        };
+        timer.Start();
+        return timer;
+    }
+}

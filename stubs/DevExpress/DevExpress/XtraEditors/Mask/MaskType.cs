@@ -1,0 +1,4 @@
+// Stand-in for DevExpress.XtraEditors.Mask.MaskType: the kind of input mask.
+namespace DevExpress.XtraEditors.Mask {
+	public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
+}
