@@ -61,7 +61,7 @@ namespace ValroTix.Web.Controls
             base.OnInit(e);
             table = (string)Request["table"];
             index = (string)Request["index"];
-            tableManager = (TableManager)Session["VirtualTableManager"];
+            tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
 
             // get global custom entity object
             dataTable = tableManager.CustomTables.FirstOrDefault(a => a.Table.Name.ToLower() == table.ToLower());

@@ -57,7 +57,7 @@ namespace ValroTix.Web.Controls
         private void LoadTables()
         {
             var sTableName = this.Request["Table"];
-            this.mobjTableManager = (TableManager)this.Session["TableManager"];
+            this.mobjTableManager = (TableManager)this.Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
             moTableSchema = mobjTableManager.Schema.GetSchemaSettingsByTableName(sTableName);
             // FirstOrDefault yields null when no table has this name, which later handlers do not
             // guard against.
@@ -177,7 +177,7 @@ namespace ValroTix.Web.Controls
             try
             {
                 var sTableName = this.Request["Table"];
-                this.mobjTableManager = (TableManager)this.Session["TableManager"];
+                this.mobjTableManager = (TableManager)this.Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
 
                 // The table is looked up again from the session because the callback runs without
                 // the postback path that sets it; the name match ignores case.

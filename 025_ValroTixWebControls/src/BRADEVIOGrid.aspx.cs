@@ -37,8 +37,8 @@ namespace ValroTix.Web.Controls
                 this.form1.Controls.Add(new ScriptManager());
             }
 
-            // Enum.Parse throws if the request value is missing or not a GridLinkType name.
-            gridType = (GridLinkType)Enum.Parse(typeof(GridLinkType),WebHelper.GetRequestVariable(this, "GridLinkType"));
+            // Enum.Parse throws if the request value (GridType, as the web plug-in's tabs pass it) is missing or not a GridLinkType name.
+            gridType = (GridLinkType)Enum.Parse(typeof(GridLinkType),WebHelper.GetRequestVariable(this, "GridType"));
             sTableName = (WebHelper.GetRequestVariable(this, "Tablename"));
             // The grid is loaded in OnInit and re-added on every request so its view state and
             // events are restored on postback.

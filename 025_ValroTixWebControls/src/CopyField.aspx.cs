@@ -66,7 +66,7 @@ namespace ValroTix.Web.Controls
              {
                  sTableName = Request["__tablename"]
              };
-             this.TableManager = (TableManager) this.Session["TableManager"];
+             this.TableManager = (TableManager) this.Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
              // The table name is compared case-insensitively.
              this.ActiveTable = this.TableManager.CustomTables
                  .FirstOrDefault(x => x.Table.Name.ToLower().Equals(args.sTableName.ToLower()));
@@ -156,7 +156,7 @@ namespace ValroTix.Web.Controls
                 };
                 // The table is looked up again from the session and the query string, because each
                 // callback is a new request and fields set on an earlier page instance are gone.
-                this.TableManager = (TableManager) this.Session["TableManager"];
+                this.TableManager = (TableManager) this.Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
                 this.ActiveTable = this.TableManager.CustomTables
                     .FirstOrDefault(x => x.Table.Name.ToLower().Equals(args.sTableName.ToLower()));
                 // The callback parameter carries the selected record ids as text. Only the ids

@@ -45,7 +45,7 @@ namespace ValroTix.Web.Controls
         {
             LoadStrings();
             framework = (ActFramework)ACTSessionManager.Framework;
-            tableManager = (Core.TableManager)Session[Strings.TABLEMANAGERKEY];
+            tableManager = (Core.TableManager)Session[WebConstants.VAR_TABLEMANAGER];
             plugin = (string)WebHelper.GetRequestVariable(Page, Strings.PLUGIN);
             dbAlias = (string)framework.CurrentDatabase;
             // Enum.Parse throws when the grid link type is missing from the request or is not a
@@ -145,7 +145,7 @@ namespace ValroTix.Web.Controls
         {
             List<CustomizeColumnsObject> gridContent = new List<CustomizeColumnsObject>();
             List<MutableEntityFieldDescriptor> fields = null;
-            Core.TableManager manager = (Core.TableManager)Session[Strings.TABLEMANAGERKEY];
+            Core.TableManager manager = (Core.TableManager)Session[WebConstants.VAR_TABLEMANAGER];
             CustomTable customTable = manager.CustomTables.Where(t => t.Table.Name.ToLower() == plugin.ToLower()).FirstOrDefault();
             CRecordType crt = CRecordType.Custom;
             // Index 0 is the custom table, then contact, group, company and opportunity. Any other

@@ -109,8 +109,8 @@ namespace ValroTix.Web.Controls
             try
             {
                 // Session values are read before any record logic, because everything below
-                // depends on the table manager stored by an earlier page.
-                TableRegistry = (TableManager)Session["CurrentTableManager"];
+                // depends on the table manager the web plug-in stored at log-on.
+                TableRegistry = (TableManager)Session[Constants.TABLE_MGR];
                 
                 TableName = (string)ReadRequestVariable(Page, LookupText(32));
                 string entityID = (string)ReadRequestVariable(Page, LookupText(8122));

@@ -37,7 +37,7 @@ namespace ValroTix.Web.Controls
             {
                 throw new Act.Framework.NotLoggedOnException();
             }
-            _tableManager = (TableManager)Session["ValroTix.TableManager"];
+            _tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
 
             LicenseManager licenseManager = _ActFramework.LicenseManager;
             // Both checks must pass: the product tier must be Premium and the serial must be

@@ -17,14 +17,16 @@ namespace ValroTix.Web.Controls
         private static readonly byte[] Key = new byte[32];
         private static readonly byte[] IV = new byte[16];
 
-        /// <summary>The schema answer as the designer reads it.</summary>
+        /// <summary>The schema answer as the designer reads it: the line that starts with its marker, encrypted text, its end marker.</summary>
         public string fx(string json)
         {
             using (RijndaelManaged aes = new RijndaelManaged())
             using (ICryptoTransform encryptor = aes.CreateEncryptor(Key, IV))
             {
                 byte[] data = Encoding.UTF8.GetBytes(json);
-                return Convert.ToBase64String(encryptor.TransformFinalBlock(data, 0, data.Length));
+                // On a line of its own, between the markers the designer looks for (its own hidden strings).
+                return Environment.NewLine + global::j.ResourceLookup.aut(1328) + Convert.ToBase64String(encryptor.TransformFinalBlock(data, 0, data.Length))
+                    + global::j.ResourceLookup.aut(1362) + Environment.NewLine;
             }
         }
 

@@ -53,7 +53,7 @@ namespace ValroTix.Web.Controls
                   .ManageField_InitializeVariables_Unable_to_load_page_because_current_user_is_not_an_Administrator_or_Manager_);
             }
 
-            m_TableManager = (TableManager)Session["TableManager"];
+            m_TableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
 
             // Every postback and callback rebuilds the grid from the schema, because the grid's
             // data is never kept between requests. On a postback, hdnTableName already holds the

@@ -32,8 +32,8 @@ namespace ValroTix.Web.Controls
       protected override void OnInit(EventArgs a)
       {
          base.OnInit(a);
-         string sTableName = WebHelper.GetRequestVariable(Page, "t");
-         BRADEVIOGridView _ = (BRADEVIOGridView)Page.LoadControl("T4Act.ascx");
+         string sTableName = WebHelper.GetRequestVariable(Page, Constants.SELECTED_TABLE_NAME);
+         BRADEVIOGridView _ = (BRADEVIOGridView)Page.LoadControl("Controls/BRADEVIOGridView.ascx");
          _.sTableName = sTableName;
          _.GridType = GridLinkType.Table;
          PlaceHolder1.Controls.Add(_);

@@ -237,7 +237,7 @@ namespace ValroTix.Web.Controls
 
             // The table manager is shared through the session under "tblmgr" and must already be
             // there.
-            tableManager = (TableManager)Session["tblmgr"];
+            tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
 
             // Check if the user is trying to edit an existing table
             customTableExists = Request["centity"] == "edit";

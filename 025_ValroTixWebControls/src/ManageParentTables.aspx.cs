@@ -173,7 +173,7 @@ namespace ValroTix.Web.Controls
             // Only the exact, case-sensitive value "Edit" turns on edit mode.
             _isRelationEditMode = Request["Mode"] == "Edit";
 
-            _tableManager = (TableManager)Session["TableManager"];
+            _tableManager = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
         }
 
         private void InitializeControls()

@@ -511,7 +511,7 @@ namespace ValroTix.Web.Controls
             // Only the exact value "custom" turns on custom-only mode.
             this.customOnlyMode = mode == "custom";
 
-            tableManager = (TableManager)Session["TableManager"];
+            tableManager = (TableManager)Session[Constants.TABLE_MGR];
 
             this.CurrentTableName.Value = this.tableName;
 

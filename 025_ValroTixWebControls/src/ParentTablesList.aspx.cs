@@ -45,7 +45,7 @@ namespace ValroTix.Web.Controls
             }
 
             //load TableManager
-            tm = (TableManager)Session["TableManager"];
+            tm = (TableManager)Session[WebConstants.VAR_TABLEMANAGER];
 
             // The admin check runs on every request, callbacks included, so the delete callback
             // cannot run for a user who is not an administrator.

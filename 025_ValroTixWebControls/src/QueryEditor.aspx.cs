@@ -53,7 +53,7 @@ namespace ValroTix.Web.Controls
             }
 
             strTableName = Request["tblName"];
-            _TableManager = (TableManager)ACTSessionManager.ACTSession["TableManager"];
+            _TableManager = (TableManager)ACTSessionManager.ACTSession[WebConstants.VAR_TABLEMANAGER];
             lookup = new LookupEngine();
             if (_TableManager != null)
             {
@@ -408,7 +408,7 @@ namespace ValroTix.Web.Controls
             List<CustomizeColumnsObject> fieldschema = columnSettings != null ? ((GirdColumnPreferences)columnSettings).Columns : null;
             if (fieldschema == null)
             {
-                fieldschema = ((TableManager)Session["TableManager"]).Schema.GetSchemaSettingsByTableName(strTableName).DefaultFieldSettings;
+                fieldschema = ((TableManager)Session[WebConstants.VAR_TABLEMANAGER]).Schema.GetSchemaSettingsByTableName(strTableName).DefaultFieldSettings;
             }
 
             ValroTix.Shared.QueryConfig configuration = new ValroTix.Shared.QueryConfig();

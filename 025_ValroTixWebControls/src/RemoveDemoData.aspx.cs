@@ -101,7 +101,7 @@ namespace ValroTix.Web.Controls
                 //
                 // If there's a session, then use that right away
                 //
-                _tableManager = (TableManager)this.Session["TableManager"];                     
+                _tableManager = (TableManager)this.Session[WebConstants.VAR_TABLEMANAGER];                     
             }
             // A missing session entry means no table manager was ever stored for this user,
             // treated the same as not being logged in.

@@ -42,7 +42,7 @@ namespace ValroTix.Web.Controls
         protected void Page_Load(object sender, System.EventArgs e)
         {
             actFramework = ACTSessionManager.Framework;
-            tableManager = (TableManager)Session["tablemanager"];
+            tableManager = (TableManager)Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
 
             if (!IsPostBack)
             {

@@ -81,7 +81,7 @@ namespace ValroTix.Web.Controls {
 
             string sTableName = Request[Strings.strTableName];
 
-            dsFun = (TableManager)Session[Strings.Session_CustomTableManager];
+            dsFun = (TableManager)Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
             // Table names are matched case-insensitively; if none matches, customTable is null and
             // later lookups throw.
             customTable = dsFun.CustomTables.FirstOrDefault(x => x.Table.Name.ToLower() == sTableName.ToLower());
@@ -225,7 +225,7 @@ namespace ValroTix.Web.Controls {
                 // Page_Load are not relied on here.
                 string sTableName = Request[Strings.strTableName];
 
-                dsFun = (TableManager)Session[Strings.Session_CustomTableManager];
+                dsFun = (TableManager)Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
                 customTable = dsFun.CustomTables.FirstOrDefault(x => x.Table.Name.ToLower() == sTableName.ToLower());
 
                 List<Guid> recordIDs;

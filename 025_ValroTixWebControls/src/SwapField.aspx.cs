@@ -82,7 +82,7 @@ namespace ValroTix.Web.Controls
         {
             string _tableName;
 
-            _tableManager = (TableManager)Session["ACT_TABLE_MANAGER"];
+            _tableManager = (TableManager)Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
 
             _tableName = this.Page.Request["tablename"];
 
@@ -212,7 +212,7 @@ namespace ValroTix.Web.Controls
                 // The table manager and custom table are fetched again from the session and query
                 // string inside the callback before they are used here.
                 _tableName = this.Page.Request["tablename"];
-                this._tableManager = (TableManager)Session["ACT_TABLE_MANAGER"];
+                this._tableManager = (TableManager)Session[ValroTix.Web.Shared.WebConstants.VAR_TABLEMANAGER];
                 this._currentCustomTable = _tableManager.CustomTables.FirstOrDefault(x => x.Table.Name.ToLower() == _tableName.ToLower());
                 _recordIDList = parseCallbackToGuidList(b.Parameter);
                 // Only records whose ids were parsed from the callback parameter are loaded. An

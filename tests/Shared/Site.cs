@@ -30,7 +30,7 @@ namespace Tests
             string bin = Path.Combine(Root, "bin");
             Directory.CreateDirectory(bin);
             foreach (var file in Directory.GetFiles(here))
-                if (file.EndsWith(".dll") || file.EndsWith(".exe")) File.Copy(file, Path.Combine(bin, Path.GetFileName(file)), true);
+                if (file.EndsWith(".dll") || file.EndsWith(".exe") || file.EndsWith("WebHost.exe.config")) File.Copy(file, Path.Combine(bin, Path.GetFileName(file)), true);
 
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

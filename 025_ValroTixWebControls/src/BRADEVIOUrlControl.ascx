@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="ValroTix.Web.Controls.BRADEVIOUrlControl" %>
+<dx:ASPxTextBox ID="ASPxTextBox1" runat="server" />
