@@ -1,6 +1,7 @@
 // Example: the add-on's desktop plug-in is not part of the project, so this plays its part for the custom-table grid.
-// It logs the host program (the CRM stand-in) on to Projects.pad (a custom table "Project" of three records linked to
-// contacts), sets up the add-on's table manager as the plug-in does, places a ValroTixCustomTableGridView for the table
+// It logs the host program (the CRM stand-in) on to Projects.pad (a custom table PROJECT of three records linked to
+// contacts), sets up the add-on's table manager as the plug-in does (Mono has no OLE DB: the custom table is then read
+// by ReadTable below), places a ValroTixCustomTableGridView for the table
 // on a form, hands it the table's records (what the add-on's SQL lookup would fetch: each record's ID, its fields and its
 // first contact's name and e-mail) and opens EditRecordForm for the first record. Message boxes are printed and answered
 // OK. The window stays up VALROTIXGRID_WAIT seconds (default: until it is closed).
@@ -24,7 +25,7 @@ static class ValroTixGrid
     static int Main(string[] args)
     {
         string pad = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects.pad");
-        string table = args.Length > 1 ? args[1] : "Project";
+        string table = args.Length > 1 ? args[1] : "PROJECT";
         var app = new ActApplication();
         app.LogOn(pad, args.Length > 2 ? args[2] : "Chris", args.Length > 3 ? args[3] : "secret");
         Console.WriteLine("logged on to " + app.ActFramework.CurrentDatabase + " as " + app.ActFramework.CurrentUser.UserLogOn);
@@ -42,8 +43,9 @@ static class ValroTixGrid
             Console.WriteLine("TableManager.Initialize stopped: " + e.GetType().Name + ": " + e.Message);
             tables.LoadSchema();
             tables.ReloadBaseEntityFields();
+            tables.CustomTables.AddRange(app.ActFramework.CustomEntities.GetCustomSubEntities().Select(d => ReadTable(app.ActFramework, d)));
         }
-        Console.WriteLine("custom tables read: " + tables.CustomTables.Count);
+        Console.WriteLine("custom tables read: " + string.Join(", ", tables.CustomTables.Select(t => t.Name + " (" + t.CustomFields.Count + " fields)")));
         if (tables.Schema.GetSchemaSettingsByTableName(table) == null)
         {
             var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
@@ -51,11 +53,13 @@ static class ValroTixGrid
             tables.Schema.TableSchemaSettings.Add(settings);
         }
 
-        // The user's columns of the grid (as its Field Names dialog keeps them): the contact and e-mail of each record.
+        // The user's columns of the grid (as its Field Names dialog keeps them): the record's name, status and budget,
+        // the contact and e-mail of each record.
         var columns = new GridColumnPreferences();
+        foreach (string field in new[] { "Name", "Status", "Budget" }) columns.Columns.Add(new CustomizeColumnsObject(CRecordType.CustomTable, field));
         columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "Contact"));
         columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "E-mail"));
-        new ColumnSettingsManager(table, GridLinkType.ALayoutItem, "example").SaveConfig(columns);
+        new ColumnSettingsManager(table, GridLinkType.ListView, "example").SaveConfig(columns);
 
         var form = new Form { Text = table + " - ValroTixCustomTableGridView", Width = 900, Height = 420 };
         var grid = new ValroTixCustomTableGridView(table, GridRecordType.Contact, GridLinkType.ListView) { Dock = DockStyle.Fill };
@@ -124,6 +128,21 @@ static class ValroTixGrid
         return table;
     }
 
+    // Mono has no OLE DB, so CustomTable's constructor stops at its key-column query (SELECT TOP 1 Person_ID ...). The
+    // table is made as the constructor makes it, with 014's own ReloadFields (fields and field properties read from the
+    // host); only that query is left unrun, so the table's key column stays unknown.
+    public static CustomTable ReadTable(ActFramework framework, CustomEntityDescriptor descriptor)
+    {
+        var table = (CustomTable)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(CustomTable));
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(CustomTable).GetField("actFramework", flags).SetValue(table, framework);
+        typeof(CustomTable).GetField("customEntityManager", flags).SetValue(table, framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(descriptor));
+        typeof(CustomTable).GetProperty("Table").SetValue(table, descriptor);
+        try { table.ReloadFields(); }
+        catch (NotImplementedException) { }
+        return table;
+    }
+
     static IEnumerable<Control> Descendants(Control control)
     {
         foreach (Control child in control.Controls)
@@ -142,7 +161,7 @@ static class ValroTixGrid
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
             {
                 object text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
-                Console.WriteLine("dialog " + (text != null ? "message" : f.GetType().Name) + " \"" + f.Text + "\"" + (text != null ? ": " + text : "") + " -> OK");
+                Console.WriteLine("dialog " + (text != null ? "message" : f.GetType().Name) + " \"" + f.Text + "\"" + (text != null ? ": " + text.ToString().Split('\n')[0] : "") + " -> OK");
                 f.DialogResult = DialogResult.OK;
             }
         };

@@ -6,8 +6,3 @@ namespace ValroTix.Controls.Forms
     public enum ValueFunction { Count, Sum, Average }
     public enum LegendPosition { Right, Left, Top, Bottom }
 }
-
-namespace ValroTix.Core    //Overig
-{
-    public enum ObjectTypeForLayout { SingleText, ComboText, Memo, Number, Decimal, DateTime, YesNo }
-}

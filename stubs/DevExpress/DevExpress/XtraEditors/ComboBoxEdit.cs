@@ -34,7 +34,7 @@ namespace DevExpress.XtraEditors {
 			combo.Sorted = Properties.Sorted;
 			object value = EditValue;
 			combo.Items.Clear();
-			combo.Items.AddRange(Properties.Items.ToArray());
+			combo.Items.AddRange(Properties.Items.Select(i => i ?? "").ToArray()); // an item of no text (null) shows as an empty line
 			if (value != null && combo.Items.Contains(value)) combo.SelectedItem = value;
 		}
 	}

@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Act.Framework.CustomEntities;
+using Act.UI;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Tests;
+using ValroTix.Common;
+using ValroTix.Controls;
+using ValroTix.Core;
+using Xunit;
+
+// Plays the add-on's desktop plug-in as the example does: the host logs on to a copy of the example's database (table
+// PROJECT: Roof/Open/1200.50 and Kitchen/Open/4500 linked to Ann Lee, Garden/Closed/300 linked to Bo Chen), the table
+// manager is set up (with no OLE DB on Mono its custom table comes from the example's ReadTable), the grid for PROJECT
+// with the user's columns goes on a form and is handed the records; a timer answers the dialogs it opens.
+public class GridTests : IDisposable
+{
+    const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+    static readonly Type Example = Assembly.Load("ValroTixGrid").GetType("ValroTixGrid");
+    readonly string folder = Path.Combine(Path.GetTempPath(), "vtgrid-" + Guid.NewGuid().ToString("N"));
+    readonly List<string> messages = new List<string>();
+    readonly HashSet<Form> answered = new HashSet<Form>();
+    readonly Timer timer = new Timer { Interval = 50 };
+    readonly ActApplication app = new ActApplication();
+    readonly Form host = new Form();
+    readonly ValroTixCustomTableGridView grid;
+    Action<Form> answer = f => { };
+    string savePath, reply = "Yes";
+
+    public GridTests()
+    {
+        Directory.CreateDirectory(folder);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+        foreach (string file in new[] { "Projects.pad", "Projects.xml" })
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(folder, file));
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != host && answered.Add(f)).ToList()) Answer(f);
+        };
+        timer.Start();
+        app.LogOn(Path.Combine(folder, "Projects.pad"), "Chris", "secret");
+        TableManager tables = Launcher.tableManager;
+        tables.ActFwk = app.ActFramework;
+        try { tables.Initialize(true); } catch (NotImplementedException) { }
+        tables.LoadSchema();
+        tables.ReloadBaseEntityFields();
+        tables.CustomTables.AddRange(app.ActFramework.CustomEntities.GetCustomSubEntities().Select(d => (CustomTable)Example.GetMethod("ReadTable").Invoke(null, new object[] { app.ActFramework, d })));
+        if (tables.Schema.GetSchemaSettingsByTableName("PROJECT") == null)
+        {
+            var settings = new TableSchemaSettings { TableName = "PROJECT", DisplayName = "Projects" };
+            settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
+            tables.Schema.TableSchemaSettings.Add(settings);
+        }
+        var columns = new GridColumnPreferences();
+        foreach (string field in new[] { "Name", "Status", "Budget" }) columns.Columns.Add(new CustomizeColumnsObject(CRecordType.CustomTable, field));
+        columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "Contact"));
+        new ColumnSettingsManager("PROJECT", GridLinkType.ListView, "test").SaveConfig(columns);
+        grid = new ValroTixCustomTableGridView("PROJECT", GridRecordType.Contact, GridLinkType.ListView) { Dock = DockStyle.Fill };
+        host.Controls.Add(grid);
+        host.Show();
+        Reload();
+    }
+
+    public void Dispose()
+    {
+        timer.Dispose();
+        foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+        try { Directory.Delete(folder, true); } catch { }
+    }
+
+    void Reload() { grid.DataSource = (DataTable)Example.GetMethod("Records", Private).Invoke(null, new object[] { app.ActFramework, "PROJECT" }); Application.DoEvents(); }
+
+    void Answer(Form dialog)
+    {
+        switch (dialog.GetType().Name)
+        {
+            case "MessageBoxForm":
+                messages.Add((string)dialog.GetType().GetField("msgbox_text", Private).GetValue(dialog));
+                dialog.Controls.OfType<Button>().First(b => b.Text == reply || b.Text == "OK").PerformClick();
+                break;
+            case "DialogForm":
+                dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = savePath;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                break;
+            default: // the job's own dialog (the wait form and the chart wizard are not modal)
+                if (dialog.Modal) dialog.BeginInvoke((Action)(() => { try { answer(dialog); } catch (Exception e) { messages.Add(e.ToString()); dialog.Close(); } }));
+                break;
+        }
+    }
+
+    static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
+    GridView View => Field<GridView>(grid, "mainGridView");
+    // A user's click: a disabled item cannot be clicked.
+    void Click(string item)
+    {
+        Assert.True(Field<BarItem>(grid, item).Enabled, item + " is disabled");
+        Field<BarItem>(grid, item).PerformClick();
+        Application.DoEvents();
+    }
+
+    // Export is a licence feature the host's lowest tier lacks: the test's own call adds it, then the host sets the grid
+    // up again (InitializeGrid stops again at the query folder, after the export buttons).
+    void LicenseExport()
+    {
+        Assert.False(Field<BarItem>(grid, "barButtonItem6").Enabled);
+        app.ActFramework.Features.Allow(Act.Framework.Features.FeatureManager.DataExchange_ExportToExcel_ListViewsOnly);
+        Assert.Throws<DirectoryNotFoundException>(() => grid.InitializeGrid("PROJECT", GridRecordType.Contact, GridLinkType.ListView));
+    }
+    string[] Shown(string column) => Enumerable.Range(0, View.DataRowCount).Select(i => Convert.ToString(View.GetDataRow(i)[column])).ToArray();
+    CustomSubEntityManager<CustomSubEntity> Manager => app.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(app.ActFramework.CustomEntities.GetEntityDescriptor("PROJECT"));
+    // A field of Roof, Garden and Kitchen (ids 1…, 2…, 3…) as the host keeps it.
+    string[] Values(string column) => new[] { '1', '2', '3' }.Select(c => Convert.ToString(Manager.GetMutableEntityFieldDescriptors().Single(f => f.ColumnName == column)
+        .GetValue(Manager.GetCustomEntitiesByID(new Act.Shared.Collections.SortCriteria[0], new[] { new Guid(new string(c, 8) + "-" + new string(c, 4) + "-" + new string(c, 4) + "-" + new string(c, 4) + "-" + new string(c, 12)) })[0]))).ToArray();
+
+    void Select(params string[] names)
+    {
+        string[] shown = Shown("NAME");
+        ((DataGridView)Field<GridControl>(grid, "gridControl").Controls[0]).ClearSelection();
+        foreach (string name in names) View.SelectRow(Array.IndexOf(shown, name));
+    }
+
+    [Fact]
+    public void ExampleShowsTheTableWithTheUsersColumnsAndOpensARecord()
+    {
+        Environment.SetEnvironmentVariable("VALROTIXGRID_WAIT", "1");
+        string output = Run.Main("ValroTixGrid", Path.Combine(folder, "Projects.pad"));
+        Environment.SetEnvironmentVariable("VALROTIXGRID_WAIT", null);
+        Assert.Contains("custom tables read: PROJECT (10 fields)", output);
+        Assert.Contains("grid rows: 3", output);
+        Assert.Contains("grid columns: Name, Status, Budget, Contact, E-mail", output);
+        Assert.Contains("dialog EditRecordForm \"Edit Record - PROJECT\"", output);
+    }
+
+    [Fact]
+    public void FilterStaysOverAReloadAndTheCsvExportHoldsTheRowsShown()
+    {
+        View.ActiveFilterString = "[STATUS] = 'Open'";
+        Reload();
+        Assert.Equal(new[] { "Roof", "Kitchen" }, Shown("NAME"));
+        LicenseExport();
+        savePath = Path.Combine(folder, "projects.csv");
+        Click("btnExportToCSV");
+        string[] lines = File.ReadAllLines(savePath);
+        Assert.Equal(3, lines.Length);
+        Assert.Contains("Kitchen", lines[2]);
+    }
+
+    [Fact]
+    public void ExportsTheGridToAnXlsxFile()
+    {
+        LicenseExport();
+        savePath = Path.Combine(folder, "projects.xlsx");
+        Click("barButtonItem6");
+        using (var zip = System.IO.Compression.ZipFile.OpenRead(savePath))
+            Assert.Contains("Garden", string.Join("", zip.Entries.Select(e => new StreamReader(e.Open()).ReadToEnd())));
+    }
+
+    // Each field operation on Roof and Garden: the form's field and value (or second field), Apply, Yes.
+    [Fact]
+    public void AppendSwapCopyAndReplaceChangeTheSelectedRecords()
+    {
+        Select("Roof", "Garden");
+        Operate("btnAppentField", "Status", "!");
+        Assert.Equal(new[] { "Open!", "Closed!", "Open" }, Values("STATUS"));
+        Operate("btnSetDefaultValue", "Name", "Status");
+        Assert.Equal(new[] { "Open!", "Closed!", "Kitchen" }, Values("NAME"));
+        Operate("btnCopyField", "Status", "Name");
+        Operate("btnReplaceField", "Status", "Done");
+        Assert.Equal(new[] { "Roof", "Garden", "Kitchen" }, Values("NAME"));
+        Assert.Equal(new[] { "Done", "Done", "Open" }, Values("STATUS"));
+    }
+
+    [Fact]
+    public void AFieldOperationAnsweredNoChangesNothing()
+    {
+        Select("Roof");
+        reply = "No";
+        Operate("btnReplaceField", "Status", "Done");
+        Assert.Equal(new[] { "Open", "Closed", "Open" }, Values("STATUS"));
+    }
+
+    void Operate(string button, string field, string value)
+    {
+        answer = f =>
+        {
+            Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cbFieldName").Text = field;
+            Field<DevExpress.XtraEditors.ComboBoxEdit>(f, "cbValue").Text = value;
+            Field<DevExpress.XtraEditors.SimpleButton>(f, "btnApply").PerformClick();
+            f.Close();
+        };
+        Click(button);
+    }
+
+    [Fact]
+    public void RelinksTheSelectedRecordToTheContactsChecked()
+    {
+        Select("Garden");
+        answer = f =>
+        {
+            var list = Field<DevExpress.XtraEditors.CheckedListBoxControl>(f, "lstRecords");
+            ((CheckedListBox)list.Controls[0]).SetItemChecked(list.Items.Cast<DevExpress.XtraEditors.Controls.CheckedListBoxItem>().ToList().FindIndex(i => i.Description == "Ann Lee"), true);
+            Field<DevExpress.XtraEditors.SimpleButton>(f, "btnOK").PerformClick();
+        };
+        Click("btnReassignContacts");
+        Assert.Equal(new[] { "Ann Lee" }, Manager.GetCustomEntities().Cast<CustomSubEntity>().Single(r => r.ToString() == "Garden").GetContacts().Cast<object>().Select(c => c.ToString()));
+    }
+
+    [Fact]
+    public void ChartWizardBuildsABarChartOfTheRowsShown()
+    {
+        Click("barButtonItem13");
+        Form wizard = Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChartTypeForm");
+        Field<DevExpress.XtraEditors.ComboBoxEdit>(wizard, "pcgcbeXAxies").Text = "STATUS";
+        var next = (Button)Field<DevExpress.XtraWizard.WizardControl>(wizard, "wizardControl").Controls["btnNext"];
+        for (int i = 0; i < 5 && !Application.OpenForms.Cast<Form>().Any(f => f.Name == "ChartForm"); i++) { next.PerformClick(); Application.DoEvents(); }
+        var chart = Field<DevExpress.XtraCharts.ChartControl>(Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChartForm"), "chartControl");
+        Assert.Equal(new[] { "Closed:1", "Open:2" }, chart.Series[0].Points.Cast<DevExpress.XtraCharts.SeriesPoint>().Select(p => p.Argument + ":" + p.Values[0]));
+    }
+
+    // The form shows the record's fields; saving it is not reached here (see README: the host stand-in names a custom
+    // table's fields TABLE.COLUMN, the form's save matches its editors by column).
+    [Fact]
+    public void OpensARecordInEditRecordFormWithItsValues()
+    {
+        var shown = new Dictionary<string, object>();
+        answer = f =>
+        {
+            foreach (var item in Field<DevExpress.XtraDataLayout.DataLayoutControl>(f, "dataLayout").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>())
+                shown[(string)item.Tag] = ((DevExpress.XtraEditors.BaseEdit)item.Control).EditValue;
+            f.Close();
+        };
+        grid.TriggerOpenRecord(new Guid("22222222-2222-2222-2222-222222222222"));
+        Assert.Equal("Garden", shown["TBL_PROJECT.NAME"]);
+        Assert.Equal(300m, shown["TBL_PROJECT.BUDGET"]);
+    }
+}
