@@ -20,6 +20,7 @@ using Infragistics.Web.UI.ListControls;
 using System.Data;
 
 using Act.Framework.Database;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls
 {

@@ -18,6 +18,7 @@ using Act.Framework.Groups;
 using ValroTix.Web.Controls.Controls;
 using ValroTix.Web.Shared;
 using FieldDataType = Act.Framework.Database.FieldDataType;
+using static ValroTix.Web.Controls.RecordCalls;
 
 
 namespace ValroTix.Web.Controls

@@ -25,7 +25,8 @@ using ValroTix.Web.Shared;
 namespace ValroTix.Web.Controls
 {
     // The other half of EditRecord's one-line helpers (its files call them; ValroTix.Web.Controls.cs holds the first
-    // ones): each takes and returns object where its callers cast, and does the single step its name says.
+    // ones): each takes and returns object where its callers cast, and does the single step its name says. Those it
+    // shares with the other of the grid and the record page are in RecordCalls.
     public partial class EditRecord
     {
         #region Start-up
@@ -46,16 +47,7 @@ namespace ValroTix.Web.Controls
         internal static object GetLoggerInstance() { return ValroTix.Utilities.Logger.GetInstance; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogMessage(object logger, object text, ValroTix.Utilities.LogLevel level) { ((ValroTix.Utilities.Logger)logger).Log((string)text, level); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void LogSimpleMessage(object logger, object text) { ((ValroTix.Utilities.Logger)logger).Log((string)text); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetGlobalTheme(object theme) { ASPxWebControl.GlobalTheme = (string)theme; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLanguageSelector() { return ValroTix.Lang.LanguageSelector.GetInstance(); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ApplyCurrentCulture(object selector) { ((ValroTix.Lang.LanguageSelector)selector).SetCurrentCulture(); }
@@ -63,25 +55,10 @@ namespace ValroTix.Web.Controls
 
         #region Session, request, framework
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetFramework(object sessionManager) { return ((ACTSessionManager)sessionManager).Framework; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetActFramework(object framework) { ValroTix.Shared.ActHelper.SetActFwk((ActFramework)framework); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLicenseManager(object framework) { return ((ActFramework)framework).LicenseManager; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsPremiumPlusSerial(object licenseManager) { return ((Act.Shared.Licensing.LicenseManager)licenseManager).IsSerialPremiumPlus; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCurrentDatabase(object framework) { return ((ActFramework)framework).CurrentDatabase; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCurrentUser(object framework) { return ((ActFramework)framework).CurrentUser; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetUserLogOn(object user) { return ((Act.Framework.Users.User)user).UserLogOn; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetUserId(object user) { return ((Act.Framework.Users.User)user).ID; }
@@ -120,19 +97,7 @@ namespace ValroTix.Web.Controls
         internal static object GetSessionCalendarInfo(object sessionManager) { return ((ACTSessionManager)sessionManager).CalendarInfo; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetActivityFormatUtils(object calendarInfo) { return ((CalendarInfo)calendarInfo).ActivityFormatUtils; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetDateCulture(object formatUtils) { return ((ActivityFormatUtils)formatUtils).DateCulture; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCalPrefUtils(object calendarInfo) { return ((CalendarInfo)calendarInfo).CalendarPreferenceUtils; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedShortDateFormat(object preferences) { return ((CalendarPreferenceUtils)preferences).LocalizedShortDateFormat; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedShortTimeFormat(object preferences) { return ((CalendarPreferenceUtils)preferences).LocalizedShortTimeFormat; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCurrentTime() { return DateTime.Now; }
@@ -176,16 +141,10 @@ namespace ValroTix.Web.Controls
         internal static object ReplaceText(object text, object oldValue, object newValue) { return ((string)text).Replace((string)oldValue, (string)newValue); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ConcatStrings(object first, object second, object third) { return string.Concat((string)first, (string)second, (string)third); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsNullOrBlank(object text) { return string.IsNullOrWhiteSpace((string)text); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetStringLength(object text) { return ((string)text).Length; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Guid ParseGuid(object text) { return Guid.Parse((string)text); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetLabelWidth(int characters) { return WebHelper.CalculateLabelWidth(characters); }
@@ -193,19 +152,10 @@ namespace ValroTix.Web.Controls
 
         #region Schema, fields and records
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetTableSchema(object tableManager) { return ((TableManager)tableManager).Schema; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetSchemaSettingsByTable(object schema, object tableName) { return ((TableSchema)schema).GetSchemaSettingsByTableName((string)tableName); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCustomTableData(object customTable) { return ((CustomTable)customTable).Table; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCustomEntityName(object descriptor) { return ((CustomEntityDescriptor)descriptor).Name; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCustomEntities(object framework) { return ((ActFramework)framework).CustomEntities; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetCustomSubEntityCount(object list) { return ((CustomEntityList<CustomSubEntity>)list).Count; }
@@ -328,9 +278,6 @@ namespace ValroTix.Web.Controls
         internal static bool IsEntityNew(object record) { return ((MutableEntity)record).IsNew; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Guid GetEntityId(object entity) { return ((Act.Framework.Entities.Entity)entity).ID; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCreatedDate(object record) { return ((MutableEntity)record).CreateDate; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -351,12 +298,6 @@ namespace ValroTix.Web.Controls
             Act.Framework.Users.User user = activeFramework.Users.GetUser(record.RecordManagerID);
             return user == null ? "" : user.Contact?.ToString() ?? user.DisplayName;
         }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetDataListCount(object list) { return ((Act.Shared.Collections.DataList)list).Count; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetContactAt(object list, int index) { return ((ContactList)list)[index]; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Guid GetContactCompanyId(object contact) { return ((Contact)contact).CompanyID; }
@@ -386,30 +327,6 @@ namespace ValroTix.Web.Controls
         internal static object FetchOpportunitiesById(object manager, SortCriteria[] sortCriteria, Guid[] ids) { return ((OpportunityManager)manager).GetOpportunitiesByID(sortCriteria, ids); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityContacts(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetContacts(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityCompanies(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetCompanies(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityGroups(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetGroups(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityOpportunities(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetOpportunities(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityContacts(object record, object contacts) { ((CustomSubEntity)record).SetContacts((ContactList)contacts); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityCompanies(object record, object companies) { ((MutableEntity)record).SetCompanies((CompanyList)companies); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityGroups(object record, object groups) { ((MutableEntity)record).SetGroups((GroupList)groups); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityOpportunities(object record, object opportunities) { ((MutableEntity)record).SetOpportunities((OpportunityList)opportunities); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ClearSubEntityContacts(object record) { ((MutableEntity)record).ClearContacts(); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -423,9 +340,6 @@ namespace ValroTix.Web.Controls
         #endregion
 
         #region Layout items and controls
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetControlPage(object control) { return ((Control)control).Page; }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsPostBackRequest(object page) { return ((System.Web.UI.Page)page).IsPostBack; }
 

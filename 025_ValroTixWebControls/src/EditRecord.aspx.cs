@@ -16,6 +16,7 @@ using System.Web.UI.WebControls;
 using ValroTix.Controls;
 using ValroTix.Core;
 using ValroTix.Utilities;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls
 {

@@ -9,6 +9,7 @@ using System.Web.UI;
 using ValroTix.Core;
 using ValroTix.Web.Controls.Classes;
 using ValroTix.Web.Shared;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls
 {

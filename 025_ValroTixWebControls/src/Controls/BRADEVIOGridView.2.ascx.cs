@@ -15,6 +15,7 @@ using ValroTix.Shared;
 using ValroTix.Utilities;
 using ValroTix.Web.Shared;
 using TableSchema = ValroTix.Core.TableSchema;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls.Controls
 {

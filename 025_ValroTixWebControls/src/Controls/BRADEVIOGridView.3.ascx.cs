@@ -19,6 +19,7 @@ using ValroTix.Core;
 using ValroTix.MailMerge;
 using ValroTix.Shared;
 using ValroTix.Utilities;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls.Controls
 {

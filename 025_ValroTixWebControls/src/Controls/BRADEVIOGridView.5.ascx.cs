@@ -11,6 +11,7 @@ using ValroTix.Core;
 using ValroTix.Web.Shared;
 using ValroTix.Shared;
 using FieldDataType = Act.Framework.Database.FieldDataType;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls.Controls
 {

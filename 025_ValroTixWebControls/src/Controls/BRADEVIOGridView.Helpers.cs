@@ -31,7 +31,8 @@ using Strings = ValroTix.Lang.Strings;
 namespace ValroTix.Web.Controls.Controls
 {
     // The other half of the grid's one-line helpers (its files call them; BRADEVIOGridView.2.cs holds the first ones):
-    // each takes and returns object where its callers cast, and does the single step its name says.
+    // each takes and returns object where its callers cast, and does the single step its name says. Those it
+    // shares with the other of the grid and the record page are in RecordCalls.
     public partial class BRADEVIOGridView
     {
         #region Texts
@@ -160,8 +161,6 @@ namespace ValroTix.Web.Controls.Controls
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object SplitText(object text, char[] separators) { return ((string)text).Split(separators); }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Guid ParseGuid(object text) { return Guid.Parse((string)text); }
         #endregion
 
         #region Files and folders
@@ -271,16 +270,10 @@ namespace ValroTix.Web.Controls.Controls
         internal static object GetCallbackParameters(object args) { return ((CallbackEventArgsBase)args).Parameter; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetFramework(object sessionManager) { return ((ACTSessionManager)sessionManager).Framework; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetActFramework() { return actFramework; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetActFramework(object framework) { ActHelper.SetActFwk((ActFramework)framework); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLicenseManager(object framework) { return ((ActFramework)framework).LicenseManager; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Act.Shared.Licensing.ProductTier GetProductTier(object licenseManager) { return ((Act.Shared.Licensing.LicenseManager)licenseManager).ProductTier; }
@@ -295,25 +288,10 @@ namespace ValroTix.Web.Controls.Controls
         internal static bool IsFeatureAllowed(object features, Act.Framework.Features.Feature feature) { return ((Act.Framework.Features.FeatureManager)features).IsAllowed(feature); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCurrentDatabase(object framework) { return ((ActFramework)framework).CurrentDatabase; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCurrentUser(object framework) { return ((ActFramework)framework).CurrentUser; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetUserLogOn(object user) { return ((Act.Framework.Users.User)user).UserLogOn; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Guid GetUserId(object user) { return ((Act.Framework.Users.User)user).ID; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLanguageSelector() { return ValroTix.Lang.LanguageSelector.GetInstance(); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ApplyCurrentCulture(object selector) { ((ValroTix.Lang.LanguageSelector)selector).SetCurrentCulture(); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetGlobalTheme(object theme) { ASPxWebControl.GlobalTheme = (string)theme; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetDefaultExportType(ExportType type) { ExportSettings.DefaultExportType = type; }
@@ -334,22 +312,10 @@ namespace ValroTix.Web.Controls.Controls
         internal static object ReadActivityFormatUtils(object calendarInfo) { return ((CalendarInfo)calendarInfo).ActivityFormatUtils; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetActivityFormatUtils(object calendarInfo) { return ((CalendarInfo)calendarInfo).ActivityFormatUtils; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ReadDateCulture(object formatUtils) { return ((ActivityFormatUtils)formatUtils).DateCulture; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetDateCulture(object formatUtils) { return ((ActivityFormatUtils)formatUtils).DateCulture; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCalendarPreferenceUtils(object calendarInfo) { return ((CalendarInfo)calendarInfo).CalendarPreferenceUtils; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedShortDateFormat(object preferences) { return ((CalendarPreferenceUtils)preferences).LocalizedShortDateFormat; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLocalizedShortTimeFormat(object preferences) { return ((CalendarPreferenceUtils)preferences).LocalizedShortTimeFormat; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCurrentThread() { return Thread.CurrentThread; }
@@ -362,9 +328,6 @@ namespace ValroTix.Web.Controls.Controls
         #endregion
 
         #region Schema, records and lookups
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetTableSchema(object tableManager) { return ((TableManager)tableManager).Schema; }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetSchemaSettingsByTableName2(object schema, object tableName) { return ((TableSchema)schema).GetSchemaSettingsByTableName((string)tableName); }
 
@@ -384,12 +347,6 @@ namespace ValroTix.Web.Controls.Controls
         internal static object GetTableIconEncoded(object settings) { return ((TableSchemaSettings)settings).IconEncoded; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCustomTableData(object customTable) { return ((CustomTable)customTable).Table; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCustomEntities(object framework) { return ((ActFramework)framework).CustomEntities; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCustomEntityDescriptor(object manager, object name, FieldNameType nameType) { return ((CustomSubEntityManager<CustomSubEntity>)manager).GetCustomEntityFieldDescriptor((string)name, nameType); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -399,13 +356,7 @@ namespace ValroTix.Web.Controls.Controls
         internal static object GetEntityName(object entity) { return ((CustomEntity)entity).EntityName; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Guid GetEntityId(object entity) { return ((Act.Framework.Entities.Entity)entity).ID; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void UpdateEntity(object entity) { ((MutableEntity)entity).Update(); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int GetDataListCount(object list) { return ((Act.Shared.Collections.DataList)list).Count; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetFrameworkContacts(object framework) { return ((ActFramework)framework).Contacts; }
@@ -432,9 +383,6 @@ namespace ValroTix.Web.Controls.Controls
         internal static object GetOpportunitiesById(object manager, SortCriteria[] sortCriteria, Guid[] ids) { return ((OpportunityManager)manager).GetOpportunitiesByID(sortCriteria, ids); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetContactAt(object list, int index) { return ((ContactList)list)[index]; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCompanyAt(object list, int index) { return ((CompanyList)list)[index]; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -442,30 +390,6 @@ namespace ValroTix.Web.Controls.Controls
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetOpportunityAt(object list, int index) { return ((OpportunityList)list)[index]; }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityContacts(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetContacts(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityCompanies(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetCompanies(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityGroups(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetGroups(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetSubEntityOpportunities(object record, SortCriteria[] sortCriteria) { return ((MutableEntity)record).GetOpportunities(sortCriteria); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityContacts(object record, object contacts) { ((CustomSubEntity)record).SetContacts((ContactList)contacts); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityCompanies(object record, object companies) { ((MutableEntity)record).SetCompanies((CompanyList)companies); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityGroups(object record, object groups) { ((MutableEntity)record).SetGroups((GroupList)groups); }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetSubEntityOpportunities(object record, object opportunities) { ((MutableEntity)record).SetOpportunities((OpportunityList)opportunities); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeLookupEngine(object engine, object framework, object tableManager) { ((LookupEngine)engine).Initialize((ActFramework)framework, (TableManager)tableManager); }
@@ -499,9 +423,6 @@ namespace ValroTix.Web.Controls.Controls
         #endregion
 
         #region Page and controls
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetControlPage(object control) { return ((Control)control).Page; }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool PageIsPostBack(object page) { return ((System.Web.UI.Page)page).IsPostBack; }
 

@@ -8,6 +8,7 @@ using DevExpress.XtraPrinting;
 using ValroTix.Core;
 using ValroTix.Shared;
 using ValroTix.Web.Shared;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls.Controls
 {

@@ -19,6 +19,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ValroTix.Export;
 using DevExpress.XtraPrinting;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls.Controls
 {

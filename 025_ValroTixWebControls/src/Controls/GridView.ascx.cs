@@ -17,6 +17,7 @@ using Act.Framework.Features;
 using DevExpress.Export;
 using ValroTix.Utilities;
 using Logger = ValroTix.Utilities.Logger;
+using static ValroTix.Web.Controls.RecordCalls;
 
 namespace ValroTix.Web.Controls.Controls
 {
