@@ -6,19 +6,10 @@ using DevExpress.XtraEditors;
 namespace ValroTix.Controls
 {
     /// <summary>The activity a record links to (its ID is the field's value), shown as its regarding and start time.</summary>
-    public class ucLinkToActivity : XtraUserControl
+    public class ucLinkToActivity : ucLinkControl
     {
-        readonly TextEdit txtLink = new TextEdit { Dock = DockStyle.Fill, Name = "txtLink" };
         object selected;
 
-        public ucLinkToActivity()
-        {
-            txtLink.Properties.ReadOnly = true;
-            Controls.Add(txtLink);
-            Height = 24;
-        }
-
-        public object GridReader { get; set; }
         public object SelectedRecord
         {
             get { return selected; }

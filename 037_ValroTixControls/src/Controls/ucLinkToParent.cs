@@ -9,21 +9,12 @@ namespace ValroTix.Controls
     /// <summary>
     /// The record of the parent table a record links to (its ID is the link field's value), shown as the parent record.
     /// </summary>
-    public class ucLinkToParent : XtraUserControl
+    public class ucLinkToParent : ucLinkControl
     {
-        readonly TextEdit txtLink = new TextEdit { Dock = DockStyle.Fill, Name = "txtLink" };
         string selectedParentRecord;
-
-        public ucLinkToParent()
-        {
-            txtLink.Properties.ReadOnly = true;
-            Controls.Add(txtLink);
-            Height = 24;
-        }
 
         public string ParentTablename { get; set; }
         public string LinkTableName { get; set; }
-        public object GridReader { get; set; }
         /// <summary>The parent record's ID as text (empty: none).</summary>
         public string SelectedParentRecord
         {
