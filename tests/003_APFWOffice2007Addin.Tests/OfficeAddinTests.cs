@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using MailMerger;
 using Tests;
 using Xunit;
@@ -49,6 +52,39 @@ public class OfficeAddinTests : IClassFixture<MailMergerFixture>
         Assert.Contains("dialog 'Create History': ok", output);
         Assert.Contains("cancelDefault = True", output);
         Assert.Contains("CreateContactHistory document 'doc-17', regarding 'Quote 17', Quote, attachment none", merger.Calls);
+    }
+
+    [Fact]
+    public void TheCreateHistoryDialogShowsItsControlsLaidOutAndItsOkCreatesTheHistory()
+    {
+        merger.QuoteRegarding = "";
+        var faults = new List<string>();
+        var user = new Timer { Interval = 50 };
+        user.Tick += (s, e) =>
+        {
+            Form dialog = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+            if (dialog == null) return;
+            user.Stop();
+            LaidOut(dialog, faults);
+            dialog.AcceptButton.PerformClick();
+        };
+        user.Start();
+        Run.Main("OutlookHost", AddIn, "FilePrint", "--app", "word", "--property", id, "--variable", "ACT:DocumentId=doc-17");
+        user.Dispose();
+        Assert.Empty(faults);
+        Assert.Contains("CreateContactHistory document 'doc-17', regarding '', LetterSent, attachment none", merger.Calls);
+    }
+
+    // Every control visible, inside its parent and clear of its siblings.
+    static void LaidOut(Control parent, List<string> faults)
+    {
+        var children = parent.Controls.Cast<Control>().ToList();
+        foreach (Control c in children)
+        {
+            if (!c.Visible || !parent.ClientRectangle.Contains(c.Bounds)) faults.Add(c.Name);
+            faults.AddRange(children.Where(o => o != c && o.Bounds.IntersectsWith(c.Bounds)).Select(o => c.Name + " over " + o.Name));
+            LaidOut(c, faults);
+        }
     }
 
     [Fact]
