@@ -13,6 +13,9 @@ namespace Act.Outlook.Addin.Shared
         public const string AttachHistoryOption = "Email/ActEmail/HistoryAttachOption";
         public const string AttachContactType = "Email/ActEmail/HistoryAttachContactType";
         public const string AttachCreateContacts = "Email/ActEmail/HistoryAttachCreateContacts";
+        public const string SentHistoryOption = "Email/ActEmail/HistoryOption";
+        public const string ReceivedHistoryOption = "Email/ActEmail/HistoryReceiveOption";
+        public const string ReceivedContactType = "Email/ActEmail/HistoryReceiveContactType";
 
         private readonly IACTExceptionLogger logger;
         private readonly XElement settings;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -24,7 +25,8 @@ namespace Act.Outlook.Addin.Shared
     /// services (IACTAddinActionHandler, IACTAddinResources, the configuration, the history XML writer, logging). It
     /// checks the add-in's version at start-up, and its ribbon tab records the selected e-mails as history (attached to
     /// contacts the user picks, or quick-attached to the contacts their addresses match), creates contacts for their
-    /// senders, creates an activity from one, and opens the options page and the default-database dialog. A web flavour
+    /// senders, creates an activity from one, syncs Outlook with the database, and opens the options page and the
+    /// default-database dialog. It records sent and received mail on its own as the history options say. A web flavour
     /// records each e-mail through the history service; another raises InjectHistory to record it itself.
     /// </summary>
     [ComVisible(true)]
@@ -37,6 +39,8 @@ namespace Act.Outlook.Addin.Shared
         private readonly string progId;
         private readonly bool recordThroughWebService;
         private Microsoft.Office.Interop.Outlook.Application application;
+        private Items sentItems;
+        private Type connectorType;
         private IRibbonUI ribbon;
         private bool upToDate = true;
         private int selectedEmailsLeft = -1;
@@ -78,6 +82,13 @@ namespace Act.Outlook.Addin.Shared
             application = (Microsoft.Office.Interop.Outlook.Application)Application;
             AppTraceLogger.LogMessage("OnConnection " + progId);
             Handler.SetLocalizedCulture();
+            // The default-database dialog is the connector's of the add-in that loaded the core: a VSTO add-in hands
+            // itself on; a COM add-in is this flavour.
+            connectorType = ConnectorType((AddInInst as Microsoft.Office.Tools.Outlook.OutlookAddInBase)?.GetType().Assembly ?? GetType().Assembly);
+            // Automatic history, where Outlook reports the mail (as 026 hooks it): moved to Sent Items once sent, and arrived.
+            sentItems = application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items;
+            sentItems.ItemAdd += item => RecordAutomatically(item as MailItem, false);
+            application.NewMailEx += ids => Array.ForEach(ids.Split(','), id => RecordAutomatically(application.Session.GetItemFromID(id) as MailItem, true));
         }
 
         public void OnStartupComplete(ref Array custom)
@@ -132,7 +143,9 @@ namespace Act.Outlook.Addin.Shared
                         button(r.CreateContactTag, r.CreateContactButtonCaption, r.CreateContactButtonToolTip),
                         button(r.CreateActivityTag, r.CreateActivityButtonCaption, r.CreateActivityButtonToolTip),
                         button(OptionsId, r.OptionsPageTitle, r.OptionsPageTitle),
-                        button(DatabaseId, "Default Database", "Default Database")))))).ToString();
+                        connectorType == null ? null : button(DatabaseId, "Default Database", "Default Database"),
+                        r.SyncContactsTag == null ? null : button(r.SyncContactsTag, r.SyncContactsButtonCaption, r.SyncContactsButtonToolTip),
+                        r.SyncCalendarTag == null ? null : button(r.SyncCalendarTag, r.SyncCalendarButtonCaption, r.SyncCalendarButtonToolTip)))))).ToString();
         }
 
         public void OnRibbonLoad(IRibbonUI ribbonUI)
@@ -157,6 +170,8 @@ namespace Act.Outlook.Addin.Shared
                 else if (control.Id == r.CreateActivityTag) CreateActivity();
                 else if (control.Id == OptionsId) ShowOptions();
                 else if (control.Id == DatabaseId) ShowDefaultDatabase();
+                else if (control.Id == r.SyncContactsTag) Handler.SyncContacts();
+                else if (control.Id == r.SyncCalendarTag) Handler.SyncCalendar();
             }
             catch (Exception e)
             {
@@ -253,12 +268,45 @@ namespace Act.Outlook.Addin.Shared
             }
         }
 
-        /// <summary>Opens the default-database dialog of the flavour's connector (the IConnector class of its assembly).</summary>
+        /// <summary>Opens the default-database dialog of the add-in's connector.</summary>
         private void ShowDefaultDatabase()
         {
-            Type type = GetType().Assembly.GetTypes().First(t => typeof(IConnector).IsAssignableFrom(t) && !t.IsAbstract);
-            var connector = (IConnector)Activator.CreateInstance(type);
-            AppTraceLogger.LogMessage("Default database: " + (connector.ShowAddressBook(null) ? "changed" : "kept"));
+            var connector = (IConnector)Activator.CreateInstance(connectorType);
+            AppTraceLogger.LogMessage("Default database: " + (connector.ShowAddressBook(null) ? "changed" : "kept") + " (" + connectorType.FullName + ")");
+        }
+
+        /// <summary>The IConnector class of the add-in's assembly, or null (types the runtime cannot load are passed over).</summary>
+        private static Type ConnectorType(Assembly assembly)
+        {
+            Type[] types;
+            try { types = assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types; }
+            return types.FirstOrDefault(t => t != null && typeof(IConnector).IsAssignableFrom(t) && !t.IsAbstract);
+        }
+
+        /// <summary>
+        /// Records a mail sent (not to the sender only) or received (to the sender only, unless another received contact
+        /// choice is saved) as the history options say: what its history holds, or None. Not saved: sent mail with its
+        /// message, received mail not at all.
+        /// </summary>
+        private void RecordAutomatically(MailItem mail, bool received)
+        {
+            var storage = new ApplicationStorage(Logger);
+            EmailHistoryFormatOptions option;
+            Enum.TryParse(storage.GetValue(received ? ApplicationStorage.ReceivedHistoryOption : ApplicationStorage.SentHistoryOption) ?? (received ? "None" : "SubjectAndMessage"), out option);
+            if (mail == null || option == EmailHistoryFormatOptions.None)
+            {
+                return;
+            }
+            bool toSender = received && (storage.GetValue(ApplicationStorage.ReceivedContactType) ?? "From") == "From";
+            try
+            {
+                AddItemToQueue(mail, OutlookHistoryType.Attach, null, false, Format(option), Handler.DefaultDatabase, toSender, false, false);
+            }
+            catch (Exception e)
+            {
+                Logger.LogException(e, false);
+            }
         }
 
         #endregion
@@ -303,7 +351,7 @@ namespace Act.Outlook.Addin.Shared
                 {
                     var writer = (IHistoryXMLWriterService)serviceProvider.GetService(typeof(IHistoryXMLWriterService));
                     string result = new OutlookHelper().RecordHistory(dbItem, writer.WriteHistoryXml(history, dbItem),
-                        new[] { sender }.Concat(to).Concat(cc).Select(r => r.EmailAddress).ToArray(), Date(mailItem), mailItem.Subject,
+                        (bRecordToSender ? new[] { sender } : new[] { sender }.Concat(to).Concat(cc)).Select(r => r.EmailAddress).ToArray(), Date(mailItem), mailItem.Subject,
                         history.HistoryFormatOptions == HistoryFormatOptions.DateTimeSubjectMessage ? mailItem.Body : string.Empty,
                         new[] { sender }, to.ToArray(), cc.ToArray(), history.MessageFileLocation);
                     Guid id;
@@ -356,10 +404,15 @@ namespace Act.Outlook.Addin.Shared
             {
                 EmailHistoryFormatOptions option;
                 Enum.TryParse(new ApplicationStorage(Logger).GetValue(ApplicationStorage.AttachHistoryOption), out option);
-                return option == EmailHistoryFormatOptions.SubjectOnly ? HistoryFormatOptions.DateTimeSubject
-                    : option == EmailHistoryFormatOptions.AttachEmail ? HistoryFormatOptions.EmailAsAttachment
-                    : HistoryFormatOptions.DateTimeSubjectMessage;
+                return Format(option);
             }
+        }
+
+        private static HistoryFormatOptions Format(EmailHistoryFormatOptions option)
+        {
+            return option == EmailHistoryFormatOptions.SubjectOnly ? HistoryFormatOptions.DateTimeSubject
+                : option == EmailHistoryFormatOptions.AttachEmail ? HistoryFormatOptions.EmailAsAttachment
+                : HistoryFormatOptions.DateTimeSubjectMessage;
         }
 
         /// <summary>The attach options' contact choice (the sender unless chosen otherwise).</summary>

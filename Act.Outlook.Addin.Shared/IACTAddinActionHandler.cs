@@ -32,5 +32,10 @@ namespace Act.Outlook.Addin.Shared
         void CreateActivity(IServiceProvider serviceProvider, IWin32Window parentWindow, bool useMyRecord, string contactName, string emailAddress, DateTime activityDate, string subject, string bodyText, string bodyHTML, bool messageIsHTML);
 
         IACTAddinResources Resources { get; }
+
+        /// <summary>Synchronizes Outlook's calendar, or its contacts, with the database (through the sync program).</summary>
+        void SyncCalendar();
+
+        void SyncContacts();
     }
 }

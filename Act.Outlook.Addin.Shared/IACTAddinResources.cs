@@ -19,5 +19,13 @@ namespace Act.Outlook.Addin.Shared
         string CreateActivityButtonCaption { get; }
         string CreateActivityButtonToolTip { get; }
         string CreateActivityTag { get; }
+
+        /// <summary>The sync buttons' texts and tags (null tag: the flavour has no such button).</summary>
+        string SyncContactsButtonCaption { get; }
+        string SyncContactsButtonToolTip { get; }
+        string SyncContactsTag { get; }
+        string SyncCalendarButtonCaption { get; }
+        string SyncCalendarButtonToolTip { get; }
+        string SyncCalendarTag { get; }
     }
 }

@@ -4,15 +4,16 @@ using Act.Shared.Sync;
 
 namespace Act.Outlook.Sync.Common
 {
-    /// <summary>The services one kind of sync (Outlook or Google) works with, by type, for one kind of CRM service.</summary>
+    /// <summary>
+    /// The services one kind of sync (Outlook or Google) works with, by type, for the kind of CRM service asked for (the
+    /// CRM, as 045's sync buttons ask, or its web service): both are reached through the web API.
+    /// </summary>
     public abstract class BaseServiceProvider
     {
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
 
         protected BaseServiceProvider(ServiceProviderType serviceType)
         {
-            if (serviceType != ServiceProviderType.WebService)
-                throw new NotSupportedException("Only the CRM web service is built as a sync service provider, not " + serviceType + ".");
             ServiceType = serviceType;
             Register<IApplicationService>(new WebApplicationService());
             Register<ISyncHistorySession>(new SyncHistorySession());

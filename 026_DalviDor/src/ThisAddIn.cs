@@ -8,6 +8,7 @@ using Act.Outlook.API;
 using Act.Outlook.API.Services;
 using Act.Outlook.API.Services.Integration;
 using Act.Outlook.API.Services.Notifications;
+using Act.Outlook.API.Services.TaskPanes;
 using DalviDor.Services;
 using Microsoft.Office.Tools.Outlook;
 
@@ -29,10 +30,13 @@ namespace DalviDor
 
         internal Microsoft.Office.Interop.Outlook.Application Application { get; private set; }
 
+        internal Microsoft.Office.Tools.CustomTaskPaneCollection CustomTaskPanes { get; private set; }
+
         protected override void Initialize()
         {
             base.Initialize();
             Application = GetHostItem<Microsoft.Office.Interop.Outlook.Application>(typeof(Microsoft.Office.Interop.Outlook.Application), "Application");
+            CustomTaskPanes = Globals.Factory.CreateCustomTaskPaneCollection(null, null, "CustomTaskPanes", "CustomTaskPanes", this);
             Globals.ThisAddIn = this;
         }
 
@@ -64,6 +68,7 @@ namespace DalviDor
 
                 services.RegisterInstance<IAppointmentWatcher>(new AppointmentWatcher(Path.Combine(PathProvider.RootFolder(), "AppointmentWatcher.xml")));
                 services.RegisterInstance<IOutlookApplication>(new OutlookApplication(Application));
+                services.RegisterInstance<ITaskPaneService>(new TaskPaneService(CustomTaskPanes, Properties.Resources.Caption_Title_ActForOutlook));
 
                 _api = new AddinAPIHelper();
                 if (_api.PrimaryContainer == null || !_api.IsConfigurationSetup())
@@ -89,6 +94,12 @@ namespace DalviDor
         private void ThisAddIn_Shutdown(object sender, EventArgs e)
         {
             _api?.Shutdown();
+        }
+
+        protected override void OnShutdown()
+        {
+            CustomTaskPanes.Dispose();
+            base.OnShutdown();
         }
     }
 }

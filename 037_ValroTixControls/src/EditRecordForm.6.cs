@@ -167,7 +167,9 @@ namespace ValroTix.Controls
 					CheckEdit checkEdit = layoutControlItem.Control as CheckEdit;
 					return checkEdit.Checked;
 
-				// Percentage count
+				// Percentage count, currency and decimal
+				case FieldDataType.Currency:
+				case FieldDataType.Decimal:
 				case FieldDataType.Percentage:
 				case FieldDataType.Precent:
 				case FieldDataType.PrecentWithoutSymbol:

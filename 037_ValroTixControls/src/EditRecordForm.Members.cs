@@ -66,6 +66,9 @@ namespace ValroTix.Controls
             this.RecordType = ActRecordType;
             this.GridType = GridType;
             this.tableManager = Launcher.tableManager;
+            // The form's script engine: ReinitializeForm compiles the pre-load script on it before the form is shown,
+            // and the save disposes it.
+            this.scriptEngine = new ValroTix.Scripting.ScriptEngine();
             TableSchemaSettings settings = tableManager.Schema == null ? null : tableManager.Schema.GetSchemaSettingsByTableName(TableName);
             if (settings != null)
                 foreach (CustomTableLayout layout in settings.Layouts)

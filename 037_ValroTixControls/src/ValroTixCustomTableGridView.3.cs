@@ -236,8 +236,9 @@ namespace ValroTix.Controls
                     continue;
                 }
 
-                // Only date, time and date-time fields add their alias to the column name list.
-                if (Fields.FieldType == FieldDataType.DateTime || Fields.FieldType == FieldDataType.Time || Fields.FieldType == FieldDataType.Date)
+                // Only number, decimal and currency fields add their alias to the column name list:
+                // the chart wizard's numeric fields, which it sums or averages.
+                if (Fields.FieldType == FieldDataType.Number || Fields.FieldType == FieldDataType.Decimal || Fields.FieldType == FieldDataType.Currency)
                 {
                     this.columnNames.Add(Fields.Alias);
                 }

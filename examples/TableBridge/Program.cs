@@ -25,12 +25,12 @@ internal static class Program
         fw.Sort(contacts, "FULLNAME", true);
         Console.WriteLine("Contacts (" + fw.GetCount(contacts) + "):");
         for (bool more = fw.MoveFirst(contacts); more; more = fw.MoveNext(contacts))
-            Console.WriteLine("  " + fw.GetFieldAsString(contacts, "FULLNAME") + " <" + fw.GetFieldAsString(contacts, "EMAIL") + ">");
+            Console.WriteLine("  " + fw.GetFieldAsString(contacts, "FULLNAME") + " <" + fw.GetFieldAsString(contacts, "BUSINESS_EMAIL") + ">");
 
         fw.MoveFirst(contacts);
         string name = fw.GetFieldAsString(contacts, "FULLNAME");
-        bool set = fw.SetField(contacts, "EMAIL", name.Split(' ')[0].ToLowerInvariant() + "@example.org") && fw.SaveRecord(contacts, true);
-        Console.WriteLine("Set E-mail of " + name + ": " + set + ", now " + fw.GetFieldAsString(contacts, "EMAIL"));
+        bool set = fw.SetField(contacts, "BUSINESS_EMAIL", name.Split(' ')[0].ToLowerInvariant() + "@example.org") && fw.SaveRecord(contacts, true);
+        Console.WriteLine("Set E-mail of " + name + ": " + set + ", now " + fw.GetFieldAsString(contacts, "BUSINESS_EMAIL"));
 
         bool added = fw.AddRecord(contacts) && fw.SetField(contacts, "FULLNAME", "Table Bridge") && fw.SaveRecord(contacts, true);
         Console.WriteLine("Added " + fw.GetFieldAsString(contacts, "FULLNAME") + ": " + added + ", id " + fw.GetFieldAsString(contacts, "CONTACTID")

@@ -3,8 +3,9 @@
 // contacts), sets up the add-on's table manager as the plug-in does (Mono has no OLE DB: the custom table is then read
 // by ReadTable below), places a ValroTixCustomTableGridView for the table
 // on a form, hands it the table's records (what the add-on's SQL lookup would fetch: each record's ID, its fields and its
-// first contact's name and e-mail) and opens EditRecordForm for the first record. Message boxes are printed and answered
-// OK. The window stays up VALROTIXGRID_WAIT seconds (default: until it is closed).
+// first contact's name and e-mail) and opens EditRecordForm for the first record: its name gets " v2", OK saves it, and
+// the record is read back from the host. Message boxes are printed and answered OK. The window stays up
+// VALROTIXGRID_WAIT seconds (default: until it is closed).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -67,8 +68,10 @@ static class ValroTixGrid
         form.Show();
         if (string.IsNullOrEmpty(grid.TableName))
         {
-            Console.WriteLine("the grid did not take the table (no custom table was read); the host names it");
-            grid.TableName = table;
+            // The grid did not take the table: it has logged the add-on's own message for it (InitializeGrid).
+            Console.WriteLine(ValroTix.Utilities.Message.TableNotFoundMessage + table);
+            answers.Dispose();
+            return 1;
         }
         grid.DataSource = Records(app.ActFramework, table);
         Console.WriteLine("grid rows: " + grid.DataSource.Rows.Count);
@@ -87,6 +90,7 @@ static class ValroTixGrid
             Console.WriteLine("EditRecordForm: " + e.GetType().Name + ": " + e.Message);
             Console.WriteLine(e.StackTrace);
         }
+        Console.WriteLine("record read back: NAME = " + Records(app.ActFramework, table).Rows[0]["NAME"]);
 
         int wait;
         if (int.TryParse(Environment.GetEnvironmentVariable("VALROTIXGRID_WAIT"), out wait))
@@ -111,7 +115,7 @@ static class ValroTixGrid
         var fields = manager.GetMutableEntityFieldDescriptors().Where(f => !f.IsReadOnly).ToList();
         foreach (var field in fields) table.Columns.Add(field.ColumnName, field.PropertyType);
         table.Columns.Add("FULLNAME");
-        table.Columns.Add("EMAIL");
+        table.Columns.Add("BUSINESS_EMAIL");
         foreach (CustomSubEntity record in manager.GetCustomEntities())
         {
             var row = table.NewRow();
@@ -121,7 +125,7 @@ static class ValroTixGrid
             if (contacts.Count > 0)
             {
                 row["FULLNAME"] = contacts[0].FullName;
-                row["EMAIL"] = contacts[0].EmailAddress;
+                row["BUSINESS_EMAIL"] = contacts[0].EmailAddress;
             }
             table.Rows.Add(row);
         }
@@ -152,14 +156,32 @@ static class ValroTixGrid
         }
     }
 
-    // Prints each message box (or other dialog) that opens and answers it OK.
+    // Prints each message box (or other dialog) that opens and answers it OK. In the record form the user adds " v2"
+    // to the record's name and presses OK; a form still open after that (the record was not saved) is cancelled.
     static Timer AnswerMessages()
     {
         var timer = new Timer { Interval = 200 };
+        var seen = new HashSet<Form>();
         timer.Tick += (s, e) =>
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToArray())
             {
+                if (f is EditRecordForm)
+                {
+                    Control name = Descendants(f).First(c => c.Name == "NAME");
+                    Console.WriteLine("dialog EditRecordForm \"" + f.Text + "\": NAME " + name.Text + " -> " + name.Text + " v2, OK");
+                    name.Text += " v2";
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        ((Button)Descendants(f).First(c => c.Name == "okButton")).PerformClick();
+                        if (f.Visible && f.DialogResult != DialogResult.OK)
+                        {
+                            Console.WriteLine("the record form stays open (not saved): Cancel");
+                            f.DialogResult = DialogResult.Cancel;
+                        }
+                    }));
+                    continue;
+                }
                 object text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f);
                 Console.WriteLine("dialog " + (text != null ? "message" : f.GetType().Name) + " \"" + f.Text + "\"" + (text != null ? ": " + text.ToString().Split('\n')[0] : "") + " -> OK");
                 f.DialogResult = DialogResult.OK;

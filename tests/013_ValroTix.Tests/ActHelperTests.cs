@@ -19,7 +19,7 @@ public class ActHelperTests
         File.WriteAllText(Path.Combine(dir, "Demo.xml"), "<ActData><User name=\"Chris\" password=\"secret\" role=\"Administrator\"/>"
             + "<Table name=\"TBL_CONTACT\"><Field column=\"BIRTHDAY\" name=\"Birthday\" type=\"Date\"/></Table>"
             + "<Table name=\"Project\" parent=\"TBL_CONTACT\"><Field column=\"STAGE\" name=\"Stage\" type=\"Character\"/></Table>"
-            + "<Contact id=\"" + Ann + "\" FULLNAME=\"Ann Lee\" EMAIL=\"ann@example.com\" BIRTHDAY=\"1980-05-01\"/>"
+            + "<Contact id=\"" + Ann + "\" FULLNAME=\"Ann Lee\" BUSINESS_EMAIL=\"ann@example.com\" BIRTHDAY=\"1980-05-01\"/>"
             + "<Record id=\"" + Roof + "\" table=\"Project\" STAGE=\"Quote\" contacts=\"" + Ann + "\"/></ActData>");
         using (var app = new ActApplication())
         {

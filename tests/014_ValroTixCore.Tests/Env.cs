@@ -19,7 +19,7 @@ static class Env
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "db.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"db.xml\"/>");
         File.WriteAllText(Path.Combine(folder, "db.xml"), "<ActData><User name=\"Chris\" password=\"secret\" contact=\"c1\"/>" +
-            "<Contact id=\"c1\" FULLNAME=\"Chris Admin\" EMAIL=\"chris@example.com\"/>" + records + "</ActData>");
+            "<Contact id=\"c1\" FULLNAME=\"Chris Admin\" BUSINESS_EMAIL=\"chris@example.com\"/>" + records + "</ActData>");
         var framework = new ActFramework();
         framework.LogOn(Path.Combine(folder, "db.pad"), "Chris", "secret");
         return framework;

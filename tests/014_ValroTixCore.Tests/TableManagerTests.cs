@@ -17,7 +17,7 @@ public class TableManagerTests
         manager.Initialize(true);
         Assert.Empty(manager.CustomTables);
         Assert.Empty(manager.Schema.TableSchemaSettings);
-        Assert.Contains(manager.ContactFields, f => f.ColumnName == "EMAIL");
+        Assert.Contains(manager.ContactFields, f => f.ColumnName == "BUSINESS_EMAIL");
 
         manager.Schema.TableSchemaSettings.Add(new TableSchemaSettings { TableName = "Projects", ShowContactTab = true });
         Assert.True(manager.SaveSchema());

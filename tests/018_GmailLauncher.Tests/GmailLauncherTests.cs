@@ -12,7 +12,7 @@ public class GmailLauncherTests
         string dir = Path.Combine(Path.GetTempPath(), "t018-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "T.xml"), "<ActData><User name=\"Chris\" password=\"secret\" contact=\"c1\"/>" +
-            "<Contact id=\"c1\" FULLNAME=\"Ann Lee\" EMAIL=\"ann@example.com\"/></ActData>");
+            "<Contact id=\"c1\" FULLNAME=\"Ann Lee\" BUSINESS_EMAIL=\"ann@example.com\"/></ActData>");
         File.WriteAllText(Path.Combine(dir, "T.pad"), "<ACTDatabase name=\"T\" host=\"localhost\" location=\"T.xml\"/>");
         return Path.Combine(dir, "T.pad");
     }

@@ -12,7 +12,8 @@ public class AddinConnectorTests
     static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
 
     // The add-in starts in the Outlook host with the web settings pointing at the history service (043, in the web
-    // host); then its Connector answers as the shared add-in code asks it.
+    // host); its Default Database button opens its own Connector's dialog, and the Connector answers as the shared
+    // add-in code asks it.
     [Fact]
     public void TheAddinStartsAndItsConnectorAnswers()
     {
@@ -24,9 +25,12 @@ public class AddinConnectorTests
         {
             File.WriteAllText(Path.Combine(settings, "ACT/Outlook/Web.xml"), File.ReadAllText(Path.Combine(Root, "examples/APFWOutlook/Web.xml"))
                 .Replace("http://localhost:8043", service.Url.TrimEnd('/')));
-            string output = Run.Main("OutlookHost", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DRADEVAN.Office.Outlook.Addin.dll"));
+            var trace = new StringWriter();
+            System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener(trace));
+            string output = Run.Main("OutlookHost", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DRADEVAN.Office.Outlook.Addin.dll"), "DefaultDatabase", "--answer", "ok");
             Assert.Contains("controls: AttachToContact, QuickAttach, CreateContact, CreateActivity, Options, DefaultDatabase", output);
             Assert.DoesNotContain(" threw ", output);
+            Assert.Contains("Default database: changed (DRADEVAN.Office.Outlook.Addin.Connector)", trace.ToString());
 
             var connector = new Connector();
             var configuration = (IConfigurationService)connector.GetServiceProvider().GetService(typeof(IConfigurationService));

@@ -83,11 +83,11 @@ public unsafe class TableBridgeTests : IDisposable
 
         fixed (char* bo = Bo)
             Assert.True(Module1.MoveToRecord(Contacts, bo));
-        Assert.True(Set(Contacts, "EMAIL", "bo@example.com"));
+        Assert.True(Set(Contacts, "BUSINESS_EMAIL", "bo@example.com"));
         Assert.True(Module1.SaveRecord(Contacts, true));
         Assert.True(Sort(Contacts, "FULLNAME", false));
         Assert.True(Module1.MoveFirst(Contacts));
-        Assert.Equal("bo@example.com", Get(Contacts, "EMAIL"));
+        Assert.Equal("bo@example.com", Get(Contacts, "BUSINESS_EMAIL"));
 
         Assert.True(Module1.AddRecord(Contacts));
         Assert.True(Set(Contacts, "FULLNAME", "Cy"));

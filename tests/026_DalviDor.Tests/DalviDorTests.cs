@@ -9,6 +9,7 @@ using Act.Outlook.API;
 using Act.Outlook.API.Services;
 using Act.Outlook.API.Services.Activities;
 using Act.Outlook.API.Services.Preferences;
+using Act.Outlook.API.Services.TaskPanes;
 using Act.Outlook.UI.Dialogs;
 using Act.Outlook.UI.ViewModels;
 using Act.WebAPI.Contracts;
@@ -19,7 +20,7 @@ using Xunit;
 
 // The add-in started once in the Outlook host (it keeps its services for the process), on the example database, with
 // the example's watch list of appointments: a mail is sent (private, as the compose ribbon's check box says), a mail
-// arrives, and Outlook quits.
+// arrives, the side bar is toggled, and Outlook quits.
 public sealed class AddinFixture : IDisposable
 {
     const string Books = @"Software\ACT\APFWOutlookAddressBooks";
@@ -41,7 +42,7 @@ public sealed class AddinFixture : IDisposable
             key.SetValue("database", "DalviDor");
             key.SetValue("WebAPIURL", "http://localhost:1");
         }
-        Output = Run.Main("OutlookHost", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DalviDor.dll"), "Open", "chkPrivate", "Send", "NewMail",
+        Output = Run.Main("OutlookHost", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DalviDor.dll"), "Open", "chkPrivate", "Send", "NewMail", "btnToggleBar",
             "--outbox", "chris@example.com,Bob Day <bob@example.org>,Report,see attached", "--mail", "Ann Lee <ann@example.org>,chris@example.com,Hello,Hi there",
             "--user", "chris@example.com");
     }
@@ -98,6 +99,14 @@ public class DalviDorTests : IClassFixture<AddinFixture>
     {
         var history = HistoryOf("Hello");
         Assert.Equal(("Ann Lee", 104, false, ""), (history.ContactList[0].FullName, history.HistoryTypeID, history.IsPrivate, history.Details));
+    }
+
+    // The explorer ribbon's Toggle Sidebar (its WPF load failed, the button still works) shows the side bar's task pane.
+    [Fact]
+    public void ToggleSidebarShowsTheSideBar()
+    {
+        Assert.Contains("click 'btnToggleBar'", fixture.Output);
+        Assert.True(ServiceContainer.Current.Get<ITaskPaneService>().IsTaskPaneVisible);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ public class IxviVexTests
         File.WriteAllText(Path.Combine(folder, "Sales.pad"), "<ACTDatabase name=\"Sales\" host=\"crmhost\" location=\"Sales.xml\"/>");
         File.WriteAllText(Path.Combine(folder, "Sales.xml"), "<ActData><User name=\"Chris\" password=\"secret\" role=\"Administrator\" contact=\"c1\"/>" +
             "<HistoryType id=\"100\" name=\"Phone Call\"/><HistoryType id=\"101\" name=\"Visit\"/>" +
-            "<Contact id=\"c1\" FULLNAME=\"Chris Admin\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" EMAIL=\"ann@example.org\"/></ActData>");
+            "<Contact id=\"c1\" FULLNAME=\"Chris Admin\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" BUSINESS_EMAIL=\"ann@example.org\"/></ActData>");
         Environment.SetEnvironmentVariable("ACTHOST_PADS", folder);
     }
 

@@ -17,7 +17,8 @@ using ValroTix.Core;
 using Xunit;
 
 // Plays the add-on's desktop plug-in as the example does: the host logs on to a copy of the example's database (table
-// PROJECT: Roof/Open/1200.50 and Kitchen/Open/4500 linked to Ann Lee, Garden/Closed/300 linked to Bo Chen), the table
+// PROJECT: Roof/Open/1200.50 and Kitchen/Open/4500 linked to Ann Lee, Garden/Closed/300 linked to Bo Chen; SUPPLIER,
+// linked to none: Timber Co with a credit of 2500 and Stone Ltd), the table
 // manager is set up (with no OLE DB on Mono its custom table comes from the example's ReadTable), the grid for PROJECT
 // with the user's columns goes on a form and is handed the records; a timer answers the dialogs it opens.
 public class GridTests : IDisposable
@@ -52,12 +53,13 @@ public class GridTests : IDisposable
         tables.LoadSchema();
         tables.ReloadBaseEntityFields();
         tables.CustomTables.AddRange(app.ActFramework.CustomEntities.GetCustomSubEntities().Select(d => (CustomTable)Example.GetMethod("ReadTable").Invoke(null, new object[] { app.ActFramework, d })));
-        if (tables.Schema.GetSchemaSettingsByTableName("PROJECT") == null)
-        {
-            var settings = new TableSchemaSettings { TableName = "PROJECT", DisplayName = "Projects" };
-            settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
-            tables.Schema.TableSchemaSettings.Add(settings);
-        }
+        foreach (string table in new[] { "PROJECT", "SUPPLIER" })
+            if (tables.Schema.GetSchemaSettingsByTableName(table) == null)
+            {
+                var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
+                settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
+                tables.Schema.TableSchemaSettings.Add(settings);
+            }
         var columns = new GridColumnPreferences();
         foreach (string field in new[] { "Name", "Status", "Budget" }) columns.Columns.Add(new CustomizeColumnsObject(CRecordType.CustomTable, field));
         columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "Contact"));
@@ -213,32 +215,44 @@ public class GridTests : IDisposable
         Assert.Equal(new[] { "Ann Lee" }, Manager.GetCustomEntities().Cast<CustomSubEntity>().Single(r => r.ToString() == "Garden").GetContacts().Cast<object>().Select(c => c.ToString()));
     }
 
+    // Sum (the wizard's second function) of the first numeric field, BUDGET, by STATUS.
     [Fact]
-    public void ChartWizardBuildsABarChartOfTheRowsShown()
+    public void ChartWizardBuildsABarChartOfTheSumOfTheRowsShown()
     {
         Click("barButtonItem13");
         Form wizard = Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChartTypeForm");
         Field<DevExpress.XtraEditors.ComboBoxEdit>(wizard, "pcgcbeXAxies").Text = "STATUS";
+        Field<DevExpress.XtraEditors.ComboBoxEdit>(wizard, "cbeGraphFunction").SelectedIndex = 1;
         var next = (Button)Field<DevExpress.XtraWizard.WizardControl>(wizard, "wizardControl").Controls["btnNext"];
         for (int i = 0; i < 5 && !Application.OpenForms.Cast<Form>().Any(f => f.Name == "ChartForm"); i++) { next.PerformClick(); Application.DoEvents(); }
         var chart = Field<DevExpress.XtraCharts.ChartControl>(Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChartForm"), "chartControl");
-        Assert.Equal(new[] { "Closed:1", "Open:2" }, chart.Series[0].Points.Cast<DevExpress.XtraCharts.SeriesPoint>().Select(p => p.Argument + ":" + p.Values[0]));
+        Assert.Equal(new[] { "Closed:300", "Open:5700.5" }, chart.Series[0].Points.Cast<DevExpress.XtraCharts.SeriesPoint>().Select(p => p.Argument + ":" + p.Values[0]));
     }
 
-    // The form shows the record's fields; saving it is not reached here (see README: the host stand-in names a custom
-    // table's fields TABLE.COLUMN, the form's save matches its editors by column).
+    // A record of SUPPLIER (a table with no contact, company, group or opportunity links) opened from its grid shows its
+    // values; the user changes its name and credit (a currency) and presses OK: the form closes and the host keeps both.
     [Fact]
-    public void OpensARecordInEditRecordFormWithItsValues()
+    public void SavesARecordChangedInEditRecordForm()
     {
-        var shown = new Dictionary<string, object>();
+        var grid = new ValroTixCustomTableGridView("SUPPLIER", GridRecordType.Contact, GridLinkType.ListView);
+        host.Controls.Add(grid);
+        string shown = null;
+        DialogResult result = DialogResult.None;
         answer = f =>
         {
-            foreach (var item in Field<DevExpress.XtraDataLayout.DataLayoutControl>(f, "dataLayout").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>())
-                shown[(string)item.Tag] = ((DevExpress.XtraEditors.BaseEdit)item.Control).EditValue;
+            var editors = Field<DevExpress.XtraDataLayout.DataLayoutControl>(f, "dataLayout").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().ToDictionary(i => (string)i.Tag, i => (DevExpress.XtraEditors.BaseEdit)i.Control);
+            shown = editors["NAME"].EditValue + "/" + editors["CREDIT"].EditValue;
+            editors["NAME"].Text = "Timber Co v2";
+            ((DevExpress.XtraEditors.SpinEdit)editors["CREDIT"]).Value = 2750.5m;
+            Field<DevExpress.XtraEditors.SimpleButton>(f, "okButton").PerformClick();
+            result = f.DialogResult;
             f.Close();
         };
-        grid.TriggerOpenRecord(new Guid("22222222-2222-2222-2222-222222222222"));
-        Assert.Equal("Garden", shown["TBL_PROJECT.NAME"]);
-        Assert.Equal(300m, shown["TBL_PROJECT.BUDGET"]);
+        grid.TriggerOpenRecord(new Guid("44444444-4444-4444-4444-444444444444"));
+        Assert.Equal("Timber Co/2500", shown);
+        Assert.Equal(DialogResult.OK, result);
+        var suppliers = app.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(app.ActFramework.CustomEntities.GetEntityDescriptor("SUPPLIER"));
+        var record = suppliers.GetCustomEntitiesByID(new Act.Shared.Collections.SortCriteria[0], new Guid("44444444-4444-4444-4444-444444444444"))[0];
+        Assert.Equal(new object[] { "Timber Co v2", 2750.5m }, new[] { "NAME", "CREDIT" }.Select(c => suppliers.GetMutableEntityFieldDescriptor(c).GetValue(record)));
     }
 }

@@ -23,7 +23,7 @@ public class CallManagerTests
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "T.xml"), "<ActData><User name=\"Chris\" password=\"secret\" contact=\"c9\"/>" +
             "<HistoryType id=\"101\" name=\"Call Completed\"/><HistoryType id=\"105\" name=\"SMS Sent\"/>" +
-            "<Table name=\"TBL_CONTACT\"><Field column=\"MOBILE\" name=\"Mobile Phone\" type=\"Phone\"/></Table>" +
+            "<Table name=\"TBL_CONTACT\"><Field column=\"MOBILE\" name=\"Mobile Phone\" type=\"Phone\"/><Field column=\"JOBTITLE\" name=\"Title\" type=\"Character\"/></Table>" +
             "<Company id=\"a1\" NAME=\"Acme\"/>" +
             "<Contact id=\"c1\" FULLNAME=\"Ann Lee\" COMPANYNAME=\"Acme\" BUSINESS_PHONE=\"5550100123\" MOBILE=\"5550100199\" company=\"a1\"/>" +
             "<Contact id=\"c2\" FULLNAME=\"Bo Diaz\" COMPANYNAME=\"Acme\" MOBILE=\"5550100177\" company=\"a1\"/>" +
@@ -275,6 +275,31 @@ public class CallManagerTests
         type.GetMethod("Reload").Invoke(settings, null);
         Assert.False((bool)type.GetProperty("showCallWidget").GetValue(settings));
         Assert.False((bool)type.GetProperty("textHistory").GetValue(settings));
+    }
+
+    // New Contact in the contact view: OK has the host duplicate Ann (of Acme) and writes the typed name, title and
+    // mobile onto the contact it then shows; the view saves them when the user moves off it, and can be shown again.
+    [Fact]
+    public void NewContactKeepsTheTypedFields()
+    {
+        Settings();
+        string pad = Pad();
+        ActApplication app = Host(pad);
+        app.Controls.Find("Seldalin ToolBar", true).Cast<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == "New Contact").PerformClick();
+        Form form = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "companyMember");
+        Field<TextBox>(form, "_nameTextBox").Text = "Dee Park";
+        Field<ComboBox>(form, "_titleComboBox").Text = "Buyer";
+        Field<TextBox>(form, "_mobileTextBox").Text = "5550100188";
+        Click(Field<Control>(form, "_okButton"));
+        app.LoadView("Act.UI.ICompanyDetailView");
+        var fw = new ActFramework();
+        fw.LogOn(pad, "Chris", "secret");
+        var dee = fw.Contacts.GetContacts().Cast<Act.Framework.Contacts.Contact>().Single(c => c.FullName == "Dee Park");
+        Assert.Equal("Buyer", fw.Contacts.GetMutableEntityFieldDescriptor("JOBTITLE").GetValue(dee));
+        Assert.Equal("5550100188", fw.Contacts.GetMutableEntityFieldDescriptor("MOBILE").GetValue(dee));
+        Assert.Equal("Acme", dee.Company);
+        app.LoadView("Act.UI.IContactDetailView");
+        app.Dispose();
     }
 
     // Signed in, with automatic history and ACE notes: when RingCentral reports the answered call to Ann's mobile as

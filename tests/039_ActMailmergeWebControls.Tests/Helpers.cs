@@ -36,14 +36,14 @@ public class MailMergeSite : IDisposable
         Directory.CreateDirectory(Path.Combine(markup, "App_Data"));
         File.WriteAllText(Path.Combine(markup, "App_Data", "MailMerge.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"MailMerge.xml\"/>");
         File.WriteAllText(Path.Combine(markup, "App_Data", "MailMerge.xml"), "<ActData><User name=\"Chris\" password=\"secret\" contact=\"c1\"/>" +
-            "<Contact id=\"c1\" FULLNAME=\"Chris Admin\" EMAIL=\"chris@example.com\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" EMAIL=\"ann@example.com\"/>" +
-            "<Contact id=\"c3\" FULLNAME=\"Bob Stone\" EMAIL=\"bob@example.com\"/><Contact id=\"c4\" FULLNAME=\"Cy Noe\"/><Group NAME=\"Customers\" contacts=\"c2 c3 c4\"/></ActData>");
+            "<Contact id=\"c1\" FULLNAME=\"Chris Admin\" BUSINESS_EMAIL=\"chris@example.com\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" BUSINESS_EMAIL=\"ann@example.com\"/>" +
+            "<Contact id=\"c3\" FULLNAME=\"Bob Stone\" BUSINESS_EMAIL=\"bob@example.com\"/><Contact id=\"c4\" FULLNAME=\"Cy Noe\"/><Group NAME=\"Customers\" contacts=\"c2 c3 c4\"/></ActData>");
         change?.Invoke(markup);
         Workgroup = Path.Combine(Path.GetTempPath(), "ActHost", name + "-workgroup");
         Site = new Site(markup);
     }
 
-    // A Word template: "Dear " MERGEFIELD FULLNAME (a simple field), ", " MERGEFIELD Contact.EMAIL (a complex field, as Word writes it).
+    // A Word template: "Dear " MERGEFIELD FULLNAME (a simple field), ", " MERGEFIELD Contact.BUSINESS_EMAIL (a complex field, as Word writes it).
     public void Template(string folder, string name)
     {
         string file = Path.Combine(Workgroup, folder, name);
@@ -51,8 +51,8 @@ public class MailMergeSite : IDisposable
         using (var document = WordprocessingDocument.Create(file, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
             document.AddMainDocumentPart().Document = new Document(new Body(new Paragraph(new Run(new Text("Dear ") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }),
                 new SimpleField(new Run(new Text("«FULLNAME»"))) { Instruction = " MERGEFIELD FULLNAME " }, new Run(new Text(", ") { Space = DocumentFormat.OpenXml.SpaceProcessingModeValues.Preserve }),
-                new Run(new FieldChar { FieldCharType = FieldCharValues.Begin }), new Run(new FieldCode(" MERGEFIELD Contact.EMAIL ")),
-                new Run(new FieldChar { FieldCharType = FieldCharValues.Separate }), new Run(new Text("«EMAIL»")), new Run(new FieldChar { FieldCharType = FieldCharValues.End }))));
+                new Run(new FieldChar { FieldCharType = FieldCharValues.Begin }), new Run(new FieldCode(" MERGEFIELD Contact.BUSINESS_EMAIL ")),
+                new Run(new FieldChar { FieldCharType = FieldCharValues.Separate }), new Run(new Text("«BUSINESS_EMAIL»")), new Run(new FieldChar { FieldCharType = FieldCharValues.End }))));
     }
 
     public static string Text(byte[] docx)

@@ -20,7 +20,7 @@ public class WebSharedTests
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "db.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"db.xml\"/>");
         File.WriteAllText(Path.Combine(folder, "db.xml"), "<ActData><User name=\"Chris\" password=\"\" role=\"Administrator\" contact=\"c1\"/>" +
-            "<User name=\"Pat\" password=\"\" role=\"Standard\"/><Contact id=\"c1\" FULLNAME=\"Chris Admin\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" EMAIL=\"ann@example.com\"/>" +
+            "<User name=\"Pat\" password=\"\" role=\"Standard\"/><Contact id=\"c1\" FULLNAME=\"Chris Admin\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" BUSINESS_EMAIL=\"ann@example.com\"/>" +
             "<Table name=\"Project\" parent=\"TBL_CONTACT\"/><Record table=\"Project\" NAME=\"Roof\" contacts=\"c2\"/></ActData>");
         var session = new ACTSessionManager();
         session.Framework.LogOn(Path.Combine(folder, "db.pad"), user, "");
@@ -63,14 +63,14 @@ public class WebSharedTests
     {
         ActFramework f = LogOn().Framework;
         Contact ann = Ann(f);
-        ContactFieldDescriptor email = f.Contacts.GetContactFieldDescriptor("EMAIL");
+        ContactFieldDescriptor email = f.Contacts.GetContactFieldDescriptor("BUSINESS_EMAIL");
         var column = new CustomActPropertyDescriptor(email.DisplayName, email, NonStandardFieldType.None, email.PropertyType, email.ComponentType);
         Assert.Equal("ann@example.com", column.GetValue(ann));
         Assert.Null(column.GetValue("not a record"));
         Assert.Equal(ann.ID, new CustomActPropertyDescriptor("ID", null, NonStandardFieldType.ID, typeof(Guid), typeof(Guid)).GetValue(ann));
 
         CustomSubEntity project = f.CustomEntities.GetSubEntityManager<CustomSubEntity>(f.CustomEntities.GetCustomSubEntities()[0]).GetCustomEntities()[0];
-        var linked = new CustomWebPropertyDescriptor("ContactEMAIL", email, CRecordType.Contact, typeof(string), typeof(Contact), FieldLinkType.None);
+        var linked = new CustomWebPropertyDescriptor("ContactBUSINESS_EMAIL", email, CRecordType.Contact, typeof(string), typeof(Contact), FieldLinkType.None);
         Assert.Equal("ann@example.com", linked.GetValue(project));
     }
 }

@@ -129,6 +129,31 @@ public class OutlookAddinTests : IClassFixture<AddinFixture>
         Assert.Contains("default=\"true\"", File.ReadAllText(fixture.WebXml));
     }
 
+    // Sent mail goes to Sent Items, received mail arrives: each is recorded as the History Options say (here: sent
+    // mail not, received mail with its subject).
+    [Fact]
+    public void SentAndReceivedMailIsRecordedAsTheHistoryOptionsSay()
+    {
+        File.WriteAllText(Path.Combine(fixture.Settings, "ACT/Outlook/ApplicationStorage.xml"), "<ApplicationStorage>" +
+            "<Setting name=\"Email/ActEmail/HistoryOption\" value=\"None\"/><Setting name=\"Email/ActEmail/HistoryReceiveOption\" value=\"SubjectOnly\"/></ApplicationStorage>");
+        string output = Run.Main("OutlookHost", AddIn, "Send", "NewMail", "--outbox", "chris@example.com,Ann Lee <ann@example.org>,Offer,Our offer",
+            "--mail", "Ann Lee <ann@example.org>,chris@example.com,Reply,Thanks") + fixture.TraceLines;
+        Assert.Matches("History [0-9a-f-]{36} recorded for 'Reply'", output);
+        Assert.DoesNotContain("recorded for 'Offer'", output);
+    }
+
+    // On Linux the handlers stop at the sync program's named pipe (no answer: sync is off, so they offer its
+    // preferences); behind the pipe, the sync serves the provider they ask for.
+    [Fact]
+    public void TheSyncButtonsReachTheirHandlers()
+    {
+        string output = Outlook(Mail(), "SyncCalendar", "SyncContacts");
+        Assert.Equal(2, Regex.Matches(output, "'Sync(Calendar|Contacts)' \\(OnButton\\)\n  dialog 'ACT': ok").Count);
+        Assert.Contains("The sync program does not answer", output);
+        Act.Outlook.Sync.Common.OutlookSyncHelper.SynchronizeContacts(Act.Shared.Sync.ServiceProviderType.Act);
+        Assert.Contains("Outlook sync:", fixture.TraceLines.ToString());
+    }
+
     [Fact]
     public void AServerThatRequiresAnUpdateTurnsTheButtonsOff()
     {

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Act.Framework;
 using Act.Framework.Contacts;
@@ -20,6 +22,15 @@ public sealed class AddinDomain : MarshalByRefObject
         Trace.Listeners.Add(new TextWriterTraceListener(trace));
         Trace.AutoFlush = true;
         return Run.Main("OutlookHost", args) + trace;
+    }
+
+    // The add-in's quick attach summary data: address=name of each contact recorded for.
+    public string QuickAttachSummary()
+    {
+        object addIn = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("Act.Office.Outlook.Addin.Globals"))
+            .Where(t => t != null).Select(t => t.GetProperty("ThisAddIn", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).First(a => a != null);
+        var matched = (List<KeyValuePair<string, string>>)addIn.GetType().GetField("matchedEmailsToContacts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(addIn);
+        return string.Join(";", matched.Select(p => p.Key + "=" + p.Value));
     }
 
     // The contacts with that address, each with the subjects of its histories.
@@ -70,6 +81,14 @@ public class OutlookAddinTests : IDisposable
         Assert.Equal("Ann Lee:Hello", outlook.ContactsOf("ann@example.org"));
     }
 
+    // The summary (a WPF window, see below) is given each contact recorded for with its address.
+    [Fact]
+    public void TheQuickAttachSummaryPairsTheContactWithItsAddress()
+    {
+        QuickAttach("Ann Lee <ann@example.org>,chris@example.com,Hello,Hi there");
+        Assert.Equal("ann@example.org=Ann Lee", outlook.QuickAttachSummary());
+    }
+
     // The summary of the quick attach offers the e-mail of an unknown sender for a new contact; it is a WPF window,
     // which Mono cannot open, so the run ends in the add-in's catch. Behind it, the New Contact dialog creates the contact.
     [Fact]
@@ -103,6 +122,18 @@ public class OutlookAddinTests : IDisposable
         AttachOption("HistoryAttachContactType", "AllContacts");
         Assert.Contains("History Successfully Created", QuickAttach("Zed New <zed@example.net>,ann@example.org,Intro,Meet Zed"));
         Assert.Equal("Ann Lee:Intro", outlook.ContactsOf("ann@example.org"));
+    }
+
+    // A sent mail is recorded for its recipients' contacts, a received one (here the options record it with its
+    // subject) for its sender's. The desktop flavour names no connector: its ribbon has no Default Database.
+    [Fact]
+    public void SentAndReceivedMailIsRecordedAsTheHistoryOptionsSay()
+    {
+        AttachOption("HistoryReceiveOption", "SubjectOnly");
+        string output = outlook.Outlook(AddIn, "Send", "NewMail", "--outbox", "chris@example.com,Ann Lee <ann@example.org>,Offer,Our offer",
+            "--mail", "Ann Lee <ann@example.org>,chris@example.com,Reply,Thanks");
+        Assert.Contains("controls: AttachToContact, QuickAttach, CreateContact, CreateActivity, Options\n", output);
+        Assert.Equal("Ann Lee:Offer,Reply", outlook.ContactsOf("ann@example.org"));
     }
 
     [Fact]

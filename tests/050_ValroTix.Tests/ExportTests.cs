@@ -69,8 +69,8 @@ public class ExportTests
         Func<string, string> base64 = text => Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
 
         string encoded = LayoutExportManager.EncodeLayoutForImport(manager, CRecordType.ContactRecord, "Field One e-mail  Field One Nickname");
-        Assert.Equal("Field" + NL + "One" + NL + "#194" + base64("TBL_CONTACT.EMAIL") + "#214" + NL + "Field" + NL + "One" + NL + "Select" + NL, encoded);
-        string layout = "Field One 12345678" + base64("tbl_contact.email") + "123456789 One 12345678" + base64("TBL_CONTACT.NICKNAME") + "123456789";
+        Assert.Equal("Field" + NL + "One" + NL + "#194" + base64("TBL_CONTACT.BUSINESS_EMAIL") + "#214" + NL + "Field" + NL + "One" + NL + "Select" + NL, encoded);
+        string layout = "Field One 12345678" + base64("tbl_contact.business_email") + "123456789 One 12345678" + base64("TBL_CONTACT.NICKNAME") + "123456789";
         Assert.Equal("Field" + NL + "One" + NL + "E-mail" + NL + "One" + NL + NL, LayoutExportManager.DecodeLayoutForExport(manager, CRecordType.ContactRecord, layout));
         Assert.StartsWith("The key value could not be decoded.", Assert.Throws<Exception>(() => LayoutExportManager.DecodeLayoutForExport(manager, CRecordType.ContactRecord, "One " + encoded.Split('\n')[2].Trim())).Message);
     }

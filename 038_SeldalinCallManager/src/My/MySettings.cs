@@ -11,6 +11,14 @@ namespace Seldalin.CallManager.My
 
         public static MySettings Default => defaultInstance;
 
+        /// <summary>Reads every setting once and sets it to what it read before saving: Mono writes a setting not read yet, or
+        /// still at its default, as an empty value.</summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties) this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("")]
         public string myNumber
         {

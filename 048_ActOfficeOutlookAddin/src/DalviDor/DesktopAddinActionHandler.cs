@@ -102,6 +102,11 @@ namespace DalviDor
             }
         }
 
+        /// <summary>No sync button is offered (its resources name none).</summary>
+        public void SyncCalendar() => throw new NotSupportedException();
+
+        public void SyncContacts() => throw new NotSupportedException();
+
         private sealed class ContactItem : IContact
         {
             public ContactItem(Guid id)

@@ -21,5 +21,13 @@ namespace DalviDor
         public string CreateActivityButtonCaption => "Schedule Activity";
         public string CreateActivityButtonToolTip => "Schedule an activity from the selected e-mail";
         public string CreateActivityTag => "CreateActivity";
+
+        // The desktop add-in has no sync buttons.
+        public string SyncContactsButtonCaption => null;
+        public string SyncContactsButtonToolTip => null;
+        public string SyncContactsTag => null;
+        public string SyncCalendarButtonCaption => null;
+        public string SyncCalendarButtonToolTip => null;
+        public string SyncCalendarTag => null;
     }
 }

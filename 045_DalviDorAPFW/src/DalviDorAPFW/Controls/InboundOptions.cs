@@ -11,8 +11,8 @@ namespace DalviDorAPFW.Controls
     /// </summary>
     public class InboundOptions : OptionsPage
     {
-        internal const string ReceiveOption = "Email/ActEmail/HistoryReceiveOption";
-        internal const string ReceiveContactType = "Email/ActEmail/HistoryReceiveContactType";
+        internal const string ReceiveOption = Act.Outlook.Addin.Shared.ApplicationStorage.ReceivedHistoryOption;
+        internal const string ReceiveContactType = Act.Outlook.Addin.Shared.ApplicationStorage.ReceivedContactType;
         private readonly ComboBox receiveOption;
         private readonly ComboBox receiveContactType;
         private readonly CheckBox notifyUnmatched = new CheckBox { Text = "Tell me of addresses that match no contact", AutoSize = true };

@@ -8,7 +8,7 @@ namespace DalviDorAPFW.Controls
     /// <summary>The history options for e-mail the user sends: what its history holds.</summary>
     public class RecordHistoryOptions : OptionsPage
     {
-        internal const string HistoryOption = "Email/ActEmail/HistoryOption";
+        internal const string HistoryOption = Act.Outlook.Addin.Shared.ApplicationStorage.SentHistoryOption;
         private readonly ComboBox historyOption;
 
         public RecordHistoryOptions()

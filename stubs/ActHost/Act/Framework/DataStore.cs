@@ -182,7 +182,7 @@ namespace Act.Framework
             t.AddColumn("FIRSTNAME", "First Name", FieldDataType.Character);
             t.AddColumn("LASTNAME", "Last Name", FieldDataType.Character);
             t.AddColumn("COMPANYNAME", "Company", FieldDataType.Character);
-            t.AddColumn("EMAIL", "E-mail", FieldDataType.Email);
+            t.AddColumn("BUSINESS_EMAIL", "E-mail", FieldDataType.Email);
             t.AddColumn("BUSINESS_PHONE", "Phone", FieldDataType.Phone);
             AddDates(t);
             t = AddTable(Company, "Company");

@@ -46,8 +46,9 @@ namespace Act.Framework
         }
 
         /// <summary>
-        /// Finds a column by any of the names callers use: COLUMN, TABLE.COLUMN (TBL_CONTACT.EMAIL), Kind.COLUMN
-        /// (Contact.EMAIL) or its display name; case does not matter. Null if there is none.
+        /// Finds a column by any of the names callers use: COLUMN, TABLE.COLUMN (TBL_CONTACT.BUSINESS_EMAIL), Kind.COLUMN
+        /// (Contact.BUSINESS_EMAIL) or its display name, also written without its spaces and hyphens (EMAIL for E-mail);
+        /// case does not matter. Null if there is none.
         /// </summary>
         internal StoreColumn FindColumn(string name)
         {
@@ -62,7 +63,8 @@ namespace Act.Framework
             }
             return Columns.FirstOrDefault(c => string.Equals(c.Name, column, StringComparison.OrdinalIgnoreCase))
                 ?? Columns.FirstOrDefault(c => string.Equals(c.DisplayName, name, StringComparison.OrdinalIgnoreCase))
-                ?? Columns.FirstOrDefault(c => string.Equals(c.Name, name.Replace(" ", ""), StringComparison.OrdinalIgnoreCase));
+                ?? Columns.FirstOrDefault(c => string.Equals(c.Name, name.Replace(" ", ""), StringComparison.OrdinalIgnoreCase))
+                ?? Columns.FirstOrDefault(c => string.Equals((c.DisplayName ?? "").Replace(" ", "").Replace("-", ""), name, StringComparison.OrdinalIgnoreCase));
         }
 
         internal void Save(Guid id, Dictionary<string, object> values)

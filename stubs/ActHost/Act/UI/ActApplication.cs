@@ -15,8 +15,9 @@ namespace Act.UI
     /// <summary>
     /// The host's own part, driven by a start such as examples/PluginHost: LoadPlugins(assembly file) creates each IPlugin
     /// and calls OnLoad; LogOn(pad, user, password) logs the framework on and raises AfterLogon and AfterLogonFinalized;
-    /// LoadView(name) shows a view (e.g. "Act.UI.IContactDetailView") and raises ViewLoaded; a menu or toolbar item is
-    /// clicked with its PerformClick (or in the window); LogOff raises BeforeLogoff.
+    /// LoadView(name) shows a view (e.g. "Act.UI.IContactDetailView") and raises ViewLoaded; a view once loaded is kept
+    /// (hidden while another is current) and shown again, until LogOff or the window's end disposes it; a menu or toolbar
+    /// item is clicked with its PerformClick (or in the window); LogOff raises BeforeLogoff.
     /// </summary>
     public class ActApplication : Form
     {
@@ -136,27 +137,32 @@ namespace Act.UI
         {
             BeforeLogoff?.Invoke(this, EventArgs.Empty);
             UnloadView();
+            while (viewPanel.Controls.Count > 0) viewPanel.Controls[0].Dispose();
             ApplicationState.Clear();
             ActFramework.LogOff();
             Text = "ActHost";
         }
 
-        /// <summary>Unloads the current view and shows the named one, with the records of its kind in a grid.</summary>
+        /// <summary>Unloads the current view and shows the named one (the one loaded before, if any), with the records of its kind in a grid.</summary>
         public IView LoadView(string name)
         {
             UnloadView();
-            ViewForm view = new ViewForm(name);
-            view.Grid.DataSource = RecordsFor(name);
-            view.Grid.SelectionChanged += (s, e) => SelectRecord(view);
-            DetailFields fields = DetailFields.For(this, name);
-            if (fields != null)
+            ViewForm view = viewPanel.Controls[name] as ViewForm;
+            if (view == null)
             {
-                // The splitter between the fields and the rest of the view; the fields are docked above it.
-                view.Controls.Add(new Act.UI.Widgets.ThemedSplitter { Name = "split", Dock = DockStyle.Top });
-                view.Controls.Add(fields);
+                view = new ViewForm(name);
+                view.Grid.SelectionChanged += (s, e) => SelectRecord(view);
+                DetailFields fields = DetailFields.For(this, name);
+                if (fields != null)
+                {
+                    // The splitter between the fields and the rest of the view; the fields are docked above it.
+                    view.Controls.Add(new Act.UI.Widgets.ThemedSplitter { Name = "split", Dock = DockStyle.Top });
+                    view.Controls.Add(fields);
+                }
+                viewPanel.Controls.Add(view);
             }
+            view.Grid.DataSource = RecordsFor(name);
             Explorer.CommandBarCollection.Add(view.CommandBar);
-            viewPanel.Controls.Add(view);
             view.Show();
             CurrentView = view;
             ViewLoaded?.Invoke(this, new ViewEventArgs(view));
@@ -165,6 +171,7 @@ namespace Act.UI
             return view;
         }
 
+        /// <summary>Hides the current view; it stays loaded.</summary>
         public void UnloadView()
         {
             ViewForm view = CurrentView as ViewForm;
@@ -172,11 +179,10 @@ namespace Act.UI
             ViewUnloaded?.Invoke(this, new ViewEventArgs(view));
             CurrentView = null;
             Explorer.CommandBarCollection.Remove(view.CommandBar);
-            viewPanel.Controls.Remove(view);
-            view.Dispose();
+            view.Hide();
         }
 
-        /// <summary>Redraws the loaded view (the stand-in holds one at a time).</summary>
+        /// <summary>Redraws the current view (a hidden one is redrawn when it is shown again).</summary>
         public void RefreshLoadedViews()
         {
             CurrentView?.RefreshView();

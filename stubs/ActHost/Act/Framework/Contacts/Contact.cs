@@ -24,7 +24,7 @@ namespace Act.Framework.Contacts
         public string LastName { get { return GetString("LASTNAME"); } set { Set("LASTNAME", value); } }
         /// <summary>The contact's company name field.</summary>
         public string Company { get { return GetString("COMPANYNAME"); } set { Set("COMPANYNAME", value); } }
-        public string EmailAddress { get { return GetString("EMAIL"); } set { Set("EMAIL", value); } }
+        public string EmailAddress { get { return GetString("BUSINESS_EMAIL"); } set { Set("BUSINESS_EMAIL", value); } }
         /// <summary>The e-mail address when it has the form of one (name@domain), else "".</summary>
         public string ValidEmailAddress => System.Text.RegularExpressions.Regex.IsMatch(EmailAddress.Trim(), @"^[^@\s]+@[^@\s]+$") ? EmailAddress.Trim() : "";
         /// <summary>The contact fields of the database.</summary>

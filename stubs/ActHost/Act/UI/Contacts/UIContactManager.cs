@@ -23,7 +23,11 @@ namespace Act.UI.Contacts
             ShowDetailView();
         }
 
-        public void ShowDetailView() => application.LoadView("Act.UI.IContactDetailView");
+        /// <summary>Loads the contact detail view; when it is loaded already, it just shows the current contact.</summary>
+        public void ShowDetailView()
+        {
+            if (application.CurrentViewName != "Act.UI.IContactDetailView") application.LoadView("Act.UI.IContactDetailView");
+        }
 
         public void ShowListView() => application.LoadView("Act.UI.IContactListView");
 

@@ -20,7 +20,7 @@ namespace Act.WebAPI.Repository
         private static readonly Dictionary<string, string> ContactColumns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { "fullName", "FULLNAME" }, { "firstName", "FIRSTNAME" }, { "lastName", "LASTNAME" }, { "company", "COMPANYNAME" },
-            { "emailAddress", "EMAIL" }, { "businessPhone", "BUSINESS_PHONE" },
+            { "emailAddress", "BUSINESS_EMAIL" }, { "businessPhone", "BUSINESS_PHONE" },
         };
 
         private static readonly Regex Clause = new Regex(@"^\s*tolower\((\w+)\)\s+eq\s+'((?:[^']|'')*)'\s*$");
@@ -34,7 +34,7 @@ namespace Act.WebAPI.Repository
             FirstName = Text(c, "FIRSTNAME"),
             LastName = Text(c, "LASTNAME"),
             Company = Text(c, "COMPANYNAME"),
-            EmailAddress = Text(c, "EMAIL"),
+            EmailAddress = Text(c, "BUSINESS_EMAIL"),
             BusinessPhone = Text(c, "BUSINESS_PHONE"),
             IsUser = framework.Store.Users.Any(u => u.ContactID == c.ID),
         };
@@ -58,7 +58,7 @@ namespace Act.WebAPI.Repository
             var values = new Dictionary<string, string>
             {
                 { "FULLNAME", contact.FullName }, { "FIRSTNAME", contact.FirstName }, { "LASTNAME", contact.LastName },
-                { "COMPANYNAME", contact.Company }, { "EMAIL", contact.EmailAddress }, { "BUSINESS_PHONE", contact.BusinessPhone },
+                { "COMPANYNAME", contact.Company }, { "BUSINESS_EMAIL", contact.EmailAddress }, { "BUSINESS_PHONE", contact.BusinessPhone },
             };
             foreach (var v in values.Where(v => v.Value != null)) c.Set(v.Key, v.Value);
             c.Update();
