@@ -69,6 +69,14 @@ namespace ValroTix.Controls
             // The form's script engine: ReinitializeForm compiles the pre-load script on it before the form is shown,
             // and the save disposes it.
             this.scriptEngine = new ValroTix.Scripting.ScriptEngine();
+            // A field that links to a parent table gets the parent link editor that the form's code reads it from
+            // (as 025's copy of this form chooses it in OnFieldRetrieving).
+            dataLayout.FieldRetrieving += (s, e) =>
+            {
+                MutableEntityFieldDescriptor field = customTable.CustomFields.FirstOrDefault(f => f.Name == e.FieldName);
+                e.Handled = field != null && TableSettings.GetParentSettingsByFieldAlias(field.Alias) != null;
+                if (e.Handled) e.EditorType = typeof(ucLinkToParent);
+            };
             TableSchemaSettings settings = tableManager.Schema == null ? null : tableManager.Schema.GetSchemaSettingsByTableName(TableName);
             if (settings != null)
                 foreach (CustomTableLayout layout in settings.Layouts)

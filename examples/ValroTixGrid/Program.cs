@@ -51,6 +51,8 @@ static class ValroTixGrid
         {
             var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
             settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
+            // TASK hangs under PROJECT: its PROJECT_ID field holds the parent record's ID (the link 025's parent-table page saves).
+            if (table == "TASK") settings.ParentTables.Add(new ParentTableLinkSettings("PROJECT", "PROJECT_ID"));
             tables.Schema.TableSchemaSettings.Add(settings);
         }
 

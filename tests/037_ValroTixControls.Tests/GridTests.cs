@@ -18,7 +18,7 @@ using Xunit;
 
 // Plays the add-on's desktop plug-in as the example does: the host logs on to a copy of the example's database (table
 // PROJECT: Roof/Open/1200.50 and Kitchen/Open/4500 linked to Ann Lee, Garden/Closed/300 linked to Bo Chen; SUPPLIER,
-// linked to none: Timber Co with a credit of 2500 and Stone Ltd), the table
+// linked to none: Timber Co with a credit of 2500 and Stone Ltd; TASK: Tiles, whose parent is Roof), the table
 // manager is set up (with no OLE DB on Mono its custom table comes from the example's ReadTable), the grid for PROJECT
 // with the user's columns goes on a form and is handed the records; a timer answers the dialogs it opens.
 public class GridTests : IDisposable
@@ -53,11 +53,12 @@ public class GridTests : IDisposable
         tables.LoadSchema();
         tables.ReloadBaseEntityFields();
         tables.CustomTables.AddRange(app.ActFramework.CustomEntities.GetCustomSubEntities().Select(d => (CustomTable)Example.GetMethod("ReadTable").Invoke(null, new object[] { app.ActFramework, d })));
-        foreach (string table in new[] { "PROJECT", "SUPPLIER" })
+        foreach (string table in new[] { "PROJECT", "SUPPLIER", "TASK" })
             if (tables.Schema.GetSchemaSettingsByTableName(table) == null)
             {
                 var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
                 settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
+                if (table == "TASK") settings.ParentTables.Add(new ParentTableLinkSettings("PROJECT", "PROJECT_ID"));
                 tables.Schema.TableSchemaSettings.Add(settings);
             }
         var columns = new GridColumnPreferences();
@@ -231,6 +232,7 @@ public class GridTests : IDisposable
 
     // A record of SUPPLIER (a table with no contact, company, group or opportunity links) opened from its grid shows its
     // values; the user changes its name and credit (a currency) and presses OK: the form closes and the host keeps both.
+    // So does a record of TASK (linked to a PROJECT record through its field PROJECT_ID), which keeps its parent.
     [Fact]
     public void SavesARecordChangedInEditRecordForm()
     {
@@ -240,10 +242,11 @@ public class GridTests : IDisposable
         DialogResult result = DialogResult.None;
         answer = f =>
         {
-            var editors = Field<DevExpress.XtraDataLayout.DataLayoutControl>(f, "dataLayout").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().ToDictionary(i => (string)i.Tag, i => (DevExpress.XtraEditors.BaseEdit)i.Control);
-            shown = editors["NAME"].EditValue + "/" + editors["CREDIT"].EditValue;
-            editors["NAME"].Text = "Timber Co v2";
-            ((DevExpress.XtraEditors.SpinEdit)editors["CREDIT"]).Value = 2750.5m;
+            var editors = Field<DevExpress.XtraDataLayout.DataLayoutControl>(f, "dataLayout").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().ToDictionary(i => (string)i.Tag, i => i.Control as DevExpress.XtraEditors.BaseEdit);
+            bool supplier = editors.ContainsKey("CREDIT");
+            shown = supplier ? editors["NAME"].EditValue + "/" + editors["CREDIT"].EditValue : ((ucLinkToParent)f.Controls.Find("PROJECT_ID", true)[0]).SelectedParentRecord;
+            editors["NAME"].Text += " v2";
+            if (supplier) ((DevExpress.XtraEditors.SpinEdit)editors["CREDIT"]).Value = 2750.5m;
             Field<DevExpress.XtraEditors.SimpleButton>(f, "okButton").PerformClick();
             result = f.DialogResult;
             f.Close();
@@ -254,5 +257,14 @@ public class GridTests : IDisposable
         var suppliers = app.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(app.ActFramework.CustomEntities.GetEntityDescriptor("SUPPLIER"));
         var record = suppliers.GetCustomEntitiesByID(new Act.Shared.Collections.SortCriteria[0], new Guid("44444444-4444-4444-4444-444444444444"))[0];
         Assert.Equal(new object[] { "Timber Co v2", 2750.5m }, new[] { "NAME", "CREDIT" }.Select(c => suppliers.GetMutableEntityFieldDescriptor(c).GetValue(record)));
+
+        result = DialogResult.None;
+        host.Controls.Add(grid = new ValroTixCustomTableGridView("TASK", GridRecordType.Contact, GridLinkType.ListView));
+        grid.TriggerOpenRecord(new Guid("66666666-6666-6666-6666-666666666666"));
+        Assert.Equal(DialogResult.OK, result);
+        Assert.Equal("11111111-1111-1111-1111-111111111111", shown);
+        var tasks = app.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(app.ActFramework.CustomEntities.GetEntityDescriptor("TASK"));
+        record = tasks.GetCustomEntitiesByID(new Act.Shared.Collections.SortCriteria[0], new Guid("66666666-6666-6666-6666-666666666666"))[0];
+        Assert.Equal(new object[] { "Tiles v2", "11111111-1111-1111-1111-111111111111" }, new[] { "NAME", "PROJECT_ID" }.Select(c => tasks.GetMutableEntityFieldDescriptor(c).GetValue(record)));
     }
 }
