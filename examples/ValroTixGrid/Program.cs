@@ -47,14 +47,7 @@ static class ValroTixGrid
             tables.CustomTables.AddRange(app.ActFramework.CustomEntities.GetCustomSubEntities().Select(d => ReadTable(app.ActFramework, d)));
         }
         Console.WriteLine("custom tables read: " + string.Join(", ", tables.CustomTables.Select(t => t.Name + " (" + t.CustomFields.Count + " fields)")));
-        if (tables.Schema.GetSchemaSettingsByTableName(table) == null)
-        {
-            var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
-            settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
-            // TASK hangs under PROJECT: its PROJECT_ID field holds the parent record's ID (the link 025's parent-table page saves).
-            if (table == "TASK") settings.ParentTables.Add(new ParentTableLinkSettings("PROJECT", "PROJECT_ID"));
-            tables.Schema.TableSchemaSettings.Add(settings);
-        }
+        AddTableSettings(tables, table);
 
         // The user's columns of the grid (as its Field Names dialog keeps them): the record's name, status and budget,
         // the contact and e-mail of each record.
@@ -137,6 +130,17 @@ static class ValroTixGrid
     // Mono has no OLE DB, so CustomTable's constructor stops at its key-column query (SELECT TOP 1 Person_ID ...). The
     // table is made as the constructor makes it, with 014's own ReloadFields (fields and field properties read from the
     // host); only that query is left unrun, so the table's key column stays unknown.
+    // The table's settings, when the add-on has none saved: one default layout.
+    public static void AddTableSettings(TableManager tables, string table)
+    {
+        if (tables.Schema.GetSchemaSettingsByTableName(table) != null) return;
+        var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
+        settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
+        // TASK hangs under PROJECT: its PROJECT_ID field holds the parent record's ID (the link 025's parent-table page saves).
+        if (table == "TASK") settings.ParentTables.Add(new ParentTableLinkSettings("PROJECT", "PROJECT_ID"));
+        tables.Schema.TableSchemaSettings.Add(settings);
+    }
+
     public static CustomTable ReadTable(ActFramework framework, CustomEntityDescriptor descriptor)
     {
         var table = (CustomTable)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(CustomTable));

@@ -53,14 +53,7 @@ public class GridTests : IDisposable
         tables.LoadSchema();
         tables.ReloadBaseEntityFields();
         tables.CustomTables.AddRange(app.ActFramework.CustomEntities.GetCustomSubEntities().Select(d => (CustomTable)Example.GetMethod("ReadTable").Invoke(null, new object[] { app.ActFramework, d })));
-        foreach (string table in new[] { "PROJECT", "SUPPLIER", "TASK" })
-            if (tables.Schema.GetSchemaSettingsByTableName(table) == null)
-            {
-                var settings = new TableSchemaSettings { TableName = table, DisplayName = table + "s" };
-                settings.Layouts.Add(new CustomTableLayout { Name = "Main", IsDefault = true });
-                if (table == "TASK") settings.ParentTables.Add(new ParentTableLinkSettings("PROJECT", "PROJECT_ID"));
-                tables.Schema.TableSchemaSettings.Add(settings);
-            }
+        foreach (string table in new[] { "PROJECT", "SUPPLIER", "TASK" }) Example.GetMethod("AddTableSettings").Invoke(null, new object[] { tables, table });
         var columns = new GridColumnPreferences();
         foreach (string field in new[] { "Name", "Status", "Budget" }) columns.Columns.Add(new CustomizeColumnsObject(CRecordType.CustomTable, field));
         columns.Columns.Add(new CustomizeColumnsObject(CRecordType.Contact, "Contact"));
