@@ -23,12 +23,12 @@ namespace DalviDor
         public override bool Equals(object obj)
         {
             var item = obj as RecipientInfo;
-            return EmailAddress.ToLower() == item?.EmailAddress.ToLower();
+            return item != null && EmailAddress?.ToLower() == item.EmailAddress?.ToLower();
         }
 
         public bool Equals(RecipientInfo rhs)
         {
-            return EmailAddress.ToLower() == rhs?.EmailAddress.ToLower();
+            return rhs != null && EmailAddress?.ToLower() == rhs.EmailAddress?.ToLower();
         }
 
         /// <summary>
