@@ -77,6 +77,7 @@ namespace Act.Outlook.API.Services.Templates
         {
             // Matches by Id. An existing entry takes the new name and description, while a new one
             // stores the passed object itself.
+            Ensure();
             var item = this._descriptions.FirstOrDefault(d => d.Id == description.Id);
             if (item != null)
             {
