@@ -55,6 +55,7 @@ namespace ActRedirectExpander
                 }
 
                 // Save redirect URL in registry
+                if (redirectURL != "xInvalidURLx")
                 try
                 {
                     // Writing under HKEY_LOCAL_MACHINE needs administrator rights; CreateSubKey
