@@ -131,7 +131,7 @@ namespace APFWOffice2007Addin
         /// </summary>
         private void SaveFile()
         {
-            // Every exception is swallowed, so the completion callback always runs and the dialog
+            // Every exception is caught and reported, so the completion callback always runs and the dialog
             // always closes.
             try
             {
@@ -170,6 +170,7 @@ namespace APFWOffice2007Addin
                         catch (Exception e)
                         {
                             MessageBox.Show(e.Message);
+                            return;
                         }
                     }
                     else if (pres != null)
@@ -183,7 +184,7 @@ namespace APFWOffice2007Addin
             }
             catch (Exception e)
             {
-                
+                MessageBox.Show(e.Message);
             }
         }
 
