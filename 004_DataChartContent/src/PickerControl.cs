@@ -241,7 +241,13 @@ namespace DataChartContent
                 { // not first or only selected
                     // Otherwise the ",text" occurrence is removed, e.g. removing "B" from "A,B,C"
                     // gives "A,C".
-                    this._preEditFilterValue = this._preEditFilterValue.Replace( fullItemText, "" );
+                    string padded = this._preEditFilterValue + ",";
+                    int index = padded.IndexOf( fullItemText + ",", StringComparison.Ordinal );
+                    if ( index >= 0 )
+                    {
+                        padded = padded.Remove( index, fullItemText.Length );
+                    }
+                    this._preEditFilterValue = padded.Substring( 0, padded.Length - 1 );
                 }
             }
         }
