@@ -59,14 +59,12 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
 				DevExpress.XtraRichEdit.Model.TextRunCollection runs = pieceTable.Runs;
 				runs.ForEach(run => {
 					DevExpress.XtraRichEdit.Model.InlinePictureRun inlinePictureRun = run as DevExpress.XtraRichEdit.Model.InlinePictureRun;
-					if (inlinePictureRun != null) {
-						// Each picture is cloned into the main model so it can be shown there
+					if (inlinePictureRun != null && !hashtable.ContainsKey(inlinePictureRun.Image.ImageCacheKey)) {
+						// Each distinct picture is cloned into the main model so it can be shown there
 						// under the main cache's key.
 						DevExpress.Office.Utils.OfficeImage clone = inlinePictureRun.Image.Clone((DevExpress.Office.IDocumentModel) mainDocumentModel);
 						mainDocumentModel.ImageCache.RegisterImage(clone.EncapsulatedOfficeNativeImage);
 						// Maps the side document's cache key to the main document's key.
-						// Hashtable.Add throws if the same source key appears twice, for example
-						// when two runs share one image.
 						hashtable.Add(inlinePictureRun.Image.ImageCacheKey, clone.ImageCacheKey);
 					}
 				});
