@@ -25,7 +25,7 @@ namespace DevExpress.Web.ASPxRichEdit.Export {
                     pieceTable.Fields.OrderBy(f => f.Code.Start),
                     (Field field) => FieldExporter.ToHashtable(field));
                 res[2] = ExportHelper.ToArrayList(
-                    pieceTable.Tables.OrderBy(t => t.NestedLevel).OrderBy(t => t.Index),
+                    pieceTable.Tables.OrderBy(t => t.NestedLevel).ThenBy(t => t.Index),
                      (Table table) => 
                          TableExporter.ToHashtable(table, webCaches.TableRowPropertiesCache,
                          webCaches.TableCellPropertiesCache));
