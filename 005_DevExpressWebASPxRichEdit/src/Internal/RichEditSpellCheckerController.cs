@@ -41,12 +41,12 @@ namespace DevExpress.Web.ASPxRichEdit.Internal {
 			this.spellChecker.LevenshteinDistance = settings.LevenshteinDistance;
 			this.spellChecker.SuggestionCount = settings.SuggestionCount;
 			this.spellChecker.Culture = settings.Culture != null ? settings.Culture : CultureInfo.InvariantCulture;
-			this.spellChecker.OptionsSpelling.IgnoreEmails = settings.OptionsSpelling.IgnoreEmails ? DevExpress.Utils.DefaultBoolean.False: DevExpress.Utils.DefaultBoolean.True;
-			this.spellChecker.OptionsSpelling.IgnoreMixedCaseWords = settings.OptionsSpelling.IgnoreMixedCaseWords ? DevExpress.Utils.DefaultBoolean.False : DevExpress.Utils.DefaultBoolean.True;
-			this.spellChecker.OptionsSpelling.IgnoreRepeatedWords = settings.OptionsSpelling.IgnoreRepeatedWords ? DevExpress.Utils.DefaultBoolean.False : DevExpress.Utils.DefaultBoolean.True;
-			this.spellChecker.OptionsSpelling.IgnoreUpperCaseWords = settings.OptionsSpelling.IgnoreUpperCaseWords ? DevExpress.Utils.DefaultBoolean.False : DevExpress.Utils.DefaultBoolean.True;
-			this.spellChecker.OptionsSpelling.IgnoreUri = settings.OptionsSpelling.IgnoreUri ? DevExpress.Utils.DefaultBoolean.False : DevExpress.Utils.DefaultBoolean.True;
-			this.spellChecker.OptionsSpelling.IgnoreWordsWithNumbers = settings.OptionsSpelling.IgnoreWordsWithNumbers ? DevExpress.Utils.DefaultBoolean.False : DevExpress.Utils.DefaultBoolean.True;
+			this.spellChecker.OptionsSpelling.IgnoreEmails = settings.OptionsSpelling.IgnoreEmails ? DevExpress.Utils.DefaultBoolean.True: DevExpress.Utils.DefaultBoolean.False;
+			this.spellChecker.OptionsSpelling.IgnoreMixedCaseWords = settings.OptionsSpelling.IgnoreMixedCaseWords ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+			this.spellChecker.OptionsSpelling.IgnoreRepeatedWords = settings.OptionsSpelling.IgnoreRepeatedWords ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+			this.spellChecker.OptionsSpelling.IgnoreUpperCaseWords = settings.OptionsSpelling.IgnoreUpperCaseWords ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+			this.spellChecker.OptionsSpelling.IgnoreUri = settings.OptionsSpelling.IgnoreUri ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
+			this.spellChecker.OptionsSpelling.IgnoreWordsWithNumbers = settings.OptionsSpelling.IgnoreWordsWithNumbers ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;
 			foreach (WebDictionary dictionary in settings.Dictionaries) {
 				// The custom dictionary comes from the process-wide collection by guid. An unknown
 				// guid yields null and is skipped.
