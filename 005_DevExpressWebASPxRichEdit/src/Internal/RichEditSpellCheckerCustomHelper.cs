@@ -96,12 +96,15 @@ namespace DevExpress.Web.ASPxRichEdit.Internal {
 	public static class RichEditSpellCheckerCustomDictionaries {
 		static Dictionary<Guid, SpellCheckerCustomDictionary> dictionaryOfCustomDictionaries = new Dictionary<Guid, SpellCheckerCustomDictionary>();
 		public static SpellCheckerCustomDictionary Get(Guid guid) {
-			return dictionaryOfCustomDictionaries.ContainsKey(guid) ? dictionaryOfCustomDictionaries[guid] : null;
+			lock (dictionaryOfCustomDictionaries)
+				return dictionaryOfCustomDictionaries.ContainsKey(guid) ? dictionaryOfCustomDictionaries[guid] : null;
 		}
 		public static Guid Add(SpellCheckerCustomDictionary dictionary) {
-			Guid result = GenerateNewGuid();
-			dictionaryOfCustomDictionaries.Add(result, dictionary);
-			return result;
+			lock (dictionaryOfCustomDictionaries) {
+				Guid result = GenerateNewGuid();
+				dictionaryOfCustomDictionaries.Add(result, dictionary);
+				return result;
+			}
 		}
 		static Guid GenerateNewGuid() {
 			Guid result;
