@@ -9,10 +9,9 @@ using DevExpress.XtraRichEdit.Localization;
 
 namespace DevExpress.Web.ASPxRichEdit {
 	/// <summary>
-	/// Removes cell borders. Unlike its sibling items it derives from the plain drop-down base, not
-	/// the toggle base.
+	/// Removes cell borders. Like its sibling items it derives from the drop-down toggle base.
 	/// </summary>
-	public class RERBorderLineStyleNoneCommand : RERDropDownCommandBase {
+	public class RERBorderLineStyleNoneCommand : RERDropDownToggleCommandBase {
 		protected override RichEditClientCommand Command { get { return RichEditClientCommand.ToggleTableCellNoBorder; } }
 		protected override string DefaultText { get { return XtraRichEditLocalizer.GetString(XtraRichEditStringId.MenuCmd_ToggleTableCellNoBorder); } }
 		protected override string DefaultToolTip { get { return XtraRichEditLocalizer.GetString(XtraRichEditStringId.MenuCmd_ToggleTableCellNoBorderDescription); } }
