@@ -35,10 +35,11 @@ namespace DevExpress.Web.ASPxRichEdit {
 			// Item values are typed as int, so the preset values arrive as integers rather than
 			// strings.
 			this.PropertiesComboBox.ValueType = typeof(int);
+			FillItems();
 			this.CssClass = DefaultCssClass;
 		}
 		/// <summary>
-		/// Not called by this constructor. Items stay empty until a caller invokes it.
+		/// Called by the constructor, so the preset items are added when the item is created.
 		/// </summary>
 		public void FillItems() {
 			// DefaultItems is read twice here, so the collection that gets added is the second one
