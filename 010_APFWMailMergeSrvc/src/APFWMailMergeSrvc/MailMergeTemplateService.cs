@@ -75,6 +75,7 @@ namespace APFWMailMergeSrvc
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -109,6 +110,7 @@ namespace APFWMailMergeSrvc
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
