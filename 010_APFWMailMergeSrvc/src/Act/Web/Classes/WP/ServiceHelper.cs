@@ -113,7 +113,7 @@ namespace Act.Web.Classes.WP
                             string val = attr.Value;
                             if (int.TryParse(val, out len) && len + position <= files.Length)
                             {
-                                string file = Path.Combine(Path.GetTempPath(), fileName);
+                                string file = Path.Combine(Path.GetTempPath(), Path.GetFileName(fileName));
                                 try
                                 {
                                     byte[] bytes = new byte[len];
