@@ -98,13 +98,13 @@ namespace MachineConfigUpdater
                     {
                         // The identity element lives inside a dependentAssembly inside
                         // an assemblyBinding element inside runtime.
-                        XmlNode assemblyBindingNode = identityNode.ParentNode.ParentNode;
+                        // Only that dependentAssembly is removed, so other entries sharing the
+                        // assemblyBinding parent are kept.
+                        XmlNode dependentAssemblyNode = identityNode.ParentNode;
 
-                        // Several dependentAssembly entries can share one assemblyBinding parent;
-                        // removing that parent twice would throw.
-                        if (!entriesToRemove.Contains(assemblyBindingNode))
+                        if (!entriesToRemove.Contains(dependentAssemblyNode))
                         {
-                            entriesToRemove.Add(assemblyBindingNode);
+                            entriesToRemove.Add(dependentAssemblyNode);
                         }
                     }
                 }
@@ -113,9 +113,13 @@ namespace MachineConfigUpdater
                 {
                     for (int i = 0; i < entriesToRemove.Count; i++)
                     {
-                        // Assumes each matched assemblyBinding is a direct child of the first
-                        // runtime element; RemoveChild throws for one that sits elsewhere.
-                        runtimeNode.RemoveChild(entriesToRemove[i]);
+                        // An assemblyBinding left with no child elements is removed as well.
+                        XmlNode bindingNode = entriesToRemove[i].ParentNode;
+                        bindingNode.RemoveChild(entriesToRemove[i]);
+                        if (bindingNode.SelectSingleNode("*") == null && bindingNode.ParentNode != null)
+                        {
+                            bindingNode.ParentNode.RemoveChild(bindingNode);
+                        }
                     }
 
                     entriesToRemove.Clear();
