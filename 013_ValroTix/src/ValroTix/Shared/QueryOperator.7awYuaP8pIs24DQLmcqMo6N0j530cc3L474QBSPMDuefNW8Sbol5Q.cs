@@ -283,10 +283,12 @@ namespace ValroTix.Shared
         public override bool Equals(object o)
         {
             if(o != null) {
-                // Equality compares the enum member name (e.g. "EqualTo") with o.ToString(), not
-                // the translated label that this class's ToString returns. So a QueryOperator
-                // compared with another QueryOperator of the same operator is not equal unless
-                // both labels happen to match the enum names.
+                // Another QueryOperator is equal when it holds the same operator. Any other object
+                // is compared by the enum member name (e.g. "EqualTo") with o.ToString(), not
+                // the translated label that this class's ToString returns.
+                if (o is QueryOperator other) {
+                    return Operator == other.Operator;
+                }
                 return Operator.ToString().Equals(o.ToString());
             }
             return false;
