@@ -15,9 +15,9 @@ namespace ValroTix.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
         {
-            // The data source is set again before the descriptors are built, every time the list
+            // The current data source is recorded before the descriptors are built, every time the list
             // properties are requested.
-            DataSource = dataSource;
+            dataSource = DataSource;
             PropertyDescriptorCollection allProperties;
             allProperties = TypeDescriptor.GetProperties(typeof(T));
             PropertyDescriptorCollection properties;
