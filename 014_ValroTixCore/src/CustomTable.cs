@@ -174,9 +174,9 @@ namespace ValroTix.Core
                             continue;
                         }
 
-                        // Takes the first column of the first row, the selected Person_ID value.
+                        // Takes the second column of the first row, the selected key column name.
                         // An empty or null value leaves IdFieldName at its default.
-                        var name = dt.Rows[0][0]?.ToString();
+                        var name = dt.Rows[0][1]?.ToString();
                         if (!string.IsNullOrEmpty(name))
                             t.IdFieldName = name;
                     }
