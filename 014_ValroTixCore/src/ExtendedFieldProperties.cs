@@ -214,9 +214,9 @@ namespace ValroTix.Core
                 return false;
             }
 
-            // Equality rests only on ParentTableName and FieldName, through the hash of their
-            // joined text. DisplayFieldAlias is ignored.
-            return GetHashCode() == obj.GetHashCode();
+            // Equality rests only on ParentTableName and FieldName. DisplayFieldAlias is ignored.
+            ParentTableLinkSettings other = obj as ParentTableLinkSettings;
+            return other != null && ParentTableName == other.ParentTableName && FieldName == other.FieldName;
         }
 
         public override int GetHashCode()
