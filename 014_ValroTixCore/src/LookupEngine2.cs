@@ -314,10 +314,17 @@ namespace ValroTix.Core
 				string second = set.ElementAt(1);
 				string third = set.ElementAt(2);
 				string fourth = set.ElementAt(3);
-				leftJointCommand = string.Format(" FROM {5} LEFT JOIN {1} ON {1}.ID = {5}.SourceId" +
-					" LEFT JOIN {2} ON {2}.ID = {5}.SourceId" +
-					" LEFT JOIN {3} ON {3}.ID = {5}.SourceId" +
-					" LEFT JOIN {4} ON {4}.ID = {5}.SourceId\n", p_tableName, first, second, third, fourth, tableName);
+				if (isEntityType) {
+					leftJointCommand = string.Format(" FROM {5} LEFT JOIN {1} ON {1}.ID = {5}.SourceId" +
+						" LEFT JOIN {2} ON {2}.ID = {5}.SourceId" +
+						" LEFT JOIN {3} ON {3}.ID = {5}.SourceId" +
+						" LEFT JOIN {4} ON {4}.ID = {5}.SourceId\n", p_tableName, first, second, third, fourth, tableName);
+				} else {
+					leftJointCommand = string.Format(" FROM {5} LEFT JOIN {1} ON {1}.ID = {5}.SubEntityId" +
+						" LEFT JOIN {2} ON {2}.ID = {5}.SubEntityId" +
+						" LEFT JOIN {3} ON {3}.ID = {5}.SubEntityId" +
+						" LEFT JOIN {4} ON {4}.ID = {5}.SubEntityId\n", p_tableName, first, second, third, fourth, tableName);
+				}
 			}
 
 			if (leftJointCommand != "")
@@ -430,6 +437,8 @@ namespace ValroTix.Core
 						string tempValue = CheckValue(qli.Value);
 
 						fieldDescriptor = GetCEFD(qli.FieldName, p_tableName);
+						if (fieldDescriptor == null)
+							throw new Exception("Error: Field in query could not be found in table: " + qli.FieldName);
 
 						if (fieldDescriptor != null && fieldDescriptor.Alias == null)
 							tempDisplayName = fieldDescriptor.DisplayName.Replace(" ", "");						
@@ -681,6 +690,7 @@ namespace ValroTix.Core
 					returnString += whereClause;
 				}
 			} catch (Exception) {
+				throw;
 			}
 
 			return returnString;
