@@ -332,21 +332,22 @@ namespace ValroTix.Core
                                 }
                                 break;
                             case QueryOperatorEnum.NotEquals:
+                                WhereStatement = WhereStatement + "(";
                                 if (OverrideValuesWDateOnly)
                                 {
-                                    WhereStatement = WhereStatement + "(Year(" + OLEDBFieldName + ") <> " + OverRideDate.ToString("yyyy") + " AND Month(" + OLEDBFieldName + ") <> " + OverRideDate.ToString("MM") + " AND Day(" + OLEDBFieldName + ") <> " + OverRideDate.ToString("dd") + ")";
+                                    WhereStatement = WhereStatement + "(Year(" + OLEDBFieldName + ") <> " + OverRideDate.ToString("yyyy") + " OR Month(" + OLEDBFieldName + ") <> " + OverRideDate.ToString("MM") + " OR Day(" + OLEDBFieldName + ") <> " + OverRideDate.ToString("dd") + ")";
                                 }
                                 else if (CEFD.ACTFieldType == (Act.Framework.Database.FieldDataType)12)
                                 {
                                     var dtVal = DateTime.Parse(line.Value);
                                     var dtValu = dtVal.ToUniversalTime();
-                                    WhereStatement = WhereStatement + "(Year(" + OLEDBFieldName + ") <> " + dtValu.ToString("yyyy") + " AND Month(" + OLEDBFieldName + ") <> " + dtValu.ToString("MM") + " AND Day(" + OLEDBFieldName + ") <> " + dtValu.ToString("dd") + ")";
+                                    WhereStatement = WhereStatement + "(Year(" + OLEDBFieldName + ") <> " + dtValu.ToString("yyyy") + " OR Month(" + OLEDBFieldName + ") <> " + dtValu.ToString("MM") + " OR Day(" + OLEDBFieldName + ") <> " + dtValu.ToString("dd") + ")";
                                 }
                                 else
                                 {
                                     WhereStatement = WhereStatement + "(" + OLEDBFieldName + "<>" + valueLiteral + ")";
                                 }
-                                WhereStatement = WhereStatement + " OR (" + OLEDBFieldName + " IS NULL)";
+                                WhereStatement = WhereStatement + " OR (" + OLEDBFieldName + " IS NULL))";
                                 break;
                             case QueryOperatorEnum.DoesntContain:
                                 WhereStatement = WhereStatement + "(" + OLEDBFieldName + " NOT LIKE '%" + escapedValue + "%')";
@@ -498,7 +499,7 @@ namespace ValroTix.Core
                         }
                     }
                     //now close the query
-                    WhereStatement = WhereStatement + ")";
+                    WhereStatement = WhereStatement + ")))";
                     //append the where statement
                     SELECTStatement = SELECTStatement + WhereStatement;
                 }
