@@ -21,6 +21,8 @@ namespace ValroTix.Core
         // Change this if configuration file name changes
         private string ConfigFileNameLocal = "Sequential.json";
 
+        private static readonly object CounterLock = new object();
+
         public string ConfigFilePath { get; private set; }
 
         public string ConfigFilePathLocal { get; private set; }
@@ -70,6 +72,8 @@ namespace ValroTix.Core
             int retNum = startingNumber;
             SequentialSettingsObject obj = null;
 
+            lock (CounterLock)
+            {
             try
             {
                 SequentialFieldsSettings settings = GetSequentialFieldsSettings(useLocalFile);
@@ -105,12 +109,15 @@ namespace ValroTix.Core
                     obj.LastUsedNumber = obj.LastUsedNumber + 1; // <-- Increment by one, this only modifies the object in memory
                 }
 
-                // The whole file is read, changed and rewritten with no lock, so two callers
-                // sharing the layouts file can read the same last number and hand out duplicates.
-                SaveSettings(settings, useLocalFile);
+                // The whole file is read, changed and rewritten under a lock held only within this
+                // process, so callers in other processes sharing the layouts file can still read the
+                // same last number and hand out duplicates.
+                if (!SaveSettings(settings, useLocalFile))
+                {
+                    throw new IOException("Sequential settings could not be saved to " + (useLocalFile ? ConfigFilePathLocal : ConfigFilePath));
+                }
 
-                // The number is returned even if the save failed, so the same value may be issued
-                // again on the next call.
+                // The number is returned only once the save has succeeded.
                 retNum = obj.LastUsedNumber;
             }
             catch (Exception ex)
@@ -119,6 +126,7 @@ namespace ValroTix.Core
                 // Any failure returns the starting number unchanged, which can repeat a number
                 // already handed out.
                 Logger.GetInstance.LogAndPromptError("Error on increment number" + ex.ToString());
+            }
             }
 
             return retNum;
