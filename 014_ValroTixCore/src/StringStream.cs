@@ -15,7 +15,8 @@ namespace ValroTix.Core
         {
             // The text is stored as UTF-8 bytes and the stream starts at position 0, ready to be
             // read.
-            _stream = new MemoryStream(Encoding.UTF8.GetBytes(s));
+            byte[] bytes = Encoding.UTF8.GetBytes(s);
+            _stream = new MemoryStream(bytes, 0, bytes.Length, true, true);
         }
 
         public StringStream()
@@ -70,7 +71,7 @@ namespace ValroTix.Core
         {
             // Decodes only the first Length bytes, because GetBuffer returns the whole backing
             // array, which can be larger. The result does not depend on Position. The string
-            // constructor's buffer is not publicly visible, so GetBuffer throws on a stream built
+            // constructor's buffer is publicly visible, so GetBuffer also works on a stream built
             // that way.
             string jsonString = Encoding.UTF8.GetString(_stream.GetBuffer(), 0, (int)_stream.Length);
             return jsonString;
