@@ -39,6 +39,11 @@ namespace ValroTix.Core
         /// Holds the schema for this database
         /// </summary>
         TableSchema schema = null;
+
+        /// <summary>
+        /// Set when LoadSchema could not read the schema file, so SaveSchema does not overwrite it
+        /// </summary>
+        bool schemaLoadFailed = false;
         
         /// <summary>
         /// Custom OLE_DB2 string for each AME workgroup.
@@ -414,6 +419,12 @@ namespace ValroTix.Core
                     return true;
                 }
 
+                if (schemaLoadFailed)
+                {
+                    logger.Log("schema file could not be loaded, not saving", LogLevel.Error);
+                    return false;
+                }
+
                 // Serialization and encryption happen before any file is touched, so a failure
                 // here leaves the current and backup files unchanged.
                 string sContent = new SymmetricStringCipher().Encrypt(JsonConvert.SerializeObject(Schema));
@@ -454,6 +465,7 @@ namespace ValroTix.Core
         {
             try
             {
+                schemaLoadFailed = false;
                 logger.Log("\tAME Workgroup starting to load schema.");
                 logger.Log("\tLooking in " + SchemaFilePath);
 
@@ -539,6 +551,7 @@ namespace ValroTix.Core
                 {
                     logger.Log("error loading users schema file, creating empty");
                     schema = new TableSchema();
+                    schemaLoadFailed = true;
                     return false;
                 }
                 else
@@ -554,6 +567,7 @@ namespace ValroTix.Core
                 // Any failure while reading, decrypting or parsing still leaves Schema non-null,
                 // so UpdateSchema and other callers can dereference it.
                 schema = new TableSchema();
+                schemaLoadFailed = true;
                 return false;
             }
         }
