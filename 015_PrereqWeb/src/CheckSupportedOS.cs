@@ -74,10 +74,8 @@ namespace PrereqWeb
 				{
 					messageDetails=queryObj["Caption"].ToString();
 					currentOS=queryObj["Version"].ToString();
-					// Only the first character of Version is compared, e.g. "5.2.3790" gives "5".
-					// A two-digit major version such as "10.0" gives "1" and lands in the else
-					// branch.
-					currentOS=currentOS.Substring(0,1);
+					// Only the major part of Version is compared, e.g. "5.2.3790" gives "5".
+					currentOS=currentOS.Split('.')[0];
 					if(currentOS=="5")
 					{
 						verName = queryObj["Name"].ToString();
@@ -129,8 +127,8 @@ namespace PrereqWeb
 
 					// This runs after the branches above and overrides their result. A version
 					// starting with "6" fails only when the caption contains "Vista™ Home", and
-					// that failure ignores severityLevel.
-					if(currentOS=="6")
+					// that failure ignores severityLevel. A later version passes.
+					if(Convert.ToInt32(currentOS) >= 6)
 					{
 						if(messageDetails.Contains("Vista™ Home"))
 						{
@@ -217,10 +215,9 @@ namespace PrereqWeb
 				}
 			}
 
-			// XP passes only on the exact text "2", so any other service pack value, higher or
-			// lower, returns false.
+			// XP needs service pack 2 or later, so a lower service pack value returns false.
 			if(osName == "Microsoft Windows XP Professional" &&
-				spValue == "2")
+				Convert.ToInt32(spValue) >= 2)
 			{
 				CheckSPReturn = true;
 			}

@@ -205,7 +205,7 @@ namespace PrereqWindows
 
         /// <summary>
         /// Returns true only for a listed Server 2003 edition with service pack 1 or later, or an
-        /// XP edition with service pack 2 exactly. Any other name returns false.
+        /// XP edition with service pack 2 or later. Any other name returns false.
         /// </summary>
         public bool CheckSP(string osName, string spValue)
         {
@@ -224,8 +224,7 @@ namespace PrereqWindows
             
             if (osName == "Microsoft Windows XP Professional" || osName == "Microsoft Windows XP Home Edition")
             {
-                // A string compare, so XP with service pack 3 ("3") fails this check.
-                if (spValue == "2")
+                if (Convert.ToInt32(spValue) >= 2)
                 {
                     isSuccess = true;
                 }
