@@ -206,7 +206,8 @@ namespace AdminLogger
             var hkey = registryKey.GetType()
             .GetField("hkey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .GetValue(registryKey);
-            return (IntPtr)hkey;
+            SafeHandle safeHkey = hkey as SafeHandle;
+            return safeHkey != null ? safeHkey.DangerousGetHandle() : (IntPtr)hkey;
         }
     }
 }
