@@ -225,11 +225,11 @@ namespace GmailLauncher
             // match.
             if (viewType == LookupString(50))
             {
-                AddButtonToForm(Application, ActView.Company, false);
+                RemovePickListButtons();
             }
             else if (viewType == LookupString(134))
             {
-                AddButtonToForm(Application, ActView.Contact, false);
+                RemovePickListButtons();
             }
             else if (viewType == LookupString(212))
             {
@@ -361,6 +361,7 @@ namespace GmailLauncher
 
             // A new list is created per pass, so BringToFront below touches only buttons added in
             // this pass.
+            RemovePickListButtons();
             pickListButtons = new List<Button>();
 
             foreach (var boundControl in boundControls)
@@ -742,6 +743,27 @@ namespace GmailLauncher
             // EscapeDataString percent-encodes reserved characters. For example, "a&b c" becomes
             // "a%26b%20c", so a value cannot split into extra parameters.
             builder.Append(Uri.EscapeDataString(value));
+        }
+
+        /// <summary>
+        /// Removes the buttons previously added to the PickList controls.
+        /// </summary>
+        private void RemovePickListButtons()
+        {
+            if (pickListButtons == null)
+            {
+                return;
+            }
+
+            foreach (var button in pickListButtons)
+            {
+                button.Click -= new EventHandler(this.pickListButton_Click);
+                pickListButtonToolTip.SetToolTip(button, null);
+                button.Parent?.Controls.Remove(button);
+                button.Dispose();
+            }
+
+            pickListButtons.Clear();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
