@@ -220,103 +220,42 @@ namespace GmailLauncher
 
 			switch(pos)
 			{
-				case 4:
-					type = dataTypeIn[0];
-					switch(type)
-					{
-						case 'D':
-							if(dataTypeIn == "dateValue")
-							{	
-								return GetDateValueExact(valueIn);
-							}
-							break;
-
-						case 'M':
-							if(dataTypeIn == "textValue")
-							{	
-								return GetCorrectedString(valueIn.ToString(), charLength);
-							}
-							break;
-
-						default:
-							break;
-					}
-					//end select
-
-					break;
-
 				case 5:
-					type = dataTypeIn[0];
-					switch(type)
-					{
-						case 'E':
-							if(dataTypeIn == "stringValue")
-							{	
-								return valueIn.ToString();
-							}
-							break;
-
-						case 'K':
-							if(dataTypeIn == "identity")
-							{	
-								return valueIn;
-							}
-							break;
-
-						case 'P':
-							if(dataTypeIn == "nvarchar(max)")
-							{	
-								return valueIn;
-							}
-							break;
-
-						default:
-							break;
+					if(dataTypeIn == "money")
+					{	
+						return GetDecimal(valueIn);
 					}
-					//end select
-
 					break;
 
 				case 6:
-					type = dataTypeIn[0];
-					switch(type)
-					{
-						case 'N':
-							if(dataTypeIn == "integer")
-							{
-								return GetIntValue(valueIn);
-							}
-							break;
-
-						case 'Y':
-							if(dataTypeIn == "boolean")
-							{	
-								return GetBoolValue(valueIn);
-							}
-							break;
-
-						default:
-							break;
+					if(dataTypeIn == "unique")
+					{	
+						return GetCorrectedString(valueIn, charLength);
 					}
-					//end select
-
 					break;
 
 				case 7:
 					type = dataTypeIn[0];
 					switch(type)
 					{
-						case 'D':
-							if(dataTypeIn == "decimal")
-							{	
-								return GetDecimal(valueIn);
+						case 'i':
+							if(dataTypeIn == "integer")
+							{
+								return GetIntValue(valueIn);
 							}
 							break;
 
-						case 'T':
-							if(dataTypeIn == "smallint")
+						case 'b':
+							if(dataTypeIn == "boolean")
 							{	
-								return GetTinyIntValue(valueIn);
+								return GetBoolValue(valueIn);
+							}
+							break;
+
+						case 'd':
+							if(dataTypeIn == "decimal")
+							{	
+								return GetDecimal(valueIn);
 							}
 							break;
 
@@ -331,14 +270,21 @@ namespace GmailLauncher
 					type = dataTypeIn[0];
 					switch(type)
 					{
-						case 'C':
-							if(dataTypeIn == "money")
+						case 'i':
+							if(dataTypeIn == "identity")
 							{	
-								return GetDecimal(valueIn);
+								return valueIn;
 							}
 							break;
 
-						case 'D':
+						case 's':
+							if(dataTypeIn == "smallint")
+							{	
+								return GetTinyIntValue(valueIn);
+							}
+							break;
+
+						case 'd':
 							if(dataTypeIn == "dateTime")
 							{
 								return GetDateValueExact(valueIn);
@@ -356,17 +302,24 @@ namespace GmailLauncher
 					type = dataTypeIn[0];
 					switch(type)
 					{
-						case 'C':
-							if(dataTypeIn == "character")
+						case 'd':
+							if(dataTypeIn == "dateValue")
 							{	
-								// This is to set max characters that can be returned
-								return GetCorrectedString(valueIn, charLength);
+								return GetDateValueExact(valueIn);
 							}
 							break;
 
-						case 'U':
-							if(dataTypeIn == "unique")
+						case 't':
+							if(dataTypeIn == "textValue")
 							{	
+								return GetCorrectedString(valueIn.ToString(), charLength);
+							}
+							break;
+
+						case 'c':
+							if(dataTypeIn == "character")
+							{	
+								// This is to set max characters that can be returned
 								return GetCorrectedString(valueIn, charLength);
 							}
 							break;
@@ -379,17 +332,42 @@ namespace GmailLauncher
 					break;
 
 				case 11:
-					if(dataTypeIn == "varchar(max)")
+					if(dataTypeIn == "stringValue")
 					{	
 						return valueIn.ToString();
 					}
 					break;
 
 				case 12:
-					if(dataTypeIn == "datetime(max)")
+					if(dataTypeIn == "varchar(max)")
 					{	
-						return GetDateValueExact(valueIn);
+						return valueIn.ToString();
 					}
+					break;
+
+				case 13:
+					type = dataTypeIn[0];
+					switch(type)
+					{
+						case 'n':
+							if(dataTypeIn == "nvarchar(max)")
+							{	
+								return valueIn;
+							}
+							break;
+
+						case 'd':
+							if(dataTypeIn == "datetime(max)")
+							{	
+								return GetDateValueExact(valueIn);
+							}
+							break;
+
+						default:
+							break;
+					}
+					//end select
+
 					break;
 
 				default:
