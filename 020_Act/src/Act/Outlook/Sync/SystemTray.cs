@@ -641,9 +641,11 @@ namespace Act.Outlook.Sync
                     var client = WebApiOrganiser.CreateHttpClient(true);
                     Trace.WriteLine("SystemTray_Calling_WebAPI_GetDatabaseList", TraceCategory.Debug, TraceLevel.Verbose);
                     var httpResponse = client.GetAsync(dblistUrl);
-                    Trace.WriteLine(string.Format("SystemTray_Calling_WebAPI_GetDatabaseList_StatusCode_is_{0}", httpResponse.Result.StatusCode.ToString()), TraceCategory.Debug, TraceLevel.Verbose);
+                    bool reached = false;
+                    try { reached = null != httpResponse.Result; } catch (AggregateException) { }
+                    Trace.WriteLine(string.Format("SystemTray_Calling_WebAPI_GetDatabaseList_StatusCode_is_{0}", reached ? httpResponse.Result.StatusCode.ToString() : "unreachable"), TraceCategory.Debug, TraceLevel.Verbose);
                     
-                    if (httpResponse.Result.IsSuccessStatusCode)
+                    if (reached && httpResponse.Result.IsSuccessStatusCode)
                     {
                         Trace.WriteLine("SystemTray_Calling_WebAPI_GetDatabaseList_Succeeded", TraceCategory.Debug, TraceLevel.Verbose);
                         var httpRslt = httpResponse.Result;
@@ -700,7 +702,7 @@ namespace Act.Outlook.Sync
                                             {
                                                 var n = rslt2.Result;
                                                 if (null != n &&
-                                                        0 != string.Compare(n.Id, noteID))
+                                                        0 == string.Compare(n.Id, noteID, true))
                                                 {
                                                     foreach (var one in new List<string>(from db in n.NoteText.Split(new char[] { ',' }) select db))
                                                     {
