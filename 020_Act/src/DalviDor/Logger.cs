@@ -26,6 +26,8 @@ namespace DalviDor
         /// </summary>
         private readonly StreamWriter logStream;
 
+        private static readonly object writeLock = new object();
+
         [DllImport("Kernel32", EntryPoint = "GetCurrentThreadId", CallingConvention = CallingConvention.StdCall, ExactSpelling = true)]
         public static extern Int32 GetCurrentWin32ThreadId();
 
@@ -44,7 +46,7 @@ namespace DalviDor
             // created within the same second append to one file.
             string logFilePath = Path.Combine(baseFolder, DateTime.Now.ToString("yyyyMMddHHmmss") + ".log");
 
-            logStream = File.AppendText(logFilePath);
+            logStream = new StreamWriter(new FileStream(logFilePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite));
         }
 
         public void WriteDebug(string source, string text)
@@ -59,8 +61,12 @@ namespace DalviDor
                 $", IsBackground: {Thread.CurrentThread.IsBackground}" +
                 $", ApartmentState: {Thread.CurrentThread.ApartmentState}";
 
-            logStream.WriteLine(logLine);
-            logStream.Flush();
+            lock (writeLock)
+            {
+                logStream.BaseStream.Seek(0, SeekOrigin.End);
+                logStream.WriteLine(logLine);
+                logStream.Flush();
+            }
         }
     }
 }
