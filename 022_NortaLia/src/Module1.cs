@@ -1037,6 +1037,10 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static SellazaAct7FW PeekFramework(d* e)
 	{
+		if (*(int*)e == 0)
+		{
+			return null;
+		}
 		GCHandle gCHandle = (GCHandle)new IntPtr(*(int*)e);
 		return (SellazaAct7FW)gCHandle.Target;
 	}
@@ -1060,7 +1064,7 @@ internal partial class Module1
 	/// </summary>
 	internal static string FixDisplayNameCapitlization(string sDisplayName)
 	{
-		if (sDisplayName.Equals(sDisplayName.ToUpper()))
+		if (sDisplayName.Length > 0 && sDisplayName.Equals(sDisplayName.ToUpper()))
 		{
 			sDisplayName = sDisplayName.ToLower();
 			sDisplayName = sDisplayName.Substring(0, 1).ToUpper() + sDisplayName.Substring(1);
@@ -1071,7 +1075,7 @@ internal partial class Module1
 			while (true)
 			{
 				num = sDisplayName.IndexOf('_', num);
-				if (num < 0)
+				if (num < 0 || num + 1 >= sDisplayName.Length)
 				{
 					break;
 				}
