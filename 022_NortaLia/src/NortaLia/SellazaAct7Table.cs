@@ -188,12 +188,12 @@ namespace NortaLia
 		}//method
 		
 		/// <summary>
-		/// Sets the group index only when a group list exists and the current index is below its
+		/// Sets the group index only when a group list exists and the requested index is below its
 		/// count; otherwise the index falls back to 0 and false is returned.
 		/// </summary>
 		[ return: MarshalAs( UnmanagedType.U1 ) ]
 		virtual public bool MoveToGroup(int iGroup) {
-			if (m_gGroupsList != null && m_iOnGroup < m_gGroupsList.Count) {
+			if (m_gGroupsList != null && iGroup < m_gGroupsList.Count) {
 				m_iOnGroup = iGroup;
 				return true;
 			} else {
