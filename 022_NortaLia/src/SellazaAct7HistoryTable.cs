@@ -251,9 +251,9 @@ internal partial class SellazaAct7HistoryTable: SellazaAct7Table
   {
 		Module1.SellazaLogWrite ("SellazaAct7HistoryTable::SetField(" + sFieldName + ", " + iValue + ")");
 
-		// The match is case-sensitive. The value is converted to SystemHistoryType and stored as
+		// The match ignores case. The value is converted to SystemHistoryType and stored as
 		// the history type rather than written through a field descriptor.
-		if (sFieldName.Equals("HistoryTypeID"))		// this is not a standard field
+		if (sFieldName.Equals("HistoryTypeID", StringComparison.OrdinalIgnoreCase))		// this is not a standard field
     {
 			m_pCurrentHistory.HistoryType = new HistoryType ((SystemHistoryType) Enum.ToObject (typeof (SystemHistoryType), iValue));
 			return true;
