@@ -318,9 +318,8 @@ namespace MibeNo
 				{
 					SetImpersionsationSettings();						
                     
-					// Both parts are compared separately: 5.2 and 6.2 use IIS_WPG, while 6.0 and
-					// 6.1 fall to the next branch.
-					if (Environment.OSVersion.Version.Major >= 5 && Environment.OSVersion.Version.Minor >= 2 )
+					// Only 5.2 uses IIS_WPG; 6.0 and later fall to the next branch.
+					if (Environment.OSVersion.Version.Major == 5 && Environment.OSVersion.Version.Minor >= 2 )
 					{                        
 						aspnetAccountName = "IIS_WPG";
 					}
@@ -416,6 +415,10 @@ namespace MibeNo
 					string message = String.Format(rm.GetString("MissingAspNet_SetReg"), installPath + "Tools");
 					MessageBox.Show(this, message, rm.GetString("AppName"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
+				catch(VerificationException)
+				{
+					throw;
+				}
 				catch(Exception ex)
 				{
 					log.StartEntry("Exception");
@@ -472,14 +475,14 @@ namespace MibeNo
 		}
 
 		/// <summary>
-		/// Grants the account full control of a key under HKLM. A new RegistrySecurity holding only
-		/// this rule is written, not one read from the key. If the key is missing, OpenSubKey
+		/// Grants the account full control of a key under HKLM. The rule is added to the access list
+		/// read from the key, and the result is written back. If the key is missing, OpenSubKey
 		/// returns null and the next calls throw; both callers catch and log that.
 		/// </summary>
 		private void AddRegKeyPermission(string key, string account)
 		{
 			RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key, true);
-			RegistrySecurity rs2 = new RegistrySecurity();
+			RegistrySecurity rs2 = regKey.GetAccessControl();
 
 			rs2.AddAccessRule(new RegistryAccessRule(account, 
 				RegistryRights.FullControl,
