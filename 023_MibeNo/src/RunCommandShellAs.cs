@@ -187,7 +187,9 @@ namespace MibeNo
                 arguments.Append(" ");
                 arguments.Append(actPassword);
 
-                CreateProcessWithLogonW(username, domain, password, LogonFlags.LOGON_WITH_PROFILE, path, arguments.ToString(), 0, IntPtr.Zero, installPath, ref si, out pi);
+                if (!CreateProcessWithLogonW(username, domain, password, LogonFlags.LOGON_WITH_PROFILE, path, "\"" + path + "\"" + arguments.ToString(), 0, IntPtr.Zero, installPath, ref si, out pi))
+                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+
                 WaitForSingleObject(pi.hProcess, -1);
                 int exitCode = 0;
                 GetExitCodeProcess(pi.hProcess, ref exitCode);
@@ -259,7 +261,9 @@ namespace MibeNo
                 arguments.Append( installPath );
                 arguments.Append( "\"");
 
-                CreateProcessWithLogonW(username, domain, password, LogonFlags.LOGON_WITH_PROFILE, path, arguments.ToString(), 0, IntPtr.Zero, installPath, ref si, out pi);
+                if (!CreateProcessWithLogonW(username, domain, password, LogonFlags.LOGON_WITH_PROFILE, path, "\"" + path + "\"" + arguments.ToString(), 0, IntPtr.Zero, installPath, ref si, out pi))
+                    throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
+
                 WaitForSingleObject(pi.hProcess, -1);
                 int exitCode = 0;
                 GetExitCodeProcess(pi.hProcess, ref exitCode);
