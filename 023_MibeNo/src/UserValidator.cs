@@ -128,9 +128,15 @@ namespace MibeNo
 				return validateResult;
 
 			// Show Waiting dialog
-			waitDlg = new Wait();
+			Wait dlg = new Wait();
+			dlg.Shown += delegate
+			{
+				waitDlg = dlg;
+				if (wait.IsCompleted)
+					dlg.Close();
+			};
 			// Blocks here until CloseWaitDialog closes the dialog from the worker or the callback.
-			waitDlg.ShowDialog(parent);
+			dlg.ShowDialog(parent);
 
 
 			return validateResult;
