@@ -156,10 +156,17 @@ namespace MibeNo
 
 		private void AsyncCallback(IAsyncResult result)
 		{
-			if (lvd != null)
-				lvd.EndInvoke(result);
-			if (lvs != null)
-				lvs.EndInvoke(result);
+			try
+			{
+				if (lvd != null)
+					lvd.EndInvoke(result);
+				if (lvs != null)
+					lvs.EndInvoke(result);
+			}
+			catch (Exception e)
+			{
+				// ignore
+			}
 		}
 
 
