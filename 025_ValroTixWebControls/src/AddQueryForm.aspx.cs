@@ -213,6 +213,10 @@ namespace ValroTix.Web.Controls
             // case.
             QueryOperator queryOperator = QueryOperator.GetAllOperators().FirstOrDefault(x => x.ToString().ToLower() == cbOperator.Text.ToLower());
 
+            // Without a matching operator there is no valid query line to store.
+            if (queryOperator == null)
+                return;
+
             if (WebQueryIndex < 0)
             {
                 // index was -1 which means a new query line is added
