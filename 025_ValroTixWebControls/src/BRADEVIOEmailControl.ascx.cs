@@ -56,7 +56,7 @@ namespace ValroTix.Web.Controls
             {
                 // Clicking opens the mail client only when the box is non-empty, and returning
                 // false suppresses the default click behaviour.
-                script = String.Concat("var node = ", node, "; if (node != null) node.onclick = function() { if (", node, ".value != '') { window.open('mailto:'+node.value); } return false; };");
+                script = String.Concat("var node = ", node, "; if (node != null) node.onclick = function() { if (", node, ".value != '') { window.open('mailto:'+this.value); } return false; };");
                 clientScript.RegisterStartupScript(this.GetType(), databind, script, true);
             }
         }
