@@ -41,7 +41,7 @@ namespace ValroTix.Web.Controls
             this.ASPxTextBox1.ForeColor = Color.DarkBlue;
             this.ASPxTextBox1.Cursor = "pointer";
 
-            url = "background-color" + this.ASPxTextBox1.ClientID + ";";
+            url = this.ASPxTextBox1.ClientID;
             // The key includes the control ID so each instance registers its own script once per
             // page.
             key = "LinkControl" + this.ID;
@@ -54,9 +54,8 @@ namespace ValroTix.Web.Controls
                     "function onClick" + url + "(e){ var theTextBox = document.getElementById('" + url + "');if (theTextBox.value.length > 3) { window.open(theTextBox.value, \"_blank\"); } "
                     + "};</Script>";
 
-                // Passing true makes the framework add script tags itself, around the ones already
-                // in the string.
-                clientScript.RegisterStartupScript(this.GetType(), key, script, true);
+                // Passing false because the string already contains its own script tags.
+                clientScript.RegisterStartupScript(this.GetType(), key, script, false);
             }
         }
 
