@@ -27,7 +27,7 @@ namespace ValroTix.Web.Controls
 		private ActFramework objFramework;
 		private CompanyList cmpGridList;
 		private CompanyList originalCompanyList;
-		private static string selectedIDs = "";
+		private string selectedIDs = "";
 		private string searchType = "";
 		private string deferISRS = "";
 
@@ -79,6 +79,7 @@ namespace ValroTix.Web.Controls
 				foreach (Entity entity in this.originalCompanyList)
 					selectedIDs = selectedIDs + entity.ID.ToString() + ",";
 			}
+			System.Web.HttpContext.Current.Session["_companyPickerSelectedIDs"] = selectedIDs;
 
 			this.AddLookupColumns(true);
 		}
@@ -224,6 +225,7 @@ namespace ValroTix.Web.Controls
 						foreach (Entity entity in this.originalCompanyList)
 							selectedIDs = selectedIDs + entity.ID.ToString() + ",";
 					}
+					System.Web.HttpContext.Current.Session["_companyPickerSelectedIDs"] = selectedIDs;
 				} catch (Exception ex) {
 					Logger.GetInstance.Log("Contact Picker : Load Grid : " + ex.ToString(), LogLevel.Severity_Low);
 				}
@@ -240,9 +242,9 @@ namespace ValroTix.Web.Controls
 			}
 		}
 
-		[System.Web.Services.WebMethod]
+		[System.Web.Services.WebMethod(EnableSession = true)]
 		public static string GetSelectedRecordIDs() {
-			return selectedIDs;
+			return System.Web.HttpContext.Current.Session["_companyPickerSelectedIDs"] as string ?? "";
 		}
 
 		private void SetupFieldDescriptors(CompanyList currentList) {
