@@ -12,6 +12,7 @@ using Act.Shared.Collections;
 using ValroTix.Lang;
 using ValroTix.Utilities;
 using ValroTix.Web.Shared;
+using System.Web;
 using System.Web.Services;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -32,7 +33,11 @@ namespace ValroTix.Web.Controls
 
         private ContactList selectedContacts = null;
 
-        private static String allItems = "";
+        private static String allItems
+        {
+            get { return (HttpContext.Current.Session["ContactPicker.SelectedRecordIDs"] as String) ?? ""; }
+            set { HttpContext.Current.Session["ContactPicker.SelectedRecordIDs"] = value; }
+        }
 
         private string clientVariable = "";
 
@@ -145,7 +150,7 @@ namespace ValroTix.Web.Controls
 
         #endregion
 
-        [WebMethod]
+        [WebMethod(EnableSession = true)]
         public static string GetSelectedRecordIDs()
         {
             return allItems;
