@@ -31,11 +31,10 @@ namespace ValroTix.Web.Controls
     private TableManager tableManager;
     private ActFramework actFramework;
     /// <summary>
-    /// Shared by every request and session because it is static; Page_Load recreates it on first
-    /// load and LoadTables clears and refills its rows, so two administrators working at once can
-    /// overwrite each other's field list.
+    /// Belongs to this page instance only; LoadTables creates and fills it on every request, so
+    /// each administrator binds their own field list.
     /// </summary>
-    private static DataTable fieldTable;
+    private DataTable fieldTable;
     protected HtmlForm form1;
     protected ScriptManager ScriptManager1;
     protected UpdatePanel UpdatePanel1;
@@ -100,7 +99,7 @@ namespace ValroTix.Web.Controls
           throw new Exception(StringResourceManager.G_NotAdmin);
         this.lblError.InnerText = "";
         // Schema and tables are reloaded only on first load; postbacks and callbacks reuse the
-        // session TableManager and the static field table.
+        // session TableManager.
         if (!this.Page.IsPostBack && !this.Page.IsCallback)
         {
           int num1 = -1;
@@ -109,8 +108,8 @@ namespace ValroTix.Web.Controls
           this.tableManager.LoadSchema();
           this.tableManager.ReloadTables();
           this.tableManager.ReloadBaseEntityFields();
-          ManageTables.fieldTable = new DataTable();
-          DataColumnCollection columns = ManageTables.fieldTable.Columns;
+          this.fieldTable = new DataTable();
+          DataColumnCollection columns = this.fieldTable.Columns;
           columns.Add("0");
           columns.Add("1");
           this.rowViewTemplateLibrary.Visible = true;
@@ -221,14 +220,16 @@ namespace ValroTix.Web.Controls
         customTable.CustomFields.Sort((Comparison<MutableEntityFieldDescriptor>) ((a, b) => string.Compare(a.DisplayName, b.DisplayName, StringComparison.Ordinal)));
         // Rows are added before their values are set; DataTable allows this because the columns
         // accept null.
-        ManageTables.fieldTable.Rows.Clear();
+        this.fieldTable = new DataTable();
+        this.fieldTable.Columns.Add("0");
+        this.fieldTable.Columns.Add("1");
         using (List<MutableEntityFieldDescriptor>.Enumerator enumerator = customTable.CustomFields.GetEnumerator())
         {
           while (enumerator.MoveNext())
           {
             MutableEntityFieldDescriptor field = enumerator.Current;
-            DataRow row = ManageTables.fieldTable.NewRow();
-            ManageTables.fieldTable.Rows.Add(row);
+            DataRow row = this.fieldTable.NewRow();
+            this.fieldTable.Rows.Add(row);
             row["0"] = (object) field.ToString();
             row["1"] = (object) field.ACTFieldType.ToString();
             List<UIFieldType> uiFieldTypeList = new List<UIFieldType>();
@@ -365,7 +366,7 @@ namespace ValroTix.Web.Controls
         dataColumn2.Visible = true;
         this.gridFields.Columns.Add((GridViewColumn) dataColumn2);
         this.gridFields.AutoGenerateColumns = false;
-        this.gridFields.DataSource = (object) ManageTables.fieldTable;
+        this.gridFields.DataSource = (object) this.fieldTable;
         // Field names act as grid keys, so duplicate display names within one table give duplicate
         // keys.
         this.gridFields.KeyFieldName = "0";
