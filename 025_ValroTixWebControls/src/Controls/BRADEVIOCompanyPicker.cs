@@ -96,17 +96,22 @@ namespace ValroTix.Web.Controls.Controls
             set { internalTableName = value; }
         }
 
+        private string SessionIdListKey
+        {
+            get { return "CompanyPicker.IDList." + UniqueID; }
+        }
+
         protected void Page_Load(object sender, EventArgs e)
         {
             // A selection parked in the session by the callback is taken over once, then cleared
             // below, so a later load does not apply it again.
-            var sesVar = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, "CompanyPicker.IDList");
+            var sesVar = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, SessionIdListKey);
             if (sesVar != null)
             {
                 EditValue = sesVar as CompanyList;
             }
 
-            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "CompanyPicker.IDList", null);
+            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, SessionIdListKey, null);
             this.ASPxTextBox1.Style[GetString(670)] = GetString(12532);
             this.ASPxTextBox1.Font.Underline = true;
             this.ASPxTextBox1.ForeColor = System.Drawing.Color.DarkBlue;
@@ -135,7 +140,7 @@ namespace ValroTix.Web.Controls.Controls
             // record.
             if (e.Parameter == "")
             {
-                ACTSessionManager.ACTSession["CompanyPicker.IDList"] = EditValue;
+                ACTSessionManager.ACTSession[SessionIdListKey] = EditValue;
             }
             else
             {
@@ -158,7 +163,7 @@ namespace ValroTix.Web.Controls.Controls
                     EditValue = null;
                 }
 
-                WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "CompanyPicker.IDList", EditValue);
+                WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, SessionIdListKey, (object)EditValue ?? new List<string>());
                 // The target record is found under a session key made from a fixed resource prefix
                 // plus TableName, so TableName must match the key the record was stored under.
                 CustomSubEntity entity = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, _schedule + TableName) as CustomSubEntity;
