@@ -281,7 +281,10 @@ namespace ValroTix.Web.Controls.Controls
                     SetGridKeyFieldName(ASPxGridView1, GetDataColumnName(GetDataColumnAt(GetDataTableColumns(GetDataTableAt(GetDataSetTables2(dataSet), 0)), 0)));
                     // The saved layout is applied after the data source and key are set, and
                     // before binding, so it affects the first render.
-                    LoadGridClientLayout(ASPxGridView1, ReadTextFile(settingsFile));
+                    if (FileExists(settingsFile))
+                    {
+                        LoadGridClientLayout(ASPxGridView1, ReadTextFile(settingsFile));
+                    }
                     BindControlData(ASPxGridView1);
 
                     // The toggles mirror the restored layout so the footer, filter row and group
