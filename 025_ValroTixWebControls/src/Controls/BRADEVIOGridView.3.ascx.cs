@@ -252,6 +252,8 @@ namespace ValroTix.Web.Controls.Controls
                     {
                         foreach (string childTable in childTables.Keys)
                         {
+                            if ((string)ToUpperText(childTable) != childTableName)
+                                continue;
                             ChildColumnAdder columnAdder = new ChildColumnAdder();
                             List<string> childFields = mailMergeHelper.GetChildTableFields(mergedTemplatePath, childTable);
                             columnAdder.lstCols = new List<CustomizeColumnsObject>();
@@ -276,7 +278,7 @@ namespace ValroTix.Web.Controls.Controls
                     return;
                 }
 
-                string emailFile = (string)ConcatStrings(GetFileNameWithoutExt(mergedFile), GetStringById(19534));
+                string emailFile = (string)CombinePaths(mergeFolder, ConcatStrings(GetFileNameWithoutExt(mergedFile), GetStringById(19534)));
                 // Any earlier file with the target name is removed first, so the move does not run
                 // into an existing file.
                 if (FileExists(emailFile))
@@ -377,6 +379,8 @@ namespace ValroTix.Web.Controls.Controls
                     {
                         foreach (string childTable in childTables.Keys)
                         {
+                            if ((string)ToUpperText(childTable) != childTableName)
+                                continue;
                             MailMergeChildColumns childColumns = new MailMergeChildColumns();
                             List<string> childFields = mailMergeHelper.GetChildTableFields(localTemplatePath, childTable);
                             childColumns.lstCols = new List<CustomizeColumnsObject>();
