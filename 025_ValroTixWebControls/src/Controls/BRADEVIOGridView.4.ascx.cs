@@ -145,12 +145,12 @@ namespace ValroTix.Web.Controls.Controls {
                 Contact mergeContact = null;
 
                 // Only the first linked contact receives the email and the history; a record with
-                // no contacts leaves mergeContact null, which the email and history steps below
-                // dereference.
+                // no contacts is skipped.
                 ContactList contacts = contact.GetContacts(new SortCriteria[0]);
                 if (contacts == null || contacts.Count == 0)
                 {
                     mergeContact = null;
+                    continue;
                 }
                 else
                 {
@@ -170,20 +170,20 @@ namespace ValroTix.Web.Controls.Controls {
                     }
                 }
 
-                // Child rows are written into the shared temp copy of the document, so a later
-                // record is merged from a file that already holds the rows inserted for earlier
-                // records.
-                if (helper.HasChildTableFields(tempFileName, childTableList))
+                // Child rows are written into a copy of the document made for this record, so each
+                // record is merged without the rows inserted for earlier records.
+                string recordFileName = Path.Combine(tempDir, contact.ID.ToString() + "_" + Path.GetFileName(tempFileName));
+                File.Copy(tempFileName, recordFileName, true);
+                if (helper.HasChildTableFields(recordFileName, childTableList))
                 {
                     string parentId = contact.ID.ToString();
-                    // The inner loop does not use childTable, so every child table is looked up
-                    // and inserted once per entry in childTableList; with three child tables each
-                    // one is inserted three times.
+                    // The inner loop takes only the key matching childTable, so each child table
+                    // is looked up and inserted once.
                     foreach (string childTable in childTableList)
                     {
-                        foreach (string key in childTables.Keys)
+                        foreach (string key in childTables.Keys.Where(k => k.ToUpper() == childTable))
                         {
-                            List<string> childTableFields = helper.GetChildTableFields(tempFileName, key);
+                            List<string> childTableFields = helper.GetChildTableFields(recordFileName, key);
                             List<CustomizeColumnsObject> lstCols = new List<CustomizeColumnsObject>();
                             childTableFields.ForEach(cField =>
                             {
@@ -192,14 +192,14 @@ namespace ValroTix.Web.Controls.Controls {
                                 lstCols.Add(obj);
                             });
                             DataSet childTableData = lookupEngine.LookupLinkedRecords(key, lstCols, childTables[key], parentId);
-                            helper.InsertChildTableData(tempFileName, key, childTableData);
+                            helper.InsertChildTableData(recordFileName, key, childTableData);
                         }
                     }
                 }
                 DataTable table = helper.CreateMergeTable(actFramework.CurrentUser.Contact, mergeContact, null, contact, null);
                 string body = "";
 
-                string tempFile = helper.PerformMailMergeWithFormat(tempFileName, table, DocumentFormat.Doc, DocumentFormat.Mht, "6F270BAF-B947-4C82-8296-F07C21C26D55.tmp", emlPath);
+                string tempFile = helper.PerformMailMergeWithFormat(recordFileName, table, DocumentFormat.Doc, DocumentFormat.Mht, "6F270BAF-B947-4C82-8296-F07C21C26D55.tmp", emlPath);
                 //creates a new email with the merged document as its content
 
                 string attachmentPath = mailEngine.CreateEML(Path.GetFileNameWithoutExtension(dmsFileName), new List<string>() { mergeContact.ValidEmailAddress }, new List<string>(), new List<string>(), dmsFileTitle, tempFile, false, "", out body, false, new List<string>());
@@ -211,9 +211,8 @@ namespace ValroTix.Web.Controls.Controls {
                     logger.Log(mailEngine.LastError);
                     return;
                 }
-                // The new name has no folder, so it resolves against the process's current
-                // directory rather than emlPath.
-                string clonedAttachmentPath = Path.GetFileNameWithoutExtension(tempFile) + ".eml";
+                // The new name is placed in emlPath, the current user's merge folder.
+                string clonedAttachmentPath = Path.Combine(emlPath, Path.GetFileNameWithoutExtension(tempFile) + ".eml");
                 if (File.Exists(clonedAttachmentPath))
                 {
                     File.Delete(clonedAttachmentPath);
