@@ -69,7 +69,7 @@ namespace ValroTix.Web.Controls.Controls
 
             // Copy the file to the tempFolder
             var strTemplate = Path.Combine(strRTF2DocTemp, Path.GetFileName(strSelectedTemplate));
-            // Child table data is inserted into this copy, so the template in the supplemental
+            // Child table data is inserted into per-row copies of this copy, so the template in the supplemental
             // folder is never changed. The copy overwrites any file of the same name.
             File.Copy(strSelectedTemplate, strTemplate, true);
 
@@ -98,6 +98,7 @@ namespace ValroTix.Web.Controls.Controls
 
                 // This is checked once, against the copied template, and applies to every row.
                 bHaveChildTableFields = mailHelper.HasChildTableFields(strTemplate, lstChildTableAbbreviations);
+                string strTemplateSource = strTemplate;
 
                 foreach (CustomSubEntity cse in customEntities)
                 {
@@ -133,6 +134,10 @@ namespace ValroTix.Web.Controls.Controls
                         if (bHaveChildTableFields)
                         {
                             string currentEntityID = cse.ID.ToString();
+                            string strRowFolder = Path.Combine(strRTF2DocTemp, nEntityIndex.ToString());
+                            Directory.CreateDirectory(strRowFolder);
+                            strATSFile = Path.Combine(strRowFolder, Path.GetFileName(strTemplateSource));
+                            File.Copy(strTemplateSource, strATSFile, true);
 
                             foreach (string strChildTable in childTableDict.Keys)
                             {
