@@ -378,6 +378,11 @@ namespace ValroTix.Web.Controls.Controls
             // preferences with no columns.
             ListColumns = (List<CustomizeColumnsObject>)Session[(string)GetStringById(1506)];
 
+            if (ListColumns == null)
+            {
+                return;
+            }
+
             ColumnSettingsManager columnSettingsManager = new ColumnSettingsManager(sTableName, GridType,
                 (string)GetCurrentDatabase(actFramework), (string)GetUserLogOn(GetCurrentUser(actFramework)));
 
@@ -406,9 +411,13 @@ namespace ValroTix.Web.Controls.Controls
 
         public void btnBack_Click(Object sender, EventArgs e)
         {
-            // This throws when the session holds no back address, for example after the session
+            // Nothing happens when the session holds no back address, for example after the session
             // expires or when the referrer was never stored.
-            String mst = Session[(string)GetStringById(18632)].ToString();
+            String mst = Session[(string)GetStringById(18632)]?.ToString();
+            if (string.IsNullOrEmpty(mst))
+            {
+                return;
+            }
             Response.Redirect(mst, true);
         }
     }
