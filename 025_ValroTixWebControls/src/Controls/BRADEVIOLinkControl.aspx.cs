@@ -83,9 +83,9 @@ namespace ValroTix.Web.Controls.Controls
         private string GetCallbackParam()
         {
             // The result doubles as a client-side JavaScript instance name, so it must be unique
-            // per field and picker type on the page; "[" is removed because it is not valid in an
-            // identifier.
-            return "callback" + FieldAlias.Replace("[", "") + PickerType.ToString();
+            // per field and picker type on the page; "[", "]" and "." are removed because they are
+            // not valid in an identifier.
+            return "callback" + FieldAlias.Replace("[", "").Replace("]", "").Replace(".", "") + PickerType.ToString();
         }
 
         protected void Page_Load(object sender, EventArgs e)
