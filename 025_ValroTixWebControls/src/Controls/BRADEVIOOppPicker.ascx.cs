@@ -89,12 +89,12 @@ namespace ValroTix.Web.Controls.Controls
 
             // A selection left in the session by the callback wins over ViewState, and the entry
             // is cleared so it is applied only once.
-            o = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, "bradevio:OppId");
+            o = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, "bradevio:OppId" + UniqueID);
             if (o != null)
             {
                 EditValue = o as OpportunityList;
             }
-            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "bradevio:OppId", null);
+            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "bradevio:OppId" + UniqueID, null);
             ASPxTextBox1.Style[GetResourceString(670)] = GetResourceString(12532);
             ASPxTextBox1.Font.Underline = true;
             ASPxTextBox1.ForeColor = System.Drawing.Color.DarkBlue;
@@ -155,9 +155,9 @@ namespace ValroTix.Web.Controls.Controls
                     EditValue = null;
                 }
 
-                // Stores the selection so that the next Page_Load restores it and then clears the
-                // session entry.
-                WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "bradevio:OppId", EditValue);
+                // Stores the selection, or an empty list once it is cleared, so that the next Page_Load
+                // restores it and then clears the session entry.
+                WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "bradevio:OppId" + UniqueID, (object)EditValue ?? new List<string>());
 
                 // The sub entity is read from the session under "XL" plus TableName, so TableName
                 // must be set before the callback and the entry must exist, or the next call
