@@ -214,7 +214,7 @@ namespace ValroTix.Web.Controls.Controls
 
         /// <summary>The folder saved queries are kept in (where the query editor saves them).</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetQueriesFolderPath() { return WebHelper.GetMainSupplementalFolder(WebHelper.GetSupplementalFolder(actFramework, SupplementalType.Query)); }
+        internal object GetQueriesFolderPath() { return WebHelper.GetMainSupplementalFolder(WebHelper.GetSupplementalFolder(actFramework, SupplementalType.Query)); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object LoadQueryConfig(object manager, object path) { return ((QueryConfigManager)manager).LoadConfig((string)path); }
@@ -270,7 +270,7 @@ namespace ValroTix.Web.Controls.Controls
         internal static object GetCallbackParameters(object args) { return ((CallbackEventArgsBase)args).Parameter; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetActFramework() { return actFramework; }
+        internal object GetActFramework() { return actFramework; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetActFramework(object framework) { ActHelper.SetActFwk((ActFramework)framework); }

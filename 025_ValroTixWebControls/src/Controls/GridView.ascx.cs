@@ -27,8 +27,8 @@ namespace ValroTix.Web.Controls.Controls
 		private string tableName;
 		private string parentGridTableName;
 		private GridLinkType gridLinkType;
-		private static ActFramework actFramework;
-		private static TableManager tableManager;
+		private ActFramework actFramework;
+		private TableManager tableManager;
 		private CustomSubEntityList subEntityList;
 		private CustomTable customTable;
 		private CustomSubEntityManager<CustomSubEntity> subEntityManager;
@@ -36,7 +36,7 @@ namespace ValroTix.Web.Controls.Controls
 		private Logger logger;
 		private CustomSubEntity parentEntity;
 		private Boolean parentSaved = false;
-		static LookupEngine lookupEngine;
+		LookupEngine lookupEngine;
 		DataSet dataSet;
 
 		protected System.Web.UI.WebControls.HiddenField CurrentUrl;
@@ -169,8 +169,8 @@ namespace ValroTix.Web.Controls.Controls
 			SetDefaultExportType(ExportType.WYSIWYG);
 			ApplyMenuLabels();
 
-			// These fields are static, so every instance of this control shares them across all
-			// requests. Each Init overwrites them from the current session.
+			// These fields belong to this instance of the control. Each Init sets them from the
+			// current session.
 			actFramework = (ActFramework)GetFramework(GetSessionManager(this));
 			tableManager = (TableManager)GetSessionValue(GetAppSession(GetSessionManager(this)), GetStringById(66));
 			lookupEngine = new LookupEngine();
