@@ -42,22 +42,22 @@ namespace ValroTix.Web.Controls
         #region IQueryable Members
 
         /// <summary>
-        /// Queries run over the descriptor list, not over InnerList. Each getter wraps the current
+        /// Queries run over the stored entities in InnerList. Each getter wraps the current
         /// list again.
         /// </summary>
         public System.Linq.Expressions.Expression Expression
         {
-            get { return PropertyDescriptorList.AsQueryable().Expression; }
+            get { return InnerList.Cast<CustomSubEntity>().AsQueryable().Expression; }
         }
 
         public Type ElementType
         {
-            get { return PropertyDescriptorList.AsQueryable().ElementType; }
+            get { return InnerList.Cast<CustomSubEntity>().AsQueryable().ElementType; }
         }
 
         public System.Linq.IQueryProvider Provider
         {
-            get { return PropertyDescriptorList.AsQueryable().Provider; }
+            get { return InnerList.Cast<CustomSubEntity>().AsQueryable().Provider; }
         }
 
         #endregion
