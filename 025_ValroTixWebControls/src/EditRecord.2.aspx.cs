@@ -270,7 +270,7 @@ namespace ValroTix.Web.Controls
 
                 // The startup script runs only after a successful update. On failure the dialog
                 // stays open.
-                ScriptManager.RegisterStartupScript(this, typeof(Page), "AddNextNewRecord", "CloseAddNext", true);
+                ScriptManager.RegisterStartupScript(this, typeof(Page), "AddNextNewRecord", "CloseAddNext();", true);
 
             }
 
@@ -329,7 +329,13 @@ namespace ValroTix.Web.Controls
 
                             // The value is parsed as a decimal and then rounded to an int, so
                             // "12.7" becomes 13, and .NET rounds a half to even, so "2.5" becomes
-                            // 2. A null cValue throws here.
+                            // 2. A null cValue clears the field.
+                            if (cValue == null)
+                            {
+                                SetPropertyValue(oFieldDescriptor, oEntity, null);
+                                break;
+                            }
+
                             int iNewValue = Convert.ToInt32(Convert.ToDecimal(cValue.ToString()));
 
                             if (iCurrentValue != iNewValue)
@@ -348,6 +354,13 @@ namespace ValroTix.Web.Controls
                                 dCurrentValue = decimal.Zero;
                             else
                                 dCurrentValue = (decimal)oCurrentValue;
+
+                            // A null entry clears the field.
+                            if (cValue == null)
+                            {
+                                SetPropertyValue(oFieldDescriptor, oEntity, null);
+                                break;
+                            }
 
                             if (dCurrentValue != (decimal)cValue)
                                 SetPropertyValue(oFieldDescriptor, oEntity, (decimal)cValue);
