@@ -266,8 +266,8 @@ namespace ValroTix.Web.Controls
         }
 
         var optionsText = options.InnerText;
-        Match xMatch = Regex.Match(optionsText, "X=\"(.[0-9]+)\"");
-        Match yMatch = Regex.Match(optionsText, "Y=\"(.[0-9]+)\"");
+        Match xMatch = Regex.Match(optionsText, "X=\"(.?[0-9]+)\"");
+        Match yMatch = Regex.Match(optionsText, "Y=\"(.?[0-9]+)\"");
         // Both coordinates must be found in the location text, or the item gets no mapping.
         if (!xMatch.Success || !yMatch.Success)
         {
