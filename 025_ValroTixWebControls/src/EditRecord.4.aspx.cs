@@ -859,11 +859,15 @@ namespace ValroTix.Web.Controls
                                 HideItemLabel(item);
                             }
 
-                            // This branch decides the final display mode and overrides the
-                            // ReadOnlyList mode set above. A limited list ends up as DropDown with
+                            // For an editable property, this branch decides the final display mode
+                            // and overrides the ReadOnlyList mode set above. A limited list ends up as DropDown with
                             // custom values off, and any other list as DropDownList with custom
                             // values on.
-                            if (GetLimitedToList(efd))
+                            if (IsPropertyReadOnly(aliasMatcher.Descriptor))
+                            {
+                                SetCustomValueSelection(aspxCombo3, false);
+                            }
+                            else if (GetLimitedToList(efd))
                             {
                                 SetDropDownDisplayMode(aspxCombo3, DropDownDisplayMode.DropDown);
                                 SetCustomValueSelection(aspxCombo3, false);
@@ -1125,12 +1129,12 @@ namespace ValroTix.Web.Controls
                         SetReadOnly(spinEdit, IsPropertyReadOnly(aliasMatcher.Descriptor));
                         SetLayoutItemControl(item, spinEdit);
                         SetSpinEditAllowNull(spinEdit, false);
-                        // Only non-Number types reach this block. They get the integer number
+                        // Only non-Number types reach this block. They get the float number
                         // type, decimal places from the exactly matched extended field properties,
                         // and a display format that ends in the decimal count.
                         if (GetFieldDataType(aliasMatcher.Descriptor) != FieldDataType.Number)
                         {
-                            SetSpinEditNumberType(spinEdit, SpinEditNumberType.Integer);
+                            SetSpinEditNumberType(spinEdit, SpinEditNumberType.Float);
                             SetSpinEditDecimalPlaces(spinEdit, GetRightDecimals(customTable.ExtendedFieldProperties.Where(aliasMatcher.MatchesExtendedFieldExact).FirstOrDefault()));
                             int decimalPlaces = GetSpinEditDecimalPlaces(spinEdit);
                             // Currency uses its own format prefix. Any other type reaching this
