@@ -285,15 +285,15 @@ namespace ValroTix.Web.Controls
 
         /// <summary>The name of the user who manages the record (its creator until another is set).</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetRecordManager(object record) { return ManagerName((MutableEntity)record); }
+        internal object GetRecordManager(object record) { return ManagerName((MutableEntity)record); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetRecordCreator(object record) { return ManagerName((MutableEntity)record); }
+        internal object GetRecordCreator(object record) { return ManagerName((MutableEntity)record); }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLastEditor(object record) { return ManagerName((MutableEntity)record); }
+        internal object GetLastEditor(object record) { return ManagerName((MutableEntity)record); }
 
-        private static string ManagerName(MutableEntity record)
+        private string ManagerName(MutableEntity record)
         {
             Act.Framework.Users.User user = activeFramework.Users.GetUser(record.RecordManagerID);
             return user == null ? "" : user.Contact?.ToString() ?? user.DisplayName;

@@ -26,8 +26,8 @@ namespace ValroTix.Web.Controls
         string TableName;
         string PendingText;
         string FilterText;
-        static ActFramework activeFramework;
-        static TableManager TableRegistry;
+        ActFramework activeFramework;
+        TableManager TableRegistry;
         List<WebDropDown> dropDowns = new List<WebDropDown>();
 
         CustomTableLayout currentLayout;
@@ -82,11 +82,15 @@ namespace ValroTix.Web.Controls
 
         protected override void OnInit(EventArgs e)
         {            
+            base.OnInit(e);
             object sessionManager = GetSessionManager(this);
             object calendarInfo = sessionManager == null ? null : GetCalendarInfoFromManager(sessionManager);
             CultureInfo dateCulture = calendarInfo == null ? null : (CultureInfo)GetDateCulture(GetActivityFormatUtils(calendarInfo));
-            Thread.CurrentThread.CurrentCulture = dateCulture;
-            Thread.CurrentThread.CurrentUICulture = dateCulture;
+            if (dateCulture != null)
+            {
+                Thread.CurrentThread.CurrentCulture = dateCulture;
+                Thread.CurrentThread.CurrentUICulture = dateCulture;
+            }
         }
         
         protected void Page_Load(object sender, EventArgs e)
@@ -187,14 +191,13 @@ namespace ValroTix.Web.Controls
                 cascadeSettings = tableSettings.CascadingDropdownSettings;
                 dropDowns = new List<WebDropDown>();
 
-                // Each of these columns must exist in the table. Otherwise FirstOrDefault yields
-                // null, DisplayName throws, and the outer catch logs it, so the editor is never
-                // built. The display names are lowercased.
-                TitleField = customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(19952)).FirstOrDefault().DisplayName.ToLower();
-                StatusField = customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(19888)).FirstOrDefault().DisplayName.ToLower();
-                NameField = customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(20968)).FirstOrDefault().DisplayName.ToLower();
-                DescriptionField = customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(20988)).FirstOrDefault().DisplayName.ToLower();
-                CodeField = customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(20018)).FirstOrDefault().DisplayName.ToLower();
+                // A column missing from the table leaves its field as an empty string. The
+                // display names are lowercased.
+                TitleField = LowerDisplayName(customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(19952)).FirstOrDefault());
+                StatusField = LowerDisplayName(customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(19888)).FirstOrDefault());
+                NameField = LowerDisplayName(customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(20968)).FirstOrDefault());
+                DescriptionField = LowerDisplayName(customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(20988)).FirstOrDefault());
+                CodeField = LowerDisplayName(customTable.CustomFields.Where(x => x.ColumnName.ToLower() == (string)FieldLookupHelper.GetResourceString(20018)).FirstOrDefault());
 
                 BuildEditor();
             }
