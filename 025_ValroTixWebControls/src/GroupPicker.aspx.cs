@@ -273,6 +273,8 @@ namespace ValroTix.Web.Controls
 				GroupList selectedGroups = (GroupList)framework.Groups.GetGroupsByID(new SortCriteria[0], lr.ToArray());
 				AddColumnGroupList(selectedGroups);
 				ACTSessionManager.ACTSession[Constants.FIELD_POSTBACK_GROUPS] = selectedGroups;
+				postBackGroupsDT = selectedGroups;
+				DataBindGrids();
 			}
 		}
 		#endregion //Grid Events
