@@ -674,8 +674,9 @@ namespace ValroTix.Web.Controls
                                 {
                                     oEntity.Update();
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
+                                    mstrFunc = ex.ToString();
                                 }
                             }
                         
@@ -852,9 +853,9 @@ namespace ValroTix.Web.Controls
 
             List<string> lstRowData = new List<string>();
 
-            for (int j = 0; j <= oSpreadSheetRange.ColumnCount; j ++)
+            for (int j = 0; j < oSpreadSheetRange.ColumnCount; j ++)
             {
-                string oValue = oWorkbook.Worksheets[0].Cells[i, j].Value.ToString();
+                string oValue = oSpreadSheetRange[i, j].Value.ToString();
                 lstRowData.Add(oValue);
             }
 
