@@ -32,6 +32,7 @@ namespace ValroTix.Web.Controls
             BRADEVIOWebResult oResult = new BRADEVIOWebResult();
             string strResult = "";
             string sHTML = "";
+            ActFramework oActFwk = null;
 
             try
             {
@@ -45,7 +46,7 @@ namespace ValroTix.Web.Controls
 
                 EventLog.WriteEntry(webLogSource, "In LayoutUpload.aspx. Importing");
 
-                ActFramework oActFwk = new ActFramework();
+                oActFwk = new ActFramework();
                 oResult = new BRADEVIOWebResult();
 
                 userName = (String)(this.Page.Request["username"] ?? "");
@@ -155,6 +156,13 @@ namespace ValroTix.Web.Controls
             {
                 oResult.HasError = true;
                 oResult.ErrorDetails = ex.GetType().ToString() + ": " + ex.Message;
+            }
+            finally
+            {
+                if (oActFwk != null && oActFwk.IsLoggedOn)
+                {
+                    oActFwk.LogOff();
+                }
             }
 
             strResult = JsonConvert.SerializeObject(oResult);
