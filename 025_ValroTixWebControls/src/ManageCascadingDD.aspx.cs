@@ -126,14 +126,14 @@ namespace ValroTix.Web.Controls
                     {
                         // Each stored setting is copied so that callback edits change only the
                         // session list and leave the schema untouched until the save. ValuesList
-                        // is given the same reference, though, so changes to it reach the schema's
-                        // list straight away.
+                        // is copied as well, so changes to it do not reach the schema's list
+                        // before the save.
                         CascadeValueSettings copy = new CascadeValueSettings();
                         editValues.Add(copy);
                         copy.SourceFieldValue = valueSettings.SourceFieldValue;
                         copy.DisplayAllValues = valueSettings.DisplayAllValues;
                         copy.DisplaySelectedValues = valueSettings.DisplaySelectedValues;
-                        copy.ValuesList = valueSettings.ValuesList;
+                        copy.ValuesList = valueSettings.ValuesList?.ToList();
                     }
                     WebHelper.AddOrSetSessionVariable(this.ACTSessionManager.ACTSession, WebHandler.SESSION_CASCADING_VALUES_LIST, editValues);
                 }
