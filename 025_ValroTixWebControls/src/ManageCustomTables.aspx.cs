@@ -124,7 +124,7 @@ namespace ValroTix.Web.Controls
             // with empty controls.
             tableSchemaSettings =
                 tableManager.Schema.GetSchemaSettingsByTableName(
-                    customTable.Table.Name);
+                    customTable.Table.Name) ?? new TableSchemaSettings();
 
             // An existing table's name cannot be renamed; only its display name is editable.
             tbTableName.Enabled = false;
@@ -424,10 +424,11 @@ namespace ValroTix.Web.Controls
                 // that was only just created.
                 var itemToRemove = tableManager.CustomTables.FirstOrDefault(DoesTableExist);
 
-                // One default column entry is appended per custom field of the table. Entries
-                // already in the list are kept.
+                // One default column entry is appended per custom field of the table that has no
+                // entry yet. Entries already in the list are kept.
                 foreach (var field in framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(itemToRemove.Table).GetCustomEntityFieldDescriptors())
                 {
+                    if (tblSettings.DefaultFieldSettings.Any(x => x.FieldName == field.DisplayName && x.RecordType == CRecordType.CustomTable)) continue;
                     tblSettings.DefaultFieldSettings.Add(new CustomizeColumnsObject
                     {
                         FieldName = field.DisplayName,
