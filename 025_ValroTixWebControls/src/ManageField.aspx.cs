@@ -25,10 +25,10 @@ namespace ValroTix.Web.Controls
     bool fieldInUse = false;
 
     /// <summary>
-    /// This list is static, so it is shared by every request; UpdateTabVisibility and the save
-    /// callback rely on it having been filled by an earlier first load of the page.
+    /// This list is rebuilt by LoadFieldType on every request, in the user's language;
+    /// UpdateTabVisibility and the save callback rely on it.
     /// </summary>
-    private static List<UIFieldType> UIFieldTypes = null;
+    private List<UIFieldType> UIFieldTypes = null;
 
     private string sInitialName = "";
 
@@ -45,11 +45,13 @@ namespace ValroTix.Web.Controls
     protected void Page_Load(object sender, System.EventArgs e) {
       InitializeVariables();
 
+      if (hdnCancelEdit.Value != GetLocalizedString(1280))
+        LoadFieldType();
+
       // The cancel marker is set by InitializeVariables or LoadCurrentField when the page cannot
       // be used; in that case no controls are filled and no steps are shown.
       if (!IsPostBack && !IsCallback && hdnCancelEdit.Value != GetLocalizedString(1280)) {
         LoadStrings();
-        LoadFieldType();
         LoadDropdownNames();
         SetDefaults();
         LoadLinkedTables();
@@ -197,6 +199,7 @@ namespace ValroTix.Web.Controls
     /// Fills the list of field types that can be chosen.
     /// </summary>
     private void LoadFieldType() {
+      LanguageSelector.GetInstance().SetCurrentCulture();
       UIFieldTypes = new List<UIFieldType>();
       UIFieldTypes.Add(new UIFieldType { FieldType = CustomFieldType.Activity, LocalizedFieldType = Strings.ManageFieldForm_LoadDropdownNames_Activity });
       UIFieldTypes.Add(new UIFieldType { FieldType = CustomFieldType.AnnualEvent, LocalizedFieldType = Strings.ManageFieldForm_LoadDropdownNames_Annual_Event });
@@ -223,6 +226,7 @@ namespace ValroTix.Web.Controls
       // user's culture.
       UIFieldTypes.Sort((a, b) => string.Compare(a.ToString(), b.ToString(), StringComparison.Ordinal));
 
+      if (cbFieldType.Items.Count == 0)
       foreach (UIFieldType uift in UIFieldTypes) {
         cbFieldType.Items.Add(uift.ToString());
       }
@@ -331,10 +335,10 @@ namespace ValroTix.Web.Controls
       // The type of an existing field cannot be changed.
       this.cbFieldType.Enabled = false;
 
-      // Sequential settings are looked up by the field alias, while picture, link, email, progress
-      // and activity settings are looked up by the field name.
-      if (tss.SequentialFields.Keys.Contains(ExistingFieldFD.Alias)) {
-        SequentialFieldProperties sfp = tss.SequentialFields[ExistingFieldFD.Alias];
+      // Sequential, picture, link, email, progress and activity settings are looked up by the
+      // field name.
+      if (tss.SequentialFields.Keys.Contains(ExistingFieldFD.Name)) {
+        SequentialFieldProperties sfp = tss.SequentialFields[ExistingFieldFD.Name];
         this.ckbSequentialField.Checked = true;
         this.tbPrefix.Text = sfp.Prefix;
         this.tbSuffix.Text = sfp.Suffix;
@@ -763,7 +767,7 @@ namespace ValroTix.Web.Controls
                 }
                 usedFields.Add(sFieldAlias);
                 MutableEntityFieldDescriptor field = CurrentCustomTable.CustomFields.FirstOrDefault(x => x.Alias != null && x.Alias.ToLower() == sFieldAlias.ToLower());
-                formula = formula.Replace(sFieldAlias, field.ColumnName);
+                formula = formula.Replace("[" + sFieldAlias + "]", "[" + field.ColumnName + "]");
               }
             }
 
