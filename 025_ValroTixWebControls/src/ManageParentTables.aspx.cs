@@ -38,11 +38,11 @@ namespace ValroTix.Web.Controls
                 InitializeControls();
 
                 LoadStrings();
-            }
 
-            // This runs on every request, postbacks and callbacks included, so cbLinkField is
-            // refilled from the current schema each time rather than only on first load.
-            LoadLinkFields();
+                // cbLinkField is filled from the current schema on the first GET only and keeps
+                // its items and selection from the view state afterwards.
+                LoadLinkFields();
+            }
         }
 
         private void LoadStrings()
@@ -240,8 +240,8 @@ namespace ValroTix.Web.Controls
 
             try
             {
-                // A "Save" parameter returns at once with an empty result and changes nothing.
-                if (e.Parameter == "Save")
+                // Any parameter other than "Save" returns at once with an empty result and changes nothing.
+                if (e.Parameter != "Save")
                 {
                     return;
                 }
