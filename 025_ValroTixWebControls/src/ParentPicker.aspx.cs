@@ -53,11 +53,10 @@ namespace ValroTix.Web.Controls
         CustomTable customTable;
         CustomSubEntityManager<CustomSubEntity> customSubEntityManager;
         /// <summary>
-        /// This field is static, so every page instance in the application shares it. Page_Load
-        /// reassigns it from the session on every request, and all later reads depend on that
-        /// assignment.
+        /// Page_Load assigns this field from the session on every request, and all later reads
+        /// depend on that assignment.
         /// </summary>
-        private static TableManager tableManager;
+        private TableManager tableManager;
         EntityList myContactList;
         EntityList myCompanyList;
         EntityList myGroupList;
@@ -306,9 +305,9 @@ namespace ValroTix.Web.Controls
                 var myGridColumn = new GridViewDataColumn();
 
                 myGridColumn.Name = "";
-                // The column's field name is the table name and column name joined by a dot, for
-                // example "Contacts.Name".
-                myGridColumn.FieldName = property.field.TableName + "." + property.field.ColumnName;
+                // The column's field name is the property descriptor's name, for example
+                // "ContactName".
+                myGridColumn.FieldName = property.Name;
                 myGridColumn.Visible = true;
                 ASPxGridView1.Columns.Add(myGridColumn);
             }
