@@ -209,10 +209,10 @@ namespace ValroTix.Web.Controls
                 targetIndex = selectedIndex - 1;
                 itemText = lbCustomTables.Items[lbCustomTables.SelectedIndex].ToString();
 
-                // A copy is inserted above the selected item, and then an item is removed at the
-                // selected index.
+                // A copy is inserted above the selected item, and then the original, now one index
+                // further down, is removed.
                 lbCustomTables.Items.Insert(targetIndex, new ListEditItem(itemText));
-                lbCustomTables.Items.RemoveAt((lbCustomTables.SelectedIndex));
+                lbCustomTables.Items.RemoveAt((selectedIndex + 1));
 
                 lbCustomTables.SelectedIndex = targetIndex;
             }
@@ -245,11 +245,16 @@ namespace ValroTix.Web.Controls
 
         /// <summary>
         /// The saved list for the chosen view is replaced with the listbox text in its current
-        /// order. This assumes TableOrderSettings is not null, although LoadCurrentTableOrder
-        /// allows it to be.
+        /// order. Missing TableOrderSettings are created first, as LoadCurrentTableOrder allows
+        /// them to be absent.
         /// </summary>
         protected void btnApply_Click(object a, System.EventArgs b)
         {
+            if (tableManager.Schema.TableOrderSettings is null)
+            {
+                tableManager.Schema.TableOrderSettings = new TableOrderSettings();
+            }
+
             if (lbViewType.SelectedIndex is 0)
             {
                 tableManager.Schema.TableOrderSettings.NavbarSettings = new List<string>();
