@@ -113,6 +113,11 @@ namespace ValroTix.Web.Controls
                     bradevioWebResult.HasError = true;
                     bradevioWebResult.ErrorDetails = ex.GetType().ToString() + " : " + ex.Message;
                 }
+                finally
+                {
+                    if (actFwkMaster.IsLoggedOn) actFwkMaster.LogOff();
+                    actFwkMaster.Dispose();
+                }
 
                 getStuff = JsonConvert.SerializeObject(bradevioWebResult);
                 string output = new LayoutJsonHelper().fx(getStuff);
