@@ -16,7 +16,7 @@ namespace ValroTix.Web.Controls
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            object retVal = new Object();
+            object retVal = existingValue;
             if (reader.TokenType == JsonToken.StartObject)
             {
                 // The reader sits on StartObject, so this consumes the whole object before it is
