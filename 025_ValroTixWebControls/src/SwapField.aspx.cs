@@ -253,8 +253,19 @@ namespace ValroTix.Web.Controls
                         // Both values are read into strings before either field is written, so the
                         // second write cannot see the first one's result; writing field B from A,
                         // then A from B, completes the exchange.
+                        object _originalB = _fieldB.GetValue(i);
                         this.InteropSwapFieldValues(_firstValue, _fieldB, i);
-                        this.InteropSwapFieldValues(_secondValue, _fieldA, i);
+                        try
+                        {
+                            this.InteropSwapFieldValues(_secondValue, _fieldA, i);
+                        }
+                        catch
+                        {
+                            // put field B back so the record is left as it was
+                            _fieldB.SetValue(i, _originalB);
+                            i.Update();
+                            throw;
+                        }
                     }
                     catch (Exception _exception)
                     {
