@@ -127,10 +127,8 @@ namespace ValroTix.Web.Controls
             // Mark the original as handled.
             e.Handled = true;
 
-            // Replace swaps every occurrence of the extension text, not just the last one, so a
-            // name that repeats it elsewhere changes there too. With no extension, GetExtension
-            // returns an empty string and Replace throws.
-            docID =  docID.Replace(Path.GetExtension(docID), Strings.Dot_DOC); // Always save as doc
+            // ChangeExtension swaps only the final extension, or appends one when the name has none.
+            docID =  Path.ChangeExtension(docID, Strings.Dot_DOC); // Always save as doc
 
             /// There is a problem with saving full rich edit objects. They dont save properly in doc or docx format.
             /// Therfore doing an interim memory stream as a work around.
