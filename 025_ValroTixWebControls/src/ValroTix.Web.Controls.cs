@@ -263,18 +263,23 @@ namespace ValroTix.Web.Controls
 			}
 
 			// These lookups run after the columns are built and expect each named column to exist;
-			// FirstOrDefault yields null when one is absent, and that result is passed to
-			// GetDisplayName and then lowercased.
-			TitleField = ((string)GetDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(19952)).FirstOrDefault())).ToLower();
-			StatusField = ((string)GetDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(19888)).FirstOrDefault())).ToLower();
-			NameField = ((string)GetDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(20968)).FirstOrDefault())).ToLower();
-			DescriptionField = ((string)GetDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(20988)).FirstOrDefault())).ToLower();
-			CodeField = ((string)GetDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(20018)).FirstOrDefault())).ToLower();
+			// FirstOrDefault yields null when one is absent, and that field is then left as an
+			// empty string.
+			TitleField = LowerDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(19952)).FirstOrDefault());
+			StatusField = LowerDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(19888)).FirstOrDefault());
+			NameField = LowerDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(20968)).FirstOrDefault());
+			DescriptionField = LowerDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(20988)).FirstOrDefault());
+			CodeField = LowerDisplayName(customTable.CustomFields.Where(x => ((string)GetColumnName(x)).ToLower() == (string)LookupText(20018)).FirstOrDefault());
 
 			sw.Stop();
 			LogMessage(logger, (string)LookupText(10688) + sw.ElapsedMilliseconds.ToString(), ValroTix.Utilities.LogLevel.Debug);
 
 			return dt;
+		}
+
+		private string LowerDisplayName(Act.Framework.MutableEntities.MutableEntityFieldDescriptor fd)
+		{
+			return fd == null ? "" : ((string)GetDisplayName(fd)).ToLower();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
