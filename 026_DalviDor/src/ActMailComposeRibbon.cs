@@ -136,7 +136,7 @@ namespace DalviDor
             }
 
             ILogSupport logger = ServiceContainer.Current.Get<ILogSupport>();
-            var adrBook = new ActAddressBook(new AddressbookVm((MailItem)msg));
+            var adrBook = new ActAddressBook(new AddressbookVm(msg as MailItem));
             var res = adrBook.ShowDialog();
         }
 
