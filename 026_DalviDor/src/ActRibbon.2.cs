@@ -281,9 +281,9 @@ namespace DalviDor
                 if (chosenContacts != null && chosenContacts.Count != 0)
                 {
                     // The selection is read again after the dialogs because it may have changed
-                    // while they were open. It is taken from ExplorerWindows[0] rather than
-                    // ActiveExplorer.
-                    selectedItems = OutlookApplication.ExplorerWindows[0].Selection;
+                    // while they were open. It is taken from the same ActiveExplorer that was
+                    // checked above.
+                    selectedItems = OutlookApplication.ActiveExplorer.Selection;
                     EmailSelectionEnumerator enumerator = null;
                     try
                     {
@@ -314,13 +314,15 @@ namespace DalviDor
                             NotifyHistoryCreated(chosenContacts);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        _log.LogError(ex);
+                        this.window.Dispatcher.Invoke(() => ServiceContainer.Notifications.ShowNotification(Resources.CreateHistory, ex.Message, Corner.RightBottom, ToastType.Error));
                     }
                     finally
                     {
-                        // The enumerator is disposed even when the loop throws, since the empty
-                        // catch above ends the loop early without logging.
+                        // The enumerator is disposed even when the loop throws, since the
+                        // catch above ends the loop early.
                         if (enumerator != null)
                         {
                             enumerator.Dispose();
@@ -588,7 +590,15 @@ namespace DalviDor
                 // before saving. The catch below does not see failures from this task.
                 Task.Run(async () =>
                 {
-                    await InsertActivity(dispatcher, vm, ao);
+                    try
+                    {
+                        await InsertActivity(dispatcher, vm, ao);
+                    }
+                    catch (Exception ex)
+                    {
+                        _log.LogError(ex);
+                        dispatcher.Invoke(() => ServiceContainer.Notifications.ShowNotification(Resources.Create_Activity_Toast_Header, ex.Message, Corner.RightBottom, ToastType.Error));
+                    }
                 });
             }
             catch (Exception ex)
