@@ -330,10 +330,10 @@ namespace DalviDor
                     {
                         var mailActions = new CreateActionList();
                         var mailItemContacts = new RecipientInfoList(outlookApp, mailItemData, preferences.ContactsToBeAttachedType, preferences.ExcludeMyRecordForContacts);
-                        // A mail item whose recipients give no contacts ends the whole run here.
-                        // Later items are not processed, and no summary notification is shown.
+                        // A mail item whose recipients give no contacts is skipped here, and the
+                        // run moves on to the next item.
                         if (mailItemContacts.Count == 0)
-                            return;
+                            continue;
 
                         ContactMatchLists contactList = new ContactMatchLists(mailItemContacts, preferences.CreateMissingContacts);
                         // The search must finish before history is created. Matched and UnMatched
@@ -744,7 +744,7 @@ namespace DalviDor
             // 
             // ActTab
             // 
-            this.ActTab.ControlId.ControlIdType = Microsoft.Office.Tools.Ribbon.RibbonControlIdType.MsoControlId;
+            this.ActTab.ControlId.ControlIdType = Microsoft.Office.Tools.Ribbon.RibbonControlIdType.Office;
             this.ActTab.Groups.Add(this.group2);
             this.ActTab.Groups.Add(this.group1);
             this.ActTab.Groups.Add(this.Activities);
