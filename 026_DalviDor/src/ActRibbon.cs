@@ -259,7 +259,7 @@ namespace DalviDor
                 {
                     // The selection is read again after the dialogs close, so the emails used are
                     // the ones selected at this point.
-                    selection = OutlookApplication.ExplorerWindows[0].Selection;
+                    selection = OutlookApplication.ActiveExplorer.Selection;
                     try
                     {
                         using (var selectionEnumerator = new EmailSelectionEnumerator(selection))
@@ -298,8 +298,11 @@ namespace DalviDor
                             }
                         }
                     }
-                    catch (System.Exception)
+                    catch (System.Exception ex)
                     {
+                        _log.LogError(ex);
+                        window.Dispatcher.Invoke(() => ServiceContainer.Notifications.ShowNotification(
+                            global::DalviDor.Properties.Resources.CreateHistory, ex.Message, Corner.TopRight, ToastType.Error));
                     }
                 }
             }
@@ -571,9 +574,21 @@ namespace DalviDor
 
                         _log.LogDebug("CreateActivity_Click * Activity is to be created");
 
-                        // The insert is not awaited, so the handler returns once the dialog closes
-                        // and any errors from the insert stay inside the task.
-                        Task.Run(async () => await InsertActivity(dispatcher, vm, activityOccurrenceForDialog));
+                        // The insert is not awaited, so the handler returns once the dialog closes;
+                        // an error from the insert is logged and shown inside the task.
+                        Task.Run(async () =>
+                        {
+                            try
+                            {
+                                await InsertActivity(dispatcher, vm, activityOccurrenceForDialog);
+                            }
+                            catch (System.Exception ex)
+                            {
+                                _log.LogError(ex);
+                                dispatcher.Invoke(() => ServiceContainer.Notifications.ShowNotification(
+                                    global::DalviDor.Properties.Resources.Create_Activity_Toast_Header, ex.Message, Corner.TopRight, ToastType.Error));
+                            }
+                        });
 
                         break;
                 }
