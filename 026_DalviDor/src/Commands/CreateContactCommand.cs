@@ -49,7 +49,8 @@ namespace DalviDor.Commands
         {
             IOutlookApplication outlookService = ServiceContainer.Current.Get<IOutlookApplication>();
             // With more than one selected item the command does nothing.
-            if (OutlookApplication.ExplorerWindows[0].Selection.Count > 1) return;
+            if (OutlookApplication.ExplorerWindows.Count > 0 &&
+                OutlookApplication.ExplorerWindows[0].Selection.Count > 1) return;
             ILogSupport log = ServiceContainer.Current.Get<ILogSupport>();
             if (OutlookApplication.ExplorerWindows.Count == 0 ||
                 OutlookApplication.ExplorerWindows[0].Selection.Count == 0)
