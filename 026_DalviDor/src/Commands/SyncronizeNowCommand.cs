@@ -21,7 +21,7 @@ namespace DalviDor.Commands
                 // CallerMemberName records "Execute" as the member being logged.
                 LogHelper.LogBegin();
                 // The button stays disabled while StartSync runs. If StartSync throws, the catch
-                // logs the error and the button is not re-enabled.
+                // logs the error and re-enables the button.
                 if (ribbon != null)
                     ribbon.SynchronizeNowEnabled = false;
                 AddinQUAREVANHelper ai =
@@ -35,6 +35,8 @@ namespace DalviDor.Commands
             catch (Exception e)
             {
                 log.LogError(e);
+                if (ribbon != null)
+                    ribbon.SynchronizeNowEnabled = true;
             }
         }
 
