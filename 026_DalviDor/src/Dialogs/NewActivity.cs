@@ -97,7 +97,7 @@ namespace DalviDor.Dialogs
                 // The URL-encoded values cannot split the form on a stray & or =.
                 string formData = string.Format(
                     "info={0}&name={1}&email={2}&redirUrl={3}&contactIDs={4}&creationTime={5}&subject={6}&body={7}",
-                    _databaseInfo,
+                    HttpUtility.UrlEncode(_databaseInfo),
                     HttpUtility.UrlEncode(displayName),
                     HttpUtility.UrlEncode(emailAddress),
                     HttpUtility.UrlEncode(redirectUri.OriginalString),
