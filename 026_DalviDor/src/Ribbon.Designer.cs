@@ -72,7 +72,7 @@ namespace DalviDor
             // 
             // ActTab
             // 
-            this.ActTab.ControlId.ControlIdType = Microsoft.Office.Tools.Ribbon.RibbonControlIdType.Mso;
+            this.ActTab.ControlId.ControlIdType = Microsoft.Office.Tools.Ribbon.RibbonControlIdType.Office;
             this.ActTab.Groups.Add(this.group2);
             this.ActTab.Groups.Add(this.group1);
             this.ActTab.Groups.Add(this.Activities);
