@@ -37,7 +37,9 @@ namespace Prereq
 			{
 				// Look for new parameters (-,/ or --) and a
 				// possible enclosed value (=,:)
-				Parts = Spliter.Split(Txt,3);
+				Parts = (Parameter != null && !Regex.IsMatch(Txt, @"^-|^/"))
+					? new string[] { Txt }
+					: Spliter.Split(Txt,3);
 
 				switch(Parts.Length)
 				{
