@@ -104,6 +104,7 @@ namespace Prereq
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message);
+                throw;
             }
             //lets us write to our file
             System.IO.StreamWriter myfile = new StreamWriter(filepath);
@@ -121,10 +122,10 @@ namespace Prereq
             }
 
             line = myreader.ReadLine();
-            // Only the first '&' on the line is escaped, or else the first '<' after column 0; one
-            // character per call.
-            int index = line.IndexOf("&");
-            if (index > 0)
+            // Only the first '&' on the line that does not start an entity is escaped, or else the
+            // first '<' after column 0; one character per call.
+            int index = FindBareAmpersand(line);
+            if (index >= 0)
             {
                 newval = "&amp;";
             }
@@ -135,6 +136,13 @@ namespace Prereq
                 {
                     newval = "&lt;";
                 }
+            }
+            if (index < 0)
+            {
+                myreader.Close();
+                myfile.Close();
+                File.Copy(temppath, filepath, true);
+                throw new XmlException("No character to replace on line " + linenumber + " of " + filepath);
             }
             line = line.Substring(0, index) + newval + line.Substring(index + 1);
             myfile.WriteLine(line);
@@ -150,6 +158,23 @@ namespace Prereq
 
         }
 		
+        private static int FindBareAmpersand(string line)
+        {
+            int index = line.IndexOf('&');
+            while (index >= 0)
+            {
+                int semi = line.IndexOf(';', index);
+                string name = semi > index ? line.Substring(index + 1, semi - index - 1) : "";
+                if (name != "amp" && name != "lt" && name != "gt" && name != "quot" && name != "apos"
+                    && !(name.Length > 1 && name[0] == '#'))
+                {
+                    return index;
+                }
+                index = line.IndexOf('&', index + 1);
+            }
+            return -1;
+        }
+
 		public XmlDocument LoadXMLDoc(string filepath)
 		{
             XmlDocument doc;
@@ -336,7 +361,7 @@ namespace Prereq
 					xAssemblyName = a.GetName();
 
 					//Enumerate all types
-					foreach (Type t in a.GetTypes()) 
+					foreach (Type t in GetLoadableTypes(a)) 
 					{
 						//Enumerate attributes of the type
 						try
@@ -376,6 +401,31 @@ namespace Prereq
 			}
 		}
 
+        private static Type[] GetLoadableTypes(Assembly a)
+        {
+            try
+            {
+                return a.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                ArrayList loaded = new ArrayList();
+                foreach (Type t in ex.Types)
+                {
+                    if (t != null)
+                    {
+                        loaded.Add(t);
+                    }
+                }
+                return (Type[])loaded.ToArray(typeof(Type));
+            }
+            catch (Exception ex)
+            {
+                SingletonLogger.Instance.LogMessageToFile("Exception listing types of " + a.ToString() + ": " + ex.ToString());
+                return new Type[0];
+            }
+        }
+
         /// <summary>
         /// Loads the types of all loaded assemblies that carry the task attribute
         /// </summary>
@@ -392,7 +442,7 @@ namespace Prereq
                     AssemblyName xAssemblyName = a.GetName();
                                         
                     //Enumerate all the tasks
-                    foreach (Type t in a.GetTypes())
+                    foreach (Type t in GetLoadableTypes(a))
                     {
                         //Enumerate attributes of the task
                         try
