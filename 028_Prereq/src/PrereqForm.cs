@@ -257,7 +257,10 @@ namespace Prereq
                     {
                         oReg.SetValue("Status", "failed");
                     }
-                    MessageBox.Show(strMessage, "Set Reg Failed!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    else
+                    {
+                        MessageBox.Show(strMessage, "Set Reg Failed!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             }
 
