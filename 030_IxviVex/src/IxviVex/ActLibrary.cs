@@ -62,7 +62,6 @@ namespace IxviVex
         /// </summary>
         public ActLibrary(string _DatabaseName, string _DatabaseHost, string _Username, string _Password, bool _SurpressVersionChecks = false)
         {
-            instance = this;
             actfwk = new ActFramework();
 
             if (string.IsNullOrWhiteSpace(_DatabaseHost))
@@ -517,7 +516,7 @@ namespace IxviVex
         {
             double wholeMonths = 0.0, days = 0.0, ret;
             DateTime tempDate = startDateTime;
-            while (endDateTime > tempDate.AddMonths(1))
+            while (endDateTime >= tempDate.AddMonths(1))
             {
                 wholeMonths++;
                 tempDate = tempDate.AddMonths(1);
@@ -1002,6 +1001,11 @@ namespace IxviVex
                         temp += c.ToString();
                         point = true;
                     }
+                    else
+                    {
+                        start = false;
+                        STR_WITHOUTDOLLAR += c.ToString();
+                    }
                 }
                 else
                     STR_WITHOUTDOLLAR += c.ToString();
@@ -1256,7 +1260,7 @@ namespace IxviVex
         {
             try
             {
-                return installpath.Contains("ActForWeb.dll.config");
+                return File.Exists(installpath + "ActForWeb.dll.config");
             }
             catch
             {
