@@ -384,10 +384,12 @@ namespace IxviVex
 
             Activity result;
             // An empty GUID means this history did not come from clearing an activity, so null is
-            // returned. Otherwise the first instance is taken, which assumes the lookup returns at
-            // least one.
+            // returned. Otherwise the first instance is taken, or null when the lookup finds none.
             if (history.ActivityClearedId != Guid.Empty)
-                result = (Activity)actfwk.Activities.GetActivityInstancesByActivityId(new Guid[] { history.ActivityClearedId })[0];
+            {
+                ActivityList actL = actfwk.Activities.GetActivityInstancesByActivityId(new Guid[] { history.ActivityClearedId });
+                result = (actL != null && actL.Count > 0) ? (Activity)actL[0] : null;
+            }
             else
                 result = null;
 
@@ -1222,8 +1224,8 @@ namespace IxviVex
                         // An open activity is deleted when its regarding text passes these prefix
                         // checks; the series ID test below runs only when this first check is
                         // false.
-                        bDelete = a.Regarding.StartsWith("-") &&
-                                            a.Regarding.StartsWith("-");
+                        bDelete = !string.IsNullOrEmpty(_SeriesID) &&
+                                            a.Regarding.StartsWith(_SeriesID);
 
                         if (bDelete == false)
                         {
