@@ -148,7 +148,7 @@ namespace IxviVex
             this.Major = this.getVersion_Major(this.Version);
             this.Minor = this.getVersion_Minor(this.Version);
             this.Release = this.getVersion_Release(this.Version);
-            this.Revision = this.getVersion_Release(this.Version);
+            this.Revision = this.getVersion_Revision(this.Version);
         }
 
         private int getVersion_Major(string versionStr)
@@ -202,6 +202,24 @@ namespace IxviVex
             if (strings != null && strings.Length > 2)
             {
                 result = int.Parse(strings[2]);
+            }
+            else
+            {
+                result = 0;
+            }
+            return result;
+        }
+
+        private int getVersion_Revision(string versionStr)
+        {
+            string[] strings = versionStr.Split(new char[1]
+            {
+                '.'
+            }, StringSplitOptions.RemoveEmptyEntries);
+            int result;
+            if (strings != null && strings.Length > 3)
+            {
+                result = int.Parse(strings[3]);
             }
             else
             {
