@@ -73,9 +73,10 @@ namespace IxviVex
                     try
                     {
                         String str = ac.Companies.getField_String(item, fieldName, null, "");
-                        // A failed TryParse sets idx to 0, so idx only keeps defaultValue when the
-                        // list is empty or null.
-                        if (int.TryParse(str, out idx)) break;
+                        // A failed TryParse sets its out value to 0, so parsing goes into a
+                        // separate variable and idx keeps defaultValue until a value parses.
+                        int parsed;
+                        if (int.TryParse(str, out parsed)) { idx = parsed; break; }
                     }
                     catch { }
                 }
@@ -241,11 +242,11 @@ namespace IxviVex
             {
                 CriteriaColumn cc = actfwk.Lookups.GetCriteriaColumn(fd);
                 Criteria[] cat = null;
-                // A lone criterion here uses And as its logical operator, while the other
-                // single-criterion cases use Null.
+                // A lone criterion here uses Null as its logical operator, like the other
+                // single-criterion cases.
                 if (fromDate.HasValue && !toDate.HasValue)
                     cat = new Criteria[] { 
-                        new Criteria(LogicalOperator.And, 0, 0, cc, OperatorEnum.GreaterOrEqualThan, fromDate.Value.ToString("d"))
+                        new Criteria(LogicalOperator.Null, 0, 0, cc, OperatorEnum.GreaterOrEqualThan, fromDate.Value.ToString("d"))
                     };
                 else if (!fromDate.HasValue && toDate.HasValue)
                     cat = new Criteria[] { 
