@@ -237,10 +237,10 @@ namespace IxviVex
         public Contact GetContact(ContactFieldDescriptor searchField, object searchValue, OperatorEnum searchOperation = OperatorEnum.ItemIsEqualTo, SortCriteria[] sortCriterias = null, bool includeUsers = true) {
             // Null or whitespace string values return null before searching. A non-string value
             // goes on to the lookup.
-            if (searchValue == null || String.IsNullOrWhiteSpace(searchValue as string))
+            if (searchValue == null || (searchValue is string && String.IsNullOrWhiteSpace((string)searchValue)))
                 return null;
-            // includeUsers is not passed on, so this lookup always uses the default of true.
-            ContactList cons = GetContacts(searchField, searchValue, searchOperation, sortCriterias);
+            // includeUsers is passed on to the lookup.
+            ContactList cons = GetContacts(searchField, searchValue, searchOperation, sortCriterias, includeUsers);
             if (cons != null && cons.Count > 0) 
                     return (Contact)cons[0];
             return null;
