@@ -160,8 +160,12 @@ namespace IxviVex
                     try
                     {
                         string groupNumber = getField_String(group, fieldName, null, "");
-                        if (int.TryParse(groupNumber, out lastGroupNumber))
+                        int parsedGroupNumber;
+                        if (int.TryParse(groupNumber, out parsedGroupNumber))
+                        {
+                            lastGroupNumber = parsedGroupNumber;
                             break;
+                        }
                     }
                     catch { }
                 }
