@@ -54,6 +54,8 @@ namespace IxviVex {
             var baseFilename = Path.GetFileNameWithoutExtension(filename);
             var ext = Path.GetExtension(filename);
             var dir = Path.GetDirectoryName(filename);
+            if (string.IsNullOrEmpty(dir))
+                dir = ".";
             var createDir = !Directory.Exists(dir);
 
             string dateString;
@@ -69,14 +71,14 @@ namespace IxviVex {
             else
                 dateString = string.Empty;
 
-			FilenameTemplate = baseFilename + "_[0-9]{8}" + "(_[0-9]{6})" + ext;
+			FilenameTemplate = baseFilename + "_????????*" + ext;
 
 			// The error file always ends in _ERROR.txt whatever the log extension. For example,
 			// logs\sms.log with daily files becomes logs\sms_yyyyMMdd.log and
 			// logs\sms_yyyyMMdd_ERROR.txt.
 			Filename = dir + @"\" + baseFilename + dateString + ext;
 			ErrorFilename = dir + @"\" + baseFilename + dateString + "_ERROR.txt";
-			ErrorFilenameTemplate = baseFilename + "_[0-9]{8}_ERROR.txt";
+			ErrorFilenameTemplate = baseFilename + "_????????*_ERROR.txt";
 
 			Console.WriteLine("SetFilename(): " + Filename);
 
