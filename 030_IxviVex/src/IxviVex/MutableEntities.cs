@@ -155,7 +155,7 @@ namespace IxviVex
                         if (isNoteField)
                             fd = actfwk.Contacts.GetContactFieldDescriptor(fieldName, FieldNameType.Alias);
                         else
-                            fd = actfwk.Contacts.GetContactFieldDescriptor("GrpPC_" + fieldName, FieldNameType.Column);
+                            fd = actfwk.Contacts.GetContactFieldDescriptor(fieldName, FieldNameType.Column);
                         break;
                     case RecordType.Group:
                         if (isNoteField)
@@ -1511,10 +1511,10 @@ namespace IxviVex
         {
             FieldDataType fdt = FieldDataType.Currency;
 
-            // The allowBlank, isPrimaryField and generateHistory arguments are not passed on here;
-            // fixed values are used instead. The FieldDataType is Currency, so the Decimal case
-            // below does not apply, and the precision and default value are not set.
-            addField_Decimal(fieldName, fieldName, fdt, true, false, false, defaultValue, 16, 2, null);
+            // The allowBlank, isPrimaryField and generateHistory arguments are passed on here.
+            // The FieldDataType is Currency, so the Decimal case below does not apply and the
+            // precision is not set; the Currency case sets the default value.
+            addField_Decimal(fieldName, fieldName, fdt, allowBlank, isPrimaryField, generateHistory, defaultValue, 16, 2, null);
         }
 
         public void addField_Date(string fieldname, bool allowBlank = true, bool isPrimaryField = false, bool generateHistory = false)
@@ -1551,6 +1551,9 @@ namespace IxviVex
                     field_descriptor.Attributes[FieldProperty.DefaultValue] = new DefaultValueAttribute(defaultValue);
                     if (dropdownList != null)
                         field_descriptor.Attributes[FieldProperty.PickListID] = dropdownList;
+                    break;
+                case FieldDataType.Currency:
+                    field_descriptor.Attributes[FieldProperty.DefaultValue] = new DefaultValueAttribute(defaultValue);
                     break;
             }
             actfwk.Fields.Save(field_descriptor);
