@@ -96,7 +96,7 @@ namespace IxviVex
                     DBFieldDescriptor field_desc = field_descriptors[i];
                     // Display names are matched case-insensitively first; failing that, the
                     // "table.column" form must match exactly, including case.
-                    bool isOK = (_FieldName.ToLower() == field_desc.DisplayName.ToLower());
+                    bool isOK = (field_desc.DisplayName != null && _FieldName.ToLower() == field_desc.DisplayName.ToLower());
 
                     if (isOK)
                     {
@@ -193,9 +193,8 @@ namespace IxviVex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DateTime getProductField_DateTime(OpportunityProduct _OppProduct, string _FieldName)
         {
-            // The descriptor comes from the opportunity-level lookup inherited from the base
-            // class, not from the product descriptor searches in this class.
-            MutableEntityFieldDescriptor field_desc = getFieldDescriptor(_FieldName);
+            // The descriptor comes from the product descriptor search in this class.
+            MutableEntityFieldDescriptor field_desc = getProductFieldDescriptor(_FieldName);
 
             return getProductField_DateTime(_OppProduct, field_desc);
         }
