@@ -67,10 +67,10 @@ namespace IxviVex
                 if (!string.IsNullOrWhiteSpace(additionalHeader))
                     req.Headers.Add(additionalHeader, additionalHeaderValue);
 
-                // Wait rethrows network failures and timeouts wrapped in an AggregateException,
-                // not as a bare HttpRequestException.
+                // Awaiting rethrows network failures and timeouts as the bare exception, such as
+                // HttpRequestException, not wrapped in an AggregateException.
                 var task = client.SendAsync(req);
-                task.Wait();
+                await task;
 
                 var response = task.Result;
 
@@ -121,7 +121,7 @@ namespace IxviVex
                     req.Content = new StringContent(content, Encoding.UTF8, contentType);
 
                 var task = client.SendAsync(req);
-                task.Wait();
+                await task;
 
                 var response = task.Result;
 
@@ -155,7 +155,7 @@ namespace IxviVex
                     req.Content = new StringContent(content, Encoding.UTF8, contentType);
 
                 var task = client.SendAsync(req);
-                task.Wait();
+                await task;
 
                 var response = task.Result;
 
@@ -207,7 +207,7 @@ namespace IxviVex
                     req.Content = new StringContent(content, Encoding.UTF8, contentType);
 
                 var task = client.SendAsync(req);
-                task.Wait();
+                await task;
 
                 var response = task.Result;
 
@@ -239,7 +239,7 @@ namespace IxviVex
                     req.Content = new StringContent(content, Encoding.UTF8, contentType);
 
                 var task = client.SendAsync(req);
-                task.Wait();
+                await task;
 
                 var response = task.Result;
 
@@ -293,7 +293,7 @@ namespace IxviVex
                     req.Content = new StringContent(content, Encoding.UTF8, contentType);
 
                 var task = client.SendAsync(req);
-                task.Wait();
+                await task;
 
                 var response = task.Result;
 
