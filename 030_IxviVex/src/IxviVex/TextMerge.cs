@@ -60,7 +60,7 @@ namespace IxviVex
 			// applies.
 			if (!string.IsNullOrEmpty(fieldNameAndFormatting) && fieldNameAndFormatting.Contains("~"))
 			{
-				string[] splits = fieldNameAndFormatting.Split(new char[] { ':' });
+				string[] splits = fieldNameAndFormatting.Split(new char[] { '~' });
 				fieldName = splits[0];
 				string fieldFormatting = splits[1];
 				if (fieldFormatting != null)
