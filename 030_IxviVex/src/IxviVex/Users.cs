@@ -26,9 +26,8 @@ namespace IxviVex
             var checkIfUserArgIsNull = (user == null);
             if (checkIfUserArgIsNull)
             {
-                // Recurses once with the current user; if that is also null, the next call
-                // dereferences it.
-                Contact result = GetMyRecord(actfwk.CurrentUser);
+                // Uses the current user; if that is also null, it is dereferenced here.
+                Contact result = actfwk.CurrentUser.Contact;
                 return result;
             }
             return user.Contact;
