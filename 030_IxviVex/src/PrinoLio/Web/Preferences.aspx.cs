@@ -124,7 +124,7 @@ namespace PrinoLio.Web
                     actUserId = ACTSessionManager.Framework.CurrentUser.ID,
                     actSerial = prinoLio.getActSerialNumber(),
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = actPass.Text,
+                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
                     actUrl = prinoLio.GetActWebApiUrl(),
                     actUser = ACTSessionManager.Framework.CurrentUser.UserLogOn,
                     company = "",
@@ -132,7 +132,7 @@ namespace PrinoLio.Web
                     email = email.Text,
                     location = location.Text,
                     mmKey = mmKey.Text,
-                    mmSecret = mmSecret.Text,
+                    mmSecret = string.IsNullOrEmpty(mmSecret.Text) ? Session["prinolioSecret"] as string : mmSecret.Text,
                     phone = "",
                     maxSend = maxSendValue,
                     processReplies = true,
@@ -238,10 +238,10 @@ namespace PrinoLio.Web
             Session["prinolioSupportURL"] = accountSettings.location;
             email.Text = accountSettings.email;
             mmKey.Text = accountSettings.mmKey;
-            // Password-mode text boxes do not echo Text back to the browser, so the stored values
-            // are written into the value attribute instead.
-            mmSecret.Attributes["value"] = accountSettings.mmSecret;
-            actPass.Attributes["value"] = (string)accountSettings.actPass;
+            // Password-mode text boxes are left empty; the stored values stay in the session and
+            // are used when a field is left blank.
+            Session["prinolioSecret"] = accountSettings.mmSecret;
+            Session["prinolioActPass"] = (string)accountSettings.actPass;
 
             accountId.Value = accountSettings.id == null ? "" : accountSettings.id.Value.ToString("D");
 
@@ -319,7 +319,7 @@ namespace PrinoLio.Web
                     email = email.Text,
                     location = location.Text,
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = actPass.Text,
+                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
                     actUrl = prinoLio.GetActWebApiUrl()
                 };
 
@@ -373,8 +373,8 @@ namespace PrinoLio.Web
             // session, such as for a new account.
             if (location1 == saveSupportURL || string.IsNullOrWhiteSpace(saveSupportURL)) return;
 
-            bool secretKeytext = !string.IsNullOrEmpty(mmSecret.Text);
-            bool passwordText = !string.IsNullOrEmpty(actPass.Text);
+            bool secretKeytext = !string.IsNullOrEmpty(mmSecret.Text) || !string.IsNullOrEmpty(Session["prinolioSecret"] as string);
+            bool passwordText = !string.IsNullOrEmpty(actPass.Text) || !string.IsNullOrEmpty(Session["prinolioActPass"] as string);
 
             string url = "";
 
@@ -389,12 +389,14 @@ namespace PrinoLio.Web
             {
                 url += "<br/>Specify a Secret Key";
                 mmSecret.Text = "";
+                Session.Remove("prinolioSecret");
             }
 
             if (passwordText)
             {
                 url += "<br/>Specify a password";
                 actPass.Text = "";
+                Session.Remove("prinolioActPass");
             }
 
             if (!string.IsNullOrWhiteSpace(url))
@@ -430,7 +432,7 @@ namespace PrinoLio.Web
                     actUserId = ACTSessionManager.Framework.CurrentUser.ID,
                     actSerial = prinoLio.getActSerialNumber(),
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = actPass.Text,
+                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
                     actUrl = prinoLio.GetActWebApiUrl(),
                     actUser = ACTSessionManager.Framework.CurrentUser.UserLogOn,
                     company = "",
@@ -438,7 +440,7 @@ namespace PrinoLio.Web
                     email = email.Text,
                     location = location.Text,
                     mmKey = mmKey.Text,
-                    mmSecret = mmSecret.Text,
+                    mmSecret = string.IsNullOrEmpty(mmSecret.Text) ? Session["prinolioSecret"] as string : mmSecret.Text,
                     phone = "",
                     maxSend = maxSendValue,
                     id = accountGuid
