@@ -1039,15 +1039,21 @@ namespace PrinoLio.Web
                 return rv;
             }
 
-            // Australia, New Zealand, Canada and France are returned with the caller's original
-            // casing. The URL lookups lower-case them later, so they fall to the default gateway
-            // unless they match a listed region code.
+            // Australia, New Zealand and France map to their region codes. Canada is returned with
+            // the caller's original casing. The URL lookups lower-case it later, so it falls to the
+            // default gateway unless it matches a listed region code.
             switch (actCountry.ToLower())
             {
                 case "australia":
+                    rv = "aus";
+                    return rv;
                 case "new zealand":
-                case "canada":
+                    rv = "nz";
+                    return rv;
                 case "france":
+                    rv = "fr";
+                    return rv;
+                case "canada":
                     rv = actCountry;
                     return rv;
                 case "united kingdom":
@@ -1215,15 +1221,14 @@ namespace PrinoLio.Web
                     var bodyResponse = response.Result.Content.ReadAsStringAsync().Result;
                     AccountSettings newAcc = JsonConvert.DeserializeObject<AccountSettings>(bodyResponse);
 
-                    // Every branch returns an error message, including the one where the server
-                    // reply carries no error.
+                    // A server reply that carries an error field is reported as an error.
                     if (newAcc != null && !string.IsNullOrEmpty((string)newAcc.error))
                     {
                         ret = "Error communicating with PrinoLio servers:\r\n" + newAcc.error;
                     }
                     else
                     {
-                        ret = "Error communicating with PrinoLio servers.";
+                        ret = "Account disabled";
                     }
 
 
