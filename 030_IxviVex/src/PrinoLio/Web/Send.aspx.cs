@@ -101,7 +101,8 @@ namespace PrinoLio.Web
                     if (!string.IsNullOrWhiteSpace(ACTSessionManager.CurrentView))
                     {
                         //if launching from Companies view
-                        if (ACTSessionManager.CurrentView.Contains("Companies"))
+                        if (ACTSessionManager.CurrentView.Contains("Companies") &&
+                            !ACTSessionManager.CurrentView.Contains("CompaniesAlt"))
                         {
                             Group activeGroup = ACTSessionManager.Framework.Groups.GetGroupsByID(null,
                                 new[] { new Guid(ACTSessionManager.Groups.CurrentGroupID) })[0];
@@ -251,7 +252,7 @@ namespace PrinoLio.Web
             catch (Exception ex)
             {
                 ScriptManager.RegisterStartupScript(this, typeof(string), "PrinoLioError",
-                    string.Format("alert('{0}');", ex.Message + ex.StackTrace), true);
+                    string.Format("alert('{0}');", HttpUtility.JavaScriptStringEncode(ex.Message + ex.StackTrace)), true);
             }
         }
 
@@ -438,7 +439,7 @@ namespace PrinoLio.Web
             }
             catch (Exception ex)
             {
-                ScriptManager.RegisterStartupScript(this, typeof(string), "PrinoLioError", string.Format("alert('{0}');", ex.Message + ex.StackTrace), true);
+                ScriptManager.RegisterStartupScript(this, typeof(string), "PrinoLioError", string.Format("alert('{0}');", HttpUtility.JavaScriptStringEncode(ex.Message + ex.StackTrace)), true);
             }
         }
 
