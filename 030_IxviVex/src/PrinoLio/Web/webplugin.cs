@@ -16,10 +16,10 @@ namespace PrinoLio.Web
             {
                 try
                 {
-                    // The plugin adds nothing unless the UI culture's two-letter name equals "dk",
+                    // The plugin adds nothing unless the UI culture's two-letter name equals "da",
                     // compared ignoring case. If reading the culture throws, the empty catch lets
                     // setup continue.
-                    var isDanish = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.Equals("dk",
+                    var isDanish = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.Equals("da",
                         StringComparison.CurrentCultureIgnoreCase);
 
                     if (!isDanish) return;
