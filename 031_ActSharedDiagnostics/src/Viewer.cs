@@ -540,7 +540,7 @@ namespace Act.Shared.Diagnostics
             // If the detail pane is taller than the space between the toolbar and the status bar,
             // it is shrunk to a third of the form height. The method then runs again so the else
             // branch sizes the columns.
-            if(WindowState == FormWindowState.Normal && panelsub.Height > (Height - (toolBar.Height + statbar.Height)))
+            if(WindowState == FormWindowState.Normal && panelsub.Height > Height / 3 && panelsub.Height > (Height - (toolBar.Height + statbar.Height)))
 			{
 				panelsub.Height = Height / 3;
 				frmViewer_Resize(null, null);
@@ -610,8 +610,10 @@ namespace Act.Shared.Diagnostics
 							{
 								this.reader.MoveToElement();
 								int msgDepth = this.reader.Depth;
-								while (this.reader.Read())
+								bool advanced = false;
+								while (advanced || this.reader.Read())
 								{
+									advanced = false;
 									// Child elements also include one named Message. Stopping at
 									// the end tag at the entry's own depth means the outer loop
 									// never treats that child as a new entry.
@@ -628,12 +630,15 @@ namespace Act.Shared.Diagnostics
 										{
 											case "ErrorType":
 												logMessage.errortype = XmlConvert.DecodeName(this.reader.ReadElementString());
+												advanced = true;
 												break;
 											case "Message":
 												logMessage.message = XmlConvert.DecodeName(this.reader.ReadElementString());
+												advanced = true;
 												break;
 											case "StackTrace":
 												logMessage.stacktrace = XmlConvert.DecodeName(this.reader.ReadElementString());
+												advanced = true;
 												break;
 										}
 									}
@@ -773,7 +778,17 @@ namespace Act.Shared.Diagnostics
 		{
 			try
 			{
-				this.pd.Print();
+				this.pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPagesX);
+				this.pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPane);
+				try
+				{
+					this.pd.Print();
+				}
+				finally
+				{
+					this.pd.PrintPage -= new PrintPageEventHandler(this.pd_PrintPane);
+					this.pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPagesX);
+				}
 			}
 			catch 
 			{
@@ -801,7 +816,7 @@ namespace Act.Shared.Diagnostics
                 int len = curItem.Length - 1;
                 StringBuilder sb = new StringBuilder(curItem, curItem.Length);
                 int remainder = cutwidth - remwidth;
-                while(((int)g.MeasureString(sb.ToString(), printFont).Width + remainder > 0))
+                while(len >= 0 && ((int)g.MeasureString(sb.ToString(), printFont).Width + remainder > 0))
                 {	
                     sb.Remove(len--, 1);
                 }
