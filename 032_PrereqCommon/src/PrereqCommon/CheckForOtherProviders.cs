@@ -356,10 +356,10 @@ namespace PrereqCommon
                 string temp = "";
                 temp = System.Environment.NewLine;
                 temp = temp + System.Environment.NewLine + "[" + Name + "]";
-                temp = temp + System.Environment.NewLine + "Status=Fail";
+                temp = temp + System.Environment.NewLine + "Status=Pass";
                 temp = temp + System.Environment.NewLine + "Severity=" + nSeverity;
                 temp = temp + System.Environment.NewLine + "DisplayMessage=" + sDisplayMessage;
-                temp = temp + System.Environment.NewLine + "Message=Act! has detected that FIPS encryption is enabled. Please disable the FIPS encryption from Local Security Options within Administrative tools, and then restart the installation. Install will be cancelled.";
+                temp = temp + System.Environment.NewLine + "Message=FIPS policy setting was not found; FIPS encryption is treated as disabled.";
                 accessINI.WriteToINIFile(temp, sOutputFile);
             }
             return testResult;
@@ -773,7 +773,7 @@ namespace PrereqCommon
                 {
                     sOS = managementObject["Caption"].ToString();
                     sVersion = managementObject["Version"].ToString();
-                    sVersion = sVersion.Substring(0, 1);
+                    sVersion = sVersion.Split('.')[0];
                     if (sVersion == "5")
                     {
                         temp = managementObject["Name"].ToString();
@@ -794,7 +794,7 @@ namespace PrereqCommon
                     {
                         updateStatus = false;
                     }
-                    if (sVersion == "6")
+                    if (Convert.ToInt32(sVersion) >= 6)
                     {
                         updateStatus = true;
                     }
