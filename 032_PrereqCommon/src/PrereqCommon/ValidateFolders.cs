@@ -169,7 +169,7 @@ namespace PrereqCommon
             writeToFile1 = writeToFile1 + System.Environment.NewLine + "Severity=" + sevInt.ToString();
             writeToFile1 = writeToFile1 + System.Environment.NewLine + "DisplayMessage=" ;
             writeToFile1 = writeToFile1 + System.Environment.NewLine + "Message=validate folder success.";
-            iniAccess.WriteToINIFile(writeToFile1, outputFile);
+            if (success) iniAccess.WriteToINIFile(writeToFile1, outputFile);
             return success;
         }
 
