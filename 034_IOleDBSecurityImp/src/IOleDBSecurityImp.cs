@@ -173,8 +173,12 @@ namespace IOleDBSecurityImp
 
                 while (dataReader.Read())
                 {
+                    dataReader.Close();
+                    myConnection.Close();
                     return true;
                 }
+                dataReader.Close();
+                myConnection.Close();
             }
             catch (Exception e)
             {
