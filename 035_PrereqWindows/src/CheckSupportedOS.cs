@@ -86,9 +86,9 @@ namespace PrereqWindows
 
                     //Getting the OS version
                     osVersion = info["Version"].ToString();
-                    // Only the first character of the version string is compared, so "5.1" and
+                    // Only the major part before the first '.' is compared, so "5.1" and
                     // "5.2" both become "5" and "6.1" becomes "6".
-                    osVersion = osVersion.Substring(0, 1);
+                    osVersion = osVersion.Split('.')[0];
                     if (osVersion == "5")
                     {
                         //Getting the OS name
@@ -141,9 +141,9 @@ namespace PrereqWindows
                             isSuccess = true;
                         }
                     }
-                    // Runs after the version 5 and else branches, so a version 6 system always
+                    // Runs after the version 5 and else branches, so a version 6 or later system always
                     // passes whatever severity set above.
-                    if (osVersion == "6")
+                    if (Convert.ToInt32(osVersion) >= 6)
                     {
 
                         isSuccess = true;
