@@ -29,10 +29,10 @@ DevExpress.Utils.Serializing.XtraSerializableProperty]
         {
             get
             {
-                if (Item.Control == null)
+                if (Editor == null)
                     return null;
 
-                // Assumes any hosted control is a BaseEdit; another control type makes Editor null
+                // Only a hosted BaseEdit reaches this point, so Editor is not null
                 // here.
                 return (Editor.Properties as RepositoryItem).Appearance;
             }
