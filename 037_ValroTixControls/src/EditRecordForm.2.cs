@@ -627,10 +627,13 @@ namespace ValroTix.Controls
                 // that were filled before the failure keep their values.
                 LogAndPromptError2(logger, ConcatStrings(GetString(19164), ex.ToString()));
             }
-            // Layout resumes once filling has finished, and the flag is cleared so later changes
-            // count as user edits.
-            ResumeXtraFormLayout(this);
-            isInitialized = false;
+            finally
+            {
+                // Layout resumes once filling has finished, and the flag is cleared so later changes
+                // count as user edits.
+                ResumeXtraFormLayout(this);
+                isInitialized = false;
+            }
         }
         #endregion
     }
