@@ -174,7 +174,7 @@ namespace ValroTix.Controls
         };
 
         // Falls back to the schema's default layout only when nothing was selected above.
-        if (TableSettings.Layouts.Count > 0 && string.IsNullOrEmpty(this.LayoutSelector.Text))
+        if (TableSettings.Layouts.Count > 0 && string.IsNullOrEmpty(this.LayoutSelector.Text) && TableSettings.Layouts.Any(x => x.IsDefault))
           this.LayoutSelector.SelectedItem = TableSettings.Layouts.FirstOrDefault(x => x.IsDefault).LayoutName;
 
       } catch (Exception ex) {
