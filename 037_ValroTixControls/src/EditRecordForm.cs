@@ -290,7 +290,7 @@ namespace ValroTix.Controls
 
                                             if (dob == null) continue;
 
-                                            dob.ReadOnly = parent.IsReadOnly;
+                                            dob.ReadOnly = parent.IsReadOnly || EditorFieldName.EqualsTo(imageFieldName) || EditorFieldName.EqualsTo(dateFieldName);
 
                                             ctritem.Tag = actField.FieldName;
 
@@ -308,8 +308,10 @@ namespace ValroTix.Controls
                                             }
                                             dob.Name = (string)actField.FieldName;
                                             // The editor is loaded from the record here, not from
-                                            // the default value.
-                                            dob.EditValue = actField.GetValue(Record);
+                                            // the default value, except for the image and date
+                                            // fields on a new record.
+                                            if (IsEditing || !(EditorFieldName.EqualsTo(imageFieldName) || EditorFieldName.EqualsTo(dateFieldName)))
+                                                dob.EditValue = actField.GetValue(Record);
                                             dob.CustomDisplayText += OnCustomDisplayText;
                                             dob.EditValueChanged += ValueChanged;
 
@@ -645,7 +647,7 @@ namespace ValroTix.Controls
                     if (piCkEdit != null)
                     {
 
-                        var curVal = src_edit.EditValue.ToString();
+                        var curVal = src_edit.EditValue?.ToString();
 
                         // The dependent editor's current value is captured before its items are
                         // cleared, so it can be restored after the list is rebuilt.
