@@ -279,11 +279,11 @@ namespace ValroTix.Controls.Forms
     }
     private void wizardControl_SelectedPageChanging(object sender, WizardPageChangingEventArgs e)
     {
-      // This runs only when moving forward off the open/new page with Open chosen. If the dialog
-      // is cancelled, kpiFileName keeps any earlier value, so the pivot page may still load a
-      // previously chosen file.
+      // This runs only when moving forward off the open/new page. Any earlier file choice is
+      // cleared first, so New or a cancelled dialog builds the KPI from the page controls.
       if (e.PrevPage == welKPIChartType && e.Direction == DevExpress.XtraWizard.Direction.Forward)
       {
+        kpiFileName = "";
         if (rbOpen.Checked)
         {
           using (var dialog = new OpenFileDialog())
@@ -298,7 +298,14 @@ namespace ValroTix.Controls.Forms
             dialog.Filter = Strings.PopulationTemplates_tsbtnSavegrid_Click_Configuration_files__cfgx___cfgx;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-              LoadKpiSettings(dialog.FileName);
+              try
+              {
+                LoadKpiSettings(dialog.FileName);
+              }
+              catch (Exception ex)
+              {
+                MessageBox.Show(ex.Message);
+              }
             }
           }
         }
@@ -384,16 +391,16 @@ namespace ValroTix.Controls.Forms
         // controls instead of reloading the file. A file is applied only once per Open.
         kpiFileName = "";
 
-        pivotGrid1.KpiFieldName = kpiSettings.KpiFieldName;
+        pivotGrid1.KpiFieldName = pcgcbeCategories.Text;
         pivotGrid1.TableName = kpiSettings.TableName;
-        pivotGrid1.KpiType = kpiSettings.KpiType;
-        // Saved settings supply the layout, but the data always comes from the current grid rows
-        // and not from the saved table.
+        pivotGrid1.KpiType = rbKPISimple.Checked ? KpiType.Simple : KpiType.Complex;
+        // Saved settings supply the table name and the KPI page (filled from the file) supplies the
+        // layout, but the data always comes from the current grid rows and not from the saved table.
         pivotGrid1.DataSource = currentRow;
-        pivotGrid1.SummaryFunction = kpiSettings.SummaryFunction;
-        pivotGrid1.KpiFieldName = kpiSettings.KpiFieldName;
-        pivotGrid1.ColumnFieldName = kpiSettings.ColumnFieldName;
-        pivotGrid1.SummaryFieldName = kpiSettings.SummaryFieldName;
+        pivotGrid1.SummaryFunction = (SummaryFunction)pcgcbeSummaryFunction.SelectedIndex;
+        pivotGrid1.KpiFieldName = pcgcbeCategories.Text;
+        pivotGrid1.ColumnFieldName = cbeField.Text;
+        pivotGrid1.SummaryFieldName = cbeSummaryField.Text;
       }
       pivotGrid1.RefreshData();
     }
