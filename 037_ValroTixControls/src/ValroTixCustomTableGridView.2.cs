@@ -325,10 +325,9 @@ namespace ValroTix.Controls
 
                     column.DisplayFormat.FormatType = FormatType.Numeric;
                     int? decimals = properties?.RightDecimals;
-                    // An empty string plus the decimals gives the format string, so RightDecimals
-                    // 2 gives "2". With no extended properties the nullable prints as empty, which
-                    // leaves an empty format string.
-                    column.DisplayFormat.FormatString = "" + decimals.ToString();
+                    // "n" plus the decimals gives the format string, so RightDecimals
+                    // 2 gives "n2". With no extended properties the format string is left empty.
+                    column.DisplayFormat.FormatString = decimals.HasValue ? "n" + decimals.ToString() : "";
                 }
             }
 
