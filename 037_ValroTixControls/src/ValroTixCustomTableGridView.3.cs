@@ -70,9 +70,8 @@ namespace ValroTix.Controls
                     return new List<CustomizeColumnsObject>();
                 }
 
-                // This checks the control's own schema settings but returns the list from the
-                // looked-up table's settings.
-                if (this.schemaSettings?.DefaultFieldSettings != null)
+                // This checks the looked-up table's settings and returns the list from them.
+                if (tss.DefaultFieldSettings != null)
                 {
                     return tss.DefaultFieldSettings;
                 }
