@@ -129,6 +129,8 @@ namespace ValroTix.Controls
             CustomSubEntity en = null;
 
             DataRow row = gv.GetFocusedDataRow();
+            if (row == null)
+                return;
 
             // Column 0 of the data row holds the record Guid; the record is fetched again by that
             // id so the dialog edits current data rather than the grid's copy.
