@@ -480,7 +480,8 @@ namespace ValroTix.Controls
                             {
                                 try
                                 {
-                                    string tempXML = tempDOCX;
+                                    string tempXML = Path.Combine(tempout, i.ToString() + "_" + Path.GetFileName(tempDOCX));
+                                    File.Copy(tempDOCX, tempXML, true);
                                     DataRow row = view.GetDataRow(i);
 
                                     // ctr is incremented before use, so MergeToWord receives 1 for
@@ -488,7 +489,7 @@ namespace ValroTix.Controls
                                     // counts rows that later fail.
                                     ctr++;
 
-                                    CustomSubEntity ent = this.SubEntity.GetCustomEntitiesByID(new SortCriteria[] { }, new Guid[] { (Guid)row[0] })[0];
+                                    CustomSubEntity ent = (view.Name == this.secondaryGridView.Name ? this.SubEntity2 : this.SubEntity).GetCustomEntitiesByID(new SortCriteria[] { }, new Guid[] { (Guid)row[0] })[0];
 
                                     ContactList contacts = (ContactList)ent.GetContactLinks(new SortCriteria[] { });
                                     OpportunityList opps = (OpportunityList)ent.GetOpportunityLinks(new SortCriteria[] { });
@@ -512,6 +513,7 @@ namespace ValroTix.Controls
                                         {
                                             foreach (string childTable in children.Keys)
                                             {
+                                                if (childTable.ToUpper() != child) continue;
                                                 List<string> cols = mergeHelper.GetChildTableFields(tempXML, childTable);
 
                                                 List<CustomizeColumnsObject> lstCols = new List<CustomizeColumnsObject>();
@@ -536,7 +538,7 @@ namespace ValroTix.Controls
 
                                     DataTable dt = rowHelper.CreateMergeTable(this.ActApplication.ActFramework.CurrentUser.Contact, contact, opportunity, ent, null);
 
-                                    string FilePath = rowHelper.GetWordMerge(tempDOCX, dt);
+                                    string FilePath = rowHelper.GetWordMerge(tempXML, dt);
 
                                     // The merged file is attached to a mail-merge history. When
                                     // the row has no linked contact, certList stays null.
