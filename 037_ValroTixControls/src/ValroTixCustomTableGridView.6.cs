@@ -251,6 +251,8 @@ namespace ValroTix.Controls
                         hashset.Add((Guid)row[0]);
                     }
                     CustomSubEntityManager<CustomSubEntity> customManager = null;
+                    string tableCode = TableName;
+                    TableSchemaSettings tableSettings = schemaSettings;
 
                     if (view.Name == mainGridView.Name)
                     {
@@ -259,6 +261,8 @@ namespace ValroTix.Controls
                     else if (view.Name == secondaryGridView.Name)
                     {
                         customManager = GetChildCustomEntityManager();
+                        tableCode = childTableName;
+                        tableSettings = tableManager.TableSchema.GetTableSchemaSettings(childTableName) ?? new TableSchemaSettings();
                     }
 
 
@@ -277,7 +281,7 @@ namespace ValroTix.Controls
                             // FirstOrDefault returns a default pair with a null Value when nothing
                             // matches, which is how fields without a sequential setting are
                             // skipped.
-                            var item = schemaSettings.SequentialFields.FirstOrDefault(x => x.Key == fielddescriptor.Alias);
+                            var item = tableSettings.SequentialFields.FirstOrDefault(x => x.Key == fielddescriptor.Alias);
                             if (item.Value == null)
                             {
                                 continue;
@@ -350,7 +354,7 @@ namespace ValroTix.Controls
                                         bool useRdbPrefix = false;
                                         string currPrefix = "";
                                         string currSuffix = "";
-                                        var foundSeqSetting = schemaSettings.SequentialFields.FirstOrDefault(x => x.Key == seqField.Alias);
+                                        var foundSeqSetting = tableSettings.SequentialFields.FirstOrDefault(x => x.Key == seqField.Alias);
 
                                         // A subscriber database draws numbers from the shared
                                         // counter (SequentialFieldManager(true)) and prefers
@@ -366,7 +370,7 @@ namespace ValroTix.Controls
                                             {
                                                 persSettings = new PersonalSettingsObject();
                                             }
-                                            Dictionary<string, SequentialFieldProperties> guidPersonalSetting = persSettings.GetSeqSettingsForTable(TableName);
+                                            Dictionary<string, SequentialFieldProperties> guidPersonalSetting = persSettings.GetSeqSettingsForTable(tableCode);
 
                                             if (guidPersonalSetting is object)
                                             {
@@ -393,11 +397,11 @@ namespace ValroTix.Controls
                                             // and per sequential field, and the returned value is
                                             // the number written. Numbers taken by a record whose
                                             // Update later fails are not given back.
-                                            currValue = IncrementSequentialCounter(new SequentialFieldManager(true), TableName, seqField.Alias, GetSequentialInitialValue(foundSeqSetting.Value), true);
+                                            currValue = IncrementSequentialCounter(new SequentialFieldManager(true), tableCode, seqField.Alias, GetSequentialInitialValue(foundSeqSetting.Value), true);
                                         }
                                         else
                                         {
-                                            currValue = IncrementSequentialCounter(new SequentialFieldManager(false), TableName, seqField.Alias, GetSequentialInitialValue(foundSeqSetting.Value), false);
+                                            currValue = IncrementSequentialCounter(new SequentialFieldManager(false), tableCode, seqField.Alias, GetSequentialInitialValue(foundSeqSetting.Value), false);
                                         }
 
                                         // The subscriber check is evaluated a second time here, so
