@@ -397,8 +397,8 @@ namespace ValroTix.Controls
                     return;
                 }
 
-                object value = grdv.GetListSourceRowCellValue(listSourceRowIndex, grdv.Columns[e.Column.VisibleIndex]);
-                Guid id = (Guid)((DataRow)grdv.GetRow(listSourceRowIndex))[0];
+                object value = grdv.GetListSourceRowCellValue(listSourceRowIndex, e.Column);
+                Guid id = (Guid)((DataRow)grdv.GetRow(grdv.GetRowHandle(listSourceRowIndex)))[0];
 
                 if (fieldDescriptors.ContainsKey(e.Column.Name))
                 {
@@ -542,7 +542,7 @@ namespace ValroTix.Controls
 
             // Child rows for this master row are selected from the first table of relationDataSet
             // using the master row's column 0 value.
-            ParentDataRows = relationDataSet.Tables[0].Select("'" + currentKeyName + "' = " + "'" + dataRowView[0]?.ToString() + "'").ToList();
+            ParentDataRows = relationDataSet.Tables[0].Select("[" + currentKeyName + "] = " + "'" + dataRowView[0]?.ToString() + "'").ToList();
 
             // A new DataSet and table are built for each expansion, so edits in the detail view
             // never reach relationDataSet.
@@ -621,7 +621,7 @@ namespace ValroTix.Controls
 
                 // This lookup must match the one in gridView1_MasterRowGetChildList. Otherwise a
                 // row could show an expand button and then open an empty detail, or the reverse.
-                DataRow[] childRow = relationDataSet.Tables[0].Select("'" + currentKeyName + "' = " + "'" + masterRow[0]?.ToString() + "'");
+                DataRow[] childRow = relationDataSet.Tables[0].Select("[" + currentKeyName + "] = " + "'" + masterRow[0]?.ToString() + "'");
 
                 if (childRow.Count() > 0)
                 {

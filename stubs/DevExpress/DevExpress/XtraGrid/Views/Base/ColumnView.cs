@@ -73,6 +73,15 @@ namespace DevExpress.XtraGrid.Views.Base {
 			DataRowView row = list[rowHandle] as DataRowView;
 			return row != null ? row.Row : list[rowHandle];
 		}
+		/// <summary>The handle of the data source's row at that index (InvalidRowHandle when the filter hides it).</summary>
+		public int GetRowHandle(int dataSourceIndex) {
+			IList list = List;
+			DataTable table = SourceTable;
+			if (table == null) return list != null && dataSourceIndex >= 0 && dataSourceIndex < list.Count ? dataSourceIndex : GridControl.InvalidRowHandle;
+			if (list == null || dataSourceIndex < 0 || dataSourceIndex >= table.Rows.Count) return GridControl.InvalidRowHandle;
+			for (int i = 0; i < list.Count; i++) if (GetDataRow(i) == table.Rows[dataSourceIndex]) return i;
+			return GridControl.InvalidRowHandle;
+		}
 		public object GetRowCellValue(int rowHandle, GridColumn column) { return Value(GetRow(rowHandle), column); }
 		/// <summary>A cell of the data source's row at that index (whatever the filter).</summary>
 		public object GetListSourceRowCellValue(int listSourceRowIndex, GridColumn column) {
