@@ -387,6 +387,7 @@ namespace ValroTix.Controls
         }
         private void RepositoryItemComboBox2_SelectedValueChanged(object sender, EventArgs e)
         {
+            barEditItem2.EditValue = ((DevExpress.XtraEditors.BaseEdit)sender).EditValue;
             LoadQueriedRecords();
         }
 
@@ -412,6 +413,8 @@ namespace ValroTix.Controls
             // appended. For example, "Open" becomes ...\Open. inside the queries folder.
             string queryName = Path.Combine(QueryConfigManager.GetQueriesFolderPath(), string.Concat(SelectedQuery, "."));
             QueryConfig oQcObject = (QueryConfig)qcmQueryConfigManager.Load(queryName);
+            if (oQcObject == null)
+                return;
 
             // The result uses only the first table of the returned data set. It is limited to the
             // columns in the current preferences, so the grid's layout decides which fields are

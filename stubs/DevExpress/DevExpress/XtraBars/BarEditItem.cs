@@ -22,10 +22,14 @@ namespace DevExpress.XtraBars {
 			ToolStripComboBox box = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
 			if (EditWidth > 0) box.Width = EditWidth;
 			box.DropDown += (s, e) => Fill(box);
+			// As in DevExpress, the in-place editor raises SelectedValueChanged holding the new value; the item's
+			// EditValue follows only after that, when the editor posts its value.
+			DevExpress.XtraEditors.BaseEdit editor = new DevExpress.XtraEditors.BaseEdit();
 			box.SelectedIndexChanged += (s, e) => {
-				EditValue = box.SelectedItem;
+				editor.EditValue = box.SelectedItem;
 				RepositoryItemComboBox combo = Edit as RepositoryItemComboBox;
-				if (combo != null) combo.OnSelectedValueChanged(this);
+				if (combo != null) combo.OnSelectedValueChanged(editor);
+				EditValue = box.SelectedItem;
 			};
 			return Track(box);
 		}
