@@ -90,7 +90,7 @@ public static async void authenticate(){
                 var response = restClient.Post(request);
 
                 // Code to handle the response from the server
-                if (response.StatusCode == HttpStatusCode.BadRequest)
+                if (!response.IsSuccessful)
                 {
                     MessageBox.Show("Authorization failed. Please try again.", "RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
