@@ -18,6 +18,7 @@ namespace Seldalin.CallManager
     {
         public async static Task HoldOrResumeCallAsync()
         {
+            object previousTag = seldalinToolBar.holdResumeCall.Tag;
             try
             {
                 // Looking the session up again first refreshes partyID, so the hold or resume
@@ -79,6 +80,7 @@ namespace Seldalin.CallManager
             }
             catch (Exception ex3)
             {
+                seldalinToolBar.holdResumeCall.Tag = previousTag;
                 ProjectData.SetProjectError(ex3);
                 ProjectData.ClearProjectError();
             }
@@ -245,6 +247,7 @@ namespace Seldalin.CallManager
             {
                 // The content URI is absolute and used as it is, with RcRequest's authorisation.
                 var resp = await sharedHttp.SendAsync(RcRequest(HttpMethod.Get, sContentUri));
+                resp.EnsureSuccessStatusCode();
                 // The whole recording is held in memory twice, once as bytes and once as Base64,
                 // which is about a third larger. For example, 3 MB of audio becomes about 4 MB of
                 // text.
