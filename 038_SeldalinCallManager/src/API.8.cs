@@ -32,9 +32,10 @@ namespace Seldalin.CallManager
                 string downloadUrl = await GetRecordingContentUri(recordingId);
                 if (string.IsNullOrEmpty(downloadUrl))
                     return "";
-                // Any HTTP status is written to disk as-is, since the status code is never checked
-                // here.
+                // Only a successful HTTP response is written to disk; any other status returns "".
                 HttpResponseMessage response = await sharedHttpLong.SendAsync(RcRequest(HttpMethod.Get, downloadUrl, null, null, false));
+                if (!response.IsSuccessStatusCode)
+                    return "";
                 byte[] bytes = await response.Content.ReadAsByteArrayAsync();
                 string tempPath = System.IO.Path.GetTempPath();
                 string ext = RecordingExtensionFor(response.Content.Headers.ContentType?.MediaType);
