@@ -26,8 +26,8 @@ internal static partial class API
 
     /// <summary>
     /// Collects every SMS record between the two dates by following nextPageToken until the server
-    /// stops returning one. A failed page ends the loop quietly, so callers get whatever pages
-    /// arrived before it and cannot tell a partial result from a complete one.
+    /// stops returning one. A failed page throws an HttpRequestException carrying the status and
+    /// response body, so a partial result is never returned as if complete.
     /// </summary>
     private static async Task<List<JObject>> FetchSmsRecordsAsync(DateTime dateFrom, DateTime dateTo)
     {
@@ -72,8 +72,8 @@ internal static partial class API
                     }
                     continue;
                 }
-                // Any non-success status stops paging; the response body is read but not reported.
-                break;
+                // Any non-success status stops paging and is reported with the response body.
+                throw new HttpRequestException($"SMS page request failed with status {(int)response.StatusCode} {response.ReasonPhrase}: {text}");
             }
         }
         finally
