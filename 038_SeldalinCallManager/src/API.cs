@@ -381,7 +381,7 @@ internal static partial class API
 		}
 	}
 
-	private static void tryAPIAgain()
+	private static async void tryAPIAgain()
 	{
 		try
 		{
@@ -427,7 +427,7 @@ internal static partial class API
 				MessageBox.Show("We could not connect you to RingCentral, please try again.");
 			}
 			httpListener.Stop();
-			ExchangeAuthorizationCodeForToken(authorizationCode);
+			await ExchangeAuthorizationCodeForToken(authorizationCode);
 			phoneStatus = "Your CallManager currently has the following" + NewLine + " RingCentral phone number connected to it:" + NewLine + " " + My.MySettings.Default.myNumber;
 			setPhoneStatus();
 			refreshTokenTimer.Interval = TimeSpan.FromSeconds(TokenStore.AccessTokenExpiresIn - 30).TotalMilliseconds;
@@ -452,6 +452,7 @@ internal static partial class API
 			["redirect_uri"] = redirectURI,
 			["code_verifier"] = pkceVerifier
 		}));
+		response.EnsureSuccessStatusCode();
 		string obj = await response.Content.ReadAsStringAsync();
 		JObject jObject = JObject.Parse(obj);
 		TokenStore.AccessToken = jObject.GetValue("access_token").ToString();
@@ -466,9 +467,6 @@ internal static partial class API
 		// inside GetAccountOwnerDetails and does not stop the save.
 		TokenStore.Save();
 		MySettingsProperty.Settings.TokenExpirationTime = Conversions.ToString(tokenExpirationTime);
-		// This runs after GetAccountOwnerDetails, so owner_id from the token response replaces the
-		// myNumber set there.
-		MySettingsProperty.Settings.myNumber = jObject.GetValue("owner_id")?.ToString();
 		seldalinToolBar.IconsNeedLayingOutAgain();
 		MySettingsProperty.Settings.Save();
 		toldThemToReconnect = false;
@@ -480,6 +478,7 @@ internal static partial class API
 		{
 			// The old timers are stopped first, so calling this again does not leave two
 			// heartbeats or two socket refreshes running.
+			double tokenTimerInterval = (refreshTokenTimer != null) ? refreshTokenTimer.Interval : TimeSpan.FromSeconds(TokenStore.AccessTokenExpiresIn - 30).TotalMilliseconds;
 			StopTimers();
 			try
 			{
@@ -493,13 +492,18 @@ internal static partial class API
 				refreshSocketTimer = new System.Timers.Timer(TimeSpan.FromHours(23.0).TotalMilliseconds);
 				refreshSocketTimerElapsed(null, null);
 				refreshSocketTimer.Enabled = true;
+				if (tokenTimerInterval > 0)
+				{
+					refreshTokenTimer = new System.Timers.Timer(tokenTimerInterval);
+					refreshTokenTimer.Enabled = true;
+				}
 				await getDeviceID();
 				// An empty default device, or the literal "This computer", is replaced by the
 				// machine-named entry. The dictionary lookup throws if getDeviceID never added
 				// that entry, and the catch below logs it.
 				if (Operators.CompareString(MySettingsProperty.Settings.defaultDevice, "", TextCompare: false) == 0 || Operators.CompareString(MySettingsProperty.Settings.defaultDevice, "This computer", TextCompare: false) == 0)
 				{
-					MySettingsProperty.Settings.defaultDevice = NewLateBinding.LateGet(deviceDictionary, null, "Item", new object[1] { "This Computer (" + Environment.MachineName + ")" }, null, null, null).ToString();
+					MySettingsProperty.Settings.defaultDevice = "This Computer (" + Environment.MachineName + ")";
 					MySettingsProperty.Settings.deviceID = NewLateBinding.LateGet(deviceDictionary, null, "Item", new object[1] { "This Computer (" + Environment.MachineName + ")" }, null, null, null).ToString();
 				}
 				else
@@ -903,7 +907,7 @@ internal static partial class API
 					{
 						// A myNumber shorter than 11 characters is replaced by this entry's
 						// number.
-						if (MySettingsProperty.Settings.myNumber.ToString().Length < 11)
+						if ((MySettingsProperty.Settings.myNumber ?? "").Length < 11)
 						{
 							MySettingsProperty.Settings.myNumber = jObject2.GetValue("phoneNumber").ToString();
 						}
@@ -936,7 +940,7 @@ internal static partial class API
 			}
 			else
 			{
-				MySettingsProperty.Settings.myNumber = MySettingsProperty.Settings.myNumber.ToString();
+				MySettingsProperty.Settings.myNumber = MySettingsProperty.Settings.myNumber ?? "";
 				MySettingsProperty.Settings.companyNumber = MySettingsProperty.Settings.companyNumber.ToString();
 				MySettingsProperty.Settings.directNumber = MySettingsProperty.Settings.directNumber.ToString();
 			}
@@ -998,7 +1002,12 @@ internal static partial class API
 			foreach (object obj in (IEnumerable)NewLateBinding.LateGet(record, null, "records", new object[0], null, null, null))
 			{
 				bool flag = true;
-				string text2 = NewLateBinding.LateGet(NewLateBinding.LateGet(obj, null, "extension", new object[0], null, null, null), null, "id", new object[0], null, null, null).ToString();
+				object extension = NewLateBinding.LateGet(obj, null, "extension", new object[0], null, null, null);
+				if (extension == null)
+				{
+					continue;
+				}
+				string text2 = NewLateBinding.LateGet(extension, null, "id", new object[0], null, null, null).ToString();
 				// Only devices whose extension id matches our own are kept. Devices belonging to
 				// other people are skipped.
 				flag = ((Operators.CompareString(text2, text, TextCompare: false) == 0) ? true : false);
@@ -1100,11 +1109,11 @@ internal static partial class API
 		    lastUsedDeviceName = MySettingsProperty.Settings.lastUsedDeviceName;
 		    mobileAppDeviceName = MySettingsProperty.Settings.mobileAppDeviceName;
 		    thisComputerDeviceName = "This Computer (" + Environment.MachineName + ")";
-		    // An empty default device becomes the entry keyed "Last Used Device". If no entry has
-		    // that exact key, the lookup throws and the catch below reports it.
+		    // An empty default device becomes the last-used entry, by its name, which is present
+		    // in the dictionary at this point.
 		    if (Operators.CompareString(MySettingsProperty.Settings.defaultDevice, "", TextCompare: false) == 0)
 		    {
-			    MySettingsProperty.Settings.defaultDevice = NewLateBinding.LateGet(deviceDictionary, null, "Item", new object[1] { "Last Used Device" }, null, null, null).ToString();
+			    MySettingsProperty.Settings.defaultDevice = lastUsedDeviceName;
 			    MySettingsProperty.Settings.Save();
 			    seldalinToolBar.IconsNeedLayingOutAgain();
 		    }
@@ -1179,6 +1188,8 @@ internal static partial class API
 		catch (WebException ex)
 		{
 			ProjectData.SetProjectError(ex);
+			ErrorLog.LogError("Call-out request failed", ex);
+			MessageBox.Show("The call could not be placed. " + ex.Message, "CallManager");
 
 			Exception ex2 = ex;
 
@@ -1226,6 +1237,8 @@ internal static partial class API
 		{
 			ProjectData.SetProjectError(ex);
 			Exception ex2 = ex;
+			ErrorLog.LogError("RingOut request failed", ex2);
+			MessageBox.Show("The call could not be placed. " + ex2.Message, "CallManager");
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -1332,10 +1345,9 @@ internal static partial class API
 			}
             phoneNumber = Module1.DialableNumber(phoneNumber);
             string requestUri = APIURL + "/restapi/v1.0/account/~/extension/~/sms";
-			// Any number that isn't 11 characters gets a leading 1, so a 10-digit number becomes
-			// 11. The settings value itself is changed in memory. A number of some other length
-			// still gets the prefix.
-			if (My.MySettings.Default.myNumber.Length != 11)
+			// A 10-character number gets a leading 1, so it becomes 11. The settings value itself
+			// is changed in memory. A number of any other length is left as it is.
+			if (My.MySettings.Default.myNumber.Length == 10)
 			{
 				My.MySettings.Default.myNumber = "1" + My.MySettings.Default.myNumber;
 			}
