@@ -172,7 +172,8 @@ namespace Seldalin.CallManager
 
         public static async Task ConnectToWebSocketAsync()
         {
-            // If the token request fails, this returns without scheduling another attempt.
+            // If the token request fails while still signed in, another attempt is scheduled with
+            // the same backoff.
             if (await GetWebSocketToken())
             {
                 if (clientWebSocket != null)
@@ -225,6 +226,10 @@ namespace Seldalin.CallManager
                     Task.Run(() => HandleReconnection());
                     ProjectData.ClearProjectError();
                 }
+            }
+            else if ((TokenStore.AccessToken ?? "") != "")
+            {
+                Task.Run(() => HandleReconnection());
             }
         }
 
