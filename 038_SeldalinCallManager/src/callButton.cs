@@ -96,11 +96,11 @@ namespace Seldalin.CallManager
         }
 
         /// <summary>
-        /// insideField starts true, so IdleImage and HoverImage use the field glyphs, and the dark
-        /// or white theme matters only once insideField is false.
+        /// insideField starts false, so IdleImage and HoverImage use the dark, white or green theme
+        /// images, and the field glyphs are used only once UseFieldGlyphs sets insideField to true.
         /// </summary>
         private bool useDark = true;
-        private bool insideField = true;
+        private bool insideField = false;
 
         private Image IdleImage
         {
