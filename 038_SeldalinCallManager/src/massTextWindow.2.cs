@@ -145,6 +145,7 @@ public class massTextWindow : CardWindow
 		closeBtn = HeaderButton(GlyphButton.Kind.Close, new Point(346, 9));
 		closeBtn.Click += delegate
 		{
+			stopRequested = true;
 			Close();
 		};
 		composePanel = new Panel
@@ -830,6 +831,10 @@ public class massTextWindow : CardWindow
 					sw.Restart();
 					sinceLastPause = 0;
 				}
+			}
+			if (base.IsDisposed)
+			{
+				return;
 			}
 			// Only does anything after a user stop: it records the row that was about to be sent
 			// and every row after it.
