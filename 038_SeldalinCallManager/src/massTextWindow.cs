@@ -163,7 +163,12 @@ namespace Seldalin.CallManager
             BuildHeader(CardWidth, HeaderHeight, Language.T("TextWindowTitle", "Text message"));
 
             closeBtn = HeaderButton(GlyphButton.Kind.Close, new Point(CardWidth - 34, 9));
-            closeBtn.Click += (_a0, _a1) => Close();
+            closeBtn.Click += (_a0, _a1) =>
+            {
+                // A send still running starts no further message once the window is closed.
+                stopRequested = true;
+                Close();
+            };
 
             // --- Page 1: who, and the message ---
             composePanel = new Panel
