@@ -426,7 +426,10 @@ namespace Seldalin.CallManager
 				// The date stamp always becomes a new first paragraph, so the newest entry sits at
 				// the top; the empty normal-weight run after the bold stamp gives the caret a
 				// non-bold place to land, so typed text does not continue in bold.
-				richTextBoxUsed.Document.Blocks.InsertBefore(richTextBoxUsed.Document.Blocks.FirstBlock, notepad);
+				if (richTextBoxUsed.Document.Blocks.FirstBlock is null)
+					richTextBoxUsed.Document.Blocks.Add(notepad);
+				else
+					richTextBoxUsed.Document.Blocks.InsertBefore(richTextBoxUsed.Document.Blocks.FirstBlock, notepad);
 				// Placing the caret at the start of the empty run makes the user's next keystrokes
 				// follow the stamp in normal weight.
 				richTextBoxUsed.CaretPosition = notepad.Inlines.LastInline.ContentStart;
@@ -577,11 +580,17 @@ namespace Seldalin.CallManager
 			{
 				var sel = richTextBoxUsed.Selection;
 				var selRange = new TextRange(sel.Start, sel.End);
+				string selText = selRange.Text;
+				if (selText.Length > MaxInputChars)
+					result += selText.Substring(MaxInputChars);
 				selRange.Text = result;
 			}
 			else
 			{
 				var rangeAll = new TextRange(richTextBoxUsed.Document.ContentStart, richTextBoxUsed.Document.ContentEnd);
+				string allText = rangeAll.Text;
+				if (allText.Length > MaxInputChars)
+					result += allText.Substring(MaxInputChars);
 				rangeAll.Text = result;
 			}
 		}
