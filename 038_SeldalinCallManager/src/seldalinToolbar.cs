@@ -484,10 +484,18 @@ namespace Seldalin.CallManager {
 
         public void beforelogoff() {
             try {
-                // The toolbar is detached and the splitter position saved before logoff. When the
+                // The plugin's own toolbar is detached, or the call items are taken off the
+                // layout's toolbar, and the splitter position saved before logoff. When the
                 // bar was never added, the shared catch ends the method before the splitter
                 // position is saved.
-                mybar.Parent.Controls.Remove(mybar);
+                if ((mybar.Name ?? "") == ("Seldalin ToolBar" ?? "")) {
+                    mybar.Parent.Controls.Remove(mybar);
+                } else {
+                    foreach (ToolStripItem item in new ToolStripItem[] { seperator, callContactbtn, textContactbtn, dialBox, callbtn, endCallbtn, holdResumeCall, recordCallbtn, settingsBtn }) {
+                        mybar.Items.Remove(item);
+                    }
+                    mybar = null;
+                }
                 My.MySettingsProperty.Settings.splitterPosition = splitter.SplitPosition;
                 My.MySettingsProperty.Settings.Save();
             } catch (Exception ex) {
