@@ -127,7 +127,7 @@ namespace Seldalin.CallManager
                 API.getApiToken();
                 List<string> phoneNumbers = await API.GetExtensionPhoneNumbers();
                 // With an empty token nothing changes and the current view remains. Exceptions are
-                // also swallowed with no message.
+                // reported to the user in a message box.
                 if (string.Compare(TokenStore.AccessToken, "", false) != 0)
                 {
                     My.MySettingsProperty.Settings.softphoneMode = "ringcentral";
@@ -145,6 +145,7 @@ namespace Seldalin.CallManager
             }
             catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message, "Act! + RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
