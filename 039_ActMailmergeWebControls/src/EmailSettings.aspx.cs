@@ -296,7 +296,7 @@ namespace ActMailmerge.Web.Controls
 				if (!appUrl.EndsWith("/"))
 					appUrl += "/";
 
-				string uri = $"{appUrl}Connect/Google?apfw=1&lang={activeLanguage}&redirect_uri={callbackUrl}";
+				string uri = $"{appUrl}Connect/Google?apfw=1&lang={activeLanguage}&redirect_uri={System.Web.HttpUtility.UrlEncode(callbackUrl)}";
 
 				ScriptManager.RegisterStartupScript(Page, GetType(), "alert", $"OpenOAuthWindow('{System.Web.HttpUtility.JavaScriptStringEncode(uri)}')", true);
 			}
@@ -325,7 +325,7 @@ namespace ActMailmerge.Web.Controls
 				if (!appUrl.EndsWith("/"))
 					appUrl += "/";
 
-				string uri = $"{appUrl}Connect/Microsoft?apfw=1&lang={activeLanguage}&redirect_uri={callbackUrl}";
+				string uri = $"{appUrl}Connect/Microsoft?apfw=1&lang={activeLanguage}&redirect_uri={System.Web.HttpUtility.UrlEncode(callbackUrl)}";
 
 				ScriptManager.RegisterStartupScript(Page, GetType(), "alert", $"OpenOAuthWindow('{System.Web.HttpUtility.JavaScriptStringEncode(uri)}')", true);
 			}
