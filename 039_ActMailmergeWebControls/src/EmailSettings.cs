@@ -53,6 +53,10 @@ public partial class EmailSettings : Act.Web.Framework.Page
 
       protected void Page_Load(object sender, EventArgs e)
          {
+         string   strHost = Request.Url.Host.ToLower();
+         string   strFilePath = Server.MapPath("~/MasterPages/Common.Site.Mobile.Master");
+         bool     blnFileExists = File.Exists( strFilePath );
+
          if( IsPostBack == false && IsCallback == false )
             {
             // this is the initial page load
@@ -65,6 +69,13 @@ public partial class EmailSettings : Act.Web.Framework.Page
                   ConfigurationManager.AppSettings["SiteUrl"]
                       ?.TrimEnd('/') 
                               ?? "http://localhost:58384";
+
+            if( strHost.EndsWith( "mailmerge.example" ) == true ||
+                strHost.EndsWith( "mailmerge-test.example" ) == true ||
+                blnFileExists == true )
+               {
+               _useAwsStorage = true;
+               }
 
             LoadFromConfig();
 
@@ -80,10 +91,6 @@ public partial class EmailSettings : Act.Web.Framework.Page
             {
             _resetExpiry = true;
             }
-
-         string   strHost = Request.Url.Host.ToLower();
-         string   strFilePath = Server.MapPath("~/MasterPages/Common.Site.Mobile.Master");
-         bool     blnFileExists = File.Exists( strFilePath );
 
          if( strHost.EndsWith( "mailmerge.example" ) == false &&
              strHost.EndsWith( "mailmerge-test.example" ) == false &&
@@ -412,10 +419,10 @@ public partial class EmailSettings : Act.Web.Framework.Page
             string url = string.Concat( new string[] 
                            { 
                            strSiteUrl, 
-                           "&state=", 
+                           "?state=", 
                            strSitePreferenceUrl, 
                            "&login_hint=", 
-                           strReturnUrl 
+                           HttpUtility.UrlEncode( strReturnUrl ) 
                            } );
 
             System.Web.UI.ScriptManager.RegisterStartupScript( this, this.GetType(), "btnSave_Click_alert",
@@ -460,10 +467,10 @@ public partial class EmailSettings : Act.Web.Framework.Page
             string url = string.Concat( new string[] 
                            { 
                            strSiteUrl, 
-                           "&provider=microsoft&state=", 
+                           "?provider=microsoft&state=", 
                            strSitePreferenceUrl, 
                            "&login_hint=", 
-                           strReturnUrl 
+                           HttpUtility.UrlEncode( strReturnUrl ) 
                            } );
 
             System.Web.UI.ScriptManager.RegisterStartupScript( this, this.GetType(), "btnSave_Click_alert",
