@@ -48,7 +48,7 @@ namespace ActMailmerge.Web.Controls
                 var validationScript = string.Concat(
                     "btnTriggerDownload_ClientClick = function() ",
                     "{ return true; }; ",
-                    "<%=" + btnTriggerDownload.UniqueID + "%>",
+                    "document.getElementById('" + btnTriggerDownload.ClientID + "')",
                     ".click();");
                 this.Page.ClientScript.RegisterStartupScript(
                     this.GetType(),
