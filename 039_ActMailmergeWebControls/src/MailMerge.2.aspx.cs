@@ -699,6 +699,9 @@ namespace ActMailmerge.Web.Controls
 		    else
 		        filename = "Email";
             
+            if (!File.Exists(attname))
+                return;
+
             byte[] bytes = File.ReadAllBytes(attname);
             string dataString = "data:application/octet-stream;base64," + Convert.ToBase64String(bytes);
 
