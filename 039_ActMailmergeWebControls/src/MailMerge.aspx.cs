@@ -39,6 +39,7 @@ namespace ActMailmerge.Web.Controls
         private static string _sLog = "";
         private static bool _isAPC = false;
         private static HttpClient _httpClient = null;
+        private static readonly object _logLock = new object();
 
         #endregion
 
@@ -384,8 +385,11 @@ namespace ActMailmerge.Web.Controls
 
         protected void timerCallback_Callback(object source, CallbackEventArgs e)
         {
-            e.Result = _bInProgress + "|" + _iProgress + "|" + _sMessage + "|" + _sLog;
-            _sLog = "";
+            lock (_logLock)
+            {
+                e.Result = _bInProgress + "|" + _iProgress + "|" + _sMessage + "|" + _sLog;
+                _sLog = "";
+            }
         }
 
         private void Bg_DoWork()
@@ -603,6 +607,8 @@ namespace ActMailmerge.Web.Controls
                 _config.RefreshToken = new AES().Encrypt(tokens.RefreshToken);
                 _config.ExpiryDate = tokens.ExpiryTime.LocalDateTime;
                 mgr.SaveConfig(_config);
+                eng.OAuthAccessToken = tokens.AccessToken;
+                eng.ReloadSMTPSettings();
             }
 
             Logger.Instance.Log("Sending email to " + contact.ValidEmailAddress);
@@ -708,7 +714,10 @@ namespace ActMailmerge.Web.Controls
 
         private void AddToLog(string val)
         {
-            _sLog += $"[{DateTime.Now.ToShortDateString()} - {DateTime.Now.ToShortTimeString()}]: {val}{Environment.NewLine}";
+            lock (_logLock)
+            {
+                _sLog += $"[{DateTime.Now.ToShortDateString()} - {DateTime.Now.ToShortTimeString()}]: {val}{Environment.NewLine}";
+            }
         }
 
         protected void btnDownload_Click(object sender, EventArgs e)
@@ -725,6 +734,11 @@ namespace ActMailmerge.Web.Controls
             string filepath = Path.Combine(tempPath, fileName);
 
             string extension = cbMergeType.SelectedIndex == 0 ? ".docx" : ".pdf";
+
+            if (!File.Exists(filepath))
+            {
+                return;
+            }
 
             // Read the file into a byte array
             byte[] fileBytes = File.ReadAllBytes(filepath);
