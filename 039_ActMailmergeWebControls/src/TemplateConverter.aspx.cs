@@ -34,11 +34,13 @@ namespace ActMailmerge.Web.Controls
         {
             if (!Page.IsPostBack && !Page.IsCallback)
             {
-                _sMessage = "";
-                _bInProgress = false;
-                _iMaximum = 0;
-                _iProgress = 0;
-                _sLog = "";
+                if (!_bInProgress)
+                {
+                    _sMessage = "";
+                    _iMaximum = 0;
+                    _iProgress = 0;
+                    _sLog = "";
+                }
                 LoadStrings();
                 hdnLastPageUrl.Value = Request.UrlReferrer?.ToString();
             }
@@ -162,9 +164,10 @@ namespace ActMailmerge.Web.Controls
 
         /// <summary>
         /// These fields are static, so every request and every user in the application domain
-        /// shares one progress state, message and log; the page resets them on each first load.
+        /// shares one progress state, message and log; the page resets them on a first load while no
+        /// conversion runs.
         /// </summary>
-        private static bool _bInProgress = true;
+        private static bool _bInProgress = false;
         private static string _sMessage = "";
         private static int _iMaximum = 0;
         private static int _iProgress = 0;
