@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using Act.Framework;
 using System.Web.SessionState;
 
@@ -8,8 +9,8 @@ namespace ValroTix.Web.Shared
 	public sealed partial class FwkHelper
 	{
 		private static readonly FwkHelper _instance = new FwkHelper();
-		private static ActFramework _fwk = null;
-		private static HttpSessionState _session = null;
+		private const string FwkKey = "FwkHelper.ActFwk";
+		private const string SessionKey = "FwkHelper.ActSession";
 
 		public static FwkHelper GetInstance
 		{
@@ -23,22 +24,22 @@ namespace ValroTix.Web.Shared
 
 		public ActFramework GetActFwk()
 		{
-			return _fwk;
+			return HttpContext.Current.Session[FwkKey] as ActFramework;
 		}
 
 		public void Initialize(ActFramework o)
 		{
-			_fwk = o;
+			HttpContext.Current.Session[FwkKey] = o;
 		}
 
 		public void SetActSession(HttpSessionState o)
 		{
-			_session = o;
+			HttpContext.Current.Session[SessionKey] = o;
 		}
 
 		public HttpSessionState GetActSession()
 		{
-			return _session;
+			return HttpContext.Current.Session[SessionKey] as HttpSessionState;
 		}
 	}
 }
