@@ -34,7 +34,7 @@ namespace ValroTix.Web.Shared
 		public LayoutHelperObject()
 		{
 			Constructor(this);
-			ID = new Guid();
+			ID = Guid.NewGuid();
 		}
 	}
 }
