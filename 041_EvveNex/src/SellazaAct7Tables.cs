@@ -127,15 +127,14 @@ namespace EvveNex
         }
 
         /// <summary>
-        /// The bounds check tests the current index, not iGroup, so an out-of-range iGroup is
-        /// accepted whenever the current index is still in range. With 3 groups and m_iOnGroup 1,
-        /// MoveToGroup(7) returns true.
+        /// The bounds check tests iGroup against the group count, so an iGroup past the end is
+        /// rejected. With 3 groups and m_iOnGroup 1, MoveToGroup(7) returns false.
         /// </summary>
         public virtual bool MoveToGroup(int iGroup)
         {
             if (m_gGroupsList != null)
             {
-                if (m_iOnGroup < m_gGroupsList.Count)
+                if (iGroup < m_gGroupsList.Count)
                 {
                     m_iOnGroup = iGroup;
                     return true;
