@@ -131,10 +131,17 @@ namespace APFWOutlookSrvc
 
                                 try
                                 {
-                                    // The logon uses the credentials from the info parameter, not
-                                    // the host, database, user and password read from the history
-                                    // XML, so those read values go unused here.
-                                    OpenDatabase(oFramework, oOpenOnFailInfo.UserName, oOpenOnFailInfo.Password, oOpenOnFailInfo.Host, oOpenOnFailInfo.Database, oOpenOnFailInfo);
+                                    // The logon uses the credentials from the info parameter when
+                                    // it is given; without it, the host, database, user and
+                                    // password read from the history XML are used.
+                                    if (oOpenOnFailInfo != null)
+                                    {
+                                        OpenDatabase(oFramework, oOpenOnFailInfo.UserName, oOpenOnFailInfo.Password, oOpenOnFailInfo.Host, oOpenOnFailInfo.Database, oOpenOnFailInfo);
+                                    }
+                                    else
+                                    {
+                                        OpenDatabase(oFramework, dbUserName, dbPassword, dbHost, dbDatabase, null);
+                                    }
                                     if (!oFramework.IsLoggedOn)
                                     {
                                         throw new NotLoggedOnException();
