@@ -27,6 +27,7 @@ namespace APFWOutlookSrvc
       /// </summary>
       private Dictionary<string, IApplicationService> applicationServiceList = new Dictionary<string, IApplicationService>();
       private Dictionary<string, IIMAPService> imapServiceList = new Dictionary<string, IIMAPService>();
+      private readonly object _cacheLock = new object();
        // Constructor - just set the ServiceType to the serviceType passed in.
    public CommonInstanceProvider(Type serviceType)
    {
@@ -65,6 +66,8 @@ namespace APFWOutlookSrvc
 	  catch {
 		}
       
+      lock (_cacheLock)
+      {
       if (_serviceType == typeof(Act.Outlook.Win.Integration.ApplicationService))
       {
          if (db != null)
@@ -133,6 +136,7 @@ namespace APFWOutlookSrvc
             }
             return imapServiceList[dbKey] as IIMAPService;
          }
+      }
       }
       // Reached for an unknown service type or when no database could be resolved.
       return null;
