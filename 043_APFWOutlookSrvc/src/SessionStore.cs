@@ -10,9 +10,12 @@ public class SessionStore
    public static void Add(CustomSessionManager sessionManager)
    {
       // A second add for the same session ID is ignored, so the first manager registered wins.
-      if (store.ContainsKey(sessionManager.OutlookSession.SessionID) == false)
+      lock (store.SyncRoot)
       {
-         store.Add(sessionManager.OutlookSession.SessionID, sessionManager);
+         if (store.ContainsKey(sessionManager.OutlookSession.SessionID) == false)
+         {
+            store.Add(sessionManager.OutlookSession.SessionID, sessionManager);
+         }
       }
    }
 
@@ -24,7 +27,10 @@ public class SessionStore
 
    public static void Remove(string SessionID)
    {
-      store.Remove(SessionID);
+      lock (store.SyncRoot)
+      {
+         store.Remove(SessionID);
+      }
    }
    #endregion Public Methods
 
