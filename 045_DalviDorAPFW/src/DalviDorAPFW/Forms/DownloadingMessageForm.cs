@@ -59,7 +59,7 @@ namespace DalviDorAPFW.Forms
             APFWAddinActionHandler.OutlookHelper.GetPreferencesCompleted -= this.OutlookHelper_GetPreferencesCompleted;
 
             // On cancellation prefs keeps its earlier value, which is null on the first call.
-            if (e.Cancelled.Equals(false))
+            if (e.Cancelled.Equals(false) && e.Error == null)
             {
                 this.prefs = e.Result;
             }
