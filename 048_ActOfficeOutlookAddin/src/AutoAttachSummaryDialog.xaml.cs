@@ -95,7 +95,7 @@ namespace Act.Office.Outlook.Addin
 				// With an empty list, this button does nothing and shows no message.
 				if (this.unmatchedListBox.Items.Count > 0)
 				{
-					dynamic historyItem = this.unmatchedListBox.Items[0];
+					dynamic historyItem = this.unmatchedListBox.SelectedItem ?? this.unmatchedListBox.Items[0];
 					Atach.AttachContacts actAttachContact = new Atach.AttachContacts();
 					actAttachContact.Display(ActFramework, false, null);
 					if (actAttachContact.DialogResult == System.Windows.Forms.DialogResult.OK)
