@@ -8,6 +8,7 @@ namespace ColorCoordinator
         internal Act.UI.ActApplication Application;
         internal Act.Framework.ActFramework Framework;
         private Act.UI.Core.CommandBarButton _mainMenuButton;
+        private Act.UI.Core.CommandBarButton _toolbarButton;
         private string _filePath;
         private bool _isPluginExecutionEnabled;
         #region • Fields (Read-Only) •
@@ -317,6 +318,7 @@ namespace ColorCoordinator
 
             object cCommandBar = GetCommandBar(GetCommandBarCollection2(GetExplorer(Application)), GetCommandBarName(commandBar));
             AddControl(GetControlCollection(cCommandBar), _mainMenuButton);
+            _toolbarButton = _mainMenuButton;
             // Hiding and then showing the bar again makes it lay out its controls anew, so the
             // button just added appears; keep the two calls in this order.
             SetVisible(cCommandBar, false);
@@ -328,7 +330,7 @@ namespace ColorCoordinator
         {
             // Unlike loading, this does not check access, so a button added earlier is still
             // removed after the flag is cleared.
-            if (_mainMenuButton == null) { return; }
+            if (_toolbarButton == null) { return; }
 
             if (!IsTargetView(GetView(e))) { return; }
 
@@ -336,7 +338,7 @@ namespace ColorCoordinator
             // was added to.
             Act.UI.Core.CommandBar commandBar = (Act.UI.Core.CommandBar)((object[])GetCommandBars(GetView(e)))[0];
 
-            RemoveControl(GetControlCollection(GetCommandBar(GetCommandBarCollection2(GetExplorer(Application)), GetCommandBarName(commandBar))), _mainMenuButton);
+            RemoveControl(GetControlCollection(GetCommandBar(GetCommandBarCollection2(GetExplorer(Application)), GetCommandBarName(commandBar))), _toolbarButton);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
