@@ -292,9 +292,9 @@ namespace ColorCoordinator
             this.contextMenu = new ContextMenuStrip(this.components);
 
             // 
-            // EnableMenu
+            // DeleteMenu
             // 
-            this.contextMenuItem = new System.Windows.Forms.ToolStripMenuItem("Enable");
+            this.contextMenuItem = new System.Windows.Forms.ToolStripMenuItem("Delete");
             this.contextMenuItem.Click += new System.EventHandler(this.OnFormLoad);
             this.contextMenu.Items.Add(this.contextMenuItem);
 
