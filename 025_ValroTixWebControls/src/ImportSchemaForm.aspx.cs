@@ -71,6 +71,7 @@ namespace ValroTix.Web.Controls
         /// </summary>
         protected override void OnInit(EventArgs e)
         {
+            base.OnInit(e);
             System.Threading.Thread.CurrentThread.CurrentCulture = ACTSessionManager.CalendarInfo.ActivityFormatUtils.DateCulture;
             System.Threading.Thread.CurrentThread.CurrentUICulture = ACTSessionManager.CalendarInfo.ActivityFormatUtils.DateCulture;
         }

@@ -39,6 +39,7 @@ namespace ValroTix.Web.Controls
 
         protected override void OnInit(EventArgs e)
         {
+            base.OnInit(e);
             System.Threading.Thread.CurrentThread.CurrentCulture = ACTSessionManager.CalendarInfo.ActivityFormatUtils.DateCulture;
             System.Threading.Thread.CurrentThread.CurrentUICulture = ACTSessionManager.CalendarInfo.ActivityFormatUtils.DateCulture;
         }

@@ -44,10 +44,10 @@ namespace Seldalin.CallManager
 
                     var response = await http.GetAsync(url);
                     string content = await response.Content.ReadAsStringAsync();
-                    // A failed page ends paging without an exception and returns the records from
-                    // earlier pages.
+                    // A failed page is reported with its status and response body, so records
+                    // from earlier pages are never returned as if complete.
                     if (!response.IsSuccessStatusCode)
-                        break;
+                        throw new HttpRequestException($"Call log page request failed with status {(int)response.StatusCode} {response.ReasonPhrase}: {content}");
 
                     JObject json = JObject.Parse(content);
                     // A response without a records array adds nothing, but its page token is still

@@ -2660,7 +2660,7 @@ namespace Seldalin.CallManager
 				API.getApiToken();
 				await API.GetExtensionPhoneNumbers();
 				// The token is checked after both calls. If it is still empty, the dialog stays on
-				// its current screen. Exceptions are discarded, with the same result.
+				// its current screen. An exception is shown in a message box.
 				if (Operators.CompareString(TokenStore.AccessToken, "", TextCompare: false) != 0)
 				{
 					MySettingsProperty.Settings.softphoneMode = "ringcentral";
@@ -2677,6 +2677,7 @@ namespace Seldalin.CallManager
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
+				MessageBox.Show(this, ex.Message, "Act! + RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				ProjectData.ClearProjectError();
 			}
 		}

@@ -124,7 +124,6 @@ namespace Seldalin.CallManager
         {
             textPicture = new PictureBox();
             useDark = true;
-            insideField = true;
             ActField = actfield;
             // An exact, case-sensitive match on "Dark". Any other setting, including an empty one,
             // gives the white glyph.

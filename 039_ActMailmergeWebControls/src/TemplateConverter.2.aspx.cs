@@ -13,7 +13,7 @@ namespace ActMailmerge.Web.Controls
         /// These fields are static, so every user and request in the application domain shares one
         /// running flag, count and log.
         /// </summary>
-        private static bool IsRunning = true;
+        private static bool IsRunning = false;
         private static string ErrorMsg = "";
         private static int ProcessedCount = 0;
         private static int TotalToProcess = 0;
@@ -39,16 +39,18 @@ namespace ActMailmerge.Web.Controls
             //Loading the Page....
             if (!this.IsPostBack && !this.IsCallback)
             {
-                //Initialize the Execution Flag...
-                ErrorMsg = "";
-                // A fresh, non-postback load resets the shared progress state for everyone using
-                // the page.
-                IsRunning = false;
-                ProcessedCount = 0;
-                TotalToProcess = 0;
+                // A fresh, non-postback load resets the shared progress state, unless a
+                // conversion is running.
+                if (!IsRunning)
+                {
+                    //Initialize the Execution Flag...
+                    ErrorMsg = "";
+                    ProcessedCount = 0;
+                    TotalToProcess = 0;
 
-                //Reset the Processing Log on first load....
-                ProcessLog = "";
+                    //Reset the Processing Log on first load....
+                    ProcessLog = "";
+                }
                 LoadStrings();
 
                 this.hdnLastPageUrl.Value = this.Request.UrlReferrer?.ToString();

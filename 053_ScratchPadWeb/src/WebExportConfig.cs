@@ -157,7 +157,7 @@ namespace ScratchPadWeb
             // irecType carries the enum name, for example History. iaType carries ActivityType
             // cast to int and is sent for every export type, including history and note exports.
             string postDataTemplate = "info={0}&regarding={1}&redirUrl={2}&failURL={3}&spImport=true&forceLogin=true&irecType={4}&iaType={5}";
-            string postData = string.Format(postDataTemplate, BuildDatabaseInfo(), ExportData, buildURL(SUCCESS_PAGE, true), buildURL(FAIL_PAGE, true), ExportType.ToString(), ((int)ActivityType).ToString());
+            string postData = string.Format(postDataTemplate, Uri.EscapeDataString(BuildDatabaseInfo()), Uri.EscapeDataString(ExportData ?? ""), buildURL(SUCCESS_PAGE, true), buildURL(FAIL_PAGE, true), ExportType.ToString(), ((int)ActivityType).ToString());
 
             return postData;
         }

@@ -133,7 +133,7 @@ namespace ValroTix.Web.Controls.Controls
         {
             // The client instance name combines FieldAlias and PickerType, so the same field can
             // have one callback per picker type on a page.
-            return (string)ResourceStrings.idw(12498) + FieldAlias.Replace((string)ResourceStrings.idw(8116), string.Empty) + PickerType.ToString();
+            return (string)ResourceStrings.idw(12498) + FieldAlias.Replace((string)ResourceStrings.idw(8116), string.Empty).Replace("]", string.Empty).Replace(".", string.Empty) + PickerType.ToString();
         }
 
         #endregion

@@ -87,12 +87,12 @@ namespace ValroTix.Web.Controls.Controls
         {
             // A selection left in the session by an earlier callback is applied once and then
             // cleared below, so it is not applied again on later loads.
-            var contacts = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, CV.ACTSESSION_CONTACTOR);
+            var contacts = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, CV.ACTSESSION_CONTACTOR + UniqueID);
             if (contacts != null)
             {
                 EditValue = contacts as ContactList;
             }
-            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, CV.ACTSESSION_CONTACTOR, null);
+            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, CV.ACTSESSION_CONTACTOR + UniqueID, null);
 
             this.ASPxTextBox1.Style["color"] = "gray";
             this.ASPxTextBox1.Font.Underline = true;
@@ -147,7 +147,7 @@ namespace ValroTix.Web.Controls.Controls
             }
 
             // we have to save them here in the session!!!
-            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, CV.ACTSESSION_CONTACTOR, EditValue);
+            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, CV.ACTSESSION_CONTACTOR + UniqueID, (object)EditValue ?? new List<string>());
 
             // The sub-entity key is suffixed with TableName, so each table keeps its own row in
             // the session.

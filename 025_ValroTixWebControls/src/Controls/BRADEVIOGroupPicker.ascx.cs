@@ -95,10 +95,10 @@ namespace ValroTix.Web.Controls.Controls
         {
             // A value left in the session by an earlier callback is taken over once and then reset
             // to null below, so it is applied on one page load only.
-            object o = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, Resources.Resources.BRADEVIOGroupPicker_vsEditValue);
+            object o = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, Resources.Resources.BRADEVIOGroupPicker_vsEditValue + UniqueID);
             if (o != null)
                 EditValue = o as GroupList;
-            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, Resources.Resources.BRADEVIOGroupPicker_vsEditValue, (GroupList)null);
+            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, Resources.Resources.BRADEVIOGroupPicker_vsEditValue + UniqueID, (GroupList)null);
             ASPxTextBox1.Style.Add(Resources.Resources.BRADEVIOGroupPicker_csscolortxt, Resources.Resources.BRADEVIOGroupPicker_csscolor);
             ASPxTextBox1.Font.Underline = true;
             ASPxTextBox1.ForeColor = Color.DarkBlue;
@@ -150,8 +150,9 @@ namespace ValroTix.Web.Controls.Controls
                 EditValue = null;
             }
 
-            // Kept in the session so that the next page load picks up the selection.
-            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, Resources.Resources.BRADEVIOGroupPicker_vsEditValue, EditValue);
+            // Kept in the session, as an empty list once cleared, so that the next page load picks up
+            // the selection.
+            WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, Resources.Resources.BRADEVIOGroupPicker_vsEditValue + UniqueID, (object)EditValue ?? new List<string>());
 
             // The record is looked up under a session key built from the table name, so TableName
             // must already be set by the time of the callback.

@@ -125,11 +125,21 @@ namespace MibeNo
                 return this.validateResult;
             }
 
-            this.waitDlg = new Wait();
+            Wait dlg = new Wait();
+            // The dialog is handed to the worker only once it is shown, and closed at once if the
+            // worker already ended, so a close cannot come before ShowDialog.
+            dlg.Shown += delegate
+            {
+                this.waitDlg = dlg;
+                if (res.IsCompleted)
+                {
+                    dlg.Close();
+                }
+            };
             // Still running after about a second, so the modal wait dialog blocks here until the
             // worker closes it through CloseWaitDialog. validateResult is read only after it
             // returns.
-            waitDlg.ShowDialog(parent);
+            dlg.ShowDialog(parent);
             return this.validateResult;
         }
 

@@ -312,15 +312,22 @@ namespace MibeNo
         /// </summary>
         private void AsyncCallback(IAsyncResult result)
 		{
-			if (this.lvd != null)
+			try
 			{
-				this.lvd.EndInvoke( result );
-            }
+				if (this.lvd != null)
+				{
+					this.lvd.EndInvoke( result );
+				}
 
-            if (this.lvs != null)
-            {
-                this.lvs.EndInvoke(result);
-            }
+				if (this.lvs != null)
+				{
+					this.lvs.EndInvoke(result);
+				}
+			}
+			catch (Exception)
+			{
+				// A failed site listing leaves the list empty.
+			}
 		}
 	}
 }

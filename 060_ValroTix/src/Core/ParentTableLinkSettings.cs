@@ -30,12 +30,12 @@ namespace ValroTix.Core
         }
 
         /// <summary>
-        /// Equality rests on hash codes of the joined names, so two different pairs whose hashes
-        /// collide count as equal.
+        /// Equality rests on ParentTableName and FieldName.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return (obj != null && this.GetHashCode() == obj.GetHashCode()); 
+            ParentTableLinkSettings other = obj as ParentTableLinkSettings;
+            return other != null && ParentTableName == other.ParentTableName && FieldName == other.FieldName;
         }
 
         public override int GetHashCode()

@@ -48,7 +48,7 @@ namespace PrinoLio.Web
 
       catch( Exception ex )
       {
-        ScriptManager.RegisterStartupScript(this, typeof(String), "AddEditTemplate", String.Format(@"alert('There was an error with this request.<br><br>{0}'); ", ex.Message + ex.StackTrace), true);
+        ScriptManager.RegisterStartupScript(this, typeof(String), "AddEditTemplate", String.Format(@"alert('There was an error with this request.<br><br>{0}'); ", System.Web.HttpUtility.JavaScriptStringEncode(ex.Message + ex.StackTrace)), true);
       }
     }
 

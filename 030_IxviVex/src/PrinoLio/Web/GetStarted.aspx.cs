@@ -89,7 +89,7 @@ namespace PrinoLio.Web
                 {
                     account_settings.email = email.Text;
                     account_settings.location = location.Text;
-                    account_settings.actPass = actPass.Text;
+                    account_settings.actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text;
                 }
 
                 // This blocks until the save completes. An exception from it is caught below and
@@ -119,12 +119,13 @@ namespace PrinoLio.Web
 
             string region_message = "";
 
-            if (!string.IsNullOrEmpty(actPass.Text))
+            if (!string.IsNullOrEmpty(actPass.Text) || !string.IsNullOrEmpty(Session["prinolioActPass"] as string))
             {
                 region_message += "- Please note that selecting a region other than the one we have given you may affect your ability to send SMS and also to receive responses and even prevent the account from being set up (if the country selected is not within the region we register as supported by the SMS provider). We do not support SMS in Ireland for example.";
                 // A password stored for the old region is not carried over to a new region, so it
                 // is blanked when the selection moves away.
                 actPass.Text = "";  //reset password if a prior account country specific password is available 
+                Session.Remove("prinolioActPass");
             }
 
             // The message is built only from the fixed text above and is not passed through
@@ -169,7 +170,7 @@ namespace PrinoLio.Web
                     actUserId = ACTSessionManager.Framework.CurrentUser.ID,
                     actSerial = sa.getActSerialNumber(),
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = actPass.Text,
+                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
                     actUrl = sa.GetActWebApiUrl(),
                     actUser = ACTSessionManager.Framework.CurrentUser.UserLogOn,
                     company = "",
@@ -230,9 +231,9 @@ namespace PrinoLio.Web
                 Session["regions"] = account_settings.location;
 
                 email.Text = account_settings.email;
-                // This sets the rendered value attribute rather than Text, so the stored password
-                // appears in the box when the page is sent.
-                actPass.Attributes["value"] = account_settings.actPass;
+                // The password box is left empty; the stored password stays in the session and
+                // is used when the box is left blank.
+                Session["prinolioActPass"] = account_settings.actPass;
 
                 try
                 {
