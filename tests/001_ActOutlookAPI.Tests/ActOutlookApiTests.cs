@@ -175,6 +175,8 @@ public class ActOutlookApiTests : IClassFixture<ApiFixture>
         var templates = new TemplateService();
         Assert.Equal("Thanks", templates.GetTemplates().Single().Name);
         Assert.Equal("<p>Thank you</p>", templates.GetTemplateBody("t1"));
+        new TemplateService().Save(new TemplateDescription { Id = "t2", Name = "Later" }, "<p>Later</p>");
+        Assert.Equal(new[] { "Thanks", "Later" }, new TemplateService().GetTemplates().Select(t => t.Name));
 
         ServiceContainer.Current.Get<IIgnoredEmailService>().Ignore("Spam@Example.com");
         Assert.True(new IgnoredEmailService().IsIgnored("spam@example.COM"));

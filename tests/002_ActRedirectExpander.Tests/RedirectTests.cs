@@ -19,6 +19,16 @@ public class RedirectTests
     }
 
     [Fact]
+    public void AFailedRequestKeepsTheStoredUrl()
+    {
+        using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ACT\Install"))
+            key.SetValue("ActWebAPIURL", "http://real.example/api");
+        Assert.Contains("URL not found", Run.Main(Program, "http://localhost:1/go"));
+        using (var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ACT\Install"))
+            Assert.Equal("http://real.example/api", key.GetValue("ActWebAPIURL"));
+    }
+
+    [Fact]
     public void WrongArgumentCountPrintsUsage()
     {
         Assert.Contains("Usage: ActRedirectExpander <url>", Run.Main(Program));

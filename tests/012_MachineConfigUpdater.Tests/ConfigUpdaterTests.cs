@@ -38,6 +38,18 @@ public class ConfigUpdaterTests
     }
 
     [Fact]
+    public void RemovingKeepsTheRedirectsOfOtherAssemblies()
+    {
+        string dir = InNewFolder();
+        File.WriteAllText(Path.Combine(dir, "WEB.CONFIG"), "<configuration><runtime><assemblyBinding xmlns=\"urn:schemas-microsoft-com:asm.v1\">" +
+            "<dependentAssembly><assemblyIdentity name=\"Other\" publicKeyToken=\"0123456789abcdef\" /></dependentAssembly>" +
+            "<dependentAssembly><assemblyIdentity name=\"Act.Framework\" publicKeyToken=\"ebf6b2ff4d0a08aa\" /></dependentAssembly>" +
+            "</assemblyBinding></runtime></configuration>");
+        Run.Main(Program, "/CONFIGFILE:web.config", "/REMOVE");
+        Assert.Equal(new[] { "Other/0123456789abcdef" }, Bindings(dir));
+    }
+
+    [Fact]
     public void SourceBeforeWebIsRefused()
     {
         string dir = InNewFolder();

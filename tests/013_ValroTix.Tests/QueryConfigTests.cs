@@ -4,7 +4,8 @@ using Xunit;
 
 public class QueryConfigTests
 {
-    // A saved query's lines, operators included, read back as they were written; a missing file reads as null.
+    // A saved query's lines, operators included, read back as they were written (an operator read back is found among
+    // the offered ones); a missing file reads as null.
     [Fact]
     public void SavedQueryReadsBackItsLines()
     {
@@ -21,6 +22,7 @@ public class QueryConfigTests
         Assert.Equal(new[] { "(", "Stage", "Qu", "AND" }, new[] { read.QueryLineItems[0].LBracket, read.QueryLineItems[0].FieldName, read.QueryLineItems[0].Value, read.QueryLineItems[0].AndOr });
         Assert.Equal(QueryOperatorEnum.StartsWith, read.QueryLineItems[0].OperatorObject.Operator);
         Assert.Equal(QueryOperatorEnum.GreaterThan, read.QueryLineItems[1].OperatorObject.Operator);
+        Assert.Contains(read.QueryLineItems[0].OperatorObject, QueryOperator.GetCharOperators());
         Assert.Equal(")", read.QueryLineItems[1].RBracket);
 
         File.Delete(file);

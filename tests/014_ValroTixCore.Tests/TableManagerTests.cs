@@ -34,10 +34,12 @@ public class TableManagerTests
         TableSchemaSettings projects = other.Schema.GetSchemaSettingsByTableName("PROJECTS");
         Assert.True(projects.ShowContactTab && projects.ShowGroupTab);
 
-        // A file that does not decrypt gives an empty schema, and false.
+        // A file that does not decrypt gives an empty schema, and false; that empty schema is not saved over the file.
         File.WriteAllText(manager.SchemaFilePath, "not a schema");
         Assert.False(other.LoadSchema());
         Assert.Empty(other.Schema.TableSchemaSettings);
+        Assert.False(other.SaveSchema());
+        Assert.Equal("not a schema", File.ReadAllText(manager.SchemaFilePath));
     }
 
     // A custom table is wrapped only after its key column is read through OLE DB, which Mono does not implement:

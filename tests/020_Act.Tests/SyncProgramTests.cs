@@ -163,7 +163,7 @@ public class SyncProgramTests : IDisposable
         using (var server = new Listener(ctx =>
         {
             if (ctx.Request.Url.AbsolutePath == "/authorize/databases" && ctx.Request.Headers["Authorization"] == basic) Listener.Reply(ctx, "[\"OutlookSync\",\"Sales\"]", "application/json");
-            else if (ctx.Request.Url.AbsolutePath == "/api/notes/05E0E27D-6445-48CD-ACE9-67DA815400C3") Listener.Reply(ctx, "{\"Id\":\"n1\",\"NoteText\":\"Archive,Sales\"}", "application/json");
+            else if (ctx.Request.Url.AbsolutePath == "/api/notes/05E0E27D-6445-48CD-ACE9-67DA815400C3") Listener.Reply(ctx, "{\"Id\":\"05E0E27D-6445-48CD-ACE9-67DA815400C3\",\"NoteText\":\"Archive,Sales\"}", "application/json");
             else ctx.Response.StatusCode = 401;
         }))
         {
@@ -177,12 +177,24 @@ public class SyncProgramTests : IDisposable
         }
 
         SetBook("D7040F7AEDE1", "http://localhost:1");
+        // A server that cannot be reached gives an empty list.
+        Assert.Empty(DatabaseList(Tray(), out _));
         Tray("cupc", "n3wpass").Show();
         using (var key = Registry.CurrentUser.OpenSubKey(Book))
             Assert.Equal("n3wpass", new Act.Security.Cryptography.Security().Decrypt((string)key.GetValue("password")));
         string log = Path.Combine(installFolder, "Integration Services Patch for Act!", "QUAREVAN.log");
         Pump(() => File.Exists(log));
         Assert.EndsWith("command line: GP Database=OutlookSync,Chris," + new BlowFish("BLOWFISH_KEY_PLACEHOLDER").Encrypt_ECB("n3wpass") + ",localhost" + Environment.NewLine, File.ReadAllText(log));
+    }
+
+    // The sync program's parts each open their own log (named by the second it starts) as they start.
+    [Fact]
+    public void TwoLogsStartedInTheSameSecondShareTheFile()
+    {
+        string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ActIntegration");
+        new DalviDor.Logger();
+        new DalviDor.Logger();
+        Assert.NotEmpty(Directory.GetFiles(folder, "*.log"));
     }
 
     SystemTray Tray(params string[] arguments)

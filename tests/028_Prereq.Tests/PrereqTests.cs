@@ -17,6 +17,8 @@ public class PrereqTests
         foreach (var dll in new[] { "PrereqWeb.dll", "PrereqWindows.dll" })
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(Root, "Plugins", dll));
         Environment.SetEnvironmentVariable("SystemRoot", Root);
+        // A config that does not load is mended line by line from a copy in %WINDIR%\Temp.
+        Environment.SetEnvironmentVariable("WINDIR", Root);
     }
 
     // Runs the program silently on a config holding the given tasks; returns the lines it logged and its results file.
@@ -39,6 +41,23 @@ public class PrereqTests
         var (log, results) = Check(BothTasks, "-failOnError", "false");
         Assert.Matches("host: PrereqWeb(.|\n)*Executing Task(.|\n)*host: PrereqWindows(.|\n)*Executing Task", log);
         Assert.Contains("Total run time", results);
+    }
+
+    [Fact]
+    public void ABareAmpersandAtTheStartOfALineIsEscapedAndTheTasksRun()
+    {
+        var (log, results) = Check("<PrereqGlobalParam Name=\"Vendor\" value=\"Tom\n& Jerry\" />" + BothTasks, "-failOnError", "false");
+        Assert.Contains("\n&amp; Jerry", File.ReadAllText(Path.Combine(Root, "checks.xml")));
+        Assert.Contains("Executing Task", log);
+        Assert.DoesNotContain("Status=Fail", results);
+    }
+
+    [Fact]
+    public void AConfigPathWithADriveLetterIsTakenWhole()
+    {
+        var arguments = new Prereq.Arguments(new[] { "-ConfigFile", @"C:\Setup\checks.xml", "-mode", "s" });
+        Assert.Equal(@"C:\Setup\checks.xml", arguments["ConfigFile"]);
+        Assert.Equal("s", arguments["mode"]);
     }
 
     [Fact]

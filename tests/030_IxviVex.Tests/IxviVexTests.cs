@@ -21,7 +21,7 @@ public class IxviVexTests
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "Sales.pad"), "<ACTDatabase name=\"Sales\" host=\"crmhost\" location=\"Sales.xml\"/>");
         File.WriteAllText(Path.Combine(folder, "Sales.xml"), "<ActData><User name=\"Chris\" password=\"secret\" role=\"Administrator\" contact=\"c1\"/>" +
-            "<HistoryType id=\"100\" name=\"Phone Call\"/><HistoryType id=\"101\" name=\"Visit\"/>" +
+            "<HistoryType id=\"100\" name=\"Phone Call\"/><HistoryType id=\"101\" name=\"Visit\"/><ActivityType id=\"1\" name=\"Call\"/>" +
             "<Contact id=\"c1\" FULLNAME=\"Chris Admin\"/><Contact id=\"c2\" FULLNAME=\"Ann Lee\" BUSINESS_EMAIL=\"ann@example.org\"/></ActData>");
         Environment.SetEnvironmentVariable("ACTHOST_PADS", folder);
     }
@@ -42,6 +42,39 @@ public class IxviVexTests
         Assert.Equal(new[] { "Called Ann" }, calls.Cast<History>().Select(h => h.Regarding));
 
         Assert.Throws<InvalidLogonException>(() => new ActLibrary("Sales", "crmhost", "Chris", "wrong"));
+        // A failed log-on leaves the shared instance on the last library that was built.
+        Assert.Same(library, ActLibrary.instance);
+    }
+
+    [Fact]
+    public void ClearsTheOpenActivitiesOfOneSeries()
+    {
+        var library = new ActLibrary("Sales", "crmhost", "Chris", "secret");
+        Contact ann = library.Contacts.GetContact(library.Contacts.GetContactFieldDescriptor("Contact"), "Ann Lee");
+        ContactList annOnly = library.actfwk.Contacts.GetContactAsContactList(ann);
+        foreach (string regarding in new[] { "S7 - Call back", "- Send brochure", "Lunch" })
+            library.Activities.schedule_Activity(annOnly, library.actfwk.Activities.GetActivityType("Call"), DateTime.Now.AddDays(1), 30, regarding, "", library.actfwk.CurrentUser);
+
+        library.Activities.clear_ActivitySeriesActivities(annOnly, "S7");
+        Assert.Equal(new[] { "- Send brochure", "Lunch" }, library.actfwk.Activities.GetActivities().Cast<Act.Framework.Activities.Activity>().Select(a => a.Regarding).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void LogsToABareFileNameAndRemovesOldLogs()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "ixvivex-log-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string old = Path.Combine(folder, "sms_20200101.log");
+        File.WriteAllText(old, "old");
+        string cwd = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(folder);
+        try
+        {
+            Logging.StartLogging("sms.log");
+            Logging.EndLogging(0);
+        }
+        finally { Directory.SetCurrentDirectory(cwd); }
+        Assert.False(File.Exists(old));
     }
 
     [Fact]
@@ -54,6 +87,8 @@ public class IxviVexTests
         merge.FieldSeparator = ':';
         // Contact fields, the sender's own record, a token of a record not given and an unknown prefix.
         Assert.Equal("Dear Ann Lee, from Chris Admin. ", merge.MergeText("Dear [c:Contact], from [m:Contact].[o:Opportunity Name] [x:Contact]", ann));
+        // A suffix after '~' formats the value.
+        Assert.Equal("ANN LEE", merge.MergeText("[c:Contact~u]", ann));
     }
 
     // RestAPI is internal: it is called as a caller inside the library would, through its static methods.

@@ -40,13 +40,13 @@ public class WebPluginTests
     [Fact]
     public void AddsTheReportsAndSelriroMenusUnderTheDanishUiCulture()
     {
-        string menu = Init("dk");
+        string menu = Init("da-DK");
         Assert.Contains("Init PrinoLio.Web.webplugin", menu);
         Assert.Contains("    SELRIRO \"SELRIRO\" Javascript selriro", menu);
         Assert.Contains("      SELRIRO_Sync \"SELRIRO Sync\" Javascript Sync", menu);
         Assert.Contains("  Reports \"Reports\" None", menu);
 
-        Assert.DoesNotContain("SELRIRO", Init("da-DK"));
+        Assert.DoesNotContain("SELRIRO", Init("en-US"));
     }
 }
 
@@ -150,7 +150,10 @@ public class SendTests : IClassFixture<AddOnSite>
         Assert.Contains("alert('Account settings saved')", site.Post("Preferences.aspx", "email=chris@example.com", "location=United States", "mmKey=KEY1", "mmSecret=SECRET1", "btnSave=Save"));
         Assert.Equal("SECRET1", (string)site.Accounts.Values.Single()["mmSecret"]);
         Assert.Equal("KEY1", (string)site.Accounts.Values.Single()["mmKey"]);
-        Assert.Contains("Live account credentials are configured.", site.Get("Preferences.aspx"));
+        string preferences = site.Get("Preferences.aspx");
+        Assert.Contains("Live account credentials are configured.", preferences);
+        // The stored secret stays on the server: the page does not carry it.
+        Assert.DoesNotContain("SECRET1", preferences);
 
         // A template saved in the database's templates folder is offered when sending.
         site.Post("AddEditTemplates.aspx", "txtFilename=Welcome", "txtTemplate=Hi [c:Contact], your order is ready.", "btnSave=Save");

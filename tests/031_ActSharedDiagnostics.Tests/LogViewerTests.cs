@@ -84,6 +84,17 @@ public class LogViewerTests
     }
 
     [Fact]
+    public void ReadsALogWrittenWithoutLineBreaks()
+    {
+        File.WriteAllText(Log, Closed.Replace("\n", ""));
+        View(form =>
+        {
+            Assert.Equal(new[] { "Program started", "Disk full" }, List(form).Items.Cast<ListViewItem>().Select(i => i.SubItems[5].Text));
+            Assert.Equal("at Demo.Save()", List(form).Items[1].SubItems[6].Text);
+        });
+    }
+
+    [Fact]
     public void RepairsACutOffLogAndShowsItsWholeEntries()
     {
         // The host stopped in the middle of writing an entry.

@@ -126,6 +126,6 @@ public class PrereqCommonTests
         Assert.Contains("[ValidateFolders]\nStatus=Fail\nSeverity=3\nDisplayMessage=Folders\nMessage=Cannot write to SQL Install Directory: " + notAFolder, results);
         // Mono has no WMI to list the disks: the space check fails with that exception.
         Assert.Contains("Message=Exception in Checking the HD space: System.NotImplementedException", results);
-        Assert.Contains("[ValidateFolders]\nStatus=Success\nSeverity=3\nDisplayMessage=\nMessage=validate folder success.", results);
+        Assert.DoesNotContain("[ValidateFolders]\nStatus=Success", results);
     }
 }

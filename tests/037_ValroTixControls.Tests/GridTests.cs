@@ -84,7 +84,7 @@ public class GridTests : IDisposable
                 break;
             case "DialogForm":
                 dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = savePath;
-                dialog.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
                 break;
             default: // the job's own dialog (the wait form and the chart wizard are not modal)
                 if (dialog.Modal) dialog.BeginInvoke((Action)(() => { try { answer(dialog); } catch (Exception e) { messages.Add(e.ToString()); dialog.Close(); } }));
@@ -221,6 +221,28 @@ public class GridTests : IDisposable
         for (int i = 0; i < 5 && !Application.OpenForms.Cast<Form>().Any(f => f.Name == "ChartForm"); i++) { next.PerformClick(); Application.DoEvents(); }
         var chart = Field<DevExpress.XtraCharts.ChartControl>(Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChartForm"), "chartControl");
         Assert.Equal(new[] { "Closed:300", "Open:5700.5" }, chart.Series[0].Points.Cast<DevExpress.XtraCharts.SeriesPoint>().Select(p => p.Argument + ":" + p.Values[0]));
+    }
+
+    // KPI settings saved to a file (STATUS, summed BUDGET) are opened on the wizard's open/new page; the user then picks
+    // NAME on the KPI page before going on: the pivot page shows the KPI by NAME.
+    [Fact]
+    public void KpiOpenedFromAFileKeepsTheUsersEditsOnThePivotPage()
+    {
+        savePath = Path.Combine(folder, "projects.cfgx");
+        ValroTix.Controls.Classes.KpiSettingsManager.SaveConfig(new ValroTix.Controls.Classes.KpiSettings { TableName = "PROJECT", KpiFieldName = "STATUS", KpiType = ValroTix.Controls.Classes.KpiType.Simple, SummaryFunction = ValroTix.Controls.Classes.SummaryFunction.Sum, SummaryFieldName = "BUDGET" }, savePath);
+        Click("barButtonItem13");
+        Form wizard = Application.OpenForms.Cast<Form>().Single(f => f.Name == "ChartTypeForm");
+        var next = (Button)Field<DevExpress.XtraWizard.WizardControl>(wizard, "wizardControl").Controls["btnNext"];
+        Field<RadioButton>(wizard, "rbKpi").Checked = true;
+        next.PerformClick();
+        Field<RadioButton>(wizard, "rbOpen").Checked = true;
+        next.PerformClick();
+        Application.DoEvents();
+        Assert.Equal("STATUS", Field<DevExpress.XtraEditors.ComboBoxEdit>(wizard, "pcgcbeCategories").Text);
+        Field<DevExpress.XtraEditors.ComboBoxEdit>(wizard, "pcgcbeCategories").Text = "NAME";
+        next.PerformClick();
+        Application.DoEvents();
+        Assert.Equal("NAME", Field<ValroTix.Controls.Controls.ucPivotGrid>(wizard, "pivotGrid1").KpiFieldName);
     }
 
     // A record of SUPPLIER (a table with no contact, company, group or opportunity links) opened from its grid shows its

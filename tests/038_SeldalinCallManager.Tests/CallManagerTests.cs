@@ -250,6 +250,61 @@ public class CallManagerTests
         Assert.Contains(sms, b => b.Contains("+15550100177"));
     }
 
+    // Opens the mass-text card from the Tools menu and sends the message to the group Customers.
+    static Form SendToCustomers(ActApplication app, string message)
+    {
+        app.Explorer.CommandBarCollection["Connected Menus"].ControlCollection["act-ui://com.act/application/menu/tools/seldalin-text-message"].PerformClick();
+        Form card = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "massTextWindow");
+        Field<RadioButton>(card, "groupsRadio").Checked = true;
+        Field<ListBox>(card, "groupsList").SelectedItem = "Customers";
+        Field<RichTextBox>(card, "messageBox").Text = message;
+        Field<Button>(card, "sendButton").PerformClick();
+        return card;
+    }
+
+    // A sender number stored with its plus sign goes out as it is stored, on every message of a mass text.
+    [Fact]
+    public void MassTextKeepsThePlusSenderNumber()
+    {
+        var bodies = new List<string>();
+        using (var rc = RingCentral(bodies, "/restapi/v1.0/account/~/extension/~/sms", "{\"uri\":\"http://rc/sms/1\",\"messageStatus\":\"Queued\"}"))
+        {
+            Settings("ringCentralUrl", rc.Url.TrimEnd('/'), "AccessToken", "token1", "myNumber", "+15550100000");
+            ActApplication app = Host(Pad());
+            Form card = SendToCustomers(app, "Open day on Friday");
+            Assert.True(Pump(() => Field<Panel>(card, "donePanel").Visible, 30));
+            card.Close();
+            app.Dispose();
+        }
+        string[] sms = bodies.Where(b => b.StartsWith("POST /restapi/v1.0/account/~/extension/~/sms")).ToArray();
+        Assert.Equal(2, sms.Length);
+        Assert.All(sms, b => Assert.Contains("\"from\" : { \"phoneNumber\" : \"+15550100000\" }", b));
+    }
+
+    // Closing the mass-text card while it sends ends the send: the text in flight goes, no further one.
+    [Fact]
+    public void ClosingTheMassTextCardStopsTheSend()
+    {
+        int sent = 0;
+        using (var rc = new Tests.Listener(ctx =>
+        {
+            if (!ctx.Request.Url.PathAndQuery.StartsWith("/restapi/v1.0/account/~/extension/~/sms")) { ctx.Response.StatusCode = 404; return; }
+            System.Threading.Interlocked.Increment(ref sent);
+            System.Threading.Thread.Sleep(1000);
+            Tests.Listener.Reply(ctx, "{\"uri\":\"http://rc/sms/1\",\"messageStatus\":\"Queued\"}", "application/json");
+        }))
+        {
+            Settings("ringCentralUrl", rc.Url.TrimEnd('/'), "AccessToken", "token1", "myNumber", "15550100000");
+            ActApplication app = Host(Pad());
+            Form card = SendToCustomers(app, "Open day on Friday");
+            Assert.True(Pump(() => sent == 1, 30));
+            Click(Field<Control>(card, "closeBtn"));
+            Pump(() => false, 4);
+            app.Dispose();
+        }
+        Assert.Equal(1, sent);
+    }
+
     // Call Settings opens the settings dialog; OK saves what was chosen in it.
     [Fact]
     public void SettingsDialogSavesTheChoices()

@@ -35,7 +35,8 @@ public class AwsTests : IClassFixture<AwsSite>
         string page = aws.Site.Get("EmailSettings.aspx?referrer=menu");
         Assert.Contains("value=\"mail.example.com\"", page);
         Assert.Contains("value=\"Chris Admin\"", page);
-        Assert.Equal(new[] { "GetItem", "PutItem", "GetItem" }, AwsSite.Dynamo.Calls.Select(c => c.Split(' ')[0].Replace("DynamoDB_20120810.", "")));
+        // The first visit loads from DynamoDB too, the save reads the stored expiry before it writes.
+        Assert.Equal(new[] { "GetItem", "GetItem", "PutItem", "GetItem" }, AwsSite.Dynamo.Calls.Select(c => c.Split(' ')[0].Replace("DynamoDB_20120810.", "")));
         Assert.False(Directory.Exists(Path.Combine(aws.Site.Root, "App_Data", "AMM")));
     }
 }

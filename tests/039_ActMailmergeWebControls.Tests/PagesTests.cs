@@ -43,6 +43,10 @@ public class PagesTests : IClassFixture<MailMergeSite>
         string page = site.Get("MailMerge.aspx?Type=0", form.Set("btnDownload", "Download File").Body);
         string data = Regex.Match(page, @"download\('data:application/octet-stream;base64,([^']*)', 'Document'\)").Groups[1].Value;
         Assert.Equal("Dear Ann Lee, ann@example.com||Dear Bob Stone, bob@example.com||Dear Cy Noe, ", MailMergeSite.Text(Convert.FromBase64String(data)));
+        // A second click finds the file gone with the first download: the page comes back without one.
+        page = site.Get("MailMerge.aspx?Type=0", form.Body);
+        Assert.Contains(form.Name("btnDownload"), page);
+        Assert.DoesNotContain("download('data:", page);
         // "Attach document to history": each letter's history has the document attached (copied to the workgroup).
         Assert.Equal(3, Directory.GetFiles(Path.Combine(mm.Workgroup, "Attachment"), "*.docx").Length);
     }

@@ -43,6 +43,23 @@ public class WebSharedTests
         Assert.Equal("Ann Lee", Assert.Single(contacts.Cast<Contact>()).FullName);
     }
 
+    // The helper gives each user's session the framework and session set in it, not those of the user set last.
+    [Fact]
+    public void FwkHelperKeepsEachSessionsOwnFramework()
+    {
+        ACTSessionManager chris = LogOn();
+        System.Web.HttpContext chrisRequest = System.Web.HttpContext.Current;
+        FwkHelper.GetInstance.Initialize(chris.Framework);
+        FwkHelper.GetInstance.SetActSession(chris.ACTSession);
+        ACTSessionManager pat = LogOn("Pat");
+        FwkHelper.GetInstance.Initialize(pat.Framework);
+        FwkHelper.GetInstance.SetActSession(pat.ACTSession);
+
+        System.Web.HttpContext.Current = chrisRequest;
+        Assert.Same(chris.Framework, FwkHelper.GetInstance.GetActFwk());
+        Assert.Same(chris.ACTSession, FwkHelper.GetInstance.GetActSession());
+    }
+
     // Admin pages are refused unless the tier is Premium with a Premium Plus serial (the host answers the lowest tier);
     // behind the check an Administrator is an admin and a Standard user is not.
     [Fact]

@@ -47,11 +47,11 @@ public class HistoryServiceTests : IClassFixture<OutlookServiceSite>
     static XElement Recipients(string name, params string[] addresses) =>
         new XElement(name, addresses.Select(a => new XElement("OutlookRecipient", new XElement("EmailAddress", a.Split(';')[0]), new XElement("Name", a.Split(';')[1]))));
 
-    XElement Record(string historyXml, string subject, XElement from, string addresses = "")
+    XElement Record(string historyXml, string subject, XElement from, string addresses = "", bool withInfo = true)
     {
         return site.Call("ProcessOutlookHistory", new XElement("attachHistoryXML", historyXml == null ? "" : Encrypt(historyXml)),
             new XElement("messageAddresses", Encrypt(addresses)), new XElement("messageSentDateTime", "2024-05-01T10:00:00"),
-            new XElement("subject", Encrypt(subject)), new XElement("body", Encrypt("Hi there")), Info(), from, Recipients("to"), Recipients("cc"));
+            new XElement("subject", Encrypt(subject)), new XElement("body", Encrypt("Hi there")), withInfo ? Info() : null, from, Recipients("to"), Recipients("cc"));
     }
 
     static string Text(XElement reply, string name) => string.Join("|", reply.Descendants().Where(e => e.Name.LocalName == name).Select(e => e.Value));
@@ -82,6 +82,17 @@ public class HistoryServiceTests : IClassFixture<OutlookServiceSite>
         Assert.Equal("Act.Outlook.Service.Shared.NoContactsFoundException", Text(Record("<outlookhistory type=\"2\" quickattachcontacttype=\"SenderOnly\"/>",
             "Nobody", Recipients("from", "nobody@example.net;Nobody")), "ProcessOutlookHistoryResult"));
         Assert.Equal("The history information is missing.", Text(Record(null, "None", Recipients("from")), "ProcessOutlookHistoryResult"));
+    }
+
+    // Without the optional info parameter, the service logs on with the database log-on that the history XML carries.
+    [Fact]
+    public void RecordsAnEmailWithTheLogOnOfItsHistoryXmlWhenNoInfoIsSent()
+    {
+        string ann = Text(site.Call("GetContactsByEmail", new XElement("emailAddress", "ann@example.org"), new XElement("useMyRecord", false), Info()), "ID");
+        string xml = $"<outlookhistory type=\"1\" formatoptions=\"1\"><contacts><contact id=\"{ann}\"/></contacts><database><data name=\"host\" value=\"localhost\"/>" +
+            $"<data name=\"database\" value=\"Outlook\"/><data name=\"username\" value=\"Chris\"/><data name=\"password\" value=\"{Encrypt("secret")}\"/></database></outlookhistory>";
+        XElement reply = Record(xml, "No info", Recipients("from", "x@example.net;X"), withInfo: false);
+        Assert.True(Guid.TryParse(Text(reply, "ProcessOutlookHistoryResult"), out _), reply.ToString());
     }
 
     [Fact]

@@ -59,13 +59,13 @@ public class ScratchPadWebTests : IDisposable
             var stored = (WebDatabaseInfo)new ScratchPadWebOutlookAddressBookService().FirstAddressBook;
             Assert.Equal(("crm-server", "Sales", "Chris", password, "APFW"), (stored.Host, stored.Database, stored.UserName, stored.Password, stored.VirtualFolderName));
 
-            var config = new WebExportConfig { ExportType = WebExportType.Activity, ActivityType = WebActivityType.Meeting, ExportData = "Renewal" };
+            var config = new WebExportConfig { ExportType = WebExportType.Activity, ActivityType = WebActivityType.Meeting, ExportData = "Renewal & terms" };
             Assert.Equal(url + "/APFW/SilentLogin.aspx", config.LoginURL);
             Assert.Equal("dbServer=crm-server&dbName=Sales&userName=Chris", config.StatusPostData);
             var post = config.ExportPostData.Split('&').Select(p => p.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p[1]);
-            Assert.Equal("crm-server|Sales|Chris|" + password, new Security().Decrypt(post["info"]));
-            Assert.Equal(("Renewal", url + "/APFW/SPImport/SPImportManager.aspx", url + "/APFW/SPImport/SPImportStatus.aspx?loginFailed=true", "Activity", "2"),
-                (post["regarding"], post["redirUrl"], post["failURL"], post["irecType"], post["iaType"]));
+            Assert.Equal("crm-server|Sales|Chris|" + password, new Security().Decrypt(Uri.UnescapeDataString(post["info"])));
+            Assert.Equal(("Renewal & terms", url + "/APFW/SPImport/SPImportManager.aspx", url + "/APFW/SPImport/SPImportStatus.aspx?loginFailed=true", "Activity", "2"),
+                (Uri.UnescapeDataString(post["regarding"]), post["redirUrl"], post["failURL"], post["irecType"], post["iaType"]));
 
             string failReason;
             Assert.True(config.ValidateServerConnection(out failReason));

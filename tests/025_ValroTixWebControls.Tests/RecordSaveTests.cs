@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Act.Framework;
+using Act.Framework.CustomEntities;
+using Act.Framework.MutableEntities;
+using ValroTix.Web.Controls;
+using Xunit;
+
+// The edit page's save writes each editor's value into the record through SetFieldValue, on a database of the
+// test's own: the custom table Projects with a number and a currency field, and one record with a budget.
+public class RecordSaveTests : IDisposable
+{
+    readonly string name = "VT" + Guid.NewGuid().ToString("N").Substring(0, 8);
+    readonly string folder;
+    readonly ActFramework framework = new ActFramework();
+
+    public RecordSaveTests()
+    {
+        folder = Path.Combine(Path.GetTempPath(), "vtsave-" + name);
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "Save.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Save.xml\"/>");
+        File.WriteAllText(Path.Combine(folder, "Save.xml"), "<ActData><User name=\"Chris\" password=\"secret\" role=\"Administrator\"/>" +
+            "<Table name=\"Projects\" parent=\"TBL_CONTACT\"><Field column=\"NAME\" name=\"Name\"/><Field column=\"HOURS\" name=\"Hours\" type=\"Number\"/>" +
+            "<Field column=\"BUDGET\" name=\"Budget\" type=\"Currency\"/></Table>" +
+            "<Record table=\"Projects\" NAME=\"Roof\" BUDGET=\"1200.50\"/></ActData>");
+        framework.LogOn(Path.Combine(folder, "Save.pad"), "Chris", "secret");
+    }
+
+    public void Dispose()
+    {
+        framework.LogOff();
+        foreach (string dir in new[] { folder, Path.Combine(Path.GetTempPath(), "ActHost", name + "-workgroup") })
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+    }
+
+    [Fact]
+    public void ClearingAnOptionalNumberOrCurrencyFieldStoresNoValue()
+    {
+        var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(framework.CustomEntities.GetEntityDescriptor("Projects"));
+        CustomSubEntity record = manager.GetCustomEntities().Cast<CustomSubEntity>().Single();
+        MethodInfo setFieldValue = typeof(EditRecord).GetMethod("SetFieldValue", BindingFlags.NonPublic | BindingFlags.Instance);
+        var page = new EditRecord();
+        Action<MutableEntityFieldDescriptor, object> save = (field, value) =>
+        {
+            try { setFieldValue.Invoke(page, new object[] { record, field, value }); }
+            catch (TargetInvocationException x) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x.InnerException).Throw(); }
+        };
+        MutableEntityFieldDescriptor hours = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "HOURS");
+        MutableEntityFieldDescriptor budget = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "BUDGET");
+        save(hours, "12");
+        Assert.Equal(12, hours.GetValue(record));
+        Assert.Equal(1200.50m, budget.GetValue(record));
+        // An emptied editor reports null.
+        save(hours, null);
+        save(budget, null);
+        Assert.Null(hours.GetValue(record));
+        Assert.Null(budget.GetValue(record));
+    }
+}
