@@ -225,46 +225,9 @@ public class CallManagerTests
     }
 
     // The texting entry of the Tools menu opens the mass-text card; sent to the group Customers, the message goes to
-    // each member with a mobile number (Cy has none).
+    // each member with a mobile number (Cy has none), from the sender number as it is stored, plus sign included.
     [Fact]
     public void MassTextGoesToTheGroupsMobiles()
-    {
-        var bodies = new List<string>();
-        using (var rc = RingCentral(bodies, "/restapi/v1.0/account/~/extension/~/sms", "{\"uri\":\"http://rc/sms/1\",\"messageStatus\":\"Queued\"}"))
-        {
-            Settings("ringCentralUrl", rc.Url.TrimEnd('/'), "AccessToken", "token1", "myNumber", "15550100000");
-            ActApplication app = Host(Pad());
-            app.Explorer.CommandBarCollection["Connected Menus"].ControlCollection["act-ui://com.act/application/menu/tools/seldalin-text-message"].PerformClick();
-            Form card = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "massTextWindow");
-            Field<RadioButton>(card, "groupsRadio").Checked = true;
-            Field<ListBox>(card, "groupsList").SelectedItem = "Customers";
-            Field<RichTextBox>(card, "messageBox").Text = "Open day on Friday";
-            Field<Button>(card, "sendButton").PerformClick();
-            Assert.True(Pump(() => Field<Panel>(card, "donePanel").Visible, 30));
-            card.Close();
-            app.Dispose();
-        }
-        string[] sms = bodies.Where(b => b.StartsWith("POST /restapi/v1.0/account/~/extension/~/sms")).ToArray();
-        Assert.Equal(2, sms.Length);
-        Assert.Contains(sms, b => b.Contains("+15550100199") && b.Contains("Open day on Friday"));
-        Assert.Contains(sms, b => b.Contains("+15550100177"));
-    }
-
-    // Opens the mass-text card from the Tools menu and sends the message to the group Customers.
-    static Form SendToCustomers(ActApplication app, string message)
-    {
-        app.Explorer.CommandBarCollection["Connected Menus"].ControlCollection["act-ui://com.act/application/menu/tools/seldalin-text-message"].PerformClick();
-        Form card = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "massTextWindow");
-        Field<RadioButton>(card, "groupsRadio").Checked = true;
-        Field<ListBox>(card, "groupsList").SelectedItem = "Customers";
-        Field<RichTextBox>(card, "messageBox").Text = message;
-        Field<Button>(card, "sendButton").PerformClick();
-        return card;
-    }
-
-    // A sender number stored with its plus sign goes out as it is stored, on every message of a mass text.
-    [Fact]
-    public void MassTextKeepsThePlusSenderNumber()
     {
         var bodies = new List<string>();
         using (var rc = RingCentral(bodies, "/restapi/v1.0/account/~/extension/~/sms", "{\"uri\":\"http://rc/sms/1\",\"messageStatus\":\"Queued\"}"))
@@ -278,7 +241,21 @@ public class CallManagerTests
         }
         string[] sms = bodies.Where(b => b.StartsWith("POST /restapi/v1.0/account/~/extension/~/sms")).ToArray();
         Assert.Equal(2, sms.Length);
+        Assert.Contains(sms, b => b.Contains("+15550100199") && b.Contains("Open day on Friday"));
+        Assert.Contains(sms, b => b.Contains("+15550100177"));
         Assert.All(sms, b => Assert.Contains("\"from\" : { \"phoneNumber\" : \"+15550100000\" }", b));
+    }
+
+    // Opens the mass-text card from the Tools menu and sends the message to the group Customers.
+    static Form SendToCustomers(ActApplication app, string message)
+    {
+        app.Explorer.CommandBarCollection["Connected Menus"].ControlCollection["act-ui://com.act/application/menu/tools/seldalin-text-message"].PerformClick();
+        Form card = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "massTextWindow");
+        Field<RadioButton>(card, "groupsRadio").Checked = true;
+        Field<ListBox>(card, "groupsList").SelectedItem = "Customers";
+        Field<RichTextBox>(card, "messageBox").Text = message;
+        Field<Button>(card, "sendButton").PerformClick();
+        return card;
     }
 
     // Closing the mass-text card while it sends ends the send: the text in flight goes, no further one.

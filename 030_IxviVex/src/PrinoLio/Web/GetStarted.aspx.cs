@@ -89,7 +89,7 @@ namespace PrinoLio.Web
                 {
                     account_settings.email = email.Text;
                     account_settings.location = location.Text;
-                    account_settings.actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text;
+                    account_settings.actPass = PrinoLio.TypedOrStored(actPass.Text, Session, "prinolioActPass");
                 }
 
                 // This blocks until the save completes. An exception from it is caught below and
@@ -170,7 +170,7 @@ namespace PrinoLio.Web
                     actUserId = ACTSessionManager.Framework.CurrentUser.ID,
                     actSerial = sa.getActSerialNumber(),
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
+                    actPass = PrinoLio.TypedOrStored(actPass.Text, Session, "prinolioActPass"),
                     actUrl = sa.GetActWebApiUrl(),
                     actUser = ACTSessionManager.Framework.CurrentUser.UserLogOn,
                     company = "",

@@ -124,7 +124,7 @@ namespace PrinoLio.Web
                     actUserId = ACTSessionManager.Framework.CurrentUser.ID,
                     actSerial = prinoLio.getActSerialNumber(),
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
+                    actPass = PrinoLio.TypedOrStored(actPass.Text, Session, "prinolioActPass"),
                     actUrl = prinoLio.GetActWebApiUrl(),
                     actUser = ACTSessionManager.Framework.CurrentUser.UserLogOn,
                     company = "",
@@ -132,7 +132,7 @@ namespace PrinoLio.Web
                     email = email.Text,
                     location = location.Text,
                     mmKey = mmKey.Text,
-                    mmSecret = string.IsNullOrEmpty(mmSecret.Text) ? Session["prinolioSecret"] as string : mmSecret.Text,
+                    mmSecret = PrinoLio.TypedOrStored(mmSecret.Text, Session, "prinolioSecret"),
                     phone = "",
                     maxSend = maxSendValue,
                     processReplies = true,
@@ -319,7 +319,7 @@ namespace PrinoLio.Web
                     email = email.Text,
                     location = location.Text,
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
+                    actPass = PrinoLio.TypedOrStored(actPass.Text, Session, "prinolioActPass"),
                     actUrl = prinoLio.GetActWebApiUrl()
                 };
 
@@ -432,7 +432,7 @@ namespace PrinoLio.Web
                     actUserId = ACTSessionManager.Framework.CurrentUser.ID,
                     actSerial = prinoLio.getActSerialNumber(),
                     actDbName = ACTSessionManager.Framework.CurrentDatabase,
-                    actPass = string.IsNullOrEmpty(actPass.Text) ? Session["prinolioActPass"] as string : actPass.Text,
+                    actPass = PrinoLio.TypedOrStored(actPass.Text, Session, "prinolioActPass"),
                     actUrl = prinoLio.GetActWebApiUrl(),
                     actUser = ACTSessionManager.Framework.CurrentUser.UserLogOn,
                     company = "",
@@ -440,7 +440,7 @@ namespace PrinoLio.Web
                     email = email.Text,
                     location = location.Text,
                     mmKey = mmKey.Text,
-                    mmSecret = string.IsNullOrEmpty(mmSecret.Text) ? Session["prinolioSecret"] as string : mmSecret.Text,
+                    mmSecret = PrinoLio.TypedOrStored(mmSecret.Text, Session, "prinolioSecret"),
                     phone = "",
                     maxSend = maxSendValue,
                     id = accountGuid

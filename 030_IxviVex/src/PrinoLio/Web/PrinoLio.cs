@@ -41,6 +41,15 @@ namespace PrinoLio.Web
         private ActFramework actfwk { get; set; }
 
         #endregion
+        /// <summary>
+        /// A password box's text, or, when the box was left blank, the stored value that the page keeps in the
+        /// session under key (the pages do not send stored passwords to the browser).
+        /// </summary>
+        internal static string TypedOrStored(string typed, System.Web.SessionState.HttpSessionState session, string key)
+        {
+            return string.IsNullOrEmpty(typed) ? session[key] as string : typed;
+        }
+
         #region Constructor
 
         public PrinoLio(ActFramework actFramework)
