@@ -229,7 +229,7 @@ namespace ColorCoordinator
                 case "MASTER":
                     return GetCorrectedString(valueIn.ToString(), charLength);
                 case "CHAR(6)":
-                    return GetDecimal(valueIn);
+                    return GetCorrectedString(valueIn, charLength);
                 case "MONEY":
                     return GetDecimal(valueIn);
                 case "DATE":
