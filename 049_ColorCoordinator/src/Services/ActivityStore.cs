@@ -78,14 +78,14 @@ namespace Services
                 string key = "AX_" + p.Id.ToString();
                 // Writes only when the per-user stored value differs, so the result reports real
                 // updates.
-                if (prefs.GetIntValue(key, value, us) != value)
+                if (prefs.GetIntValue(key, unchecked(value + 1), us) != value)
                 {
                     prefs.SetIntValue(key, value, us);
                     changed = true;
                 }
                 // The unscoped preference is touched only for the signed-in user.
                 if (!act) continue;
-                if (prefs.GetIntValue(key, value) == value) continue;
+                if (prefs.GetIntValue(key, unchecked(value + 1)) == value) continue;
                 prefs.SetIntValue(key, value);
                 changed = true;
             }
