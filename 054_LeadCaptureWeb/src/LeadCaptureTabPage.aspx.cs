@@ -64,6 +64,7 @@ namespace LeadCaptureWeb
                 this.LocalizeMe();
                 
                 currentGroupID = this.ACTSessionManager.Groups.CurrentGroupID;
+                Session["LeadCaptureCurrentGroupID"] = currentGroupID;
                 if (this.ACTSessionManager.Framework.Features.IsAllowed(FeatureManager.Emarketing_WebToLead) == false)
                 {
                     this.btnCreateWebForm.Disabled = true;
@@ -77,13 +78,14 @@ namespace LeadCaptureWeb
                 Group g = null;
                 Guid[] gArray = new Guid[1];
 
-                if (Guid.TryParse(currentGroupID, out gArray[0]))
+                if (Guid.TryParse(Session["LeadCaptureCurrentGroupID"] as string, out gArray[0]))
                 {
                     GroupList gl = this.ACTSessionManager.Framework.Groups.GetGroupsByID(null, gArray);
                     g = gl != null && gl.Count > 0 ? gl[0] : null;
                     if (g != null)
                     {
                         currentGroupName = g.Name;
+                        Session["LeadCaptureCurrentGroupName"] = g.Name;
                     }
                 }
 
@@ -108,7 +110,8 @@ namespace LeadCaptureWeb
         [WebMethod(EnableSession = true)]
         public static void setSelectedIndex(int inx)
         {
-            staticWFD = selectList[inx - 1] as EngageContacts.WebformData;
+            ArrayList sessionList = HttpContext.Current.Session["LeadCaptureSelectList"] as ArrayList;
+            staticWFD = sessionList[inx - 1] as EngageContacts.WebformData;
         }//end setSelectedIndex
 
         [WebMethod(EnableSession = true)]
@@ -142,6 +145,8 @@ namespace LeadCaptureWeb
                 }
                 StringBuilder sb = new StringBuilder();
                 Boolean hasRows = false;
+                ArrayList sessionList = new ArrayList();
+                HttpContext.Current.Session["LeadCaptureSelectList"] = sessionList;
 
 
                 //begin appending to option list
@@ -155,7 +160,7 @@ namespace LeadCaptureWeb
                 using (EngageContacts.ContactsClient cClient = leadCapture.GetContactsClient())
                 {
                     EngageContacts.GetWebformIdsForSourceIdRequest getWebformIdsRequest = new EngageContacts.GetWebformIdsForSourceIdRequest();
-                    getWebformIdsRequest.SourceId = currentGroupID;
+                    getWebformIdsRequest.SourceId = HttpContext.Current.Session["LeadCaptureCurrentGroupID"] as string;
                     System.Guid[] wfldList = cClient.GetWebformIdsForSourceId(getWebformIdsRequest);
 
                     //for each wfid, build an option
@@ -182,7 +187,7 @@ namespace LeadCaptureWeb
                         hasRows = true;
 
                         //put in selectList
-                        selectList.Add(wfd);
+                        sessionList.Add(wfd);
                         staticWFD = wfd;
 
                     }//end foreach wf
