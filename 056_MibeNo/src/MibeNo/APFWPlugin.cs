@@ -287,7 +287,7 @@ namespace MibeNo
 		internal static string ConvertToNative(byte[] foreignID)
 		{
 			//convert "Foreign" database SiteID to Unicode/native string.
-			char[] chars = foreignID.ToString().ToCharArray();
+			char[] chars = Array.ConvertAll<byte, char>(foreignID, delegate(byte b) { return (char)b; });
 			MemoryStream rawBytes = new MemoryStream(chars.Length * 2);
 
 			BinaryWriter bw = new BinaryWriter(rawBytes);
