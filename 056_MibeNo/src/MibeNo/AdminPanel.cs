@@ -128,7 +128,7 @@ namespace MibeNo
             tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_SelectedIndexChanged);
             this.actHelpProvider = UIHelpManager.GetHelpProvider(this, "50");
             // The static log is shared with the dialogs opened from this panel and is closed in
-            // btnClose_Click.
+            // AdminPanel_Closing.
             AdminPanel.log = new Logger(installPath);
         }
 
@@ -752,21 +752,12 @@ namespace MibeNo
 		}
 
 		/// <summary>
-		/// Remembers the open tab and saves Admin.xml unless a directory search is still running.
-		/// The shared log is closed here.
+		/// Closes the panel. AdminPanel_Closing remembers the open tab, saves Admin.xml unless a
+		/// directory search is still running, and closes the shared log.
 		/// </summary>
 		private void btnClose_Click(object sender, System.EventArgs e)
 		{
-            //save the last open tab
-            actApp.ActFramework.Preferences.UserPreferences.SetIntValue(AdminPlugin.Pref_Last_Tab, tabControl1.SelectedIndex);
-
-			//save the changes
-            if (!lblVirtWait.Visible)
-            {
-                WriteXML();
-            }
-
-            AdminPanel.log.CloseLogger();
+			this.Close();
 		}
 
 
@@ -1272,6 +1263,8 @@ namespace MibeNo
 
 		/// <summary>
 		/// Saves the account name, banner text and step flags that AdminPanel_Load reads back.
+		/// Also remembers the open tab, saves Admin.xml unless a directory search is still
+		/// running, and closes the shared log.
 		/// </summary>
 		private void AdminPanel_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -1287,6 +1280,16 @@ namespace MibeNo
 			}
             actApp.ActFramework.Preferences.UserPreferences.SetStringValue(AdminPlugin.Pref_ValidPages, sb.ToString());
 
+            //save the last open tab
+            actApp.ActFramework.Preferences.UserPreferences.SetIntValue(AdminPlugin.Pref_Last_Tab, tabControl1.SelectedIndex);
+
+			//save the changes
+            if (!lblVirtWait.Visible)
+            {
+                WriteXML();
+            }
+
+            AdminPanel.log.CloseLogger();
 		}
 
 
@@ -1691,7 +1694,7 @@ namespace MibeNo
 					if(Environment.OSVersion.Version.Major >=5 && Environment.OSVersion.Version.Minor >= 2)
 					{
 						//Permission on the inetsrv folder to read code access security policy file
-						AddPermission(Environment.SystemDirectory + @"\Inetsrv", user);
+						AddReadPermission(Environment.SystemDirectory + @"\Inetsrv", user);
 					}
 
 					AddPermission(practicalApp.SupplementalFileManager.Workgroup.Path, user);
@@ -2303,6 +2306,24 @@ namespace MibeNo
 				InheritanceFlags.ContainerInherit|InheritanceFlags.ObjectInherit,
 				PropagationFlags.None, AccessControlType.Allow));
 			
+			dInfo.SetAccessControl(dSecurity);
+		}
+
+		/// <summary>
+		/// Grants user Read on path, inherited by subfolders and files, keeping the folder's
+		/// existing inheritance.
+		/// </summary>
+		private static void AddReadPermission(string path, string user)
+		{
+			DirectoryInfo dInfo = new DirectoryInfo(path);
+			DirectorySecurity dSecurity = dInfo.GetAccessControl(AccessControlSections.Access);
+
+			dSecurity.AddAccessRule(
+				new FileSystemAccessRule(user,
+				FileSystemRights.Read,
+				InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+				PropagationFlags.None, AccessControlType.Allow));
+
 			dInfo.SetAccessControl(dSecurity);
 		}
 		#endregion
