@@ -118,8 +118,8 @@ namespace Infragistics.Win
 			else
 				return obj as Appearance;
 
-			// Reached only by a LinkedAppearance with no root. The null it returns drives the
-			// null-equals-null case in Equals.
+			// Reached only by a LinkedAppearance with no root. The null it returns makes Equals
+			// fall back to reference identity.
 			return null;
 		}
 
@@ -136,17 +136,15 @@ namespace Infragistics.Win
 			if ( (object)this == obj )
 				return true;
 
-			// This is not a null check on obj. A null obj resolves to a null root, so it compares
-			// unequal unless this instance also resolves to null.
+			// This is not a null check on obj. A null obj resolves to a null root, and a null root
+			// never compares equal below.
 			Appearance thisRootAppearance = ExtractRootAppearance( this );
 			Appearance compareToRootAppearance = ExtractRootAppearance( obj );
 
 			// Two objects are equal when they resolve to the same root Appearance instance, so a
-			// LinkedAppearance equals the Appearance it links to. Two LinkedAppearances without
-			// roots both resolve to null and so compare equal. Any AppearanceBase subclass that is
-			// neither an Appearance nor a LinkedAppearance also resolves to null, so such
-			// instances equal one another.
-			return (object)thisRootAppearance == (object)compareToRootAppearance;
+			// LinkedAppearance equals the Appearance it links to. Objects that resolve to no root,
+			// such as LinkedAppearances without roots, equal only themselves.
+			return null != (object)thisRootAppearance && (object)thisRootAppearance == (object)compareToRootAppearance;
 		}
 
 		/// <summary>
@@ -165,9 +163,8 @@ namespace Infragistics.Win
 			if ( null != (object)rootApp && (object)rootApp != (object)this )
 				return rootApp.GetHashCode();
 
-			// A look without a root falls back to the base hash. Such objects can still compare
-			// equal through a shared null root while hashing differently, so keep that in mind
-			// when using them as keys.
+			// A look without a root falls back to the base hash. Such objects equal only
+			// themselves, so the base hash stays consistent with Equals.
 			return base.GetHashCode ();
 		}
         #endregion
