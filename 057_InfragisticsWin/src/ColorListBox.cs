@@ -657,8 +657,10 @@ namespace Infragistics.Win
 					string textString;
                     if ( value.GetType() == typeof( Color ) )
                         textString = EmbeddableColorPickerUIElement.GetColorName((Color) value );
+					else if ( value is string )
+						textString = EmbeddableColorPickerUIElement.GetColorName(ColorFromString((string) value, this.DefaultColor));
 					else
-						textString = EmbeddableColorPickerUIElement.GetColorName(this.Color);
+						textString = EmbeddableColorPickerUIElement.GetColorName(this.DefaultColor);
 
 					this.TextBox.SetTextWithoutFiringValueChangedEvent( textString );
 				}
@@ -1037,6 +1039,9 @@ namespace Infragistics.Win
         public bool ShouldSerializeColor()
         {
             // Color reads Value, which throws when the editor is not in edit mode.
+            if ( !this.IsInEditMode )
+                return false;
+
             return !this.defaultDisplayColor.Equals(this.Color);
         }
 
