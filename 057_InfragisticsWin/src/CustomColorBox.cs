@@ -37,9 +37,10 @@ namespace Infragistics.Win
 		/// </summary>
 		public CustomColorBox() : base()
 		{
-			// Goes through the CustomColors setter. With sharing on, each new box replaces the
-			// shared array with sixteen fresh entries, dropping colors other boxes had set.
-			InitCustomColors();
+			// Goes through the CustomColors setter. With sharing on, only the first box fills the
+			// shared array with sixteen fresh entries, keeping colors other boxes had set.
+			if (sharedCustomColors == null)
+				InitCustomColors();
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 		}
