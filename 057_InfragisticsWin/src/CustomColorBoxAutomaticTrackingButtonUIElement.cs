@@ -123,7 +123,7 @@ namespace Infragistics.Win
 			this.colorBox.Color = Color;
 				
 			// A fixed 12 by 12 swatch at offset 8,7, independent of the button's size.
-			this.colorBox.Rect = new Rectangle(8,7,12,12);
+			this.colorBox.Rect = new Rectangle(this.Rect.X + 8,this.Rect.Y + 7,12,12);
 			this.ChildElements.Add(this.colorBox);
 		}			
 		#endregion
