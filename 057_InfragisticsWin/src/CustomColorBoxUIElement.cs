@@ -31,6 +31,7 @@ namespace Infragistics.Win
 		/// <param name="ShowCustomColors">Whether to show the custom colors</param>
 		private void PositionAndSizeColorBuckets(bool ShowCustomColors)
 		{
+			int oldFocusIndex = (this.colorElements != null && this.focusedElement != null) ? Array.IndexOf(this.colorElements, this.focusedElement) : -1;
 			// This layout has 64 buckets in an 8x8 grid: 48 fixed presets, then 16 customisable
 			// buckets at indices 48 to 63. Those are read from CustomColorBox.CustomColors[0..15],
 			// so that collection must hold at least 16 entries.
@@ -160,9 +161,14 @@ namespace Infragistics.Win
 					}
 				}
 			}
-			// Focus is assigned only when nothing is focused yet, so the first bucket is the
-			// initial focus target for keyboard navigation.
-			if (this.focusedElement == null)
+			// Focus moves to the rebuilt bucket at the same index, or to the first bucket, which is
+			// the initial focus target for keyboard navigation. The cached more-colours button
+			// keeps focus.
+			if (oldFocusIndex >= 0 && oldFocusIndex < this.colorElements.Length)
+			{
+				this.focusedElement = this.colorElements[oldFocusIndex];
+			}
+			else if (this.focusedElement == null || this.focusedElement != this.showMoreColorsButton)
 			{
 				this.focusedElement = this.colorElements[0];
 			}
