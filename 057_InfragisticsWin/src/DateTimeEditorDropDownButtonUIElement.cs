@@ -85,7 +85,7 @@ namespace Infragistics.Win
                     }         
 
 					// Checked again because the focus step above may have exited edit mode.
-					if ( editor.IsInEditMode )
+					if ( editor.IsInEditMode && this.editorElement == editor.ElementBeingEdited )
 						editor.DropDown();
 
 					return handled;
