@@ -136,6 +136,9 @@ namespace Infragistics.Win
 					maskedEditElement = new EditorWithMaskEmbeddableUIElement(this, this.Owner, this.Editor, this.OwnerContext,
 						this.IncludeEditElements && this.ShouldDisplaySpinButtons,
 						this.ReserveSpaceForEditElements, this.DrawOuterBorders, this.IsToolTip);
+
+					this.editorWithMaskMouseDownHandler = new EmbeddableMouseDownEventHandler(this.OnEditorWithMaskMouseDown);
+					maskedEditElement.MouseDown += this.editorWithMaskMouseDownHandler;
 				}
 				else
 				{
