@@ -56,6 +56,7 @@ namespace Infragistics.Win.Design
 				// non-short values are returned unchanged.
 				if (value.GetType() == typeof(short))
 				{
+					this.selectedAlphaLevel = -1;
 					this.alphaLevelEditorForm = new AlphaLevelEditorForm((short)value);
 					// Not a top-level window, because it is hosted inside the property grid's
 					// drop-down.
