@@ -699,13 +699,12 @@ namespace Infragistics.Win.Design
 			colorMap.OldColor = Color.Magenta;
 			imageAttribs.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap});
 
-			// The glyph is drawn at its natural size from the origin of the graphics, not scaled
-			// to e.Bounds.
+			// The whole glyph is drawn into e.Bounds, scaled to fit the value cell.
 			Rectangle sourceRect = new Rectangle(0, 0, image.Size.Width, image.Size.Height);
 
 			// image is null if the resource stream was not found, in which case image.Size throws
 			// a NullReferenceException.
-			e.Graphics.DrawImage(image, sourceRect, 0, 0, sourceRect.Width, sourceRect.Height, GraphicsUnit.Pixel, imageAttribs);
+			e.Graphics.DrawImage(image, e.Bounds, 0, 0, sourceRect.Width, sourceRect.Height, GraphicsUnit.Pixel, imageAttribs);
 		}
 		#endregion // PaintValue
 
