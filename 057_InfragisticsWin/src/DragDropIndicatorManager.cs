@@ -637,10 +637,9 @@ namespace Infragistics.Win
 			if ( this.indicatorParent == null )
 				this.indicatorParent = GetRootParentControl( this.dropSource );
 
-			// The test compares indicatorParent.Parent with indicatorParent itself rather than
-			// with indicatorControl.Parent, so once a parent has been assigned here this branch
-			// runs only when the indicator has no parent yet.
-			if ( indicatorControl.Parent == null || this.indicatorParent.Parent != this.indicatorParent )
+			// The indicator is re-parented when it has no parent yet or when its parent differs
+			// from indicatorParent.
+			if ( indicatorControl.Parent == null || indicatorControl.Parent != this.indicatorParent )
 				indicatorControl.Parent = this.indicatorParent;
 
 			// As a child control the indicator has to sit on top of its siblings in z-order, or
