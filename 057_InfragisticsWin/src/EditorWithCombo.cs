@@ -209,7 +209,7 @@ namespace Infragistics.Win
 				// In a drop-down combo, text typed over the selected item means no item is really
 				// selected, so -1 is returned.
 				if ( this.DropDownStyle == DropDownStyle.DropDown &&
-					this.ValueList.SelectedItemIndex > -1 )
+					this.ValueList != null && this.ValueList.SelectedItemIndex > -1 )
 				{
 					string str = this.ValueList.GetText(this.ValueList.SelectedItemIndex);
 
@@ -1931,8 +1931,8 @@ namespace Infragistics.Win
 			// either F4 or Alt +  (down or up arrow) toggles the dropdown state
 			if ( ( e.KeyData & Keys.Alt )  == Keys.Alt )
 			{
-				if ( ( e.KeyData & Keys.Down )  == Keys.Down ||
-					 ( e.KeyData & Keys.Up )    == Keys.Up )
+				if ( e.KeyCode == Keys.Down ||
+					 e.KeyCode == Keys.Up )
 				{
 					this.ToggleDropDownStateByKeyboard();
 
@@ -2625,7 +2625,7 @@ namespace Infragistics.Win
 		{
 			EditorWithCombo newInst = new EditorWithCombo();
 
-			InitializeFrom(newInst);
+			newInst.InitializeFrom(this);
 
 			return newInst;
 		}
@@ -2635,22 +2635,24 @@ namespace Infragistics.Win
 		#region InitializeFrom
 
 		/// <summary>
-		/// Initializes from the specified editor and copies this editor's combo settings into it.
+		/// Initializes from the specified editor and copies its combo settings into this editor.
 		/// </summary>
 		protected override void InitializeFrom(EmbeddableEditorBase source)
 		{
 			base.InitializeFrom(source);
 
-			// The values are copied from this editor into the given one. The target gets the same
+			// The values are copied from the given editor into this one. This editor gets the same
 			// MRU ArrayList instance, not a copy.
 			EditorWithCombo src = source as EditorWithCombo;
+			if ( src == null )
+				return;
             
-			src.buttonAlignment      = this.buttonAlignment;
-			src.buttonDisplayStyle   = this.buttonDisplayStyle;
-			src.drawMode			 = this.drawMode;
-			src.hasMRUList			 = this.hasMRUList;
-			src.maxMRUItems			 = this.maxMRUItems;
-			src.mruList				 = this.mruList;
+			this.buttonAlignment      = src.buttonAlignment;
+			this.buttonDisplayStyle   = src.buttonDisplayStyle;
+			this.drawMode			 = src.drawMode;
+			this.hasMRUList			 = src.hasMRUList;
+			this.maxMRUItems			 = src.maxMRUItems;
+			this.mruList				 = src.mruList;
 		}
 
 		#endregion InitializeFrom
