@@ -385,6 +385,8 @@ namespace Infragistics.Win
 				}
 			}
 
+			g.Dispose();
+
 			// One extra pixel of height beyond the tallest font.
 			h += 1;
 
@@ -3183,7 +3185,7 @@ namespace Infragistics.Win
 		object ICloneable.Clone( )
 		{
 			EditorWithMask editor = new EditorWithMask( );
-			this.InitializeFrom( editor );
+			editor.InitializeFrom( this );
 			return editor;
 		}
 
@@ -3196,9 +3198,10 @@ namespace Infragistics.Win
 			base.InitializeFrom( source );
 
 			EditorWithMask editor = source as EditorWithMask;
-			// The setting is copied from this editor into the source argument, which is the editor
+			// The setting is copied from the source argument into this editor, which is the editor
 			// being initialized here.
-			editor.spinButtonDisplayStyle = this.spinButtonDisplayStyle;
+			if ( editor != null )
+				this.spinButtonDisplayStyle = editor.spinButtonDisplayStyle;
 		}
 
 		internal string InternalBaseDataValueToText( object valueToConvert, EmbeddableEditorOwnerBase owner, object ownerContext )
