@@ -27,8 +27,9 @@ namespace Infragistics.Win
 
             // The owner resolves first; every default below only fills a property the owner left
             // unresolved, so owner settings always take precedence.
-            embeddableEditorElement.Owner.ResolveAppearance(embeddableEditorElement.OwnerContext,
-                ref appData, ref flags, EmbeddableEditorArea.Button, embeddableEditorElement.IsHotTracking);
+            if (embeddableEditorElement != null)
+                embeddableEditorElement.Owner.ResolveAppearance(embeddableEditorElement.OwnerContext,
+                    ref appData, ref flags, EmbeddableEditorArea.Button, embeddableEditorElement.IsHotTracking);
 
             if ((AppearancePropFlags.BackColor & flags) == AppearancePropFlags.BackColor)
             {
@@ -326,6 +327,12 @@ namespace Infragistics.Win
         {
             EditorWithMaskEmbeddableUIElement embeddableEditorElement =
                 (EditorWithMaskEmbeddableUIElement)this.GetAncestor(typeof(EditorWithMaskEmbeddableUIElement));
+
+            if (embeddableEditorElement == null)
+            {
+                base.DrawForeground(ref drawParams);
+                return;
+            }
 
             // The display style here comes straight from the owner, unlike InitAppearance and
             // DrawBorders, which use the element's DisplayStyle.
