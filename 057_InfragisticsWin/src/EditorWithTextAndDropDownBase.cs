@@ -871,13 +871,13 @@ namespace Infragistics.Win
 			// held with Alt still match.
 			if ( ( Keys.Alt & e.KeyData ) == Keys.Alt )
 			{
-				if ( ( Keys.Down & e.KeyData ) == Keys.Down || ( Keys.Up & e.KeyData ) == Keys.Up )
+				if ( e.KeyCode == Keys.Down || e.KeyCode == Keys.Up )
 				{
 					this.ToggleDropDownStateByKeyboard( );
 					e.Handled = true;
 				}
 			}
-			else if ( e.KeyData == Keys.F4 || e.KeyData == Keys.Escape )
+			else if ( e.KeyData == Keys.F4 || ( e.KeyData == Keys.Escape && this.IsDroppedDown == true ) )
 			{
 				this.ToggleDropDownStateByKeyboard( );
 				e.Handled = true;
