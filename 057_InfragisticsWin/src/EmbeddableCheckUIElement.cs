@@ -405,8 +405,8 @@ namespace Infragistics.Win
 		}
 		
         /// <summary>
-        /// Unlike the other styles, CheckState is not assigned here, so the custom button's state
-        /// is kept in sync by OnBeforeDraw dirtying the children.
+        /// As with the other styles, CheckState is assigned here from the owner value, and
+        /// OnBeforeDraw dirties the children when it changes.
         /// </summary>
         private void PositionCustomElements(bool vertical)
         {
@@ -421,6 +421,7 @@ namespace Infragistics.Win
             this.InitAppearance(ref appearance, ref flags);
 
             this.customButtonElement.ThreeState = this.CheckEditor.ThreeState;
+            this.customButtonElement.CheckState = this.GetOwnerCheckState();
             this.customButtonElement.UseDefaultAppearance = false;
 
             // Make sure to set the image fromn the editor owner
