@@ -176,6 +176,7 @@ namespace Infragistics.Win
                     this.editModeElement = null;
                     this.inEditMode = false;
                     this.editValueChanged = false;
+                    this.droppedDown = false;
                     return false;
                 }
 
