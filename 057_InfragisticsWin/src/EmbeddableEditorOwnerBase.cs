@@ -858,9 +858,9 @@ namespace Infragistics.Win
         /// <param name="ownerContext">Owner's context for which the method should return the information.</param>
         /// <param name="info">This parameter can be used to provide additional information. It can be an object of any type.</param>
         /// <returns>True if info was specified.</returns>
-        public bool GetExtendedInfo(object ownerContext, ref object info)
+        public virtual bool GetExtendedInfo(object ownerContext, ref object info)
         {
-            // Not virtual, so derived owners cannot supply extended info directly; it only comes
+            // Derived owners can override this to supply extended info; otherwise it comes
             // through the default owner chain.
             EmbeddableEditorOwnerBase defaultOwner = this.GetDefaultOwner(ownerContext);
             if (defaultOwner != null)
