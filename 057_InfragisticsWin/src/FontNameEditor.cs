@@ -1145,7 +1145,7 @@ namespace Infragistics.Win
 		{		
 			FontNameEditor editor = new FontNameEditor();
 
-			this.InitializeFrom(editor);
+			editor.InitializeFrom(this);
 
 			return editor;
 		}
@@ -1162,9 +1162,8 @@ namespace Infragistics.Win
 			base.InitializeFrom(source);
 			FontNameEditor srcEditor = source as FontNameEditor;
 
-			srcEditor.internalValueList = this.internalValueList;
-			srcEditor.showFontNamesInFont = this.showFontNamesInFont;
-			srcEditor.showFontTypeIndicator = this.showFontTypeIndicator;
+			this.ShowFontNamesInFont = srcEditor.showFontNamesInFont;
+			this.ShowFontTypeIndicator = srcEditor.showFontTypeIndicator;
 		}
 		#endregion // InitializeFrom
 	}
