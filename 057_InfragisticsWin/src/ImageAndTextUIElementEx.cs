@@ -463,9 +463,9 @@ namespace Infragistics.Win
                 if (value == this.angle)
                     return;
 
-                // Stored as the absolute remainder modulo 360, so 450 becomes 90 and 360 becomes
-                // 0.
-                this.angle = Math.Abs(value % 360);
+                // Stored as the remainder modulo 360 in the range 0 to 359, so 450 becomes 90, 360
+                // becomes 0 and -90 becomes 270.
+                this.angle = ((value % 360) + 360) % 360;
 
                 // if its always visible we can just invalidate 
                 // the rect
