@@ -323,6 +323,7 @@ namespace Infragistics.Win
 			{
 				snapShot.EndCapture();
 
+				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}
 
