@@ -413,8 +413,10 @@ namespace Infragistics.Win
         {
             get 
             {
-                // Throws while the stored value is null, which is the case before edit mode has
+                // Empty while the stored value is null, which is the case before edit mode has
                 // begun or when the owner returned null.
+                if (this.currentValue == null)
+                    return string.Empty;
                 return this.currentValue.ToString();
             }
         }
