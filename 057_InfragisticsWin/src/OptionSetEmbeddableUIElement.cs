@@ -250,7 +250,9 @@ namespace Infragistics.Win
             // the options are not drawn with theme styles.
             requestedProps = requestedProps & ~AppearancePropFlags.Image;
             requestedProps &= ~AppearancePropFlags.Themed;
-            this.GetValueList().ResolveItemAppearance(index, ref appearance, ref requestedProps );
+            IValueList valueList = this.GetValueList();
+            if (valueList != null)
+                valueList.ResolveItemAppearance(index, ref appearance, ref requestedProps );
 
             // The owner's ItemAppearance is resolved after the list item's own appearance, so it
             // can only supply properties the item left unset.
@@ -290,7 +292,7 @@ namespace Infragistics.Win
             // third retry stops the loop.
             int lastItemOverflowedIndex_Run = 0;
 
-            for (int i = 0; i < this.GetValueList().ItemCount; i++)
+            for (int i = 0; this.GetValueList() != null && i < this.GetValueList().ItemCount; i++)
             {
                 if (lastItemOverflowedIndex == i)
                     lastItemOverflowedIndex_Run++;
@@ -375,7 +377,8 @@ namespace Infragistics.Win
                         {
                             // Compared by ToString, so values of different types that print the
                             // same, for example 1 and "1", count as a match.
-                            if (this.GetValueList().GetValue(i).ToString() == cellValue.ToString())
+                            if (this.GetValueList().GetValue(i) != null &&
+                                this.GetValueList().GetValue(i).ToString() == cellValue.ToString())
                             {
                                 pressed = true;
                             }
