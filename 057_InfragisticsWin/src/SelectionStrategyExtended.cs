@@ -194,9 +194,10 @@ namespace Infragistics.Win
 						// A non-draggable item held for 750 ms without moving fires
 						// DragTimerFired. Moving past the threshold first stops that timer.
 						this.SetState( SelectState.PotentialPreDrag );
-						// System.Timers.Timer fires on a thread-pool thread, so DragTimerFired
-						// does not run on the UI thread.
+						// The timer is synchronized with the control, so DragTimerFired
+						// runs on the UI thread.
 						this.dragTimer = new System.Timers.Timer();
+						this.dragTimer.SynchronizingObject = this.SelectionManager.GetControl();
 						this.dragTimer.Elapsed += new System.Timers.ElapsedEventHandler( this.DragTimerFired );
 						this.dragTimer.Interval = 750;
 						this.selectionDragEventCancelled = false;
@@ -450,8 +451,8 @@ namespace Infragistics.Win
 				return false;
 			}
 
-			// short circuit for PreDrag state
-			if ( this.state == SelectState.PreDrag || this.state == SelectState.PotentialPreDrag )
+			// short circuit for states other than PreDrag
+			if ( this.state != SelectState.PreDrag && this.state != SelectState.PotentialPreDrag )
 			{
 				return false;
 			}
