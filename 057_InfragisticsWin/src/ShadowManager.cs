@@ -927,6 +927,7 @@ namespace Infragistics.Win
 				}
 
 				this.CreateCachedBackgroundImageUnmanaged( screenRect );
+				this.cachedBackgroundLocation = screenRect.Location;
 			}
 
 			private void CreateCachedBackgroundImageUnmanaged( Rectangle screenRect )
