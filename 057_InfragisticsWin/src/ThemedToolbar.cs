@@ -63,11 +63,11 @@ namespace Infragistics.Win
 			bool isInBounds = (buttonState & UIElementButtonState.MouseOver) != 0;
 			bool isButtonDown = (buttonState & UIElementButtonState.MouseDown) != 0;
 
-			// A disabled button that is checked still draws as checked, so its checked look
-			// survives while disabled.
+			// A disabled button that is checked draws with the disabled look, so it does not
+			// appear usable.
 			if (!isEnabled && isChecked)
 			{
-				state = CheckedState;
+				state = (int)StateNormalHotPressedDisabled.DISABLED;
 			}
 			else if (!isEnabled)
 			{
