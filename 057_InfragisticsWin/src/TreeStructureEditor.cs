@@ -230,7 +230,7 @@ namespace Infragistics.Win
             // modifier keys combined with Alt do not stop the match.
             if ( ( Keys.Alt & keyData ) == Keys.Alt )
             {
-                if ( ( ( Keys.Up & keyData ) == Keys.Up || ( Keys.Down & keyData ) == Keys.Down ) )
+                if ( ( ( Keys.KeyCode & keyData ) == Keys.Up || ( Keys.KeyCode & keyData ) == Keys.Down ) )
                 {
                     if ( this.IsDroppedDown )
                     {
@@ -865,13 +865,13 @@ namespace Infragistics.Win
         {
 			DateTimeEditor newEditor = new DateTimeEditor( );
 
-			this.InitializeFrom( newEditor );
+			newEditor.InitializeFrom( this );
 
 			return newEditor;
         }
 
 		/// <summary>
-		/// Copies this editor's button and alignment settings to the specified editor.
+		/// Copies the button and alignment settings of the specified editor to this editor.
 		/// </summary>
 		/// <param name="source">Must be a DateTimeEditor</param>
 		protected override void InitializeFrom( EmbeddableEditorBase source )
@@ -880,12 +880,12 @@ namespace Infragistics.Win
 
             DateTimeEditor dteSource = source as DateTimeEditor;
 
-			dteSource.dropDownButtonAlignment = this.dropDownButtonAlignment;
-			dteSource.dropDownButtonDisplayStyle = this.dropDownButtonDisplayStyle;
-			dteSource.spinButtonDisplayStyle = this.spinButtonDisplayStyle;
-			dteSource.spinButtonAlignment = this.spinButtonAlignment;
+			this.dropDownButtonAlignment = dteSource.dropDownButtonAlignment;
+			this.dropDownButtonDisplayStyle = dteSource.dropDownButtonDisplayStyle;
+			this.spinButtonDisplayStyle = dteSource.spinButtonDisplayStyle;
+			this.spinButtonAlignment = dteSource.spinButtonAlignment;
 
-			dteSource.dropdownListAlignment = this.dropdownListAlignment;
+			this.dropdownListAlignment = dteSource.dropdownListAlignment;
             
         }
 
@@ -1370,7 +1370,7 @@ namespace Infragistics.Win
 
             if ( ( Keys.Alt & e.KeyData ) == Keys.Alt )
             {
-                if ( ( ( Keys.Up & e.KeyData ) == Keys.Up || ( Keys.Down & e.KeyData ) == Keys.Down ) )
+                if ( ( e.KeyCode == Keys.Up || e.KeyCode == Keys.Down ) )
                 {
                     this.DoCloseUp(true,true);
 
