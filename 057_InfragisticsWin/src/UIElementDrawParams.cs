@@ -368,7 +368,7 @@ namespace Infragistics.Win
 			backColor3DBase = GetAlphaBlendColor( backColor3DBase );
 
 			draw.DrawButtonBorders(this.Graphics, buttonStyle, buttonState, sides,
-                backColor3DBase, borderColor, element.Rect, element.ClipRect,
+                backColor3DBase, borderColor, rect, clipRect,
                 this.ControlElement.UltraControl.IsFlatMode);
                 
 		}
@@ -655,7 +655,7 @@ namespace Infragistics.Win
 			}
 
             this.draw.DrawArrowIndicator(
-                                          this.Graphics, this.element.Rect, 
+                                          this.Graphics, rect, 
                                           maxSize,      
                                           direction, 
                                           offsetSize, 
