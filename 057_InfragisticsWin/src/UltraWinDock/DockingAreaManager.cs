@@ -464,12 +464,15 @@ namespace Infragistics.Win.UltraWinDock
 					if ( this.dockingArea.PriorityLevel > dohObj.DockingArea.PriorityLevel )
 						return 1;
 
-					// Ties fall back to the original child index. Equal entries never compare as
-					// 0, so the result depends on which side is this.
+					// Ties fall back to the original child index. Only an entry compared with
+					// itself has the same index, and that compares as 0.
 					if ( this.originalOrder > dohObj.originalOrder )
 						return 1;
 
-					return -1;
+					if ( this.originalOrder < dohObj.originalOrder )
+						return -1;
+
+					return 0;
 				}
 
 				#endregion // IComparable Members
