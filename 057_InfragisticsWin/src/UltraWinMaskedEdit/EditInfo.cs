@@ -860,13 +860,15 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			DisplayCharBase targetDispChar = null;
 
 			// When the range is one position, c can only go there if that position is empty and
-			// accepts c. The code then goes on to the scan below with the character already
-			// placed.
+			// accepts c. Once the character is placed, the insert is complete.
 			if ( from == to )
 			{
 				targetDispChar = this.GetDisplayCharAtPosition( from );
 				if ( null != targetDispChar && targetDispChar.IsEmpty && targetDispChar.MatchChar( c ) )
+				{
 					targetDispChar.Char = c;
+					return true;
+				}
 				else
 					return false;
 			}
