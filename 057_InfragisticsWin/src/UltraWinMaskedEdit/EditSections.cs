@@ -547,6 +547,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 				return false;
 
 			DisplayCharBase curr_disdc								  = SafeDisplayCharAt( pos );
+			if ( null == curr_disdc )
+				return false;
 			if ( '\0' == c )
 				return false;
 
