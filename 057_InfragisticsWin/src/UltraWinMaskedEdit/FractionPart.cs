@@ -64,9 +64,9 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		internal override bool CanInsertCharAt(int pos, char c)
 		{
-			// pos equal to Count gets past this check, and the indexer call below then receives
-			// Count.
-			if (pos < 0 || pos > this.DisplayChars.Count)
+			// pos equal to Count is past the last char, so it is refused before the indexer call
+			// below.
+			if (pos < 0 || pos >= this.DisplayChars.Count)
 				return false;
 			
 			DisplayCharBase digitChar = this.DisplayChars[pos];
