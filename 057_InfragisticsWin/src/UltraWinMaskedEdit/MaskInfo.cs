@@ -636,6 +636,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
             if (sections != null)
                 this.sections.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
 
+            this.sections = null;
         }
 
         internal bool DesignMode
