@@ -1334,8 +1334,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
         /// <returns></returns>
         internal virtual bool ReplaceCharAt(int pos, char c)
         {
-            // pos equal to Count passes this check and then indexes past the end, which throws.
-            if (pos < 0 || pos > this.DisplayChars.Count)
+            // pos must index an existing display char.
+            if (pos < 0 || pos >= this.DisplayChars.Count)
                 return false;
             DisplayCharBase dc = this.DisplayChars[pos];
             if (dc == null)
@@ -1358,7 +1358,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
         /// <returns></returns>
         internal virtual bool CanInsertCharAt(int pos, char c)
         {
-            if (pos < 0 || pos > this.DisplayChars.Count)
+            if (pos < 0 || pos >= this.DisplayChars.Count)
                 return false;
             DisplayCharBase dc = this.DisplayChars[pos];
             if (dc == null)
