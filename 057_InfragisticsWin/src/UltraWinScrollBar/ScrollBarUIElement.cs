@@ -152,11 +152,11 @@ namespace Infragistics.Win.UltraWinScrollBar
 					// When the buttons do not fit, they share the available length evenly.
 					if (maxSpace > bounds.Width)
 					{
-						// The jump-to-end buttons are dropped only when the overflow is smaller
-						// than half the button count. For example, 8 buttons of 17 pixels need
-						// 136; in 133 pixels the overflow of 3 is under 4, so they are dropped and
-						// the 4 arrows shrink to 33 pixels each.
-						if (displayMinMax && maxSpace - bounds.Width < numButtons/2)
+						// The jump-to-end buttons are dropped only when the overflow is at least
+						// half the button count. For example, 8 buttons of 17 pixels need
+						// 136; in 133 pixels the overflow of 3 is under 4, so they are kept and
+						// all 8 buttons shrink to 16 pixels each.
+						if (displayMinMax && maxSpace - bounds.Width >= numButtons/2)
 						{
 							displayMinMax = false;
 							numButtons /= 2;
@@ -165,7 +165,8 @@ namespace Infragistics.Win.UltraWinScrollBar
 						
 						// Integer division can leave a few spare pixels, which stay with the
 						// track.
-						elementSize.Width = bounds.Width / numButtons;
+						if (maxSpace > bounds.Width)
+							elementSize.Width = bounds.Width / numButtons;
 					}
 				}
 				else
@@ -177,14 +178,15 @@ namespace Infragistics.Win.UltraWinScrollBar
 					if (maxSpace > bounds.Height)
 					{
 						// Same rule as the horizontal case, applied to the height.
-						if (displayMinMax && maxSpace - bounds.Height < numButtons/2)
+						if (displayMinMax && maxSpace - bounds.Height >= numButtons/2)
 						{
 							displayMinMax = false;
 							numButtons /= 2;
 							maxSpace /= 2;
 						}
 						
-						elementSize.Height = bounds.Height / numButtons;
+						if (maxSpace > bounds.Height)
+							elementSize.Height = bounds.Height / numButtons;
 					}
 				}
 
