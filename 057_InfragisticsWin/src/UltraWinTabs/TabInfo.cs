@@ -73,28 +73,28 @@ namespace Infragistics.Win.UltraWinTabs
 		#region AutoSelect
 		bool ITabProvider.AutoSelect
 		{
-			get { return this.settings.AutoSelectResolved; }
+			get { return this.Settings.AutoSelectResolved; }
 		}
 		#endregion AutoSelect
 
 		#region AutoSelectDelay
 		int ITabProvider.AutoSelectDelay
 		{
-			get { return this.settings.AutoSelectDelay; }
+			get { return this.Settings.AutoSelectDelay; }
 		}
 		#endregion AutoSelectDelay
 
 		#region HotkeyPrefix
 		System.Drawing.Text.HotkeyPrefix ITabProvider.HotkeyPrefix
 		{
-			get { return this.settings.HotkeyPrefix; }
+			get { return this.Settings.HotkeyPrefix; }
 		}
 		#endregion HotkeyPrefix
 
 		#region HotTrack
 		bool ITabProvider.HotTrack
 		{
-			get { return this.settings.HotTracking; }
+			get { return this.Settings.HotTracking; }
 		}
 		#endregion HotTrack
 
@@ -102,7 +102,7 @@ namespace Infragistics.Win.UltraWinTabs
 
 		ImageList ITabProvider.ImageList
 		{
-			get { return this.settings.ImageList; }
+			get { return this.Settings.ImageList; }
 		}
 
 		#endregion ImageList
@@ -112,7 +112,7 @@ namespace Infragistics.Win.UltraWinTabs
 
 		Size ITabProvider.ImageSize
 		{
-			get { return this.settings.ImageSize; }
+			get { return this.Settings.ImageSize; }
 		}
 
 		#endregion ImageSize
@@ -135,7 +135,7 @@ namespace Infragistics.Win.UltraWinTabs
 		#region InterTabSpacing
 		DefaultableInteger ITabProvider.InterTabSpacing
 		{
-			get { return this.settings.InterTabSpacing; }
+			get { return this.Settings.InterTabSpacing; }
 		}
 
 		#endregion InterTabSpacing
@@ -150,7 +150,7 @@ namespace Infragistics.Win.UltraWinTabs
 		#region MaxTabWidth
 		int ITabProvider.MaxTabWidth
 		{
-			get { return this.settings.MaxTabWidth; }
+			get { return this.Settings.MaxTabWidth; }
 		}
 		#endregion MaxTabWidth
 
@@ -180,7 +180,7 @@ namespace Infragistics.Win.UltraWinTabs
 		#region ScaleImages
 		ScaleImage ITabProvider.ScaleImages 
 		{ 
-			get { return this.settings.ScaleImages; }
+			get { return this.Settings.ScaleImages; }
 				 
 		}
 		#endregion ScaleImages 
@@ -188,7 +188,7 @@ namespace Infragistics.Win.UltraWinTabs
 		#region ScrollButtons
 		TabScrollButtons ITabProvider.ScrollButtons
 		{
-			get { return this.settings.ScrollButtons; }
+			get { return this.Settings.ScrollButtons; }
 		}
 		#endregion ScrollButtons
 
@@ -201,14 +201,14 @@ namespace Infragistics.Win.UltraWinTabs
 		#region ScrollArrowStyle
 		ScrollArrowStyle ITabProvider.ScrollArrowStyle
 		{
-			get { return this.settings.ScrollArrowStyle; }
+			get { return this.Settings.ScrollArrowStyle; }
 		}
 		#endregion ScrollArrowStyle
 
 		#region ScrollButtonStyle
 		UIElementButtonStyle ITabProvider.ScrollButtonStyle
 		{
-			get { return this.settings.ButtonStyle;  }
+			get { return this.Settings.ButtonStyle;  }
 		}
 		#endregion ScrollButtonStyle
 
@@ -220,11 +220,11 @@ namespace Infragistics.Win.UltraWinTabs
 		#endregion ScrollTrackExtent
 
 		#region ShowButtonSeparators
-		bool ITabProvider.ShowButtonSeparators { get { return this.settings.ShowButtonSeparators; } }
+		bool ITabProvider.ShowButtonSeparators { get { return this.Settings.ShowButtonSeparators; } }
 		#endregion ShowButtonSeparators
 
 		#region ShowCloseButton
-		bool ITabProvider.ShowCloseButton { get { return this.settings.ShowCloseButton; } }
+		bool ITabProvider.ShowCloseButton { get { return this.Settings.ShowCloseButton; } }
 		#endregion ShowCloseButton
 
 		#region ShowFocus
@@ -232,16 +232,16 @@ namespace Infragistics.Win.UltraWinTabs
 		#endregion ShowFocus 
 
 		#region ShowToolTips
-		bool ITabProvider.ShowToolTips { get { return this.settings.ShowToolTips; } }
+		bool ITabProvider.ShowToolTips { get { return this.Settings.ShowToolTips; } }
 		#endregion ShowToolTips
 
 		#region Style
-		TabStyle ITabProvider.Style { get { return this.settings.TabStyleResolved; } }
+		TabStyle ITabProvider.Style { get { return this.Settings.TabStyleResolved; } }
 		#endregion Style
 
 		#region TabButtonStyle
 
-		UIElementButtonStyle ITabProvider.TabButtonStyle { get { return this.settings.TabButtonStyle; } }
+		UIElementButtonStyle ITabProvider.TabButtonStyle { get { return this.Settings.TabButtonStyle; } }
 
 		#endregion TabButtonStyle
 
@@ -252,7 +252,7 @@ namespace Infragistics.Win.UltraWinTabs
 			{ 
 				// Each sizing mode maps to its single-row layout; any other value becomes
 				// SingleRowAutoSize.
-				switch (this.settings.TabSizingResolved)
+				switch (this.Settings.TabSizingResolved)
 				{
 					case TabSizing.Fixed:
 					return TabLayoutStyle.SingleRowFixed;
@@ -284,7 +284,7 @@ namespace Infragistics.Win.UltraWinTabs
 			get
 			{ 
 				// Unknown locations are treated as Top.
-				switch (this.settings.TabLocation)
+				switch (this.Settings.TabLocation)
 				{
 					case TabLocation.Bottom:
 					return TabOrientation.BottomLeft;
@@ -307,7 +307,7 @@ namespace Infragistics.Win.UltraWinTabs
 
 		System.Drawing.Size ITabProvider.TabPadding 
 		{ 
-			get { return this.settings.Padding; } 
+			get { return this.Settings.Padding; } 
 		}
 
 		#endregion TabPadding
@@ -322,21 +322,21 @@ namespace Infragistics.Win.UltraWinTabs
 		#region TabSize
 		Size ITabProvider.TabSize
 		{
-			get { return new Size(this.settings.TabWidth, this.settings.TabHeight); }
+			get { return new Size(this.Settings.TabWidth, this.Settings.TabHeight); }
 		}
 		#endregion TabSize
 
 		#region TabsPerRow
 		int ITabProvider.TabsPerRow
 		{
-			get { return this.settings.TabsPerRow; }
+			get { return this.Settings.TabsPerRow; }
 		}
 		#endregion TabsPerRow
 
 		#region TextOrientation
 		TextOrientation ITabProvider.TextOrientation
 		{
-			get { return (TextOrientation)this.settings.CaptionOrientation; }
+			get { return (TextOrientation)this.Settings.CaptionOrientation; }
 		}
 		#endregion TextOrientation
 
@@ -858,7 +858,7 @@ namespace Infragistics.Win.UltraWinTabs
 					// We do need to dirty the font when the settings change. And recalculate
 					// the metrics.
 					//
-					this.Dirty( true, false, true );
+					this.Dirty( true, true, true );
 				}	
 
 				this.NotifyPropChange( TabPropertyIds.Settings, propChange );
