@@ -223,10 +223,9 @@ namespace Infragistics.Win.UltraWinTabs
 			bool displaySlider = manager.StyleResolved == TabStyle.StateButtons && manager.TabProvider.ShowButtonSeparators
 				&& interTabSpacingResolved > 0;
 
-			// firstDisplayedTabItem is dereferenced here before its null check below, so
-			// Initialize must have been called first.
-			int initialRow   = manager.GetTabItemRowNumber(this.firstDisplayedTabItem);
-            int first = this.firstDisplayedTabItem.Index;
+			// These values are only used when a first displayed tab item has been set.
+			int initialRow   = this.firstDisplayedTabItem != null ? manager.GetTabItemRowNumber(this.firstDisplayedTabItem) : 0;
+            int first = this.firstDisplayedTabItem != null ? this.firstDisplayedTabItem.Index : 0;
 
 			// Reserve room for the selected tab to grow toward the client area
 			// (selectHeightIncrease) and for the client-edge line on the opposite side. For
