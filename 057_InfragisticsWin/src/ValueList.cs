@@ -2270,8 +2270,8 @@ namespace Infragistics.Win
 			if ( 0 == this.ValueListItems.Count )
 				return -1;
 
-			// The search begins after startIndex, so -1 starts at item 0. The whole display string
-			// is compared, and case is ignored when exact is false.
+			// The search begins after startIndex, so -1 starts at item 0. An exact search compares
+			// the whole display string, otherwise only its start. Case is ignored.
 			int index = startIndex + 1;
 
 			if ( index >= this.ValueListItems.Count )
@@ -2286,7 +2286,8 @@ namespace Infragistics.Win
 
 				text = item.DisplayString;
 
-				if ( 0 == String.Compare( s, text, !exact, CultureInfo.CurrentCulture ) )
+				if ( exact ? 0 == String.Compare( s, text, true, CultureInfo.CurrentCulture )
+					: 0 == String.Compare( s, 0, text, 0, s.Length, true, CultureInfo.CurrentCulture ) )
 					return i;
 			}
 
