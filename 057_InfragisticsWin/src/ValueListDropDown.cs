@@ -119,11 +119,11 @@ namespace Infragistics.Win
 			//
 			if (itemCount > 0) 
 			{
-				// Under forceMaxHeight this asks GetItemHeight for index 9 even when fewer items
-				// exist.
+				// Under forceMaxHeight, indexes past the last existing item use the default
+				// ItemHeight.
 				for (int i =0; i < itemCount; i++)
 				{
-					itemHeight += this.GetItemHeight(i); 
+					itemHeight += i < this.Items.Count ? this.GetItemHeight(i) : this.ItemHeight; 
 				}
 			}
 			else
