@@ -170,8 +170,9 @@ namespace Infragistics.Win
 			{
 				switch (entry.Name)
 				{
-					// The serializer writes this under the name "Appearance", so this case does
-					// not match that entry; the other names match what GetObjectData writes.
+					// The serializer writes this under the name "Appearance"; the other names
+					// match what GetObjectData writes.
+					case "Appearance":
 					case "AppearanceHolder":
 						this.appearanceHolder = (AppearanceHolder)Utils.DeserializeProperty(entry, typeof(AppearanceHolder), this.appearanceHolder);
 						
@@ -556,7 +557,7 @@ namespace Infragistics.Win
 		{
 			// An image change on the appearance makes the list recompute whether any item has an
 			// image.
-			if ( (AppearancePropIds)propChange.PropId == AppearancePropIds.Image )
+			if ( (AppearancePropIds)propChange.PropId == AppearancePropIds.Image && this.ValueList != null )
 				this.ValueList.recalcItemHasImages = true;
 
 			// Only changes from this item's own root appearance are forwarded as an Appearance
