@@ -446,9 +446,9 @@ namespace Infragistics.Win.UltraWinSchedule
 						this.action.SubObjectPropChanged -= base.SubObjectPropChangeHandler;
 
 					// Clone IF already owned.
-					if ( this.action != null )
+					if ( value != null )
 					{
-						if ( ( value != null && this.action.CalendarInfo != null && this.action.CalendarInfo != this.CalendarInfo ) || ( this.action.Appointment != null && this.action.Appointment != this ) )
+						if ( ( value.CalendarInfo != null && value.CalendarInfo != this.CalendarInfo ) || ( value.Appointment != null && value.Appointment != this ) )
 							this.action = value.Clone( );
 						else
 							this.action = value;
@@ -605,7 +605,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		public Color BarColor
 		{
 			get { 
-				return Color.Transparent;
+				return this.barColor;
 			}
 			set
 			{
@@ -701,6 +701,7 @@ namespace Infragistics.Win.UltraWinSchedule
 						this.endDateTime = value2;
 					this.startDateTime = value2;
 					day = null;
+					this.CheckTimer();
 					base.NotifyPropChange(PropertyIds.StartDateTime);
 				}
 			}
@@ -717,6 +718,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (this.startDateTime != startTime)
 			{
 				this.startDateTime = startTime;
+				this.CheckTimer();
 				base.NotifyPropChange(PropertyIds.StartDateTime);
 				if (this.startDateTime > this.endDateTime)
 					ResetEndDateTime();
@@ -914,7 +916,10 @@ namespace Infragistics.Win.UltraWinSchedule
 					if (value == null)
 						throw new System.ArgumentNullException(SR.GetString("LER_Exception_NullCalendarInfo"));
 
-					if ( CalendarInfo.ReparentAppointment(this, value) )
+					bool reparented = this.owningCalendarInfo == null
+						? value.Appointments.Add(this) != null
+						: CalendarInfo.ReparentAppointment(this, value);
+					if ( reparented )
 						base.NotifyPropChange(PropertyIds.CalendarInfo);
 				}
 			}
