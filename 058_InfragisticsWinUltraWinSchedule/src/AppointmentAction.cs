@@ -43,6 +43,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// </summary>
 		public AppointmentAction( ) : base( )
 		{
+			this.Reset( );
 		}
 
 		internal AppointmentAction( UltraCalendarInfo owningCalendarInfo, Appointment owningAppointment )
@@ -135,8 +136,8 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			if ( this.ShouldSerializeParameters( ) )
 				Utils.SerializeProperty( info, "Parameters", this.parameters );
-			
-			info.AddValue( "Parameters", this.parameters );
+			else
+				info.AddValue( "Parameters", this.parameters );
 			
 			this.SerializeTag( info );
 
