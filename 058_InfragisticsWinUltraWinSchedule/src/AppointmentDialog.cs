@@ -1600,7 +1600,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// the user chooses between reloading and keeping their edits. No enables the Refresh
 			// button (toolbar index 2) so the reload can be done later. Without focus the fields
 			// reload silently.
-			if (this.Focused )
+			if (this.ContainsFocus )
 			{
 				DialogResult dialogResult = MessageBox.Show( this, SR.GetString("AppointmentDialogContentsHaveChanged"), SR.GetString("AppointmentDialogMessageTitle"), MessageBoxButtons.YesNo, MessageBoxIcon.Question );
 				if (dialogResult == DialogResult.Yes)
@@ -2198,6 +2198,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			// Handlers and the back-pointer are dropped only once the prompt can no longer cancel
 			// the close.
+			((SubObjectBase)this.owningCalendarInfo.Appointments).SubObjectPropChanged -= SubObjectPropChangeHandler;
 			if (this.appointment != null)
 			{
 				this.appointment.SubObjectDisposed -= SubObjectDisposedEventHandler;
