@@ -106,6 +106,8 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <param name="index">The specified index of the Appointment in the collection.</param>
 		public void RemoveAt( int index ) 
 		{
+			this.VerifyCollectionIsUpToDate();
+
 			// Remove the appointment from the calendar's Appointments collection
 			//
 			Appointment appt = (Appointment)this.GetItem(index);
@@ -199,10 +201,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.VerifyCollectionIsUpToDate();
 
 			// delete all the appts from the Appointments Collection of the CalendarInfo
-			for ( int i = 0; i < this.Count; i++ )
+			for ( int i = this.Count - 1; i >= 0; i-- )
 			{
 				// Count shrinks as each removal changes the version and triggers a rebuild, so the
-				// index moves past items.
+				// index runs from the end to leave earlier items in place.
 				this.owningCalendarInfo.Appointments.Remove( this[i] );
 			}
 
