@@ -141,7 +141,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
             else
             {
                 pointPopup = element.OwnerControl.PointToScreen( element.OwnerControl.Visible ?
-                    new Point( 0, rectPopup.Bottom )
+                    new Point( rectPopup.Left, rectPopup.Bottom )
                     : new Point( 0, 0 ) );
             }
 
@@ -186,7 +186,12 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
                 CancelEventArgs cancelEventArgs = new CancelEventArgs();
                 this.CalendarComboControl.FireEvent(CalendarComboEventIds.BeforeDropDown, cancelEventArgs);
                 if (cancelEventArgs.Cancel == true)
+                {
+                    this.TextBox.DisableOwnerOnLeaveNotification = false;
+                    if ( null != dropButtonUIElem )
+                        dropButtonUIElem.ButtonState = UIElementButtonState.Normal;
                     return false;
+                }
             }
             // Make sure the rect of the control embedded in the DropDownControl is the same as the
             // client rect of the calendar drop down control.
