@@ -364,7 +364,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 						// If we did not change the msg, then we do not want to break out of
 						// the flow so we will go to the base object to continue the normal
 						// processing of this message (which includes any theming processing)
-						return false;
+						return base.PreProcessMessage( ref msg );
 					case VK_ENTER :
 					case VK_ESCAPE :
 					case VK_UP :
@@ -452,11 +452,11 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 		private MouseEventArgs ConvertTextMouseArgsToCombo( MouseEventArgs e )
 		{
 			// PointToScreen and PointToClient return new points and leave their argument alone, so
-			// location keeps the text box's client coordinates and the args are only copied.
+			// their results are assigned to move location from text box to combo coordinates.
 			Point location = new Point( e.X, e.Y);
 			
-			this.combo.PointToScreen( location );
-			this.combo.PointToClient( location );
+			location = this.PointToScreen( location );
+			location = this.combo.PointToClient( location );
 
 			return new MouseEventArgs( e.Button, e.Clicks, location.X, location.Y, e.Delta );
 		}
