@@ -457,7 +457,8 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 			// if the instance belongs to some other owning control
 			// clone it. Otherwise a Collection cannot contain subobjs from other owning controls
 			//
-			if ( dateButton.OwningControl != null )
+			if ( dateButton.OwningControl != null &&
+				dateButton.OwningControl != this.monthViewControl )
 			{
 				dateButton = DisposableObject.CloneSerializableObject( dateButton, new Infragistics.Win.UltraWinSchedule.Serialization.Binder( )) 
 								as DateButton;
@@ -486,7 +487,8 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 			// if the instance belongs to some other owning control
 			// clone it. Otherwise a Collection cannot contain subobjs from other owning controls
 			//
-			if ( dateButton.OwningControl != null )
+			if ( dateButton.OwningControl != null &&
+				dateButton.OwningControl != this.monthViewControl )
 			{
 				dateButton = DisposableObject.CloneSerializableObject( dateButton, new Infragistics.Win.UltraWinSchedule.Serialization.Binder( )) 
 								as DateButton;
@@ -518,8 +520,10 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 
 	    void IList.Remove(object value)
 		{
-			// The value is not type-checked; only the typed Remove tolerates a missing button.
+			// Values that are not buttons held by this collection are ignored.
 			DateButton dateButton = value as DateButton;
+			if ( !this.Contains( dateButton ) )
+				return;
 			this.Remove(dateButton);
 			// Clears the button's owner after removal, which the typed Remove does not do.
 			dateButton.InitOwningControl(null);
