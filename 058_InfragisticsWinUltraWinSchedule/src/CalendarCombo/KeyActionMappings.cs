@@ -177,7 +177,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 						System.Windows.Forms.Keys.Tab, 
 						CalendarComboAction.CloseUp,
 						(CalendarComboState)0,			
-						CalendarComboState.MonthPopupDisplayed | CalendarComboState.DroppedDown,
+						CalendarComboState.DroppedDown,
 						SpecialKeys.Alt | SpecialKeys.Ctrl, 0),
 					new KeyActionMapping(
 						System.Windows.Forms.Keys.Tab, 
@@ -475,7 +475,7 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
 					new ActionStateMapping(CalendarComboAction.LastVisibleDayKeepSelection, (long)CalendarComboState.MonthPopupDisplayed, (long)(CalendarComboState.ActiveDay | CalendarComboState.VisibleMonths | CalendarComboState.DroppedDown)),
 					new ActionStateMapping(CalendarComboAction.LastVisibleDay, (long)CalendarComboState.MonthPopupDisplayed, (long)(CalendarComboState.ActiveDay | CalendarComboState.VisibleMonths | CalendarComboState.DroppedDown)),
 
-					new ActionStateMapping(CalendarComboAction.CloseUp, 0L, (long)(CalendarComboState.MonthPopupDisplayed | CalendarComboState.DroppedDown)),
+					new ActionStateMapping(CalendarComboAction.CloseUp, 0L, (long)CalendarComboState.DroppedDown),
 					new ActionStateMapping(CalendarComboAction.PreviousControl, (long)(CalendarComboState.MonthPopupDisplayed | CalendarComboState.DroppedDown), 0L),
 					new ActionStateMapping(CalendarComboAction.NextControl, (long)(CalendarComboState.MonthPopupDisplayed | CalendarComboState.DroppedDown), 0L),
 
