@@ -90,11 +90,11 @@ namespace Infragistics.Win.UltraWinSchedule.CalendarCombo
             UltraCalendarCombo.ComboMetricsClass sizeInfo = this.CalendarCombo.ComboMonthSizeInfo;
 
             // make sure the UIElement's rect size matches the drop down's size
-            if (this.Rect.Width != this.Control.Bounds.Width &&
+            if (this.Rect.Width != this.Control.Bounds.Width ||
                 this.Rect.Height != this.Control.Bounds.Height)
             {
-                // The rect is only corrected when both width and height differ from the drop
-                // down's bounds; a change in just one dimension leaves the rect as it is.
+                // The rect is corrected when either the width or the height differs from the
+                // drop down's bounds.
                 this.Rect = new Rectangle(this.Rect.X, this.Rect.Y,
                                                       this.Control.Bounds.Width, this.Control.Bounds.Height);
             }
