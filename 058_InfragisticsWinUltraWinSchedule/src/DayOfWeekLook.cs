@@ -90,10 +90,13 @@ namespace Infragistics.Win.UltraWinSchedule
 						break;
 					case DayOfWeekLook.serializeAppearance:
 						this.appearance = (AppearanceHolder)Shared.Serialization.Utils.DeserializeProperty( entry, typeof( AppearanceHolder ), this.appearance );
-
+						if ( this.appearance != null )
+							this.appearance.SubObjectPropChanged += this.SubObjectPropChangeHandler;
 						break;
 					case DayOfWeekLook.serializeHeaderAppearance:
 						this.headerAppearance = (AppearanceHolder)Shared.Serialization.Utils.DeserializeProperty( entry, typeof( AppearanceHolder ), this.headerAppearance );
+						if ( this.headerAppearance != null )
+							this.headerAppearance.SubObjectPropChanged += this.SubObjectPropChangeHandler;
 						break;
 					case serializeTag:
 						this.DeserializeTag( entry );
