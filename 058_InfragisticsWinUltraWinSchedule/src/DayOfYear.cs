@@ -297,10 +297,10 @@ namespace Infragistics.Win.UltraWinSchedule
 				{
 					DayOfYear info = (DayOfYear)value;
 
-					ConstructorInfo ci = typeof(DayOfYear) .GetConstructor( new Type[] { } );
+					ConstructorInfo ci = typeof(DayOfYear) .GetConstructor( new Type[] { typeof(int) } );
 					if (ci != null)
 					{
-						return new InstanceDescriptor ( ci, new object[] { }, false);
+						return new InstanceDescriptor ( ci, new object[] { info.DayNumber }, false);
 					}
 				}
 
