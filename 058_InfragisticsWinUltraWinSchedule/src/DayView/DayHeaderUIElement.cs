@@ -419,6 +419,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
                         }
 
                         string format = string.Empty;
+                        string dayFormat = date;
                         // Each day gets a fresh copy of the base format, with that day's weekday
                         // and month descriptions applied before it is measured.
                         for ( int j = 0; j < this.DayView.VisibleDays.Count; j++ )
@@ -437,16 +438,19 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
                                 break;
                             }
 
-                            // The substitutions are also applied to the returned format for each
-                            // day that fit.
-                            this.DayView.ApplyDayOfWeekDescriptionToFormatString( this.DayView.VisibleDays[ j ].Day.Date, ref date );
-                            this.DayView.ApplyMonthOfYearDescriptionToFormatString( this.DayView.VisibleDays[ j ].Day.Date, ref date );
+                            // The substitutions are also applied to the returned format for this
+                            // header's own day.
+                            if ( j == this.VisibleDayIndex )
+                            {
+                                this.DayView.ApplyDayOfWeekDescriptionToFormatString( this.DayView.VisibleDays[ j ].Day.Date, ref dayFormat );
+                                this.DayView.ApplyMonthOfYearDescriptionToFormatString( this.DayView.VisibleDays[ j ].Day.Date, ref dayFormat );
+                            }
                         }
 
                         // The first format where every day fits wins, so longer formats are always
                         // preferred.
                         if ( !fail )
-                            return date;
+                            return dayFormat;
                     }
 
                     date = DateTimeFormatInfo.CurrentInfo.ShortDatePattern;
