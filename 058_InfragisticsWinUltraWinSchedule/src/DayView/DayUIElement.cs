@@ -319,6 +319,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 						apptElem.Appointment = apptHelpers[ i ].Appt;
 
 					Rectangle newRect = this.RectInsideBorders;
+					newRect.X += TimeSlotUIElement.COLOR_BAR_WIDTH;
                     // The width left after the color bar is split into LargestColumnCount columns.
                     int[] colWidths = GetAppointmentColumnWidths(newRect.Width - TimeSlotUIElement.COLOR_BAR_WIDTH, apptHelpers[i].LargestColumnCount);
                     if (apptHelpers[i].TimeSlotColumn != 0)
