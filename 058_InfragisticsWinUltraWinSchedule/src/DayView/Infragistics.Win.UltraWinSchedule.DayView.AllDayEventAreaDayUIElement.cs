@@ -79,8 +79,8 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
             // A fixed color paints the whole rectangle, whatever the resolved appearance says.
             Color backColor = Color.FromArgb(221, 225, 227);
 
-            Brush brush = new SolidBrush(backColor);
-            drawParams.Graphics.FillRectangle(brush, this.Rect);
+            using (Brush brush = new SolidBrush(backColor))
+                drawParams.Graphics.FillRectangle(brush, this.Rect);
         }
         
         /// <summary>
