@@ -49,7 +49,7 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
         /// <param name="drawParams">Parameters used for drawing operation.</param>
         protected override void DrawForeground(ref UIElementDrawParams drawParams)
         {
-            Pen pen = new Pen(Color.Transparent, 1f);
+            using (Pen pen = new Pen(Color.Transparent, 1f))
             for (int i = 0; i < this.DayView.VisibleDays.Count; i++)
             {
                 int preceedingDayWidth;
