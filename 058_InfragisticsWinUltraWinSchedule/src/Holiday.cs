@@ -120,10 +120,12 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <param name="startDate">The start date of the holiday.</param>
 		public Holiday(System.DateTime startDate) 
 		{
-			// Only the date part is kept. This constructor does not call Reset, so name,
-			// visibility and length keep their field defaults (null, false, 0), not the declared
-			// default constants.
+			// Only the date part is kept. This constructor does not call Reset; name,
+			// visibility and length are set directly to the declared default constants.
 			this.startDate = startDate.Date;
+			this.name = Holiday.nameDefault;
+			this.visible = Holiday.visibleDefault;
+			this.numberOfDays = Holiday.numberOfDaysDefault;
 			
 		}
 		#endregion // Constructor
@@ -1171,9 +1173,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				PropertyIds id = (PropertyIds)propChangeInfo.PropId;
 
-				// Only a start date change alters the sort key that is reported here; a
-				// NumberOfDays change does not bump the version.
-				if (id == PropertyIds.StartDate)
+				// A start date, day or NumberOfDays change alters the sort key and the subset
+				// membership, so each bumps the version.
+				if (id == PropertyIds.StartDate || id == PropertyIds.Day || id == PropertyIds.NumberOfDays)
 				{
 					// Set the dirty flag
 					this.CollectionChanged();
