@@ -111,9 +111,15 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
                     return cancelPerformAction;
                 }
 
-				// A true result means the drop-down was closed by this press, and in that case the
-				// base press handling is skipped.
-				closedDropDownOnMouseDown = peElem.Editor.DropDown();
+				// A press on an open drop-down closes it. The base press handling is skipped then,
+				// and after a successful drop-down, which draws the pressed button itself.
+				if ( peElem.Editor.IsDroppedDown )
+				{
+					peElem.Editor.CloseUp();
+					closedDropDownOnMouseDown = true;
+				}
+				else
+					closedDropDownOnMouseDown = peElem.Editor.DropDown();
 			}
 			if ( !closedDropDownOnMouseDown )
 			{
