@@ -230,9 +230,9 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 				// Between two neighbours that both draw visible dotted or dashed borders, the left
 				// side is left off so the shared edge is not drawn twice.
 				if ( this.DisplaysSpecialBorders( ) && this.PreviousDayDisplaysSpecialBorders( ) )
-					return Border3DSide.Top | Border3DSide.Right | Border3DSide.Bottom;
+					return this.borderSides & ~Border3DSide.Left;
 
-				return Border3DSide.All;
+				return this.borderSides;
 			}
 		}
 
