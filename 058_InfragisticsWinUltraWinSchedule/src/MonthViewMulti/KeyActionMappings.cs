@@ -93,14 +93,14 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 					new KeyActionMapping ( Keys.PageUp, MonthViewMultiAction.SameDayInPreviousMonthKeepSelection, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, SpecialKeys.Shift, SpecialKeys.Ctrl ),
 					new KeyActionMapping ( Keys.PageDown, MonthViewMultiAction.SameDayInNextMonthKeepSelection, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, SpecialKeys.Shift, SpecialKeys.Ctrl ),
 
-					new KeyActionMapping ( Keys.PageUp, MonthViewMultiAction.FirstVisibleDay, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, 0, SpecialKeys.Shift ),
-					new KeyActionMapping ( Keys.PageDown, MonthViewMultiAction.LastVisibleDay, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, 0, SpecialKeys.Shift ),
+					new KeyActionMapping ( Keys.PageUp, MonthViewMultiAction.FirstVisibleDay, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, SpecialKeys.Ctrl, SpecialKeys.Shift ),
+					new KeyActionMapping ( Keys.PageDown, MonthViewMultiAction.LastVisibleDay, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, SpecialKeys.Ctrl, SpecialKeys.Shift ),
 					new KeyActionMapping ( Keys.PageUp, MonthViewMultiAction.FirstVisibleDayKeepSelection, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, 0, SpecialKeys.Shift | SpecialKeys.Ctrl ),
 					new KeyActionMapping ( Keys.PageDown, MonthViewMultiAction.LastVisibleDayKeepSelection, ( MonthViewMultiState ) 0, MonthViewMultiState.ActiveDay | MonthViewMultiState.VisibleMonths, 0, SpecialKeys.Shift | SpecialKeys.Ctrl ),
 
 					// Tab and Shift+Tab
 					//
-					new KeyActionMapping ( Keys.Tab, MonthViewMultiAction.PreviousControl, ( MonthViewMultiState ) 0, ( MonthViewMultiState ) 0, SpecialKeys.Ctrl | SpecialKeys.Shift, SpecialKeys.Alt ),
+					new KeyActionMapping ( Keys.Tab, MonthViewMultiAction.PreviousControl, ( MonthViewMultiState ) 0, ( MonthViewMultiState ) 0, SpecialKeys.Ctrl | SpecialKeys.Alt, SpecialKeys.Shift ),
 					new KeyActionMapping ( Keys.Tab, MonthViewMultiAction.NextControl, ( MonthViewMultiState ) 0, ( MonthViewMultiState ) 0, SpecialKeys.All, 0 ),
 
 					// Non navigation related keys
