@@ -156,18 +156,20 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             Font ourFontCached = Control.Font;
             Font ourOriginalFont = null;
 
-            // If the Image property has been set but resolves to null, a null entry is added to
-            // the child list and passed to AlignImageUIElement.
+            // If the Image property has been set but resolves to null, no image element is added
+            // to the child list.
             if (appData.HasPropertyBeenSet(AppearancePropFlags.Image))
             {
                 Image img = (Image)appData.Image;
 
                 if (null != img)
+                {
                     imageElement = new ImageUIElement(this, img);
 
-                this.ChildElements.Add(imageElement);
+                    this.ChildElements.Add(imageElement);
 				
-                control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                    control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                }
             }
 
             // setup the font
