@@ -163,11 +163,13 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                 Image img = (Image)appData.Image;
 
                 if (null != img)
+                {
                     imageElement = new ImageUIElement(this, img);
 
                 this.ChildElements.Add(imageElement);
 			
-                control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                    control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                }
             }
 
             // we no longer set the color of the text here
