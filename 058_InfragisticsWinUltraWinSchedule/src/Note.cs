@@ -691,7 +691,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		bool ISelectableItem.IsSelectable
 		{
-			get { return this.Locked && !this.Visible ? true : false; }
+			get { return !this.Locked && this.Visible ? true : false; }
 		}
 
 		bool ISelectableItem.IsTabStop
@@ -1294,7 +1294,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			this.AddNoteHelper( note );
 
 			//Sets the CalendarInfo of the note to this CalendarInfo
-			this.InitCalendarInfo( this.CalendarInfo );
+			note.InitCalendarInfo( this.CalendarInfo );
 
 			NoteEventArgs e2 = new NoteEventArgs(note);
 			this.owningCalendarInfo.FireAfterNoteAdded( e2 );
@@ -1608,13 +1608,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// <param name="index"></param>
 		public void RemoveAt( int index )
 		{
-			// The note is looked up by its stored index without checking that the subset is
-			// current first.
+			// The subset is brought up to date before the note is looked up by its index.
+			this.VerifyCollectionIsUpToDate();
 			Note note = (Note)this.GetItem( index );
 			// first, remove it from the owning Notes collection
 			this.owningCalendarInfo.Notes.Remove( note );
 
-            base.InternalRemove(index);
+			if ( !this.owningCalendarInfo.Notes.Contains( note ) )
+				base.InternalRemove(index);
 		}
 
 		/// <summary>
@@ -1628,7 +1629,8 @@ namespace Infragistics.Win.UltraWinSchedule
 			// First, remove it from the Notes collection of the underlying calendar
 			// so that disposing, selection and recycling could happen. 
 			this.owningCalendarInfo.Notes.Remove( value );
-            base.InternalRemove( value );
+			if ( !this.owningCalendarInfo.Notes.Contains( value ) )
+				base.InternalRemove( value );
 		}
 		#endregion
 
