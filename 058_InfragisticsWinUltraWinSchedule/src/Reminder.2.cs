@@ -43,7 +43,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			// if the reminder time is before our next recorded reminder time,
 			// then we need to reset our timer
-			if (reminderTime < TimerServer.nextReminder)
+			if (reminderTime < TimerServer.nextReminder || TimerServer.nextReminder == DateTime.MinValue)
 			{
 				TimerServer.nextReminder = reminderTime;
 				// Interval is recomputed from the new earliest time; a later reminder time leaves
@@ -221,10 +221,12 @@ namespace Infragistics.Win.UltraWinSchedule
 			get
 			{
 				StringBuilder sb = new StringBuilder();
-				// Matches digits, optional spaces, a localized unit word plus any trailing
+				// Matches digits with an optional decimal part, optional spaces, a localized unit word plus any trailing
 				// letters, then an optional localized before marker; the match may start anywhere
 				// in the input.
-				sb.Append(@"(?<interval>([0-9]([0-9])*))(\s)*");
+				sb.Append(@"(?<interval>([0-9]([0-9])*)(");
+				sb.Append(Regex.Escape(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator));
+				sb.Append(@"[0-9]+)?)(\s)*");
 				sb.Append(@"(?<unittype>");
 				sb.Append(SnoozeTimeItem.MinuteUnit);
 				sb.Append('|');
@@ -397,9 +399,9 @@ namespace Infragistics.Win.UltraWinSchedule
 			if (match.Success)
 			{
 				SnoozeIntervalUnits snoozeIntervalUnits = SnoozeIntervalUnits.Minutes;
-				// The interval group holds only digits, so int.Parse fails with OverflowException
-				// on digit runs beyond Int32 range rather than InvalidCastException.
-				int interval = int.Parse(match.Groups["interval"].Value);
+				// Apart from the half-day case, int.Parse fails with OverflowException on digit
+				// runs beyond Int32 range rather than InvalidCastException.
+				int interval;
 				bool before = (match.Groups["beforeafter"].Length > 0);
 				string measurement = match.Groups["unittype"].Value;
 
@@ -410,6 +412,15 @@ namespace Infragistics.Win.UltraWinSchedule
 				{
 					measurement = SnoozeTimeItem.HourUnit;
 					interval = 12;
+				}
+				else if (match.Groups["interval"].Value.IndexOf(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator) >= 0)
+				{
+					// Other fractions cannot be held in whole units.
+					throw new InvalidCastException(SR.GetString("LER_Exception_366", snooze));
+				}
+				else
+				{
+					interval = int.Parse(match.Groups["interval"].Value);
 				}
 
 				if (measurement == SnoozeTimeItem.MinuteUnit)
