@@ -58,7 +58,7 @@ namespace Infragistics.Win.UltraWinSchedule
 		/// the same reminder.
 		/// </p>
 		/// </remarks>
-		public Reminder() {}
+		public Reminder() { this.Reset(); }
 
 		/// <summary>
 		/// Used when an appointment creates its own reminder: the owner is set first, then every
