@@ -43,7 +43,10 @@ namespace Infragistics.Win.UltraWinSchedule
 				return ( (object)a == null );
 
 			// Different types are unequal. A null left side with a non-null right side
-			// dereferences a, so the left side must not be null.
+			// is unequal as well.
+			if ( (object)a == null )
+				return false;
+
 			if ( b.GetType() != typeof( SelectableTimeSlot ) )
 				return false;
 
@@ -65,6 +68,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			if ( b == null )
 				return ( (object)a != null );
+
+			if ( (object)a == null )
+				return true;
 
 			if ( b.GetType() != typeof( SelectableTimeSlot ) )
 				return true;
