@@ -580,10 +580,9 @@ namespace Infragistics.Win.UltraWinSchedule
 				}
 			}
 			this.internalMaxSelectedDaysCount = this.CalendarInfo.MaxSelectedDays;
-			// The cached count is set to the limit and marked current without recounting. This
-			// matches the actual count only when at least that many selectable days remained.
-			this.selectedDaysCount = this.internalMaxSelectedDaysCount;
-			this.selectedCountCollectionVersion = this.Version;
+			// The cached count is invalidated so the next request recounts the remaining
+			// selectable days.
+			this.CollectionChanged();
 		}
 
 		private void internalRemoveItem(DateRange dr)
@@ -845,7 +844,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					}
 					retVal = true;
 				}
-				else if (endRange != null)
+				if (endRange != null && startRange != endRange)
 				{
 					// rhs of remove range is inside an existing dr.
 					if (endRange.EndDate == remEnd)
@@ -1213,7 +1212,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			}
 
 			SelectedDateRanges tempRanges = this.GetReusableSelectedDateRangesCollection(true);
-			tempRanges.internalRemoveItem(dateRange);
+			tempRanges.internalRemoveItem(tempRanges.GetRangeFromDate(dateRange.StartDate));
 			BeforeSelectedDateRangeChangeEventArgs beforeChangeEventargs;
 			beforeChangeEventargs = new BeforeSelectedDateRangeChangeEventArgs(tempRanges, false, false);
 
