@@ -290,7 +290,10 @@ namespace Infragistics.Win.UltraWinSchedule
             BeforeSelectedHolidaysEventArgs e = new BeforeSelectedHolidaysEventArgs( testCollection );
             this.owningCalendarInfo.FireBeforeSelectedHolidaysChange( e );
             if ( e.Cancel )
+            {
+                testCollection.Clear();
                 return;
+            }
 
             // If the listener left the copy alone, the original request is applied. Otherwise the
             // real collection is made to match the copy by CopyFromClone.
@@ -426,7 +429,10 @@ namespace Infragistics.Win.UltraWinSchedule
             BeforeSelectedHolidaysEventArgs e = new BeforeSelectedHolidaysEventArgs( testCollection );
             this.owningCalendarInfo.FireBeforeSelectedHolidaysChange( e );
             if ( e.Cancel )
+            {
+                testCollection.Clear();
                 return;
+            }
 
             // If the listener did not edit the copy, only the requested holiday is removed.
             // Otherwise the copy's contents replace this collection's.
