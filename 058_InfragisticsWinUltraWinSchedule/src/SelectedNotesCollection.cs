@@ -274,7 +274,10 @@ namespace Infragistics.Win.UltraWinSchedule
             BeforeSelectedNotesEventArgs e = new BeforeSelectedNotesEventArgs( testCollection );
             this.owningCalendarInfo.FireBeforeSelectedNotesChange( e );
             if ( e.Cancel )
+            {
+                testCollection.Clear();
                 return;
+            }
 
             // An untouched copy means the requested change is applied. An edited copy is mirrored
             // instead.
@@ -407,7 +410,10 @@ namespace Infragistics.Win.UltraWinSchedule
             BeforeSelectedNotesEventArgs e = new BeforeSelectedNotesEventArgs( testCollection );
             this.owningCalendarInfo.FireBeforeSelectedNotesChange( e );
             if ( e.Cancel )
+            {
+                testCollection.Clear();
                 return;
+            }
 
             if ( testCollection.collectionVersion == version )
             {
