@@ -184,10 +184,11 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				computedStartDateTime = endDateTime;
 				computedEndDateTime = startDateTime; 
-				// isReversed is set only on a swap. When no swap is needed it keeps its previous
-				// value instead of being reset.
+				// isReversed is set on a swap and cleared when no swap is needed.
 				this.isReversed = true;
 			}
+			else
+				this.isReversed = false;
 
 			// Bounds are checked after ordering, so both values are validated whichever order they
 			// came in.
@@ -311,10 +312,11 @@ namespace Infragistics.Win.UltraWinSchedule
 		#region Clone
 		internal SelectedTimeSlotRange Clone()
 		{
-			// Passes the user's order, so the constructor swaps again and sets isReversed the same
-			// way. Note that for reversed ranges the constructor re-extends the end by
-			// TimeSlotInterval - 1 minutes.
-			return new SelectedTimeSlotRange( this.dayView, this.StartDateTimeAsSelectedByUser, this.EndDateTimeAsSelectedByUser );
+			// Passes the stored order, then copies isReversed, so the clone keeps the same range
+			// and the same order as selected by the user.
+			SelectedTimeSlotRange clone = new SelectedTimeSlotRange( this.dayView, this.StartDateTime, this.EndDateTime );
+			clone.isReversed = this.isReversed;
+			return clone;
 		}
 		#endregion Clone
 
