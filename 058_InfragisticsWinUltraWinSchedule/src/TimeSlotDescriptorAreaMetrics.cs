@@ -77,7 +77,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					ref requestedFlags );
 
 				// With one time slot per descriptor the hour font is used for minutes. In that
-				// case the same font object is disposed twice at the end.
+				// case the shared font is disposed only through the hour font flag.
 				minuteRegularFont = this.dayView.TimeSlotsPerDescriptor > 1 ? appearance.CreateFont( this.dayView.Font ) : hourBoldFont;
 				if ( minuteRegularFont == null )
 				{
@@ -85,7 +85,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					minuteRegularFont = this.dayView.Font;
 				}
 				else
-					disposeMinuteRegularFont = true;
+					disposeMinuteRegularFont = !object.ReferenceEquals( minuteRegularFont, hourBoldFont );
 
 				// For am and pm designators use the culture settings rather than
 				// manually hard code am and pm values.
