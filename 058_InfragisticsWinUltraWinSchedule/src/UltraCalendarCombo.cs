@@ -3541,7 +3541,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 		private void CreateEmbeddableOwner()
 		{
-			if ( null == this.embeddableOwner )
+			if ( null != this.embeddableOwner )
 				return;
 
 			this.embeddableOwner = new CalendarComboEmbeddableOwner( this );
