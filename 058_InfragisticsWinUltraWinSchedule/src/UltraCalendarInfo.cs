@@ -1999,6 +1999,9 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			this.loadingDeserializedProps = true;
 
+			try
+			{
+
 			if ((categories & CalendarInfoCategories.AppearancesCollection) != 0)
 			{
 				if (null != this.appearances)
@@ -2131,8 +2134,11 @@ namespace Infragistics.Win.UltraWinSchedule
 				this.WeekRule = cis.weekRule;
 				this.reminderImage = cis.reminderImage;
 			}
-
-			this.loadingDeserializedProps = false;
+			}
+			finally
+			{
+				this.loadingDeserializedProps = false;
+			}
 		}
 	
 
@@ -2583,6 +2589,15 @@ namespace Infragistics.Win.UltraWinSchedule
 			catch ( System.Exception )
 			{
 				restore = true;
+
+				// Re-add it to this collection if it is in neither collection.
+				if ( !this.Appointments.Contains( appointment ) && !destination.Appointments.Contains( appointment ) )
+				{
+					appointment = this.Appointments.Add( appointment );
+
+					if ( selState )
+						appointment.Selected = selState;
+				}
 			}
 			finally
 			{
@@ -4199,7 +4214,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				return false;
 
 			System.DateTime dateInWeek = this.GetDateForFirstDayOfWeek(week, year);
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < 7; i++)
 			{
 				if (this.IsDateEnabled(dateInWeek.AddDays(i)))
 					return true;
