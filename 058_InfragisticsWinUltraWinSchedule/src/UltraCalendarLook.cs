@@ -3700,7 +3700,7 @@ namespace Infragistics.Win.UltraWinSchedule
 							{
 								if ( resetMonthLooks )
 									ml.Reset();
-								else
+								else if ( ( looks & LookObjects.DayLooks ) == LookObjects.DayLooks )
 								{
 									// Reset the daylook if specified by the user
 									for ( int j = 1; j <= ml.DaysOfMonth.Count; j++ )
