@@ -808,9 +808,14 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			DateTime apptStart = appt.StartDateTime;
 			DateTime apptEnd = appt.EndDateTime;
+
+			// If they didn't specify a day range, the appointment is not in an ok range
+			if ( CalendarInfo.SelectedDateRanges.Count == 0 )
+				return false;
+
 			DateTime rangeStart = CalendarInfo.SelectedDateRanges[0].StartDate;
-			// The first selected range is read before the Count check below, so an empty
-			// SelectedDateRanges collection throws here rather than returning false.
+			// The first selected range is read only after the Count check above, so an empty
+			// SelectedDateRanges collection returns false.
 			DateTime rangeEnd	= CalendarInfo.SelectedDateRanges[0].EndDate;
 
 			// Want end date to be last date of the range, so add 23 hours, 59 mins, 59 secs to it
