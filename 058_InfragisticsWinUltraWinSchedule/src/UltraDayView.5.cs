@@ -209,11 +209,11 @@ namespace Infragistics.Win.UltraWinSchedule
 						this.ScrollVisibleDays( true, false, false );
 
 						this.SelectedVisibleDays.Clear( );
-						this.SelectedVisibleDays.Add( this.VisibleDays.FirstVisibleDay );
+						this.SelectedVisibleDays.Add( this.VisibleDays.LastVisibleDay );
 
-						this.visibleDayPivot = this.VisibleDays.FirstVisibleDay;
-						this.firstVisibleDaySelected = this.VisibleDays.FirstVisibleDay;
-						this.lastVisibleDaySelected = this.VisibleDays.FirstVisibleDay;
+						this.visibleDayPivot = this.VisibleDays.LastVisibleDay;
+						this.firstVisibleDaySelected = this.VisibleDays.LastVisibleDay;
+						this.lastVisibleDaySelected = this.VisibleDays.LastVisibleDay;
 				}
 				else
 				{
@@ -709,11 +709,14 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			// Font values from the control's own appearance are not taken: the flags are cleared
 			// so that only the descriptor appearance or the large-font defaults below supply them.
-			if ( (int)( requestedProps & AppearancePropFlags.FontData ) != 0 )
+			AppearancePropFlags fontProps = requestedProps & AppearancePropFlags.FontData;
+			if ( (int)( fontProps ) != 0 )
 				requestedProps &= ~AppearancePropFlags.FontData;
 
 			if ( this.HasAppearance )
 				appearanceHolder.Appearance.MergeData( ref appearanceData, ref requestedProps );
+
+			requestedProps |= fontProps;
 
 			// When neither the back color nor its alpha has been set, the alpha is set to
 			// UseAlphaLevel so that the control's back color filled in below uses the control's
