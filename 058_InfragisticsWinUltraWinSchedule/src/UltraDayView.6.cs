@@ -155,13 +155,6 @@ namespace Infragistics.Win.UltraWinSchedule
 		{
 			get 
 			{
-				// With one slot per hour (24 in the day) the height is fixed at 36, bypassing the
-				// font measurement and the descriptor-area floor below.
-				if (this.TotalTimeSlots == 24)
-				{
-					return 36;
-				}
-
 				// inTimeSlotHeight_get stops re-entry, since the metrics read below can call back
 				// into this property while it is being computed.
 				if (this.timeSlotHeightDirty && !this.inTimeSlotHeight_get)
@@ -224,6 +217,12 @@ namespace Infragistics.Win.UltraWinSchedule
 						// In time-selection combo mode the measured height is replaced by a fixed
 						// 12.
 						timeSlotHeight = 12;
+					}
+
+					// With one slot per hour (24 in the day) the height is at least 36.
+					if (this.TotalTimeSlots == 24)
+					{
+						timeSlotHeight = Math.Max( timeSlotHeight, 36 );
 					}
 
 					// Make sure the time slots of one descriptor are tall enough to display the hour
