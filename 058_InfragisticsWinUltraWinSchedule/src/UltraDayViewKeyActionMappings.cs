@@ -49,7 +49,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// blocked only while an appointment is in edit.
 			UltraDayViewKeyActionMapping[] mappings = new UltraDayViewKeyActionMapping[]
 				{
-					new UltraDayViewKeyActionMapping ( Keys.Tab, UltraDayViewAction.SelectNextAppointment, UltraDayViewState.None, UltraDayViewState.None, SpecialKeys.None, SpecialKeys.None ),
+					new UltraDayViewKeyActionMapping ( Keys.Tab, UltraDayViewAction.SelectNextAppointment, UltraDayViewState.AppointmentInEdit, UltraDayViewState.TimeSlotSelected, SpecialKeys.None, SpecialKeys.None ),
 					new UltraDayViewKeyActionMapping ( Keys.Right,   UltraDayViewAction.SameTimeSlotNextDay,        UltraDayViewState.AppointmentInEdit | UltraDayViewState.VisibleDaySelected, UltraDayViewState.TimeSlotSelected,	SpecialKeys.None,	SpecialKeys.None ),
 					new UltraDayViewKeyActionMapping ( Keys.Left,    UltraDayViewAction.SameTimeSlotPreviousDay,    UltraDayViewState.AppointmentInEdit | UltraDayViewState.VisibleDaySelected, UltraDayViewState.TimeSlotSelected,	SpecialKeys.None,	SpecialKeys.None ),
 					new UltraDayViewKeyActionMapping ( Keys.Up,      UltraDayViewAction.PreviousTimeSlot,			 UltraDayViewState.AppointmentInEdit, UltraDayViewState.TimeSlotSelected,	SpecialKeys.None,	SpecialKeys.None ),
@@ -164,9 +164,9 @@ namespace Infragistics.Win.UltraWinSchedule
 		protected override KeyActionMappingsBase.ActionStateMappingsCollection CreateActionStateMappingsCollection()
 		{
 			// This table repeats the state masks from LoadDefaultMappings per action, so a change
-			// to one table needs the matching change in the other. SelectNextAppointment is the
-			// exception: here it is blocked while an appointment is in edit and requires a
-			// selected time slot, although its Tab row in the key table has no state conditions.
+			// to one table needs the matching change in the other. SelectNextAppointment is
+			// blocked while an appointment is in edit and requires a selected time slot, in both
+			// this table and its Tab row in the key table.
 			// The UltraDayViewState flags are widened to long because ActionStateMapping takes
 			// long masks. Combined flags such as AppointmentInEdit | VisibleDaySelected are ORed
 			// before the cast.
