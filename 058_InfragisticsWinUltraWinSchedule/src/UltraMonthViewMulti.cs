@@ -1900,12 +1900,12 @@ namespace Infragistics.Win.UltraWinSchedule
         {
             // Arrows, Escape and Tab are claimed as input keys, so they reach the control's key
             // handling instead of moving focus between dialog controls.
-            if ((keyData & Keys.Right) == Keys.Right ||
-                (keyData & Keys.Left) == Keys.Left ||
-                (keyData & Keys.Up) == Keys.Up ||
-                (keyData & Keys.Down) == Keys.Down ||
-                (keyData & Keys.Escape) == Keys.Escape ||
-                (keyData & Keys.Tab) == Keys.Tab)
+            if ((keyData & Keys.KeyCode) == Keys.Right ||
+                (keyData & Keys.KeyCode) == Keys.Left ||
+                (keyData & Keys.KeyCode) == Keys.Up ||
+                (keyData & Keys.KeyCode) == Keys.Down ||
+                (keyData & Keys.KeyCode) == Keys.Escape ||
+                (keyData & Keys.KeyCode) == Keys.Tab)
             {
                 return true;
             }
