@@ -537,9 +537,9 @@ namespace Infragistics.Win.UltraWinSchedule
 				case UltraMonthViewSingleAction.PreviousDay:
 				case UltraMonthViewSingleAction.SameDayOfWeekInNextWeek:
 				case UltraMonthViewSingleAction.SameDayOfWeekInPreviousWeek:
-					// These navigation actions only pass the permission check here. The moves
-					// themselves are not made in this method.
-					return true;
+					// These navigation actions are handled by the default branch, which moves the
+					// active day.
+					goto default;
 
 				case UltraMonthViewSingleAction.ScrollDownByLargeChange:
 					this.ScrollControl( this.ScrollChangeLarge, false, ScrollEventType.LargeIncrement, true );
@@ -3406,7 +3406,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 				if( appData.HasPropertyBeenSet( AppearancePropFlags.Image ) )
 				{
-					Image image = (Image)appData.Image;
+					Image image = appData.Image as Image;
 
 					if( image != null && image.Height > requiredImageHeight )
 						requiredImageHeight = image.Height;
