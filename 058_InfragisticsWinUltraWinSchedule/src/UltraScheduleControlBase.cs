@@ -484,7 +484,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// because if we have 2 literals at the beginning or end, striping off one
 			// will not make the other the beginning or end since it will still be
 			// there
-			if ( !val.StartsWith("d") && !val.StartsWith("M") && !val.StartsWith("y")
+			if ( val.Length > 0 && !val.StartsWith("d") && !val.StartsWith("M") && !val.StartsWith("y")
 				&& !val.StartsWith("'") )
 			{
 				val = val.Substring(1, val.Length - 1); 
@@ -643,7 +643,7 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			// keep striping off the char at position 0, until it is valid
 			// until it is valid
-			if ( !val.StartsWith("h") && !val.StartsWith("H") && !val.StartsWith("m")
+			if ( val.Length > 0 && !val.StartsWith("h") && !val.StartsWith("H") && !val.StartsWith("m")
 				&& !val.StartsWith("s") && !val.StartsWith("t") && !val.StartsWith("'") )
 			{
 				val = val.Substring(1, val.Length - 1); 
@@ -684,7 +684,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				// one at the last position stops the loop early.
 				if ( numbOfQuotes % 2 != 0 )
 				{
-					for ( int i = formatString.Length - 1; i > 0; i-- )
+					for ( int i = formatString.Length - 1; i >= 0; i-- )
 					{
 						if ( formatString[ i ] == lit )
 						{
