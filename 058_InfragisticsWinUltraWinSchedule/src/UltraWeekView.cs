@@ -631,7 +631,7 @@ namespace Infragistics.Win.UltraWinSchedule
 						this.scrollBar.Value = this.scrollBar.Minimum;
 					else
 					{
-						if ( this.scrollBar.Value < this.scrollBar.Maximum )
+						if ( this.scrollBar.Value + numberOfWeeks <= this.scrollBar.Maximum )
 							this.scrollBar.Value = this.scrollBar.Value + numberOfWeeks;
 						else this.scrollBar.Value = this.scrollBar.Maximum;
 					}
@@ -2421,12 +2421,12 @@ namespace Infragistics.Win.UltraWinSchedule
 			{
 				switch( actionCode )
 				{
-					// These day moves return true here without changing the selection.
+					// These day moves are handled by the default case, which moves the selection.
 					case UltraWeekViewAction.NextDay:
 					case UltraWeekViewAction.PreviousDay:
 					case UltraWeekViewAction.DayToTheLeft:
 					case UltraWeekViewAction.DayToTheRight:
-						return true;
+						goto default;
 					case UltraWeekViewAction.ScrollDownByLargeChange:
 						this.ScrollControl(this.ScrollChangeLarge,false,System.Windows.Forms.ScrollEventType.LargeIncrement,true);
 						return true;
