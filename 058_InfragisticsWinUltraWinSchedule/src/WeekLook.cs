@@ -176,7 +176,7 @@ namespace Infragistics.Win.UltraWinSchedule
                         break;                        
                     // A holder restored here has no Collection and no SubObjectPropChanged handler
                     // yet. InitCalendarLook sets the Collection once an owner is known, and the
-                    // handler is attached by the property setters.
+                    // handler is attached once all entries have been read.
                     case serializeAppearance: this.appearance = (AppearanceHolder)Utils.DeserializeProperty(entry, typeof(AppearanceHolder), this.appearance);
                         break;
                     case serializeDayAppearance: this.dayAppearance = (AppearanceHolder)Utils.DeserializeProperty(entry, typeof(AppearanceHolder), this.dayAppearance);
@@ -196,6 +196,13 @@ namespace Infragistics.Win.UltraWinSchedule
                         break;
                 }
             }
+
+            if (this.appearance != null)
+                this.appearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+            if (this.dayAppearance != null)
+                this.dayAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+            if (this.headerAppearance != null)
+                this.headerAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
 
         }
         #endregion Constructor     
