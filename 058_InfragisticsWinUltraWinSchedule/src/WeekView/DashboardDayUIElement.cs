@@ -326,6 +326,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 			// Cleared so ActivityArea is recomputed from the current bounds before any activity is
 			// placed.
 			this.activityArea = new Rectangle( 0, 0, 0, 0 );
+			this.moreActivityIndicatorVisible = false;
 			DashboardUltraWeekView control = (DashboardUltraWeekView)this.Control;
 			
 			//Hold onto the old elements
