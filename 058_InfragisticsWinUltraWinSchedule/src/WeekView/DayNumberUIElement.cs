@@ -234,13 +234,13 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
 
             if ( appearance.HasPropertyBeenSet( AppearancePropFlags.Image ) )
             {
-                Image image = (System.Drawing.Image)appearance.Image;
+                Image image = appearance.Image as System.Drawing.Image;
 				if ( null != image )
 				{
                     imageElement = new ImageUIElement( this, image );
+					base.ChildElements.Add( imageElement );
+					week.AlignImageUIElement( imageElement, week.ConvertHAlignVAlignToContentAlignment(appearance.ImageHAlign,appearance.ImageVAlign));
 				}
-				base.ChildElements.Add( imageElement );
-                week.AlignImageUIElement( imageElement, week.ConvertHAlignVAlignToContentAlignment(appearance.ImageHAlign,appearance.ImageVAlign));
             }
 
 			TextUIElement textElement = new TextUIElement( this, this.displayString );
