@@ -323,11 +323,18 @@ namespace Infragistics.Win.UltraWinSchedule
 				return true;
 			}
 
-			// Only months are checked here. Changes held only in weeks do not make this return
-			// true.
+			// Months and weeks are both checked here.
 			for (int i = 0; i < this.months.Length; i++)
 			{
 				if (this.months[i] != null && this.months[i].ShouldSerialize() == true)
+				{
+					return true;
+				}
+			}
+
+			for (int i = 0; i < this.weeks.Length; i++)
+			{
+				if (this.weeks[i] != null && this.weeks[i].ShouldSerialize() == true)
 				{
 					return true;
 				}
