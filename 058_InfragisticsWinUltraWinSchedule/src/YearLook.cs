@@ -79,8 +79,8 @@ namespace Infragistics.Win.UltraWinSchedule
 							(entry,   typeof(int),						this.year  );
 						break;
 					// Each restored holder has no Collection and no change handler here.
-					// InitCalendarLook attaches the holder to the calendar look's Appearances, but
-					// it does not subscribe SubObjectPropChanged for it.
+					// InitCalendarLook attaches the holder to the calendar look's Appearances and
+					// subscribes SubObjectPropChanged for it.
 					case serializeAppearance:
 						this.appearance				= (AppearanceHolder)Utils.DeserializeProperty
 							(entry,   typeof(AppearanceHolder),						this.appearance  );
@@ -167,13 +167,25 @@ namespace Infragistics.Win.UltraWinSchedule
 				// Each holder is attached only when it exists, so calling this does not create
 				// empty appearances.
 				if (null != this.appearance)
+				{
 					this.appearance.Collection = this.CalendarLook.Appearances;
+					this.appearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+				}
 				if (null != this.dayAppearance)
+				{
 					this.dayAppearance.Collection = this.CalendarLook.Appearances;
+					this.dayAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+				}
 				if (null != this.monthAppearance)
+				{
 					this.monthAppearance.Collection = this.CalendarLook.Appearances;
+					this.monthAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+				}
 				if (null != this.monthHeaderAppearance)
+				{
 					this.monthHeaderAppearance.Collection = this.CalendarLook.Appearances;
+					this.monthHeaderAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+				}
 			}
 			// Collections are linked and hooked even when the owner is null. They then get a null
 			// calendar look.
