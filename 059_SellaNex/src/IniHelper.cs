@@ -26,9 +26,17 @@ namespace SellaNex
             string sField, string sDefaultValue = null)
         {
             string sResult = null;
-            StringBuilder temp = new StringBuilder(255);
+            int nSize = 255;
+            StringBuilder temp = new StringBuilder(nSize);
             int i = GetPrivateProfileString(sSection, sField,
-                sDefaultValue, temp, 255, sIniName);
+                sDefaultValue, temp, nSize, sIniName);
+            while (i >= nSize - 2)
+            {
+                nSize *= 2;
+                temp = new StringBuilder(nSize);
+                i = GetPrivateProfileString(sSection, sField,
+                    sDefaultValue, temp, nSize, sIniName);
+            }
             if (i > 0)
             {
                 sResult = temp.ToString();
