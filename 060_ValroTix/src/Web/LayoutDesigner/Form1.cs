@@ -526,7 +526,7 @@ namespace ValroTix.Web.LayoutDesigner
                         serviceUrl = "https://" + serviceUrl;
                     }
 
-                    serviceUrl = serviceUrl + string.Format("ValroTixEngine.svc/uploadlayout/{0}/{1}/{2}/{3}", databaseTextEdit.Text, userNameTextEdit.Text, tableComboBox.Text, passwordTextEdit.Text);
+                    serviceUrl = serviceUrl + string.Format("ValroTixEngine.svc/uploadlayout/{0}/{1}/{2}/{3}", Uri.EscapeDataString(databaseTextEdit.Text), Uri.EscapeDataString(userNameTextEdit.Text), Uri.EscapeDataString(tableComboBox.Text), Uri.EscapeDataString(passwordTextEdit.Text));
                     System.IO.File.WriteAllText("uploadjson.txt", uploadJson);
                     new WebClient().UploadFile(serviceUrl, "uploadjson.txt");
                     MessageBox.Show("Layout uploaded to server", Strings.ActPlugin_OnActLogon_Custom_Tables, MessageBoxButtons.OK, MessageBoxIcon.Information);
