@@ -397,14 +397,6 @@ namespace MibeNo
 		}
 		private void btnClose_Click(object sender, System.EventArgs e)
 		{
-            MibeNo.Properties.Settings.Default.LastTab = tabControl1.SelectedIndex;
-            // While the wait label shows, directories are still loading and the data set or path
-            // may belong to the old server, so nothing is written.
-            if(!this.lblVirtWait.Visible)
-            {
-                this.WriteXML();
-            }
-            AdminPanel.log.CloseLogger();
 			this.Close();
 		}
 
@@ -885,7 +877,15 @@ namespace MibeNo
                 sb.Append("\t");
             }
             MibeNo.Properties.Settings.Default.ValidPages = sb.ToString();
+            MibeNo.Properties.Settings.Default.LastTab = tabControl1.SelectedIndex;
             MibeNo.Properties.Settings.Default.Save();
+            // While the wait label shows, directories are still loading and the data set or path
+            // may belong to the old server, so nothing is written.
+            if(!this.lblVirtWait.Visible)
+            {
+                this.WriteXML();
+            }
+            AdminPanel.log.CloseLogger();
 		}
 
 		private void btnTestUser_Click(object sender, System.EventArgs e)
@@ -1248,7 +1248,7 @@ namespace MibeNo
                     {
                         string systemDir = System.Environment.SystemDirectory + "\\Inetsrv";
 
-                        AddPermission (systemDir, aspnetThisUser);
+                        AddPermission (systemDir, aspnetThisUser, true);
                     }
 
                     // set permissions
@@ -2187,9 +2187,10 @@ namespace MibeNo
         /// <summary>
         /// Add the rights of the user to the folder path.
         /// Does not remove anybody currently in the permissions, so to be used for a path without
-        /// any permissions or to set permissions back to original.
+        /// any permissions or to set permissions back to original. With readOnly, Read alone is
+        /// added and the folder keeps its inheritance.
         /// </summary>
-		private static void AddPermission(string path, string user)
+		private static void AddPermission(string path, string user, bool readOnly = false)
 		{
             // File Services
             DirectoryInfo filePathInfo = new DirectoryInfo(path);
@@ -2197,7 +2198,7 @@ namespace MibeNo
                 AccessControlSections.All);
             // Inheritance from the parent is cut off, but the inherited rules are copied in as
             // explicit ones, so existing access stays in place.
-            popDirectorySecurity.SetAccessRuleProtection(true, true);
+            if (!readOnly) popDirectorySecurity.SetAccessRuleProtection(true, true);
             // Read and Write are granted as separate allow rules. Both are inherited by subfolders
             // and files.
             popDirectorySecurity.AddAccessRule(new FileSystemAccessRule(
@@ -2206,7 +2207,7 @@ namespace MibeNo
                 InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                 PropagationFlags.None,
                 AccessControlType.Allow));
-            popDirectorySecurity.AddAccessRule(new FileSystemAccessRule(
+            if (!readOnly) popDirectorySecurity.AddAccessRule(new FileSystemAccessRule(
                 user,
                 FileSystemRights.Write,    // FileSystemRights
                 InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,

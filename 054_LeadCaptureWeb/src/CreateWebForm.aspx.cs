@@ -68,7 +68,7 @@ namespace LeadCaptureWeb
         [WebMethod(EnableSession = true)]
         public static string getCurrentGroup()
         {
-            return LeadCaptureTabPage.currentGroupName;
+            return System.Web.HttpContext.Current.Session["LeadCaptureCurrentGroupName"] as string;
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace LeadCaptureWeb
                         createWebFormReq.name = title + DateTime.Now.ToString();
                         createWebFormReq.title = title;
                         createWebFormReq.description = description;
-                        createWebFormReq.sourceId = LeadCaptureTabPage.currentGroupID; //groupID is guid
+                        createWebFormReq.sourceId = System.Web.HttpContext.Current.Session["LeadCaptureCurrentGroupID"] as string; //groupID is guid
 
                         //create webform
                         EngageContacts.CreateWebformResponse createWebFormResp = cClient.CreateWebform(createWebFormReq);

@@ -98,6 +98,11 @@ namespace Infragistics.Win.UltraWinSchedule
 						break;
 				}
 			}
+
+			if (this.appearance != null)
+				this.appearance.SubObjectPropChanged += this.SubObjectPropChangeHandler;
+			if (this.headerAppearance != null)
+				this.headerAppearance.SubObjectPropChanged += this.SubObjectPropChangeHandler;
 		}
 
 		[SecurityPermissionAttribute( System.Security.Permissions.SecurityAction.Demand, Flags = System.Security.Permissions.SecurityPermissionFlag.SerializationFormatter )]

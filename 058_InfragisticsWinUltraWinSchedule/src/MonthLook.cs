@@ -117,6 +117,13 @@ namespace Infragistics.Win.UltraWinSchedule
 					}
 				}
 			}
+
+			if (this.appearance != null)
+				this.appearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+			if (this.dayAppearance != null)
+				this.dayAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
+			if (this.headerAppearance != null)
+				this.headerAppearance.SubObjectPropChanged += new PropChangeEventHandler(this.SubObjectPropChangeHandler);
 		}
 		#endregion SerializationConstructor
 

@@ -253,7 +253,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			// Cancel has higher priority, so it should have been set by now if the
 			// clone changed
 			if ( e.Cancel )
+			{
+				clonedCollection.Clear();
 				return;
+			}
 
 			// Compare version. If it changed, event handlers
 			// modified collection. In this case we will modify the
@@ -441,7 +444,10 @@ namespace Infragistics.Win.UltraWinSchedule
 			// Cancel has higher priority, so it should have been set by now if the
 			// clone changed
 			if ( e.Cancel )
+			{
+				clonedCollection.Clear();
 				return;
+			}
 
 			// Compare version. If it changed, event handlers
 			// modified collection. In this case we will modify the

@@ -165,16 +165,16 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             ImageUIElement imageElement = null;
             if (appData.HasPropertyBeenSet(AppearancePropFlags.Image))
             {
-                Image image = (Image)appData.Image;
-                // If the image is set but resolves to null, imageElement stays null and null is
-                // still added to the child list.
+                Image image = appData.Image as Image;
+                // If the image is set but is not an image, imageElement stays null and nothing is
+                // added to the child list.
                 if (image != null)
                 {
                     imageElement = new ImageUIElement(this, image);
-                }
-                this.ChildElements.Add(imageElement);
+                    this.ChildElements.Add(imageElement);
 
-				monthView.AlignImageUIElement(imageElement, monthView.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+					monthView.AlignImageUIElement(imageElement, monthView.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                }
             }
 
             TextUIElement textElement = new TextUIElement(this, text);

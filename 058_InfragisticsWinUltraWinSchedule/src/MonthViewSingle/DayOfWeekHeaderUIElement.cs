@@ -178,19 +178,17 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 			{
 				ImageUIElement imageUI = null;
 
-				System.Drawing.Image appearanceImage = (System.Drawing.Image)appearance.Image;
+				System.Drawing.Image appearanceImage = appearance.Image as System.Drawing.Image;
 
 				if ( null != appearanceImage )
 				{
 					imageUI = new ImageUIElement(this,appearanceImage );
-				}
 							
-				// The image element is added even when the appearance image is null, so
-				// AlignImageUIElement can receive null.
-				this.ChildElements.Add( imageUI );
+					this.ChildElements.Add( imageUI );
 
-				siblingControl.AlignImageUIElement( imageUI, 
-					siblingControl.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, appearance.ImageVAlign ) );				
+					siblingControl.AlignImageUIElement( imageUI, 
+						siblingControl.ConvertHAlignVAlignToContentAlignment( appearance.ImageHAlign, appearance.ImageVAlign ) );				
+				}
 			}
 			
 			TextUIElement text = new TextUIElement( this, this.GetDisplayString() );

@@ -740,18 +740,17 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
 
             ImageUIElement imgElement = null;
-            // When an image property is set but resolves to null, a null entry is still added and
-            // passed to AlignImageUIElement.
+            // When an image property is set but is not an image, no image element is added.
             if (appearance.HasPropertyBeenSet(AppearancePropFlags.Image))
             {
-                Image img = (Image)appearance.Image;
+                Image img = appearance.Image as Image;
                 if (img != null)
                 {
                     imgElement = new ImageUIElement(this, img);
-                }
-                this.ChildElements.Add(imgElement);
+                    this.ChildElements.Add(imgElement);
 
-                ctl.AlignImageUIElement(imgElement, ctl.ConvertHAlignVAlignToContentAlignment(appearance.ImageHAlign, appearance.ImageVAlign));
+                    ctl.AlignImageUIElement(imgElement, ctl.ConvertHAlignVAlignToContentAlignment(appearance.ImageHAlign, appearance.ImageVAlign));
+                }
             }
 
             Font f = ctl.Font;
@@ -982,16 +981,16 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             {
                 ImageUIElement imgElem = null;
 
-                Image img = (Image)appearance.Image;
+                Image img = appearance.Image as Image;
 
                 if (img != null)
                 {
                     imgElem = new ImageUIElement(this, img);
-                }
 
-                this.ChildElements.Add(imgElem);
-                control.AlignImageUIElement(imgElem,
-                    control.ConvertHAlignVAlignToContentAlignment(appearance.ImageHAlign, appearance.ImageVAlign));
+                    this.ChildElements.Add(imgElem);
+                    control.AlignImageUIElement(imgElem,
+                        control.ConvertHAlignVAlignToContentAlignment(appearance.ImageHAlign, appearance.ImageVAlign));
+                }
             }
 
             TextUIElement txtElem = new TextUIElement(this, this.weekNumber.ToString());

@@ -113,15 +113,15 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
             // then applied to it.
             if (appData.HasPropertyBeenSet( AppearancePropFlags.Image))
             {
-                Image image = (Image)appData.Image;
+                Image image = appData.Image as Image;
                 if (image != null)
                 {
                     imageUIElement = new ImageUIElement(this, image);
+
+                    this.ChildElements.Add(imageUIElement);
+
+                    monthView.AlignImageUIElement(imageUIElement, monthView.ConvertHAlignVAlignToContentAlignment( appData.ImageHAlign, appData.ImageVAlign));
                 }
-
-                this.ChildElements.Add(imageUIElement);
-
-                monthView.AlignImageUIElement(imageUIElement, monthView.ConvertHAlignVAlignToContentAlignment( appData.ImageHAlign, appData.ImageVAlign));
             }
 
             // calculate the font to be used by subject uielement.

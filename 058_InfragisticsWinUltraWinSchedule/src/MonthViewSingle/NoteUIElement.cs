@@ -213,15 +213,16 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
 
             if (appData.HasPropertyBeenSet(AppearancePropFlags.Image))
             {
-                Image img = (Image)appData.Image;
+                Image img = appData.Image as Image;
 
                 if (null != img)
+                {
                     imageElement = new ImageUIElement(this, img);
 
-                // As in the holiday element, a set but null image adds a null child.
-                this.ChildElements.Add(imageElement);
+                    this.ChildElements.Add(imageElement);
 
-                control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                    control.AlignImageUIElement(imageElement, control.ConvertHAlignVAlignToContentAlignment(appData.ImageHAlign, appData.ImageVAlign));
+                }
             }
 
 

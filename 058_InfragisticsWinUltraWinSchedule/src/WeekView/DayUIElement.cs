@@ -369,6 +369,7 @@ namespace Infragistics.Win.UltraWinSchedule.WeekView
             // The activity area is reset first so this layout pass measures from a fresh
             // header-sized rectangle rather than from what the last pass left over.
             this.activityArea = new Rectangle( 0, 0, 0, 0 );
+            this.moreActivityIndicatorVisible = false;
 
 			UltraWeekView weekView = (UltraWeekView)this.Control;
 			// Old children are kept only so the header element can be reused. Every activity
