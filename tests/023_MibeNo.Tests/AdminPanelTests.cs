@@ -111,6 +111,21 @@ public class AdminPanelTests
     }
 
     [Fact]
+    public void ClosingTheWindowSavesTheRemovedDatabase()
+    {
+        string install = Install();
+        using (var dialogs = new Dialogs { PadFile = Path.Combine(install, "Databases", "Web23.pad"), User = "Chris", Password = "secret" })
+        using (var panel = PanelAfterPassedTests(install))
+        {
+            Dialogs.Click(panel, "btnAdd");
+            ((ListBox)panel.Controls.Find("lbDatabases", true)[0]).SelectedIndex = 0;
+            Dialogs.Click(panel, "btnRemove");
+            panel.Close();
+        }
+        Assert.Null(new XmlDocument { InnerXml = File.ReadAllText(Path.Combine(install, "PadFiles", "Admin.xml")) }.SelectSingleNode("//database"));
+    }
+
+    [Fact]
     public void AUserWhoIsNoAdministratorIsAskedThreeTimesAndNothingIsAdded()
     {
         string install = Install();

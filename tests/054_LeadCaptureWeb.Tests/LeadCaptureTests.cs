@@ -65,9 +65,10 @@ public class ContactsService : Contacts
 public class LeadCaptureTests : IDisposable
 {
     const string Group = "11111111-1111-1111-1111-111111111111";
+    const string Other = "22222222-2222-2222-2222-222222222222";
     const string Data = "<ActData><User name=\"Chris\" password=\"secret\" role=\"Administrator\"/>" +
         "<Table name=\"TBL_CONTACT\"><Field column=\"BUSINESS_EMAIL\" name=\"E-mail Address\"/><Field column=\"REFERREDBY\" name=\"Referred By\"/></Table>" +
-        "<Group id=\"" + Group + "\" NAME=\"Trade show\"/>" +
+        "<Group id=\"" + Group + "\" NAME=\"Trade show\"/><Group id=\"" + Other + "\" NAME=\"Open day\"/>" +
         "<Contact id=\"ann\" FULLNAME=\"Ann Lee\" FIRSTNAME=\"Ann\" LASTNAME=\"Lee\" BUSINESS_EMAIL=\"ann@example.com\" BUSINESS_PHONE=\"555-0100\" COMPANYNAME=\"Acme\"/></ActData>";
     // A page of the test's own, in the host's part: opens the group (and the licence's web-to-lead feature), lists its contacts.
     const string HostPage = "<%@ Page Language=\"C#\" %><script runat=\"server\">void Page_Load(object s, EventArgs e) {" +
@@ -131,6 +132,30 @@ public class LeadCaptureTests : IDisposable
 
         string options = Method("LeadCaptureTabPage.aspx", "GetWebForms");
         Assert.Contains("<option value='Expo,Leave your address,Sign up,Basic'>Expo</option>", options.Replace("\\u0027", "'").Replace("\\u003c", "<").Replace("\\u003e", ">"));
+    }
+
+    // Two users open the tab page on different groups: each lists, names and creates the web forms of their own group.
+    [Fact]
+    public void EachUserWorksInTheGroupTheyOpened()
+    {
+        service.Forms[Guid.NewGuid()] = new WebformData { title = "Expo", SourceId = Group };
+        service.Forms[Guid.NewGuid()] = new WebformData { title = "Fair", SourceId = Other };
+        site.Get("Host.aspx?group=" + Group);
+        site.Get("LeadCaptureTabPage.aspx");
+        var otherUser = new CookieContainer(); // a second browser, so a second session
+        foreach (string page in new[] { "Host.aspx?group=" + Other, "LeadCaptureTabPage.aspx" })
+        {
+            var request = (HttpWebRequest)WebRequest.Create(site.Url + page);
+            request.CookieContainer = otherUser;
+            request.GetResponse().Close();
+        }
+
+        string options = Method("LeadCaptureTabPage.aspx", "GetWebForms");
+        Assert.Contains("Expo", options);
+        Assert.DoesNotContain("Fair", options);
+        Assert.Equal("{\"d\":\"Trade show\"}", Method("CreateWebForm.aspx", "getCurrentGroup"));
+        Method("CreateWebForm.aspx", "saveWebFormData", "{\"button\":\"Go\",\"title\":\"New\",\"description\":\"\",\"type\":\"basic\"}");
+        Assert.Equal(Group, service.Forms.Values.Single(f => f.title == "New").SourceId);
     }
 
     [Fact]

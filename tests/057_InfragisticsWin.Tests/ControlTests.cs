@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinMaskedEdit;
 using Infragistics.Win.WelviLia;
@@ -38,6 +40,8 @@ public class ControlTests
             this.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
             this.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
         }
+
+        public void Press(Keys key) { this.OnKeyDown(new KeyEventArgs(key)); }
     }
 
     [Fact]
@@ -58,6 +62,13 @@ public class ControlTests
             box.Click(new Point(10, 32));
 
             Assert.Equal("Black", chosen);
+
+            // Laid out again, the arrow keys still move the focus: Right goes to the second bucket, a dark brown.
+            main.DirtyChildElements();
+            main.VerifyChildElements(true);
+            box.Press(Keys.Right);
+
+            Assert.Equal(Color.FromArgb(153, 51, 0).ToArgb(), box.Color.ToArgb());
         }
     }
 
@@ -154,6 +165,143 @@ public class ControlTests
 
             Assert.False(button.Mnemonic('g'));
             Assert.False(clicked);
+        }
+    }
+
+    [Fact]
+    public void ASecondColourBoxKeepsTheCustomColoursChosenInTheFirst()
+    {
+        using (CustomColorBox first = new CustomColorBox())
+        {
+            first.CustomColors[0].Color = Color.Red;
+
+            using (new CustomColorBox())
+                Assert.Equal(Color.Red, first.CustomColors[0].Color);
+        }
+    }
+
+    [Fact]
+    public void AColourNameSetAsTheColourPickersValueInEditModeIsKept()
+    {
+        using (Form form = new Form { ClientSize = new Size(200, 40) })
+        {
+            Owner owner = new Owner { Value = Color.Blue };
+            ColorPickerEditor editor = new ColorPickerEditor(owner);
+            owner.Editor = editor;
+            EmbeddableEditorRendererControl host = new EmbeddableEditorRendererControl { Size = new Size(180, 22) };
+            owner.Host = host;
+            host.Initialize(editor, owner, null);
+            form.Controls.Add(host);
+            form.Show();
+            host.Refresh();
+            EmbeddableUIElementBase element = (EmbeddableUIElementBase)((IUltraControlElement)host).MainUIElement.GetDescendant(typeof(EmbeddableUIElementBase));
+            Assert.True(editor.EnterEditMode(element));
+
+            editor.Value = "Red";
+
+            Assert.Equal(Color.Red.ToArgb(), editor.Color.ToArgb());
+            form.Close();
+        }
+    }
+
+    private sealed class Row : ISelectableItem
+    {
+        public bool IsSelected { get; set; }
+        public bool IsSelectable { get { return true; } }
+        public bool IsTabStop { get { return true; } }
+        public bool IsDraggable { get { return true; } }
+    }
+
+    /// <summary>Selection owner that keeps the selected rows.</summary>
+    private sealed class Rows : ISelectionManager
+    {
+        public readonly List<Row> All = new List<Row>();
+        public readonly Control Host = new Control();
+
+        public bool SelectItem(ISelectableItem item, bool clearExistingSelection)
+        {
+            if (clearExistingSelection)
+                foreach (Row row in this.All)
+                    row.IsSelected = false;
+            ((Row)item).IsSelected = true;
+            return false;
+        }
+
+        public void UnselectItem(ISelectableItem item, bool clearExistingSelection) { ((Row)item).IsSelected = false; }
+        public ISelectionStrategy GetSelectionStrategy(ISelectableItem item) { return null; }
+        public Control GetControl() { return this.Host; }
+        public bool ActivateItem(ISelectableItem item) { return false; }
+        public bool SelectRange(ISelectableItem item, bool clearExistingSelection) { return false; }
+        public void UnselectRange(ISelectableItem item, bool clearExistingSelection) { }
+        public ISelectableItem GetPivotItem(ISelectableItem item) { return item; }
+        public void SetPivotItem(ISelectableItem item, bool isRangeSelect) { }
+        public void SetInitialSelection(ISelectableItem item) { }
+        public void ClearInitialSelection() { }
+        public bool IsItemSelectableWithCurrentSelection(ISelectableItem item) { return true; }
+        public bool IsMaxSelectedItemsExceeded(ISelectableItem item) { return false; }
+        public ISelectableItem ItemNearestPoint(Point point, ISelectableItem lastItem) { return null; }
+        public void TranslateItem(ref ISelectableItem item) { }
+        public void EnterSnakingMode(ISelectableItem item) { }
+        public bool OnDragStart(ISelectableItem item, Point mousePosition) { return false; }
+        public void OnDragMove(ref MouseMessageInfo msgInfo) { }
+        public void OnDragEnd(bool cancelled) { }
+        public void OnMouseUp(ref MouseMessageInfo msgInfo) { }
+        public bool DoesDragNeedScrollHorizontal(Point mousePosition, ref int timerInterval) { return false; }
+        public bool DoesDragNeedScrollVertical(Point mousePosition, ref int timerInterval) { return false; }
+        public void DoDragScrollHorizontal(int timerInterval) { }
+        public void DoDragScrollVertical(int timerInterval) { }
+    }
+
+    [Fact]
+    public void AClickOnOneOfSeveralSelectedRowsSelectsOnlyThatRow()
+    {
+        Rows rows = new Rows();
+        Row first = new Row { IsSelected = true };
+        Row second = new Row { IsSelected = true };
+        rows.All.Add(first);
+        rows.All.Add(second);
+        SelectionStrategyExtended strategy = new SelectionStrategyExtended(rows);
+
+        MouseMessageInfo down = new MouseMessageInfo(MouseButtons.Left, MouseMessageType.Down, 5, 5);
+        MouseMessageInfo up = new MouseMessageInfo(MouseButtons.Left, MouseMessageType.Up, 5, 5);
+        strategy.OnMouseMessage(first, ref down);
+        strategy.OnMouseMessage(first, ref up);
+
+        Assert.True(first.IsSelected);
+        Assert.False(second.IsSelected);
+    }
+
+    [Fact]
+    public void ValueListFindsAnItemByTheStartOfItsText()
+    {
+        ValueList list = new ValueList();
+        list.ValueListItems.Add(1, "One");
+        list.ValueListItems.Add(2, "Two");
+
+        Assert.Equal(1, list.FindString("tw"));
+    }
+
+    [Fact]
+    public void AnOptionSetWithoutAValueListIsLaidOut()
+    {
+        using (Form form = new Form { ClientSize = new Size(200, 60) })
+        {
+            Owner owner = new Owner { Value = 1 };
+            OptionSetEditor editor = new OptionSetEditor(owner);
+            owner.Editor = editor;
+            EmbeddableEditorRendererControl host = new EmbeddableEditorRendererControl { Size = new Size(180, 40) };
+            owner.Host = host;
+            host.Initialize(editor, owner, null);
+            form.Controls.Add(host);
+            form.Show();
+            host.Refresh();
+            UIElement element = ((IUltraControlElement)host).MainUIElement.GetDescendant(typeof(OptionSetEmbeddableUIElement));
+
+            element.DirtyChildElements(false);
+            element.VerifyChildElements(false);
+
+            Assert.Empty(element.ChildElements);
+            form.Close();
         }
     }
 }

@@ -1,5 +1,9 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using Infragistics.Win;
 using Infragistics.Win.UltraWinSchedule;
 using Xunit;
 
@@ -125,5 +129,134 @@ public class ScheduleTests
         args = NewTimeElapsed(signal);
         typeof(Appointment).GetMethod("OnTimeElapsed", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(appointment, new[] { null, args });
         Assert.Equal(signal.AddHours(2).AddMinutes(-15), next.GetValue(args, null));
+    }
+
+    [Fact]
+    public void ActionWithParametersIsSavedAndLoaded()
+    {
+        AppointmentAction action = new AppointmentAction();
+        action.Command = "notepad.exe";
+        action.Parameters = "agenda.txt";
+        BinaryFormatter formatter = new BinaryFormatter();
+        using (MemoryStream stream = new MemoryStream())
+        {
+            formatter.Serialize(stream, action);
+            stream.Position = 0;
+            AppointmentAction loaded = (AppointmentAction)formatter.Deserialize(stream);
+            Assert.Equal("notepad.exe", loaded.Command);
+            Assert.Equal("agenda.txt", loaded.Parameters);
+        }
+    }
+
+    [Fact]
+    public void ActionTakenFromAnotherAppointmentIsCopied()
+    {
+        Appointment first = new Appointment(new DateTime(2024, 3, 5, 9, 0, 0), new DateTime(2024, 3, 5, 10, 0, 0));
+        Appointment second = new Appointment(new DateTime(2024, 3, 6, 9, 0, 0), new DateTime(2024, 3, 6, 10, 0, 0));
+        first.Action.Command = "notepad.exe";
+        second.Action = first.Action;
+        Assert.NotSame(first.Action, second.Action);
+        Assert.Same(first, first.Action.Appointment);
+        Assert.Same(second, second.Action.Appointment);
+        Assert.Equal("notepad.exe", second.Action.Command);
+    }
+
+    [Fact]
+    public void TabClosesTheDroppedDownCalendar()
+    {
+        Infragistics.Win.UltraWinSchedule.CalendarCombo.KeyActionMappings mappings = new Infragistics.Win.UltraWinSchedule.CalendarCombo.KeyActionMappings();
+        long state = (long)CalendarComboState.DroppedDown;
+        KeyActionMappingBase[] found = mappings.GetActionMappings(Keys.Tab, state, SpecialKeys.None);
+        Assert.Contains(found, m => CalendarComboAction.CloseUp.Equals(m.ActionCode));
+        Assert.True(mappings.IsActionAllowed(CalendarComboAction.CloseUp, state));
+    }
+
+    private static void IgnoreTimeElapsed(object sender, EventArgs e)
+    {
+    }
+
+    [Fact]
+    public void HalfDaySnoozeTextReadsBackAsTwelveHours()
+    {
+        object item = ParseSnooze(FormatSnooze(SnoozeIntervalUnits.Hours, 12, "r"));
+        Assert.Equal(SnoozeIntervalUnits.Hours, Get(item, "SnoozeIntervalUnits"));
+        Assert.Equal(12, Get(item, "Interval"));
+    }
+
+    [Fact]
+    public void ReminderAttachedAfterAFiringIsScheduledForItsTime()
+    {
+        Type server = Schedule.GetType("Infragistics.Win.UltraWinSchedule.TimerServer");
+        Type handlerType = Schedule.GetType("Infragistics.Win.UltraWinSchedule.TimeElapsedEventHandler");
+        Delegate handler = Delegate.CreateDelegate(handlerType, typeof(ScheduleTests).GetMethod("IgnoreTimeElapsed", BindingFlags.Static | BindingFlags.NonPublic));
+        MethodInfo attach = server.GetMethod("Attach", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        MethodInfo detach = server.GetMethod("Detach", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        PropertyInfo next = server.GetProperty("NextNotification", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        try
+        {
+            // A firing whose listeners report no later reminder leaves the server with nothing scheduled.
+            attach.Invoke(null, new object[] { DateTime.Now.AddMinutes(-1), handler });
+            server.GetMethod("FireTimeElapsedEvent", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { DateTime.Now });
+
+            DateTime due = DateTime.Now.AddMinutes(10);
+            attach.Invoke(null, new object[] { due, handler });
+            Assert.Equal(due, next.GetValue(null, null));
+        }
+        finally
+        {
+            detach.Invoke(null, new object[] { handler });
+            detach.Invoke(null, new object[] { handler });
+        }
+    }
+
+    [Fact]
+    public void NullTimeSlotComparesUnequalToASlot()
+    {
+        ConstructorInfo ctor = typeof(SelectableTimeSlot).GetConstructors(BindingFlags.Instance | BindingFlags.NonPublic)[0];
+        DateTime start = new DateTime(2024, 3, 5, 9, 0, 0);
+        SelectableTimeSlot slot = (SelectableTimeSlot)ctor.Invoke(new object[] { null, start, start.AddMinutes(29), SelectableTimeSlotType.TimeSlotSelection, 0 });
+        SelectableTimeSlot none = null;
+        Assert.False(none == slot);
+        Assert.True(none != slot);
+    }
+
+    /// <summary>Runs one of the control base's internal format string helpers, which take the string by ref.</summary>
+    private static string RunFormatHelper(string method, string format)
+    {
+        object[] args = { format };
+        try
+        {
+            typeof(UltraScheduleControlBase).GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);
+        }
+        catch (TargetInvocationException ex)
+        {
+            throw ex.InnerException;
+        }
+        return (string)args[0];
+    }
+
+    [Fact]
+    public void FormatOfOnlySeparatorsIsStrippedToEmpty()
+    {
+        Assert.Equal("", RunFormatHelper("StripLiteralsOffEndsOfDateFormatString", "/"));
+        Assert.Equal("", RunFormatHelper("StripLiteralsOffEndsOfTimeFormatString", ":"));
+        Assert.Equal("dd/MM", RunFormatHelper("StripLiteralsOffEndsOfDateFormatString", "(dd/MM)"));
+    }
+
+    [Fact]
+    public void OddQuotesStartingTheFormatAreAllRemoved()
+    {
+        string format = RunFormatHelper("CleanFormatString", "'Week' d 'of MMM");
+        Assert.Equal("Week d of MMM", format);
+        new DateTime(2024, 3, 5).ToString(format);
+    }
+
+    [Fact]
+    public void DayViewTabNeedsASelectedTimeSlotAndNoEdit()
+    {
+        UltraDayViewKeyActionMappings mappings = new UltraDayViewKeyActionMappings();
+        Assert.True(mappings.IsKeyMapped(Keys.Tab, (long)UltraDayViewState.TimeSlotSelected));
+        Assert.False(mappings.IsKeyMapped(Keys.Tab, (long)UltraDayViewState.None));
+        Assert.False(mappings.IsKeyMapped(Keys.Tab, (long)(UltraDayViewState.TimeSlotSelected | UltraDayViewState.AppointmentInEdit)));
     }
 }

@@ -313,4 +313,22 @@ public class LayoutDesignerTests : IDisposable
         file = file.Substring(0, file.IndexOf("\r\n--"));
         Assert.Equal("Main", JsonConvert.DeserializeObject<CustomTableLayout>(Cipher("Decrypt", file)).Name);
     }
+
+    // The typed values go escaped into the upload URL's path segments (RawUrl: Mono's Request.Url unescapes them).
+    [Fact]
+    public void UploadSendsAPasswordWithAHashWhole()
+    {
+        string path = null;
+        using (var service = new Listener(ctx => { if (ctx.Request.HttpMethod == "GET") Listener.Reply(ctx, Page(Schema()), "text/html"); else path = ctx.Request.RawUrl; }))
+        {
+            Drive(form =>
+            {
+                OpenLayouts(form, service.Url);
+                Select(form, "Main");
+                Field<TextEdit>(form, "passwordTextEdit").Text = "se#cret";
+                Click(Field<HyperlinkLabelControl>(form, "saveLayoutLink"));
+            });
+            Assert.Equal("/ValroTixEngine.svc/uploadlayout/ActDemo/Chris/Loans/se%23cret", path);
+        }
+    }
 }
