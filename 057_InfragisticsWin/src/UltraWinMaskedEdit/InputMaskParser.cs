@@ -417,10 +417,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 						int i;
 					
 						ArrayList groupSizes = new ArrayList( 5 );
-						// Digits are the 'n's and commas in the run. Each comma records how many
-						// digits came before it, e.g. "nn,nnn" gives 5 digits with group sizes
-						// [2]. A comma not followed by 'n' ends the run and stays for the next
-						// pass.
+						// Digits are the 'n's and commas in the run. Each comma records the index
+						// of the digit it follows, e.g. "nn,nnn" gives 5 digits with comma
+						// positions [1]. A comma not followed by 'n' ends the run and stays for
+						// the next pass.
 						for( i = index; i < inputMask.Length && ( 'n' == inputMask[i] || ',' == inputMask[i] ); i++ )
 						{
 							if ( ',' == inputMask[i] && 1 + i < inputMask.Length )
