@@ -1694,7 +1694,7 @@ namespace MibeNo
 					if(Environment.OSVersion.Version.Major >=5 && Environment.OSVersion.Version.Minor >= 2)
 					{
 						//Permission on the inetsrv folder to read code access security policy file
-						AddReadPermission(Environment.SystemDirectory + @"\Inetsrv", user);
+						AddPermission(Environment.SystemDirectory + @"\Inetsrv", user, true);
 					}
 
 					AddPermission(practicalApp.SupplementalFileManager.Workgroup.Path, user);
@@ -2281,17 +2281,18 @@ namespace MibeNo
 		}
 
 		/// <summary>
-		/// Grants user Read and Write on path, inherited by subfolders and files. Throws if the
+		/// Grants user Read and Write on path, inherited by subfolders and files; with readOnly,
+		/// Read alone, and the folder keeps its inheritance. Throws if the
 		/// folder does not exist or its ACL cannot be read or written.
 		/// </summary>
-		private static void AddPermission(string path, string user)
+		private static void AddPermission(string path, string user, bool readOnly = false)
 		{
 			DirectoryInfo dInfo = new DirectoryInfo(path);
 			DirectorySecurity dSecurity = dInfo.GetAccessControl(AccessControlSections.All);
 
 			// This turns off inheritance from the parent but copies the inherited rules as
 			// explicit ones, so existing access stays in place.
-			dSecurity.SetAccessRuleProtection(true, true);
+			if (!readOnly) dSecurity.SetAccessRuleProtection(true, true);
 
 			//append rights to existing
 			dSecurity.AddAccessRule(
@@ -2300,30 +2301,12 @@ namespace MibeNo
 				InheritanceFlags.ContainerInherit |InheritanceFlags.ObjectInherit,
 				PropagationFlags.None, AccessControlType.Allow));
 
-			dSecurity.AddAccessRule(
+			if (!readOnly) dSecurity.AddAccessRule(
 				new FileSystemAccessRule(user,
 				FileSystemRights.Write,
 				InheritanceFlags.ContainerInherit|InheritanceFlags.ObjectInherit,
 				PropagationFlags.None, AccessControlType.Allow));
 			
-			dInfo.SetAccessControl(dSecurity);
-		}
-
-		/// <summary>
-		/// Grants user Read on path, inherited by subfolders and files, keeping the folder's
-		/// existing inheritance.
-		/// </summary>
-		private static void AddReadPermission(string path, string user)
-		{
-			DirectoryInfo dInfo = new DirectoryInfo(path);
-			DirectorySecurity dSecurity = dInfo.GetAccessControl(AccessControlSections.Access);
-
-			dSecurity.AddAccessRule(
-				new FileSystemAccessRule(user,
-				FileSystemRights.Read,
-				InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
-				PropagationFlags.None, AccessControlType.Allow));
-
 			dInfo.SetAccessControl(dSecurity);
 		}
 		#endregion
