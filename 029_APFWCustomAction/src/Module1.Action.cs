@@ -49,7 +49,7 @@ internal partial class Module1
     /// CActCustomAction's constructor: one reference, held by the caller of ExchEntryPoint. The IExchangeRuleExt
     /// function table that the C++ compiler lays out is not in the decompiled code; its slot stays 0.
     /// </summary>
-    internal static unsafe CActCustomAction* gk(CActCustomAction* e)
+    internal static unsafe CActCustomAction* ConstructCustomAction(CActCustomAction* e)
     {
         e->m_pVtbl = 0;
         e->m_cRef = 1;
@@ -57,7 +57,7 @@ internal partial class Module1
     }
 
     /// <summary>CActCustomAction's destructor (Release, DeleteCustomAction): the object holds nothing to free.</summary>
-    internal static unsafe void gn(CActCustomAction* e)
+    internal static unsafe void DestructCustomAction(CActCustomAction* e)
     {
         e->m_pVtbl = 0;
     }

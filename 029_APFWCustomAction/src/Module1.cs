@@ -105,7 +105,7 @@ internal partial class Module1
         uint num = (uint) *referenceCount;
         if (num == 0)
         {
-            gn(e);
+            DestructCustomAction(e);
             delete(e);
         }
         return num;
@@ -113,7 +113,7 @@ internal partial class Module1
 
     internal static unsafe void* DeleteCustomAction(CActCustomAction* e, uint s)
     {
-        gn(e);
+        DestructCustomAction(e);
         if ((s & 1) != 0)
         {
             delete(e);
@@ -123,8 +123,7 @@ internal partial class Module1
 
     internal static unsafe int Install(CActCustomAction* e, IExchangeRuleExtCallback* percb, uint context)
     {
-        int result = 0;
-        return result;
+        return 0;
     }
 
     internal static unsafe int Uninstall(CActCustomAction* e)
@@ -136,26 +135,26 @@ internal partial class Module1
     {
         if ((pszCommand != null) && (pszDisplayName != null))
         {
-            sbyte* numPtr1 = pszCommand;
+            sbyte* commandEnd = pszCommand;
             if (*(pszCommand) != 0)
             {
                 do
                 {
-                    numPtr1 += 1;
+                    commandEnd += 1;
                 }
-                while (*(numPtr1) != 0);
+                while (*(commandEnd) != 0);
             }
-            if ((uint) (numPtr1 - pszCommand) < cchDisplayName)
+            if ((uint) (commandEnd - pszCommand) < cchDisplayName)
             {
-                sbyte* numPtr2 = pszCommand;
-                sbyte num;
+                sbyte* source = pszCommand;
+                sbyte character;
                 do
                 {
-                    num = *numPtr2;
-                    numPtr2[pszDisplayName - pszCommand] = num;
-                    numPtr2 += 1;
+                    character = *source;
+                    source[pszDisplayName - pszCommand] = character;
+                    source += 1;
                 }
-                while (num != 0);
+                while (character != 0);
                 return 0;
             }
             return -2147319786;
@@ -183,13 +182,13 @@ internal partial class Module1
         {
             int num;
             key = OpenRegistry(dataInfoGuid);
-            string str = (string)key.GetValue("Private History", string.Empty);
-            string str2 = (string)key.GetValue("Format Option", string.Empty);
-            string str3 = (string)key.GetValue("Create Contacts", string.Empty);
+            string privateHistoryText = (string)key.GetValue("Private History", string.Empty);
+            string formatOptionText = (string)key.GetValue("Format Option", string.Empty);
+            string createContactsText = (string)key.GetValue("Create Contacts", string.Empty);
 
             if (p_privateOption != null)
             {
-                if ((int.TryParse(str, out num) && (num == 0)) == false)
+                if ((int.TryParse(privateHistoryText, out num) && (num == 0)) == false)
                 {
                     *((byte*)p_privateOption) = 1;
                 }
@@ -203,7 +202,7 @@ internal partial class Module1
             {
                 try
                 {
-                    *((int*)p_formatOption) = (int)(HistoryFormatOptions)Enum.Parse(typeof(HistoryFormatOptions), str2);
+                    *((int*)p_formatOption) = (int)(HistoryFormatOptions)Enum.Parse(typeof(HistoryFormatOptions), formatOptionText);
                 }
                 catch (Exception)
                 {
@@ -213,7 +212,7 @@ internal partial class Module1
 
             if (p_createContacts != null)
             {
-                if ((int.TryParse(str3, out num) && (num != 0)))
+                if ((int.TryParse(createContactsText, out num) && (num != 0)))
                 {
                     *((byte*)p_createContacts) = 1;
                 }
@@ -251,7 +250,7 @@ internal partial class Module1
 
             int num = privateOption ? 1 : 0;
             key.SetValue("Private History", num.ToString());
-            key.SetValue("Format Option", ((HistoryFormatOptions)formatOption).ToString());
+            key.SetValue("Format Option", formatOption.ToString());
             num = createContacts ? 1 : 0;
             key.SetValue("Create Contacts", num.ToString());
         }
@@ -266,29 +265,27 @@ internal partial class Module1
 
     internal static unsafe IExchangeRuleExt* ExchEntryPoint()
     {
-        CActCustomAction* cActCustomActionPtr = null;
-        CActCustomAction* cActCustomActionPtr2;
-        CActCustomAction* cActCustomActionPtr3 = (CActCustomAction*) @new(8);
-        bool flag = false;
+        CActCustomAction* customAction;
+        CActCustomAction* memory = (CActCustomAction*) @new(8);
+        bool constructed = false;
         try
         {
-            CActCustomAction* cActCustomActionPtr4 = cActCustomActionPtr3;
-            if (cActCustomActionPtr3 != null)
+            if (memory != null)
             {
-                cActCustomActionPtr2 = gk(cActCustomActionPtr4);
-                flag = true;
-                return (IExchangeRuleExt*) cActCustomActionPtr2;
+                customAction = ConstructCustomAction(memory);
+                constructed = true;
+                return (IExchangeRuleExt*) customAction;
             }
-            cActCustomActionPtr2 = cActCustomActionPtr;
-            flag = true;
+            customAction = null;
+            constructed = true;
         }
         finally
         {
-            if (!flag)
+            if (!constructed)
             {
-                delete(cActCustomActionPtr3);
+                delete(memory);
             }
         }
-        return (IExchangeRuleExt*) cActCustomActionPtr2;
+        return (IExchangeRuleExt*) customAction;
     }
 }
