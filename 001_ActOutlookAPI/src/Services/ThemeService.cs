@@ -234,12 +234,12 @@ namespace Act.Outlook.API.Services
                     return;
 
                 // change happened
-                var temp = _currentTheme;
-                // The old id is kept in temp so the event can report both names.
+                var previousTheme = _currentTheme;
+                // The old id is kept so the event can report both names.
                 _currentTheme = theme;
 
                 var eventHandler = ThemeChanged;
-                eventHandler?.Invoke(this, new ThemeChangedEventArgs(GetThemeName(temp), GetThemeName(_currentTheme)));
+                eventHandler?.Invoke(this, new ThemeChangedEventArgs(GetThemeName(previousTheme), GetThemeName(_currentTheme)));
             }
         }
 

@@ -223,8 +223,7 @@ namespace Act.Outlook.API.Services.Contacts
             // 200. Callers must check for null.
             if (response.StatusCode == HttpStatusCode.OK && response.Result.Count > 0)
             {
-                var contactList = response.Result.ToList();
-                return contactList;
+                return response.Result.ToList();
             }
             else
             {
