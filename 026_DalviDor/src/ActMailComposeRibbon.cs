@@ -137,7 +137,7 @@ namespace DalviDor
 
             ILogSupport logger = ServiceContainer.Current.Get<ILogSupport>();
             var adrBook = new ActAddressBook(new AddressbookVm(msg as MailItem));
-            var res = adrBook.ShowDialog();
+            adrBook.ShowDialog();
         }
 
         #region Designer generated code

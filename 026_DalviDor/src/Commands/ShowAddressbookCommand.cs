@@ -21,8 +21,7 @@ namespace DalviDor.Commands
         {
             ActDatabase activeDb =
                 ServiceContainer.Current.Get<IActDatabaseService>().ActiveDatabase;
-            bool result = activeDb.Connected;
-            return result;
+            return activeDb.Connected;
         }
 
         public void Execute(object parameter)
