@@ -854,7 +854,7 @@ namespace APFWOutlookSrvc
                         else
                         {
                             // Attempt to get preference value
-                            object value = ActFramework.Preferences.UserPreferences.GetObjectValue((string)id);
+                            object value = ActFramework.Preferences.UserPreferences.GetObjectValue(id);
                             if (value != null)
                             {
                                 listReturn.Add(value.ToString());
