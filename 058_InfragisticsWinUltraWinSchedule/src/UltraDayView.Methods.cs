@@ -1204,7 +1204,7 @@ namespace Infragistics.Win.UltraWinSchedule
 			// If the appointment carries on past this date, it fills the day through to the last
 			// slot.
 			if ( appointment.EndDateTime.Date != date )
-				return (int)this.TotalTimeSlots - 1;
+				return this.TotalTimeSlots - 1;
 
 			// Special case for appointments with no duration.
 			if ( appointment.StartDateTime == appointment.EndDateTime )
