@@ -175,7 +175,7 @@ namespace Infragistics.Win.UltraWinSchedule
 					case serializeDayNumber:
 						// The day number is read without a range check, so it holds whatever
 						// number was saved.
-						this.dayNumber = (int)Infragistics.Shared.Serialization.Utils.DeserializeProperty( entry, typeof(int), (int)this.dayNumber );
+						this.dayNumber = (int)Infragistics.Shared.Serialization.Utils.DeserializeProperty( entry, typeof(int), this.dayNumber );
 						break;
 				}
 			}

@@ -1305,7 +1305,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				ts = fvdt.Subtract( this.firstVisibleDay );
 
 				// Convert slack days to slack weeks.
-				int numberOfWeeksToScroll = (int)ts.Days / 7;
+				int numberOfWeeksToScroll = ts.Days / 7;
 
 				// if the day we are scrolling into view is not to be the first visible day,
 				// calculate the appropriate scroll amount
@@ -1319,7 +1319,7 @@ namespace Infragistics.Win.UltraWinSchedule
 				ts = this.firstVisibleDay.Subtract( fvdt );
 
 				// Convert slack days to slack weeks.
-				this.ScrollControl( (int)ts.Days / 7, true, ScrollEventType.ThumbPosition, true );
+				this.ScrollControl( ts.Days / 7, true, ScrollEventType.ThumbPosition, true );
 			}
 
 
@@ -3112,7 +3112,7 @@ namespace Infragistics.Win.UltraWinSchedule
             int midVal = ( this.scrollBar.Maximum - this.scrollBar.Minimum ) / 2;
             // Integer division drops partial weeks, and a negative span gives a negative week
             // count, which moves the value below the middle.
-            int weeks = (int)ts.Days / 7;
+            int weeks = ts.Days / 7;
 
             if ( ts.Days > 0 )
             {

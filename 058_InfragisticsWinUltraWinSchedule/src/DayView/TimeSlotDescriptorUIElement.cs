@@ -255,9 +255,9 @@ namespace Infragistics.Win.UltraWinSchedule.DayView
 						// Minute label of each inner slot boundary. For example, with 4 slots the
 						// labels are 15, 30 and 45, and with 12 slots the first is padded to "05".
 						// Integer division is used.
-						if(60/(int)this.DayView.TimeSlotsPerDescriptor * ((int)i+1)<10)
+						if(60/this.DayView.TimeSlotsPerDescriptor * (i+1)<10)
 							str+="0";
-						str+=(60/(int)this.DayView.TimeSlotsPerDescriptor * ((int)i+1)).ToString();
+						str+=(60/this.DayView.TimeSlotsPerDescriptor * (i+1)).ToString();
 						drawParams.Graphics.DrawString(str, numberFont, brush,
 							new Point (this.RectInsideBorders.Right - this.DayView.TimeSlotDescriptorAreaMetrics.ShortDividerLineLength +3, this.RectInsideBorders.Y + (i+1)* this.DayView.TimeSlotHeight+2));							
 						

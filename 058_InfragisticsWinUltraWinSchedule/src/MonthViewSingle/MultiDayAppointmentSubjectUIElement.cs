@@ -198,7 +198,7 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewSingle
                     if (appData.ImageHAlign == HAlign.Left)
                         reminderLeft = imageUIElement.Rect.Right;
 
-                int reminderTop = this.RectInsideBorders.Top + ((int)(this.RectInsideBorders.Height / 2)) - ((int)imageSize.Height / 2);
+                int reminderTop = this.RectInsideBorders.Top + (this.RectInsideBorders.Height / 2) - (imageSize.Height / 2);
 
                 reminderElement.Rect = new Rectangle(reminderLeft, reminderTop, imageSize.Width, imageSize.Height);
 
