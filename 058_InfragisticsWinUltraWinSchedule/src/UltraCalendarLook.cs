@@ -2338,13 +2338,13 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			if ( ((long)requestedProps & (long)AppearancePropFlags.ImageBackgroundAlpha) != 0 && false == appData.HasPropertyBeenSet(AppearancePropFlags.ImageBackgroundAlpha) )
 			{ 
-				appData.ImageBackgroundAlpha = (Alpha)2;
+				appData.ImageBackgroundAlpha = Alpha.Opaque;
 				requestedProps ^= AppearancePropFlags.ImageBackgroundAlpha;
 			}
 
 			if ( ((long)requestedProps & (long)AppearancePropFlags.ImageBackgroundStyle) != 0 && false == appData.HasPropertyBeenSet(AppearancePropFlags.ImageBackgroundStyle) )
 			{ 
-				appData.ImageBackgroundStyle = (ImageBackgroundStyle)1;
+				appData.ImageBackgroundStyle = ImageBackgroundStyle.Centered;
 				requestedProps ^= AppearancePropFlags.ImageBackgroundStyle;
 			}
 
@@ -2357,25 +2357,25 @@ namespace Infragistics.Win.UltraWinSchedule
 
 			if ( ((long)requestedProps & (long)AppearancePropFlags.BackColorAlpha) != 0 && false == appData.HasPropertyBeenSet(AppearancePropFlags.BackColorAlpha) )
 			{ 
-				appData.BackColorAlpha = (Alpha)0;
+				appData.BackColorAlpha = Alpha.Default;
 				requestedProps ^= AppearancePropFlags.BackColorAlpha;
 			}
 
 			if ( ((long)requestedProps & (long)AppearancePropFlags.BorderAlpha) != 0 && false == appData.HasPropertyBeenSet(AppearancePropFlags.BorderAlpha) )
 			{ 
-				appData.BorderAlpha = (Alpha)2;
+				appData.BorderAlpha = Alpha.Opaque;
 				requestedProps ^= AppearancePropFlags.BorderAlpha;
 			}
 
 			if ( ((long)requestedProps & (long)AppearancePropFlags.ForegroundAlpha) != 0 && false == appData.HasPropertyBeenSet(AppearancePropFlags.ForegroundAlpha) )
 			{ 
-				appData.ForegroundAlpha = (Alpha)2;
+				appData.ForegroundAlpha = Alpha.Opaque;
 				requestedProps ^= AppearancePropFlags.ForegroundAlpha;
 			}
 
 			if ( ((long)requestedProps & (long)AppearancePropFlags.ImageAlpha) != 0 && false == appData.HasPropertyBeenSet(AppearancePropFlags.ImageAlpha) )
 			{ 
-				appData.ImageAlpha = (Alpha)2;
+				appData.ImageAlpha = Alpha.Opaque;
 				requestedProps ^= AppearancePropFlags.ImageAlpha;
 			}
 
