@@ -358,25 +358,25 @@ namespace ActMailmerge.Web.Controls
                 var framework = ((SessionManager)ACTSessionManager).Framework;
                 ContactList contacts = null;
 
-                if( (int)lstMergeType.SelectedIndex == 0 ) //Current Contact
+                if( lstMergeType.SelectedIndex == 0 ) //Current Contact
                 {
                     contacts = framework.Contacts.GetContactsByID(new SortCriteria[0], new Guid[] { Guid.Parse(((Act.Web.Framework.ACTSessionManager)ACTSessionManager).CurrentContactID) });
                 }
-                else if( (int)lstMergeType.SelectedIndex == 1 ) //Current Contact Lookup
+                else if( lstMergeType.SelectedIndex == 1 ) //Current Contact Lookup
                 {
                     contacts = ((Act.Web.Framework.ACTSessionManager)ACTSessionManager).Contacts.CurrentContactList;
                 }
-		        else if ((int)lstMergeType.SelectedIndex == 2) //All Contacts
+		        else if (lstMergeType.SelectedIndex == 2) //All Contacts
 		        {
 		            contacts = framework.Contacts.GetContacts(new SortCriteria[0]);
 		        }
-                else if( (int)lstMergeType.SelectedIndex == 3 ) //Selected Group
+                else if( lstMergeType.SelectedIndex == 3 ) //Selected Group
                 {
                     string groupId = cbRecord.SelectedItem.Value.ToString();
                     Group group = ((GroupList)framework.Groups.GetGroupsByID(new SortCriteria[0], new Guid[] { Guid.Parse(groupId) }))[0];
                     contacts = group.GetContacts(new SortCriteria[0]);
                 }
-                else if( (int)lstMergeType.SelectedIndex == 4 ) //Selected Company
+                else if( lstMergeType.SelectedIndex == 4 ) //Selected Company
                 {
                     string companyId = cbRecord.SelectedItem.Value.ToString();
                     Company com = ((CompanyList)framework.Companies.GetCompaniesByID(new SortCriteria[0], new Guid[] { Guid.Parse(companyId) }))[0];
@@ -424,18 +424,18 @@ namespace ActMailmerge.Web.Controls
                     recordsProcessed = i;
                     AddToLog(string.Format(Strings.MailMerge_Bg_DoWork_Processing_Contact___0_, contact));
 
-		            string RecordId = h.PerformMergeToWord(templatePath, contact.ID);
+		            string mergedFile = h.PerformMergeToWord(templatePath, contact.ID);
 		            if (bMergeToWord)
                     {
-                        h.AppendDocumentForMerge2Word(RecordId, i);
+                        h.AppendDocumentForMerge2Word(mergedFile, i);
                     
                         if(cbRecordHistory.SelectedIndex > 0)
-                            h.RecordLetterToHistory(Path.GetFileNameWithoutExtension(tempname), RecordId, contact, new HistoryType(SystemHistoryType.Letter));
+                            h.RecordLetterToHistory(Path.GetFileNameWithoutExtension(tempname), mergedFile, contact, new HistoryType(SystemHistoryType.Letter));
                     }
 		            else
                     {
-                        h.ConvertToMht(RecordId);
-                        SendEmailToContact(eng, contact, Path.GetFileNameWithoutExtension(tempname), RecordId, lstAttachments);
+                        h.ConvertToMht(mergedFile);
+                        SendEmailToContact(eng, contact, Path.GetFileNameWithoutExtension(tempname), mergedFile, lstAttachments);
                     }
 		        }
 
