@@ -138,11 +138,9 @@ public partial class EmailSettings : Act.Web.Framework.Page
          string   strSecretKey = ConfigurationManager.AppSettings["secretKey"] ?? "";
          string   strProfileName = ConfigurationManager.AppSettings["profileName"] ?? "";
 
-         AwsManager   objAwsManager = new AwsManager( strAccessKey, 
-                                                      strSecretKey, 
-                                                      strProfileName );
-
-         return objAwsManager;
+         return new AwsManager( strAccessKey, 
+                                strSecretKey, 
+                                strProfileName );
          }
       // ---------------------------------
 
@@ -152,9 +150,9 @@ public partial class EmailSettings : Act.Web.Framework.Page
 
          if( _useAwsStorage == true )
             {
-            var   strId = this.ACTSessionManager.Framework.CurrentUser.ID;
-            var   strIdKey = (string)this.ACTSessionManager.Framework.CurrentDatabase;
-            var   strKey = strIdKey + "/" + strId.ToString();
+            var   userId = this.ACTSessionManager.Framework.CurrentUser.ID;
+            var   strDatabase = (string)this.ACTSessionManager.Framework.CurrentDatabase;
+            var   strKey = strDatabase + "/" + userId.ToString();
             var   objAwsManager = GetManagerFromConfig();
 
             var   objMailmergePreference = objAwsManager.LoadData( strKey ) 
@@ -233,17 +231,17 @@ public partial class EmailSettings : Act.Web.Framework.Page
          this.lblEmailAddress.InnerText = Strings.EmailSettings_LoadStrings_Email_Address;
          this.ASPxRoundPanel1.HeaderText = Strings.EmailSettings_LoadStrings_Authentication_Settings;
          this.lblSelectAccountType.InnerText = Strings.EmailSettings_LoadStrings_Please_select_your_email_account_type;
-         ((ListEditItem)this.lbEmailType.Items[0]).Text = Strings.EmailSettings_LoadStrings_SMTP;
-         ((ListEditItem)this.lbEmailType.Items[1]).Text = Strings.EmailSettings_LoadStrings_Google;
-         ((ListEditItem)this.lbEmailType.Items[2]).Text = Strings.EmailSettings_LoadStrings_Microsoft;
+         this.lbEmailType.Items[0].Text = Strings.EmailSettings_LoadStrings_SMTP;
+         this.lbEmailType.Items[1].Text = Strings.EmailSettings_LoadStrings_Google;
+         this.lbEmailType.Items[2].Text = Strings.EmailSettings_LoadStrings_Microsoft;
          this.lblServerAddress.InnerText = Strings.EmailSettings_LoadStrings_SMTP_Server;
          this.lblUsername.InnerText = Strings.EmailSettings_LoadStrings_Username;
          this.lblPassword.InnerText = Strings.EmailSettings_LoadStrings_Password;
          this.lblPort.InnerText = Strings.EmailSettings_LoadStrings_Port;
          this.lblEncryptionType.InnerText = Strings.EmailSettings_LoadStrings_Encryption;
-         ((ListEditItem)this.lbEncryption.Items[0]).Text = Strings.EmailSettings_LoadStrings_None;
-         ((ListEditItem)this.lbEncryption.Items[1]).Text = Strings.EmailSettings_LoadStrings_SSL;
-         ((ListEditItem)this.lbEncryption.Items[2]).Text = Strings.EmailSettings_LoadStrings_TLS;
+         this.lbEncryption.Items[0].Text = Strings.EmailSettings_LoadStrings_None;
+         this.lbEncryption.Items[1].Text = Strings.EmailSettings_LoadStrings_SSL;
+         this.lbEncryption.Items[2].Text = Strings.EmailSettings_LoadStrings_TLS;
          this.btnGoogle.Text = Strings.EmailSettings_LoadStrings_Sign_in_with_your_Google_account;
          this.btnTestGoogle.Text = Strings.EmailSettings_LoadStrings_Test_Connection;
          this.btnMicrosoft.Text = Strings.EmailSettings_LoadStrings_Sign_in_with_your_Microsoft_account;
@@ -293,9 +291,9 @@ public partial class EmailSettings : Act.Web.Framework.Page
 
       private void SaveData()
          {
-         var strId = this.ACTSessionManager.Framework.CurrentUser.ID;
-         var strIdKey = (string)this.ACTSessionManager.Framework.CurrentDatabase;
-         var strKey = strIdKey + "/" + strId.ToString();
+         var userId = this.ACTSessionManager.Framework.CurrentUser.ID;
+         var strDatabase = (string)this.ACTSessionManager.Framework.CurrentDatabase;
+         var strKey = strDatabase + "/" + userId.ToString();
 
          if( string.IsNullOrEmpty( this.nudPort.Text ) == true )
             {
@@ -374,7 +372,7 @@ public partial class EmailSettings : Act.Web.Framework.Page
             }
 
          var   objConfigManager = new ConfigManager( WebHelpers.AppDataFolder,
-                                                     strId.ToString(),
+                                                     userId.ToString(),
                                                      (string)this.ACTSessionManager.Framework.CurrentDatabase );
 
          if( _resetExpiry == false )
@@ -395,7 +393,7 @@ public partial class EmailSettings : Act.Web.Framework.Page
             {
             var   strSiteUrl = ConfigurationManager.AppSettings["SiteUrl"] ?? "";
             var   strReturnUrl = HttpContext.Current.Request.Url.AbsoluteUri;
-            var   strSitePreferenceUrl = LanguageSelector
+            var   strCultureCode = LanguageSelector
                               .GetInstance()
                               .CultureCode;
 
@@ -420,7 +418,7 @@ public partial class EmailSettings : Act.Web.Framework.Page
                            { 
                            strSiteUrl, 
                            "?state=", 
-                           strSitePreferenceUrl, 
+                           strCultureCode, 
                            "&login_hint=", 
                            HttpUtility.UrlEncode( strReturnUrl ) 
                            } );
@@ -445,7 +443,7 @@ public partial class EmailSettings : Act.Web.Framework.Page
             {
             var   strSiteUrl = ConfigurationManager.AppSettings["SiteUrl"] ?? "";
             var   strReturnUrl = HttpContext.Current.Request.Url.AbsoluteUri.ToLower();
-            var   strSitePreferenceUrl = LanguageSelector.GetInstance().CultureCode;
+            var   strCultureCode = LanguageSelector.GetInstance().CultureCode;
 
             if( _useAwsStorage == true )
                {
@@ -468,7 +466,7 @@ public partial class EmailSettings : Act.Web.Framework.Page
                            { 
                            strSiteUrl, 
                            "?provider=microsoft&state=", 
-                           strSitePreferenceUrl, 
+                           strCultureCode, 
                            "&login_hint=", 
                            HttpUtility.UrlEncode( strReturnUrl ) 
                            } );
@@ -492,18 +490,18 @@ public partial class EmailSettings : Act.Web.Framework.Page
          try
             {
                var success = TestConnection();
-               string messageKey;
+               string message;
 
                if (success) {
-                  messageKey = Strings.EmailSettings_btnTestGoogle_Click_Test_successful_;
+                  message = Strings.EmailSettings_btnTestGoogle_Click_Test_successful_;
                }
                else {
-                  messageKey = Strings.EmailSettings_btnTestGoogle_Click_Test_failed__Please_check_your_email_settings_and_try_again;
+                  message = Strings.EmailSettings_btnTestGoogle_Click_Test_failed__Please_check_your_email_settings_and_try_again;
                }
 
-               messageKey = System.Web.HttpUtility.JavaScriptStringEncode(messageKey);
+               message = System.Web.HttpUtility.JavaScriptStringEncode(message);
 
-               System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "btnSave_Click_alert", "alert('" + messageKey + "')", true);
+               System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "btnSave_Click_alert", "alert('" + message + "')", true);
             }
          catch( Exception objException )
             {
@@ -569,10 +567,10 @@ public partial class EmailSettings : Act.Web.Framework.Page
          if( _useAwsStorage == true )
             {
             var   objAwsManager = GetManagerFromConfig();
-            var   strIdKey = (string)this.ACTSessionManager.Framework.CurrentDatabase;
-            var   strId = this.ACTSessionManager.Framework.CurrentUser.ID;
+            var   strDatabase = (string)this.ACTSessionManager.Framework.CurrentDatabase;
+            var   userId = this.ACTSessionManager.Framework.CurrentUser.ID;
 
-            var objMailmergePreference = objAwsManager.LoadData( strIdKey + "/" + strId.ToString() ) 
+            var objMailmergePreference = objAwsManager.LoadData( strDatabase + "/" + userId.ToString() ) 
                                           ?? new MailmergePreference(); 
 
             if( string.IsNullOrEmpty( objMailmergePreference.Preference ) ==  true )
@@ -622,11 +620,11 @@ public partial class EmailSettings : Act.Web.Framework.Page
       private async Task<OAuthTokens> RefreshTokenAsync( string refreshToken )
          {
          OAuthTokens   objResult = null;
-         var   strRelativeUrl = (string)ConfigurationManager.AppSettings["SiteUrl"];
+         var   strSiteUrl = ConfigurationManager.AppSettings["SiteUrl"];
 
-         if( strRelativeUrl.EndsWith("/") == false )
+         if( strSiteUrl.EndsWith("/") == false )
             {
-            strRelativeUrl = strRelativeUrl + "/";
+            strSiteUrl = strSiteUrl + "/";
             }
 
          var   strType = lbEmailType.SelectedIndex == 1 
@@ -639,11 +637,11 @@ public partial class EmailSettings : Act.Web.Framework.Page
             }
 
          var   strUrl = 
-                     $"{strRelativeUrl}ActMailmerge.Web.Controls/RefreshToken.aspx" +
+                     $"{strSiteUrl}ActMailmerge.Web.Controls/RefreshToken.aspx" +
                      $"?type={strType}" +
                      $"&refreshToken={HttpUtility.UrlEncode(refreshToken)}";
 
-         ActMailmerge.Logging.Logger.Instance.Log( $"{strRelativeUrl}ActMailmerge.Web.Controls/RefreshToken.aspx" +
+         ActMailmerge.Logging.Logger.Instance.Log( $"{strSiteUrl}ActMailmerge.Web.Controls/RefreshToken.aspx" +
                                                    $"?type={strType}" );
 
          using( var request = new HttpRequestMessage( HttpMethod.Get, 
