@@ -45,9 +45,7 @@ namespace ActMailmerge.Web.Controls.Configuration
         /// <returns>Returns the encrypted byte array.</returns>
         internal byte[] Encrypt(byte[] buffer)
         {
-            byte[] result = Transform(buffer, (ICryptoTransform)encryptor);
-
-            return result;
+            return Transform(buffer, (ICryptoTransform)encryptor);
         }
 
         /// <summary>
@@ -68,14 +66,12 @@ namespace ActMailmerge.Web.Controls.Configuration
         /// <returns>Returns the transformed buffer.</returns>
         internal byte[] Transform(byte[] buffer, ICryptoTransform transform)
         {
-            byte[] result;
             MemoryStream memoryStream = new MemoryStream();
             using (CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write))
             {
                 cryptoStream.Write(buffer, 0, buffer.Length);
             }
-            result = memoryStream.ToArray();
-            return result;
+            return memoryStream.ToArray();
         }
     }
 }
