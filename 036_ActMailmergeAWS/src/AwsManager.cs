@@ -122,14 +122,14 @@ namespace ActMailmerge.AWS
             // other shape gives null, just as a missing item does.
             if (itemDictionary.TryGetValue("Id", out var idObject))
             {
-                if (idObject.TryGetValue("S", out var id2))
+                if (idObject.TryGetValue("S", out var storedId))
                 {
                     if (itemDictionary.TryGetValue("Preference", out var preferenceObject))
                     {
                         if (preferenceObject.TryGetValue("S", out var preference))
                         {
                             var result = new MailmergePreference();
-                            result.Id = id2;
+                            result.Id = storedId;
                             result.Preference = preference;
 
                             return result;
