@@ -201,9 +201,7 @@ namespace IxviVex
                 throw new NullReferenceException("Couldn't find any field descriptors");
             }
 
-            MutableEntityFieldDescriptor[] list = fds;
-
-            foreach (MutableEntityFieldDescriptor fd2 in list)
+            foreach (MutableEntityFieldDescriptor fd2 in fds)
             {
                 if (fd2 == null)
                 {
@@ -1437,7 +1435,7 @@ namespace IxviVex
         #region --- Building Fields ---
         private FieldDescriptor newFieldDescriptor(string fieldName, string fieldAlias, FieldDataType fieldType, bool allowBlank, bool isPrimaryField, bool generateHistory)
         {
-            FieldDescriptor fd, fd2;
+            FieldDescriptor fd;
 
             // The field is created on the recordType property, whatever type its caller has in
             // mind.
@@ -1446,8 +1444,7 @@ namespace IxviVex
             fd.IsPrimary = isPrimaryField;
             fd.IsTracked = generateHistory;
 
-            fd2 = fd;
-            return fd2;
+            return fd;
         }
 
         // adds a field to the database with FieldName and FieldAlias set to the same value
