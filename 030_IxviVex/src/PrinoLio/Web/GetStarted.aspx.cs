@@ -210,7 +210,7 @@ namespace PrinoLio.Web
 
             // With loadFromServer false, neither the stored region nor the server account is read.
             // The method then always goes down the new-account path below.
-            string storedRegion = loadFromServer ? (string)sa.GetMySMSRegion() : null;
+            string storedRegion = loadFromServer ? sa.GetMySMSRegion() : null;
             Contact userContact = ACTSessionManager.Framework.CurrentUser.Contact;
 
             bool newAccount = false;

@@ -241,7 +241,7 @@ namespace PrinoLio.Web
             // Password-mode text boxes are left empty; the stored values stay in the session and
             // are used when a field is left blank.
             Session["prinolioSecret"] = accountSettings.mmSecret;
-            Session["prinolioActPass"] = (string)accountSettings.actPass;
+            Session["prinolioActPass"] = accountSettings.actPass;
 
             accountId.Value = accountSettings.id == null ? "" : accountSettings.id.Value.ToString("D");
 
@@ -368,7 +368,7 @@ namespace PrinoLio.Web
         {
             string saveSupportURL = Session["prinolioSupportURL"] as string;
 
-            string location1 = (string)location.SelectedValue;
+            string location1 = location.SelectedValue;
             // Nothing happens when the region is unchanged or when no stored region exists in the
             // session, such as for a new account.
             if (location1 == saveSupportURL || string.IsNullOrWhiteSpace(saveSupportURL)) return;
@@ -495,7 +495,7 @@ namespace PrinoLio.Web
             if (rs == null) return;
 
             // A French support URL wins over the general one when both exist.
-            var url = (string)(!string.IsNullOrEmpty(rs.mmFrenchSupport) ? rs.mmFrenchSupport : !string.IsNullOrEmpty(rs.mmSupport) ? rs.mmSupport : null);
+            var url = !string.IsNullOrEmpty(rs.mmFrenchSupport) ? rs.mmFrenchSupport : !string.IsNullOrEmpty(rs.mmSupport) ? rs.mmSupport : null;
 
             if (string.IsNullOrWhiteSpace(url)) return;
 

@@ -1177,7 +1177,7 @@ namespace PrinoLio.Web
 
                     // A reply that does not deserialize, or that carries a non-empty error field,
                     // counts as a failure even with a success status code.
-                    if (newAcc == null || !string.IsNullOrEmpty((string)newAcc.error))
+                    if (newAcc == null || !string.IsNullOrEmpty(newAcc.error))
                     {
                         ret = "Error: " + newAcc?.error;
                     }
@@ -1231,7 +1231,7 @@ namespace PrinoLio.Web
                     AccountSettings newAcc = JsonConvert.DeserializeObject<AccountSettings>(bodyResponse);
 
                     // A server reply that carries an error field is reported as an error.
-                    if (newAcc != null && !string.IsNullOrEmpty((string)newAcc.error))
+                    if (newAcc != null && !string.IsNullOrEmpty(newAcc.error))
                     {
                         ret = "Error communicating with PrinoLio servers:\r\n" + newAcc.error;
                     }

@@ -303,7 +303,7 @@ namespace PrinoLio.Web
             if (ddlTemplate != null && ddlTemplate.SelectedItem != null)
                 try
                 {
-                    HttpContext.Current.Session["MessageText"] = (string)ddlTemplate.SelectedItem.Value;
+                    HttpContext.Current.Session["MessageText"] = ddlTemplate.SelectedItem.Value;
                     filename = ddlTemplate.SelectedItem.Value;
 
                     //clear the message if they select the none option
@@ -583,7 +583,7 @@ namespace PrinoLio.Web
             else
             {
                 ScriptManager.RegisterStartupScript(this, typeof(string), "ContactSendStatus",
-                    (string)string.Format("alert('{0}');", tstToken), true);
+                    string.Format("alert('{0}');", tstToken), true);
             }
         }
 
@@ -738,7 +738,7 @@ namespace PrinoLio.Web
             catch (Exception ex)
             {
                 ScriptManager.RegisterStartupScript(this, typeof(string), "PrinoLioError",
-                    (string)string.Format("alert('{0}');", "Error: " + ex.Message + ex.StackTrace), true);
+                    string.Format("alert('{0}');", "Error: " + ex.Message + ex.StackTrace), true);
             }
         }
 
