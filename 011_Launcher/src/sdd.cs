@@ -16,15 +16,15 @@ namespace Launcher
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         [STAThread]
-        static void Main(string[] o)
+        static void Main(string[] args)
         {
-            AssemblyResolver u = new AssemblyResolver();
+            AssemblyResolver resolver = new AssemblyResolver();
 
-            u.culture = o.Length > 0 && !string.IsNullOrWhiteSpace(o[0]) ? o[0] : CultureInfo.CurrentUICulture.Name;
-            CultureInfo culture = new CultureInfo(u.culture);
+            resolver.culture = args.Length > 0 && !string.IsNullOrWhiteSpace(args[0]) ? args[0] : CultureInfo.CurrentUICulture.Name;
+            CultureInfo culture = new CultureInfo(resolver.culture);
             Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
-            AppDomain.CurrentDomain.AssemblyResolve += u.ResolveAssembly;
+            AppDomain.CurrentDomain.AssemblyResolve += resolver.ResolveAssembly;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new StartStopSQLService.Form1());
@@ -37,31 +37,31 @@ namespace Launcher
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal Assembly ResolveAssembly(Object sender, ResolveEventArgs resolveArgs)
             {
-                AssemblyName o = new AssemblyName((string)GetResolveName(resolveArgs));
-                if (!HasSuffix(GetAssemblyName(o), LookupString(392)))
+                AssemblyName requestedName = new AssemblyName((string)GetResolveName(resolveArgs));
+                if (!HasSuffix(GetAssemblyName(requestedName), LookupString(392)))
                     return null;
 
-                string u = ReadRegistryValue(LookupString(416), LookupString(498), null) as string;
-                if (IsEmptyText(u))
+                string baseFolder = ReadRegistryValue(LookupString(416), LookupString(498), null) as string;
+                if (IsEmptyText(baseFolder))
                     return null;
 
-                string v = (string)CombinePath(u, culture, ConcatText(GetAssemblyName(o), LookupString(524)));
-                if (!FileExists(v))
+                string assemblyPath = (string)CombinePath(baseFolder, culture, ConcatText(GetAssemblyName(requestedName), LookupString(524)));
+                if (!FileExists(assemblyPath))
                     return null;
 
-                return (Assembly)LoadAssemblyFrom(v);
+                return (Assembly)LoadAssemblyFrom(assemblyPath);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object GetResolveName(object o)
+            internal static object GetResolveName(object args)
             {
-                return ((ResolveEventArgs)o).Name;
+                return ((ResolveEventArgs)args).Name;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object GetAssemblyName(object o)
+            internal static object GetAssemblyName(object assemblyName)
             {
-                return ((AssemblyName)o).Name;
+                return ((AssemblyName)assemblyName).Name;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -71,45 +71,45 @@ namespace Launcher
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static bool HasSuffix(object o, object u)
+            internal static bool HasSuffix(object text, object suffix)
             {
-                return ((string)o).EndsWith((string)u);
+                return ((string)text).EndsWith((string)suffix);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object ReadRegistryValue(object o, object u, object v)
+            internal static object ReadRegistryValue(object keyName, object valueName, object defaultValue)
             {
-                return Microsoft.Win32.Registry.GetValue((string)o, (string)u, v);
+                return Microsoft.Win32.Registry.GetValue((string)keyName, (string)valueName, defaultValue);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static bool IsEmptyText(object o)
+            internal static bool IsEmptyText(object text)
             {
-                return string.IsNullOrEmpty((string)o);
+                return string.IsNullOrEmpty((string)text);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object ConcatText(object o, object u)
+            internal static object ConcatText(object first, object second)
             {
-                return string.Concat((string)o, (string)u);
+                return string.Concat((string)first, (string)second);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object CombinePath(object o, object u, object v)
+            internal static object CombinePath(object path1, object path2, object path3)
             {
-                return System.IO.Path.Combine((string)o, (string)u, (string)v);
+                return System.IO.Path.Combine((string)path1, (string)path2, (string)path3);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static bool FileExists(object o)
+            internal static bool FileExists(object path)
             {
-                return System.IO.File.Exists((string)o);
+                return System.IO.File.Exists((string)path);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object LoadAssemblyFrom(object o)
+            internal static object LoadAssemblyFrom(object path)
             {
-                return System.Reflection.Assembly.LoadFrom((string)o);
+                return System.Reflection.Assembly.LoadFrom((string)path);
             }
         }
     }
@@ -159,9 +159,9 @@ namespace StartStopSQLService.Properties {
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetCulture(global::System.Globalization.CultureInfo o)
+        internal static void SetCulture(global::System.Globalization.CultureInfo culture)
         {
-            resourceCulture = o;
+            resourceCulture = culture;
         }
     }
 }
@@ -190,9 +190,9 @@ namespace StartStopSQLService.Properties {
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object Synchronize(object o)
+        internal static object Synchronize(object settings)
         {
-            return SettingsBase.Synchronized((SettingsBase)o);
+            return SettingsBase.Synchronized((SettingsBase)settings);
         }
     }
 }
