@@ -12,17 +12,17 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", EntryPoint = "malloc")]
-	internal static extern unsafe void* NativeAlloc(uint p0);
+	internal static extern unsafe void* NativeAlloc(uint size);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("msvcrt", EntryPoint = "free")]
-	internal static extern unsafe void NativeFree(void* p0);
+	internal static extern unsafe void NativeFree(void* memory);
 
 	/// <summary>
 	/// Returning 1 tells the loader that attaching succeeded. No per-process setup is done here.
 	/// </summary>
-	internal static unsafe int DllMain(void* __unnamed000, uint ul_reason_for_call, void* __unnamed002)
+	internal static unsafe int DllMain(void* hModule, uint ul_reason_for_call, void* lpReserved)
 	{
 		return 1;
 	}
@@ -206,11 +206,11 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool GetFieldAsBinary(sbyte cType, char* szName, byte* cbRes, int* piSize)
 	{
-		int num;
-		int num2;
-		int num3;
+		int index;
+		int copyLength;
+		int fieldLength;
 		byte[] managedResult;
-		int num4;
+		int bufferSize;
 		bool result = false;
 		if (ac != null && PeekFramework((d*)((nint)ac + 4)) != null)
 		{
@@ -222,32 +222,32 @@ internal partial class Module1
 				managedResult = GetFramework((d*)((nint)ac + 4)).GetFieldAsBinary(cType, new string(szName));
 				if (managedResult != null)
 				{
-					num3 = managedResult.Length;
-					num2 = num3;
+					fieldLength = managedResult.Length;
+					copyLength = fieldLength;
 					// With a 10-byte buffer and a 25-byte field, 10 bytes are copied and *piSize
 					// becomes 25.
-					num4 = *piSize;
-					int num5;
-					if (num4 >= num3)
+					bufferSize = *piSize;
+					int bytesToCopy;
+					if (bufferSize >= fieldLength)
 					{
-						num5 = num2;
+						bytesToCopy = copyLength;
 					}
 					else
 					{
-						num5 = num4;
+						bytesToCopy = bufferSize;
 					}
-					num2 = num5;
-					num = 0;
-					if (num < num2)
+					copyLength = bytesToCopy;
+					index = 0;
+					if (index < copyLength)
 					{
 						do
 						{
-							*(byte*)(num + (nint)cbRes) = managedResult[num];
-							num++;
+							*(byte*)(index + (nint)cbRes) = managedResult[index];
+							index++;
 						}
-						while (num < num2);
+						while (index < copyLength);
 					}
-					*piSize = num3;
+					*piSize = fieldLength;
 				}
 				else
 				{
@@ -343,21 +343,21 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool SetBinaryField(sbyte cType, char* szFieldName, byte* pBinary, int iSize)
 	{
-		int num;
+		int index;
 		byte[] value;
 		bool result = false;
 		if (ac != null && PeekFramework((d*)((nint)ac + 4)) != null)
 		{
 			value = new byte[iSize];
-			num = 0;
-			if (num < iSize)
+			index = 0;
+			if (index < iSize)
 			{
 				do
 				{
-					value[num] = *(byte*)(num + (nint)pBinary);
-					num++;
+					value[index] = *(byte*)(index + (nint)pBinary);
+					index++;
 				}
-				while (num < iSize);
+				while (index < iSize);
 			}
 			result = GetFramework((d*)((nint)ac + 4)).SetField(cType, new string(szFieldName), value);
 		}
@@ -447,40 +447,40 @@ internal partial class Module1
 		{
 			NativeFree((void*)g_tcLogPath);
 		}
-		char* ptr = szPath;
+		char* end = szPath;
 		if (*(short*)szPath != 0)
 		{
 			do
 			{
-				ptr++;
+				end++;
 			}
-			while (*(short*)ptr != 0);
+			while (*(short*)end != 0);
 		}
 		// Counts the characters plus the terminator, then doubles that for 2-byte chars. For an
 		// 8-char path this is 9 chars, so 18 bytes are allocated.
-		uint num = (uint)(ptr - szPath) + 1;
-		uint num2;
-		if (num <= int.MaxValue)
+		uint charCount = (uint)(end - szPath) + 1;
+		uint byteCount;
+		if (charCount <= int.MaxValue)
 		{
-			num2 = num << 1;
+			byteCount = charCount << 1;
 		}
 		else
 		{
-			num2 = uint.MaxValue;
+			byteCount = uint.MaxValue;
 		}
-		g_tcLogPath = (char*)NativeAlloc(num2);
-		char* ptr2 = szPath;
-		char* ptr3 = g_tcLogPath;
-		short num3;
+		g_tcLogPath = (char*)NativeAlloc(byteCount);
+		char* source = szPath;
+		char* target = g_tcLogPath;
+		short ch;
 		// Copies through the terminator, inclusive.
 		do
 		{
-			num3 = *(short*)ptr2;
-			*(short*)ptr3 = num3;
-			ptr2++;
-			ptr3++;
+			ch = *(short*)source;
+			*(short*)target = ch;
+			source++;
+			target++;
 		}
-		while (num3 != 0);
+		while (ch != 0);
 		// Written after the path is stored so that this line goes to the new log.
 		SellazaLogWrite("Logging Enabled");
 		return true;
@@ -519,37 +519,37 @@ internal partial class Module1
 		{
 			NativeFree((void*)g_tcErrorLogPath);
 		}
-		char* ptr = szPath;
+		char* end = szPath;
 		if (*(short*)szPath != 0)
 		{
 			do
 			{
-				ptr++;
+				end++;
 			}
-			while (*(short*)ptr != 0);
+			while (*(short*)end != 0);
 		}
-		uint num = (uint)(ptr - szPath) + 1;
-		uint num2;
-		if (num <= int.MaxValue)
+		uint charCount = (uint)(end - szPath) + 1;
+		uint byteCount;
+		if (charCount <= int.MaxValue)
 		{
-			num2 = num << 1;
+			byteCount = charCount << 1;
 		}
 		else
 		{
-			num2 = uint.MaxValue;
+			byteCount = uint.MaxValue;
 		}
-		g_tcErrorLogPath = (char*)NativeAlloc(num2);
-		char* ptr2 = szPath;
-		char* ptr3 = g_tcErrorLogPath;
-		short num3;
+		g_tcErrorLogPath = (char*)NativeAlloc(byteCount);
+		char* source = szPath;
+		char* target = g_tcErrorLogPath;
+		short ch;
 		do
 		{
-			num3 = *(short*)ptr2;
-			*(short*)ptr3 = num3;
-			ptr2++;
-			ptr3++;
+			ch = *(short*)source;
+			*(short*)target = ch;
+			source++;
+			target++;
 		}
-		while (num3 != 0);
+		while (ch != 0);
 		return true;
 	}
 
@@ -817,18 +817,18 @@ internal partial class Module1
 		}
 		if ((pSource != null) && (szDest != null))
 		{
-			int num = pSource.Length;
-			int num2 = 0;
+			int sourceLength = pSource.Length;
+			int index = 0;
 			char* ptr = szDest;
 			// A zero or negative length writes nothing, not even the terminator.
-			if (num2 < iDestLength)
+			if (index < iDestLength)
 			{
-				while (num2 < num && num2 < iDestLength - 1)
+				while (index < sourceLength && index < iDestLength - 1)
 				{
-					*(char*)(num2 * 2 + (nint)ptr) = pSource[num2];
-					num2++;
+					*(char*)(index * 2 + (nint)ptr) = pSource[index];
+					index++;
 				}
-				*(short*)(num2 * 2 + (nint)szDest) = 0;
+				*(short*)(index * 2 + (nint)szDest) = 0;
 			}
 		}
 	}
@@ -872,16 +872,16 @@ internal partial class Module1
 			}
 			else
 			{
-				int num;
+				int exceptionType;
 				if (!text.Equals("ACT.FRAMEWORK.PADOBJECTEXCEPTION"))
 				{
-					num = 1;
+					exceptionType = 1;
 				}
 				else
 				{
-					num = 6;
+					exceptionType = 6;
 				}
-				g_iExceptionType = num;
+				g_iExceptionType = exceptionType;
 			}
 		}
 		else
@@ -919,31 +919,30 @@ internal partial class Module1
 		sDates = sDates?.Trim();
 		if ((sDates != null) && !sDates.Equals("") && sDates.Length != 0)
 		{
-			int num;
-			string[] array;
-			char[] array2;
-			DateTime[] array3;
-			int num2;
+			int index;
+			string[] entries;
+			char[] separators;
+			DateTime[] dates;
+			int count;
 			string format = "yyyy-MM-dd HH:mm:ss";
-			array2 = new char[1] { '\t' };
+			separators = new char[1] { '\t' };
 			// Outer tabs are trimmed so that a leading or trailing tab does not produce an empty
 			// entry.
-			sDates = sDates.Trim(array2);
-			array = sDates.Split(array2);
-			num2 = array.Length;
-			array3 = new DateTime[num2];
-			num = 0;
-			if (num < num2)
+			sDates = sDates.Trim(separators);
+			entries = sDates.Split(separators);
+			count = entries.Length;
+			dates = new DateTime[count];
+			index = 0;
+			if (index < count)
 			{
 				do
 				{
-					DateTime dateTime = DateTime.ParseExact(array[num], format, DateTimeFormatInfo.InvariantInfo);
-					array3[num] = dateTime;
-					num++;
+					dates[index] = DateTime.ParseExact(entries[index], format, DateTimeFormatInfo.InvariantInfo);
+					index++;
 				}
-				while (num < array.Length);
+				while (index < entries.Length);
 			}
-			return array3;
+			return dates;
 		}
 		return new DateTime[0];
 	}
@@ -992,8 +991,7 @@ internal partial class Module1
 	/// </summary>
 	internal static void InitializeAssemblyResolver()
 	{
-		bool flag = true;
-		if (g_bInitializedAssemblyResolver != flag)
+		if (!g_bInitializedAssemblyResolver)
 		{
 			SellazaLogWrite("InitializeAssemblyResolver()");
 			AppDomain.CurrentDomain.AssemblyResolve += OnAssemblyResolve;
@@ -1068,21 +1066,21 @@ internal partial class Module1
 		{
 			sDisplayName = sDisplayName.ToLower();
 			sDisplayName = sDisplayName.Substring(0, 1).ToUpper() + sDisplayName.Substring(1);
-			int num;
+			int position;
 			string text = "_";
 			SellazaLogWrite("Before fix: " + sDisplayName);
-			num = 0;
+			position = 0;
 			while (true)
 			{
-				num = sDisplayName.IndexOf('_', num);
-				if (num < 0 || num + 1 >= sDisplayName.Length)
+				position = sDisplayName.IndexOf('_', position);
+				if (position < 0 || position + 1 >= sDisplayName.Length)
 				{
 					break;
 				}
 				// The search resumes after the underscore just handled, so the loop moves forward
 				// and ends.
-				num++;
-				sDisplayName = sDisplayName.Substring(0, num - 1) + text + sDisplayName.Substring(num, 1).ToUpper() + sDisplayName.Substring(num + 1);
+				position++;
+				sDisplayName = sDisplayName.Substring(0, position - 1) + text + sDisplayName.Substring(position, 1).ToUpper() + sDisplayName.Substring(position + 1);
 			}
 		}
 		return sDisplayName;
