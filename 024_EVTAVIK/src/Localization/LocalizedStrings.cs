@@ -27,7 +27,7 @@ namespace Localization
             return CultureKind.Default;
         }
 
-        internal static string GetLocalizedText01()
+        internal static string GetMenuCaption()
         {
             return (string)SelectLocalized(LookupString(1802), LookupString(1842), LookupString(1888));
         }
@@ -40,82 +40,82 @@ namespace Localization
             }
         }
 
-        internal static string GetLocalizedText02()
+        internal static string GetFirstFieldLabel()
         {
             return (string)SelectLocalized(LookupString(146), LookupString(1964), LookupString(1986));
         }
 
-        internal static string GetLocalizedText03()
+        internal static string GetSecondFieldLabel()
         {
             return (string)SelectLocalized(LookupString(376), LookupString(2004), LookupString(2026));
         }
 
-        internal static string GetLocalizedText04()
+        internal static string GetSourceGroupCaption()
         {
             return (string)SelectLocalized(LookupString(318), LookupString(2044), LookupString(2100));
         }
 
-        internal static string GetLocalizedText05()
+        internal static string GetTargetGroupCaption()
         {
             return (string)SelectLocalized(LookupString(482), LookupString(2146), LookupString(2202));
         }
 
-        internal static string GetLocalizedText06()
+        internal static string GetSeparatorGroupCaption()
         {
             return (string)SelectLocalized(LookupString(570), LookupString(2256), LookupString(2284));
         }
 
-        internal static string GetLocalizedText07()
+        internal static string GetPreviewGroupCaption()
         {
             return (string)SelectLocalized(LookupString(616), LookupString(2314), LookupString(2334));
         }
 
-        internal static string GetLocalizedText08()
+        internal static string GetProgressLabel()
         {
             return (string)SelectLocalized(LookupString(270), LookupString(2370), LookupString(2402));
         }
 
-        internal static string GetLocalizedText09()
+        internal static string GetFirstFieldSample()
         {
             return (string)SelectLocalized(LookupString(2440), LookupString(2456), LookupString(2472));
         }
 
-        internal static string GetLocalizedText10()
+        internal static string GetSecondFieldSample()
         {
             return (string)SelectLocalized(LookupString(2486), LookupString(2502), LookupString(2518));
         }
 
-        internal static string GetLocalizedText11()
+        internal static string GetNoFieldItem()
         {
             return (string)SelectLocalized(LookupString(2532), LookupString(2550), LookupString(2566));
         }
 
-        internal static string GetLocalizedText12()
+        internal static string GetFieldsRequiredMessage()
         {
             return (string)SelectLocalized(LookupString(2582), LookupString(2742), LookupString(2918));
         }
 
-        internal static string GetLocalizedText13()
+        internal static string GetEmptySeparatorQuestion()
         {
             return (string)SelectLocalized(LookupString(3078), LookupString(3404), LookupString(3740));
         }
 
-        internal static string GetLocalizedText14()
+        internal static string GetNoRecordsMessage()
         {
             return (string)SelectLocalized(LookupString(4102), LookupString(4256), LookupString(4418));
         }
 
-        internal static string GetLocalizedText15()
+        internal static string GetConfirmCopyMessage()
         {
             return (string)SelectLocalized(LookupString(4620), LookupString(4740), LookupString(4872));
         }
 
-        internal static string GetLocalizedText16()
+        internal static string GetProgressFormat()
         {
             return (string)SelectLocalized(LookupString(4994), LookupString(5078), LookupString(5194));
         }
 
-        internal static string GetLocalizedText17()
+        internal static string GetErrorCountMessage()
         {
             return (string)SelectLocalized(LookupString(5308), LookupString(5450), LookupString(5630));
         }
@@ -223,9 +223,9 @@ namespace Localization
             return System.Globalization.CultureInfo.CurrentUICulture;
         }
 
-        internal static object GetTwoLetterLanguageName(object o)
+        internal static object GetTwoLetterLanguageName(object culture)
         {
-            return ((System.Globalization.CultureInfo)o).TwoLetterISOLanguageName;
+            return ((System.Globalization.CultureInfo)culture).TwoLetterISOLanguageName;
         }
 
         /// <summary>
@@ -237,9 +237,9 @@ namespace Localization
             return StringTableHost.ResourceStrings.zD4NR4LCqN(id);
         }
 
-        internal static bool EqualsIgnoreCase(object o, object s, System.StringComparison comparison)
+        internal static bool EqualsIgnoreCase(object first, object second, System.StringComparison comparison)
         {
-            return string.Equals((string)o, (string)s, comparison);
+            return string.Equals((string)first, (string)second, comparison);
         }
 
         internal static object SelectLocalized(object defaultText, object primaryText, object secondaryText)
@@ -247,18 +247,18 @@ namespace Localization
             return ChooseForCulture(defaultText, primaryText, secondaryText);
         }
 
-        internal static bool IsNullOrEmptyString(object o)
+        internal static bool IsNullOrEmptyString(object text)
         {
-            return string.IsNullOrEmpty((string)o);
+            return string.IsNullOrEmpty((string)text);
         }
 
         /// <summary>
         /// Callers must pass non-null strings. A null haystack or keyword makes the cast or IndexOf
         /// throw.
         /// </summary>
-        internal static int IndexOfIgnoreCase(object o, object s, System.StringComparison comparison)
+        internal static int IndexOfIgnoreCase(object haystack, object keyword, System.StringComparison comparison)
         {
-            return ((string)o).IndexOf((string)s, comparison);
+            return ((string)haystack).IndexOf((string)keyword, comparison);
         }
 
         private static CultureKind GetCultureKind()

@@ -52,7 +52,7 @@ namespace Resources
         /// <summary>
         ///   Looks up a localized string.
         /// </summary>
-        internal static string GetString2()
+        internal static string GetTitle()
         {
             return ((string)(GetStringFromManager(GetResourceManager(), LookupStringResource(6692), resourceCulture)));
         }
@@ -76,14 +76,14 @@ namespace Resources
         /// <summary>
         ///   Looks up a localized string.
         /// </summary>
-        internal static string GetStringByKeyB()
+        internal static string GetMenuItemPath()
         {
             return ((string)(GetStringFromManager(GetResourceManager(), LookupStringResource(6746), resourceCulture)));
         }
 
-        internal static void SetCulture(object o)
+        internal static void SetCulture(object culture)
         {
-            resourceCulture = (global::System.Globalization.CultureInfo)o;
+            resourceCulture = (global::System.Globalization.CultureInfo)culture;
         }
 
         internal static void InitializeRuntime()
@@ -91,9 +91,9 @@ namespace Resources
             global::Stubs.Initializer.Noop();
         }
 
-        internal static global::System.Type GetTypeFromHandle(global::System.RuntimeTypeHandle o)
+        internal static global::System.Type GetTypeFromHandle(global::System.RuntimeTypeHandle handle)
         {
-            return global::System.Type.GetTypeFromHandle(o);
+            return global::System.Type.GetTypeFromHandle(handle);
         }
 
         internal static object GetResourceManager()
@@ -106,14 +106,14 @@ namespace Resources
             return global::StringTableHost.ResourceStrings.zD4NR4LCqN(id);
         }
 
-        internal static object GetStringFromManager(object o, object s, object t)
+        internal static object GetStringFromManager(object manager, object name, object culture)
         {
-            return ((global::System.Resources.ResourceManager)o).GetString((string)s, (global::System.Globalization.CultureInfo)t);
+            return ((global::System.Resources.ResourceManager)manager).GetString((string)name, (global::System.Globalization.CultureInfo)culture);
         }
 
-        internal static object GetObjectFromManager(object o, object s, object t)
+        internal static object GetObjectFromManager(object manager, object name, object culture)
         {
-            return ((global::System.Resources.ResourceManager)o).GetObject((string)s, (global::System.Globalization.CultureInfo)t);
+            return ((global::System.Resources.ResourceManager)manager).GetObject((string)name, (global::System.Globalization.CultureInfo)culture);
         }
     }
 }

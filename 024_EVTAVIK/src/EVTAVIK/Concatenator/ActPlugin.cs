@@ -41,7 +41,7 @@ namespace EVTAVIK.Concatenator
             {
                 // Removal may fail once the session is gone; the exception is swallowed so
                 // unloading always finishes and clears m_actApp.
-                RemoveMenuItem((string)StringResources.GetStringByKeyB());
+                RemoveMenuItem(StringResources.GetMenuItemPath());
             }
             catch (Exception)
             {
@@ -60,9 +60,9 @@ namespace EVTAVIK.Concatenator
             m_actApp.ViewLoaded += OnViewLoaded;
             m_actApp.ViewUnloaded += OnViewUnloaded;
 
-            menuIcon = (Icon)StringResources.GetIcon();
+            menuIcon = StringResources.GetIcon();
 
-            AddMenuItem((string)StringResources.GetStringByKeyB(), (string)LocalizedStrings.GetLocalizedText01(), menuIcon, false, OnCommand);
+            AddMenuItem(StringResources.GetMenuItemPath(), LocalizedStrings.GetMenuCaption(), menuIcon, false, OnCommand);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -115,7 +115,7 @@ namespace EVTAVIK.Concatenator
         {
             try
             {
-                RemoveMenuItem((string)StringResources.GetStringByKeyB());
+                RemoveMenuItem(StringResources.GetMenuItemPath());
             }
             catch (Exception)
             {

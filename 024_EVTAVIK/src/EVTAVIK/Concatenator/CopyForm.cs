@@ -56,24 +56,24 @@ namespace EVTAVIK.Concatenator
 
         private void ApplyLocalizedText()
         {
-            this.Text = StringResources.GetString2();
+            this.Text = StringResources.GetTitle();
             this.copyButton.Text = GetResourceString(52);
             this.cancelButton.Text = LocalizedStrings.Cancel;
-            this.firstFieldLabel.Text = LocalizedStrings.GetLocalizedText02();
-            this.secondFieldLabel.Text = LocalizedStrings.GetLocalizedText03();
-            this.sourceGroupBox.Text = LocalizedStrings.GetLocalizedText04();
-            this.separatorGroupBox.Text = LocalizedStrings.GetLocalizedText06();
-            this.targetGroupBox.Text = LocalizedStrings.GetLocalizedText05();
-            this.previewGroupBox.Text = LocalizedStrings.GetLocalizedText07();
-            this.progressLabel.Text = LocalizedStrings.GetLocalizedText08();
+            this.firstFieldLabel.Text = LocalizedStrings.GetFirstFieldLabel();
+            this.secondFieldLabel.Text = LocalizedStrings.GetSecondFieldLabel();
+            this.sourceGroupBox.Text = LocalizedStrings.GetSourceGroupCaption();
+            this.separatorGroupBox.Text = LocalizedStrings.GetSeparatorGroupCaption();
+            this.targetGroupBox.Text = LocalizedStrings.GetTargetGroupCaption();
+            this.previewGroupBox.Text = LocalizedStrings.GetPreviewGroupCaption();
+            this.progressLabel.Text = LocalizedStrings.GetProgressLabel();
         }
 
         private void CopyForm_Load(object sender, EventArgs e)
         {
             // A placeholder string is put first so that "no field" can be chosen. Later code tells
             // it apart by testing for MutableEntityFieldDescriptor, not by its text.
-            this.firstFieldComboBox.Items.Add(LocalizedStrings.GetLocalizedText11());
-            this.secondFieldComboBox.Items.Add(LocalizedStrings.GetLocalizedText11());
+            this.firstFieldComboBox.Items.Add(LocalizedStrings.GetNoFieldItem());
+            this.secondFieldComboBox.Items.Add(LocalizedStrings.GetNoFieldItem());
 
             foreach (MutableEntityFieldDescriptor fieldDescriptor in this.fieldDescriptors)
             {
@@ -84,8 +84,8 @@ namespace EVTAVIK.Concatenator
                 if (IsCopyableField(fieldDescriptor)) this.targetFieldComboBox.Items.Add(fieldDescriptor);
             }
 
-            this.firstFieldComboBox.SelectedItem = LocalizedStrings.GetLocalizedText11();
-            this.secondFieldComboBox.SelectedItem = LocalizedStrings.GetLocalizedText11();
+            this.firstFieldComboBox.SelectedItem = LocalizedStrings.GetNoFieldItem();
+            this.secondFieldComboBox.SelectedItem = LocalizedStrings.GetNoFieldItem();
 
             // The selection changes above can raise SelectedIndexChanged before the preview is
             // ready, so the preview is built once explicitly after loading.
@@ -117,7 +117,7 @@ namespace EVTAVIK.Concatenator
             // field's trimmed text.
             if ((firstField is null && secondField is null) || targetField is null)
             {
-                MessageBox.Show(LocalizedStrings.GetLocalizedText12(), StringResources.GetString2(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(LocalizedStrings.GetFieldsRequiredMessage(), StringResources.GetTitle(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 
@@ -125,8 +125,8 @@ namespace EVTAVIK.Concatenator
             // separator, No goes on with none, and Cancel aborts before anything is written.
             if (!(firstField is null) && !(secondField is null) && this.separatorTextBox.Text.Length == 0)
             {
-                DialogResult answer = MessageBox.Show(LocalizedStrings.GetLocalizedText13(),
-                                                      StringResources.GetString2(),
+                DialogResult answer = MessageBox.Show(LocalizedStrings.GetEmptySeparatorQuestion(),
+                                                      StringResources.GetTitle(),
                                                       MessageBoxButtons.YesNoCancel,
                                                       MessageBoxIcon.Question);
                 if (answer == DialogResult.Cancel) return;
@@ -141,16 +141,16 @@ namespace EVTAVIK.Concatenator
             // way as an empty lookup.
             if (entities is null || entities.Count == 0)
             {
-                MessageBox.Show(string.Format(LocalizedStrings.GetLocalizedText14(), LocalizedStrings.GetRecordTypeLabel(this.recordType, false)),
-                                StringResources.GetString2(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(string.Format(LocalizedStrings.GetNoRecordsMessage(), LocalizedStrings.GetRecordTypeLabel(this.recordType, false)),
+                                StringResources.GetTitle(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                 return;
             }
 
             // The user confirms the exact record count before any write. Any answer other than Yes
             // leaves the data untouched.
-            DialogResult dR = MessageBox.Show(string.Format(LocalizedStrings.GetLocalizedText15(), entities.Count, LocalizedStrings.GetRecordTypeLabel(this.recordType, true)),
-                                              StringResources.GetString2(),
+            DialogResult dR = MessageBox.Show(string.Format(LocalizedStrings.GetConfirmCopyMessage(), entities.Count, LocalizedStrings.GetRecordTypeLabel(this.recordType, true)),
+                                              StringResources.GetTitle(),
                                               MessageBoxButtons.YesNo,
                                               MessageBoxIcon.Question);
             if (dR != DialogResult.Yes) return;
@@ -228,8 +228,8 @@ namespace EVTAVIK.Concatenator
 
             if (errors > 0)
             {
-                MessageBox.Show(string.Format(LocalizedStrings.GetLocalizedText17(), errors, entities.Count),
-                                StringResources.GetString2(),
+                MessageBox.Show(string.Format(LocalizedStrings.GetErrorCountMessage(), errors, entities.Count),
+                                StringResources.GetTitle(),
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Exclamation);
             }
@@ -263,7 +263,7 @@ namespace EVTAVIK.Concatenator
                 // gets a range of 1.
                 this.progressBar.Maximum = Math.Max(1, max);
                 this.progressBar.Value = 0;
-                this.progressLabel.Text = string.Format(LocalizedStrings.GetLocalizedText16(), LocalizedStrings.GetRecordTypeLabel(this.recordType, true), 0, max);
+                this.progressLabel.Text = string.Format(LocalizedStrings.GetProgressFormat(), LocalizedStrings.GetRecordTypeLabel(this.recordType, true), 0, max);
             }
 
             this.progressBar.Visible = busy;
@@ -291,14 +291,14 @@ namespace EVTAVIK.Concatenator
             // ArgumentOutOfRangeException.
             this.progressBar.Value = Math.Min(value, this.progressBar.Maximum);
 
-            this.progressLabel.Text = string.Format(LocalizedStrings.GetLocalizedText16(), LocalizedStrings.GetRecordTypeLabel(this.recordType, true), value, max);
+            this.progressLabel.Text = string.Format(LocalizedStrings.GetProgressFormat(), LocalizedStrings.GetRecordTypeLabel(this.recordType, true), value, max);
             this.progressLabel.Refresh();
             this.progressBar.Refresh();
         }
 
-        private void SeparatorTextBox_TextChanged(object o, EventArgs s) => UpdatePreview();
+        private void SeparatorTextBox_TextChanged(object sender, EventArgs e) => UpdatePreview();
 
-        private void FieldComboBox_SelectedIndexChanged(object o, EventArgs s) => UpdatePreview();
+        private void FieldComboBox_SelectedIndexChanged(object sender, EventArgs e) => UpdatePreview();
 
         /// <summary>
         /// Shows sample text for each chosen source, joined by the current separator only when both
@@ -311,16 +311,16 @@ namespace EVTAVIK.Concatenator
 
             if (hasFirstField)
             {
-                if (hasSecondField) this.previewTextBox.Text = LocalizedStrings.GetLocalizedText09() + this.separatorTextBox.Text + LocalizedStrings.GetLocalizedText10();
-                else this.previewTextBox.Text = LocalizedStrings.GetLocalizedText09();
+                if (hasSecondField) this.previewTextBox.Text = LocalizedStrings.GetFirstFieldSample() + this.separatorTextBox.Text + LocalizedStrings.GetSecondFieldSample();
+                else this.previewTextBox.Text = LocalizedStrings.GetFirstFieldSample();
             }
             else
             {
-                this.previewTextBox.Text = hasSecondField ? LocalizedStrings.GetLocalizedText10() : string.Empty;
+                this.previewTextBox.Text = hasSecondField ? LocalizedStrings.GetSecondFieldSample() : string.Empty;
             }
         }
 
-        private void CancelButton_Click(object o, EventArgs s) => Close();
+        private void CancelButton_Click(object sender, EventArgs e) => Close();
 
         protected override void Dispose(bool disposing)
         {
