@@ -35,7 +35,7 @@ namespace GmailLauncher
         /// <summary>
         /// The field data type of the bound fields that get a button.
         /// </summary>
-        private const FieldDataType EmailFieldDataType = (FieldDataType)16;
+        private const FieldDataType EmailFieldDataType = FieldDataType.Email;
 
         /// <summary>
         /// The ID of the Email Sent history type.
