@@ -39,9 +39,9 @@ namespace PrereqWeb
 			bool taskReturn = true;
 			string currentOS = null;
 			String messageDetails = null;
-			bool flag = false;
+			bool isSupported = false;
 			String verName="";
-			int severityLevel = Convert.ToInt32(3);
+			int severityLevel = 3;
 			string output = string.Empty;
 			string servicePack = null;
 			AccessINI accessINI = new AccessINI();
@@ -87,18 +87,18 @@ namespace PrereqWeb
 						{
 							if(verName == arrSupportedOS[i])
 							{
-								flag =true;
+								isSupported =true;
 							}
 						}
-						if(flag)
+						if(isSupported)
 						{
 							servicePack = queryObj["ServicePackMajorVersion"].ToString();
 							if(!CheckSP(verName,servicePack))
 							{
-								flag = false;
+								isSupported = false;
 							}
 						}
-						if(!flag)
+						if(!isSupported)
 						{
 							// Severity 1 is the only value that makes an unsupported system fail
 							// the task. Every other value records the fail entry but lets setup
