@@ -188,15 +188,15 @@ namespace IOleDBSecurityImp
             return false;
         }//ValidateSessionID
 
-        private bool PasswordCompare(string p1, string p2, bool isPSWCaseSensitive
+        private bool PasswordCompare(string userPassword, string userPSW, bool isPSWCaseSensitive
             )
         {
             bool result = false;
-            string upper = isPSWCaseSensitive ? p1 : p1.ToLower();
-            result = (this.HashString(upper, true).CompareTo(p2) == 0);
+            string passwordToHash = isPSWCaseSensitive ? userPassword : userPassword.ToLower();
+            result = (this.HashString(passwordToHash, true).CompareTo(userPSW) == 0);
             if (!result)
             {
-                result = (this.HashString(upper).CompareTo(p2) == 0);
+                result = (this.HashString(passwordToHash).CompareTo(userPSW) == 0);
             }
             return result;
         }//PasswordCompare

@@ -141,19 +141,19 @@ namespace EvveNex
 		/// </summary>
 		public string GetManager()
 		{
-			bool b1 = true;
+			bool bOk = true;
 			int i = 0;
-			int i2 = 0;
+			int iNumUsers = 0;
 			string sUser = "";
 			string sSearchUser = m_pOpportunity.Manager;
 			
 			// Users.Users is read again on every loop pass; the length is taken once here.
-			i2 = m_pActFW.Users.Users.Length;
+			iNumUsers = m_pActFW.Users.Users.Length;
 			
-			for (i = 0; i < i2; i++)
+			for (i = 0; i < iNumUsers; i++)
 			{
 				
-				if ((m_pActFW.Users.Users[i].UserLogOn.Equals(sSearchUser) == b1) || (m_pActFW.Users.Users[i].DisplayName.Equals(sSearchUser) == b1))
+				if ((m_pActFW.Users.Users[i].UserLogOn.Equals(sSearchUser) == bOk) || (m_pActFW.Users.Users[i].DisplayName.Equals(sSearchUser) == bOk))
 				{
 					Guid guidTemp = m_pActFW.Users.Users[i].ID;
 					sUser = guidTemp.ToString();
