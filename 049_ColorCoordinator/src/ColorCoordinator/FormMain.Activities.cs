@@ -210,7 +210,7 @@ namespace ColorCoordinator {
             MessageBox.Show(Strings.OK_Message_FixWithSingle, activityPlugin.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        private void HandleActivitiesChanged(object sender, EventArgs e)
+        private void OnUpdateScheduledForClick(object sender, EventArgs e)
         {
             if (activities == null || activities.Count == 0)
             {

@@ -158,7 +158,7 @@ namespace ColorCoordinator
             else
             {
                 this.activityComboBox.Enabled = false;
-                this.addButton.Enabled = false;
+                this.pickColorButton.Enabled = false;
             }
 
             this.activityGrid.Refresh();

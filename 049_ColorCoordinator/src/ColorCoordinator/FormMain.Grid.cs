@@ -10,7 +10,7 @@ namespace ColorCoordinator
     public partial class FormMain : Form
     {
         // Remove the selected row from the Grid
-        private void OnFormLoad(object sender, EventArgs e)
+        private void OnDeleteMenuItemClick(object sender, EventArgs e)
         {
             if (activityGrid.SelectedRows.Count == 0)
             {
@@ -31,9 +31,8 @@ namespace ColorCoordinator
 
             // Reset Internal Variables
             lastSelectedIndex = -1;
-            // Handler for the context menu's item despite its name; after a delete the grid
-            // rebinds, so headers and sizing are reapplied and buttons re-evaluated in case the
-            // table became empty.
+            // After a delete the grid rebinds, so headers and sizing are reapplied and buttons
+            // re-evaluated in case the table became empty.
             activityGrid.Refresh();
             ConfigureGridColumns();
             UpdateButtonStates();
@@ -167,37 +166,37 @@ namespace ColorCoordinator
         }
         private void UpdateButtonStates()
         {
-            // All action buttons need at least one rule; delete and close additionally need color
-            // mode.
+            // All action buttons need at least one rule; the two update buttons additionally need
+            // color mode.
             var enabled = dataTable != null && dataTable.Rows.Count > 0;
             var isFg = displayMode == DisplayMode.Color;
 
-            addButton2.Enabled = enabled;
-            deleteButton.Enabled = enabled && isFg;
-            closeButton.Enabled = enabled && isFg;
+            saveDefaultsButton.Enabled = enabled;
+            updateColorsButton.Enabled = enabled && isFg;
+            updateScheduledForButton.Enabled = enabled && isFg;
 
-            closeButton.Visible = true;
+            updateScheduledForButton.Visible = true;
         }
         // Grab the Activities starting at the selected date
-        private void OnCreateActivityClick(object sender, EventArgs e)
+        private void OnFindClick(object sender, EventArgs e)
         {
-            browseButton.Enabled = false;
+            findButton.Enabled = false;
             // Lets the disabled button repaint before the blocking fetch starts.
             Application.DoEvents();
 
             // Open-ended upper bound so every activity from the picked date onward is loaded; the
             // time part of the picker is dropped by using Date.
             DateTime endDate = new DateTime(9999, 12, 31, 23, 59, 59);
-            this.activities = (ActivityList)framework.Activities.GetActivities(null, null, datePicker.Value.Date, endDate, (FirstInstanceRestriction)1, false);
+            this.activities = framework.Activities.GetActivities(null, null, datePicker.Value.Date, endDate, (FirstInstanceRestriction)1, false);
 
             statusLabel.Text = this.activities == null ? "(unreadable 2396)" : this.activities.Count.ToString();
             UpdateButtonStates();
 
-            browseButton.Enabled = true;
+            findButton.Enabled = true;
         }
 
         // Apply the Changes to the Activities
-        private void OnStartClick(object sender, EventArgs e)
+        private void OnUpdateColorsClick(object sender, EventArgs e)
         {
             if (this.activities == null || this.activities.Count == 0)
             {
@@ -295,7 +294,7 @@ namespace ColorCoordinator
             // DeleteMenu
             // 
             this.contextMenuItem = new System.Windows.Forms.ToolStripMenuItem("Delete");
-            this.contextMenuItem.Click += new System.EventHandler(this.OnFormLoad);
+            this.contextMenuItem.Click += new System.EventHandler(this.OnDeleteMenuItemClick);
             this.contextMenu.Items.Add(this.contextMenuItem);
 
             // 

@@ -44,35 +44,35 @@ namespace ColorCoordinator
 
         private Panel topPanel;
         private Panel bottomPanel;
-        private Button reloadButton;
+        private Button closeButton;
         private DateTimePicker datePicker;
         private Label titleLabel;
-        private Button browseButton;
+        private Button findButton;
         private Label nameLabel;
         private Label statusLabel;
         private Label noticeLabel;
         private Label headingLabel;
         private Label sortLabel;
         private TextBox nameTextBox;
-        private Button addButton;
+        private Button pickColorButton;
         private DataGridView activityGrid;
-        private Button addButton2;
+        private Button saveDefaultsButton;
         private Panel gridPanel;
         private Label captionLabel;
         private PictureBox logoBox;
-        private Button deleteButton;
-        private Button editButton;
-        private Button moveUpButton;
+        private Button updateColorsButton;
+        private Button updateColorsHelpButton;
+        private Button updateScheduledForHelpButton;
         private TextBox descriptionTextBox;
         private ComboBox typeComboBox;
         private Label typeLabel;
         private ComboBox activityComboBox;
         private Label activityLabel;
         private Button applyButton;
-        private Button closeButton;
+        private Button updateScheduledForButton;
         private Label messageLabel;
         private Label durationLabel;
-        private Button resetButton;
+        private Button saveDefaultsHelpButton;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 
@@ -125,7 +125,7 @@ namespace ColorCoordinator
             // high.
             Size = new Size(548, 520);
 
-            browseButton.Location = new Point(280, 79);
+            findButton.Location = new Point(280, 79);
             nameLabel.Location = new Point(69, 111);
             statusLabel.Location = new Point(158, 111);
 
@@ -139,7 +139,7 @@ namespace ColorCoordinator
             activityComboBox.Location = new Point(159, 55);
             sortLabel.Location = new Point(69, 85);
             nameTextBox.Location = new Point(159, 82);
-            addButton.Location = new Point(262, 75);
+            pickColorButton.Location = new Point(262, 75);
             durationLabel.Location = new Point(69, 112);
             descriptionTextBox.Location = new Point(159, 109);
             applyButton.Location = new Point(159, 135);
@@ -291,7 +291,7 @@ namespace ColorCoordinator
             // The picker and add button are enabled again first and only disabled below if the new
             // list is empty.
             activityComboBox.Enabled = true;
-            addButton.Enabled = true;
+            pickColorButton.Enabled = true;
 
             nameTextBox.Text = string.Empty;
             descriptionTextBox.Text = string.Empty;
