@@ -14,32 +14,32 @@ namespace ValroTix.ActPlugin
 		/// Static, so every PluginServices instance shares the host object most recently passed to
 		/// a constructor.
 		/// </summary>
-		private static ActApplication _ca;
-		private AvailablePlugins _cb;
+		private static ActApplication _application;
+		private AvailablePlugins _availablePlugins;
 
 		public PluginServices(ActApplication application)
 		{
-			_ca = application;
-			_cb = new AvailablePlugins();
+			_application = application;
+			_availablePlugins = new AvailablePlugins();
 		}
 
 		public AvailablePlugins AvailablePlugins
 		{
-			get => _cb;
-			set => _cb = value;
+			get => _availablePlugins;
+			set => _availablePlugins = value;
 		}
 
 		public void FindPlugins()
 		{
-			var str = AppDomain.CurrentDomain.BaseDirectory + "Plugins\\";
+			var pluginsFolder = AppDomain.CurrentDomain.BaseDirectory + "Plugins\\";
 			// Cleared before the folder check, so a missing Plugins folder leaves the list empty.
-			_cb.Clear();
-			if (!Directory.Exists(str))
+			_availablePlugins.Clear();
+			if (!Directory.Exists(pluginsFolder))
 			{
 				return;
 			}
 
-			var files = Directory.GetFiles(str);
+			var files = Directory.GetFiles(pluginsFolder);
 			foreach (var path in files)
 			{
 				try
@@ -58,22 +58,22 @@ namespace ValroTix.ActPlugin
 
 		public void ClosePlugins()
 		{
-			foreach (AvailablePlugin current in _cb)
+			foreach (AvailablePlugin current in _availablePlugins)
 			{
 				// A plugin throwing here stops the loop and leaves the list uncleared.
 				current.Instance.OnActLogoff();
 				current.Instance = null;
 			}
 
-			_cb.Clear();
+			_availablePlugins.Clear();
 		}
 		
 		private void AddPlugin(string path)
 		{
-			Assembly a;
+			Assembly assembly;
 			try
 			{
-				a = Assembly.LoadFrom(path);
+				assembly = Assembly.LoadFrom(path);
 			}
 			catch
 			{
@@ -82,7 +82,7 @@ namespace ValroTix.ActPlugin
 
 			// GetTypes throws if any type fails to load; the caller's empty catch then skips the
 			// whole assembly silently.
-			var types = a.GetTypes();
+			var types = assembly.GetTypes();
 			foreach (var type in types)
 			{
 				try
@@ -94,10 +94,10 @@ namespace ValroTix.ActPlugin
 						var availablePlugin = new AvailablePlugin
 						{
 							AssemblyPath = path,
-							Instance = (IA4TPlugin)Activator.CreateInstance(a.GetType(type.ToString()))
+							Instance = (IA4TPlugin)Activator.CreateInstance(assembly.GetType(type.ToString()))
 						};
-						availablePlugin.Instance.ActApp = _ca;
-						_cb.Add(availablePlugin);
+						availablePlugin.Instance.ActApp = _application;
+						_availablePlugins.Add(availablePlugin);
 					}
 				}
 				catch (Exception ex)
