@@ -40,7 +40,7 @@ namespace ValroTix.Shared
 		ThisWeek,
 		LastWeek,
 
-		// The same operators under the spellings of 014's LookupEngine2 and QueryEngineOLD.
+		// The same operators under the spellings of 014's LookupEngine and QueryEngineOLD.
 		EqualExact = EqualTo,
 		Equal = EqualTo,
 		Equals = EqualTo,
