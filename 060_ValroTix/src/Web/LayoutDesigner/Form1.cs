@@ -283,26 +283,26 @@ namespace ValroTix.Web.LayoutDesigner
         public static string UploadFilesToRemoteUrl(string url, string[] files, NameValueCollection nvc = null)
         {
             string boundary = "----------------------------" + DateTime.Now.Ticks.ToString("x");
-            HttpWebRequest httpWebRequest2 = (HttpWebRequest)WebRequest.Create(url);
-            httpWebRequest2.ContentType = "multipart/form-data; boundary=" + boundary;
-            httpWebRequest2.Method = "POST";
-            httpWebRequest2.KeepAlive = true;
+            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
+            httpWebRequest.ContentType = "multipart/form-data; boundary=" + boundary;
+            httpWebRequest.Method = "POST";
+            httpWebRequest.KeepAlive = true;
             Stream stream = new MemoryStream();
-            byte[] array = Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
-            byte[] array2 = Encoding.ASCII.GetBytes("\r\n--" + boundary + "--\r\n");
+            byte[] boundaryBytes = Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
+            byte[] endBoundaryBytes = Encoding.ASCII.GetBytes("\r\n--" + boundary + "--\r\n");
             string formdataTemplate = "\r\n--" + boundary + "\r\nContent-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}";
             if (nvc != null)
             {
-                foreach (string obj in nvc.Keys)
+                foreach (string key in nvc.Keys)
                 {
-                    byte[] array3 = Encoding.UTF8.GetBytes(string.Format(formdataTemplate, obj, nvc[obj]));
-                    stream.Write(array3, 0, array3.Length);
+                    byte[] formItemBytes = Encoding.UTF8.GetBytes(string.Format(formdataTemplate, key, nvc[key]));
+                    stream.Write(formItemBytes, 0, formItemBytes.Length);
                 }
             }
             string headerTemplate = GetResourceString(714);
             for (int i = 0; i < files.Length; i++)
             {
-                stream.Write(array, 0, array.Length);
+                stream.Write(boundaryBytes, 0, boundaryBytes.Length);
                 string header = string.Format(headerTemplate, GetResourceString(922), files[i]);
                 byte[] headerBytes = Encoding.UTF8.GetBytes(header);
                 stream.Write(headerBytes, 0, headerBytes.Length);
@@ -316,18 +316,18 @@ namespace ValroTix.Web.LayoutDesigner
                     }
                 }
             }
-            stream.Write(array2, 0, array2.Length);
-            httpWebRequest2.ContentLength = stream.Length;
+            stream.Write(endBoundaryBytes, 0, endBoundaryBytes.Length);
+            httpWebRequest.ContentLength = stream.Length;
             Stream requestStream;
-            using (requestStream = httpWebRequest2.GetRequestStream())
+            using (requestStream = httpWebRequest.GetRequestStream())
             {
                 stream.Position = 0L;
-                byte[] array4 = new byte[stream.Length];
-                stream.Read(array4, 0, array4.Length);
+                byte[] tempBuffer = new byte[stream.Length];
+                stream.Read(tempBuffer, 0, tempBuffer.Length);
                 stream.Close();
-                requestStream.Write(array4, 0, array4.Length);
+                requestStream.Write(tempBuffer, 0, tempBuffer.Length);
             }
-            using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest2.GetResponse())
+            using (HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse())
             {
                 return new StreamReader(httpWebResponse.GetResponseStream()).ReadToEnd();
             }
