@@ -30,7 +30,7 @@ using Strings = ValroTix.Lang.Strings;
 
 namespace ValroTix.Web.Controls.Controls
 {
-    // The other half of the grid's one-line helpers (its files call them; BRADEVIOGridView.2.cs holds the first ones):
+    // The other half of the grid's one-line helpers (its files call them; BRADEVIOGridView.CallHelpers.cs holds the first ones):
     // each takes and returns object where its callers cast, and does the single step its name says. Those it
     // shares with the other of the grid and the record page are in RecordCalls.
     public partial class BRADEVIOGridView
