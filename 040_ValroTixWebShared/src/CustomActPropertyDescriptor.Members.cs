@@ -7,10 +7,10 @@ namespace ValroTix.Web.Shared
     {
         /// <summary>The field the column shows (null for an ID column); the pickers read it.</summary>
         public readonly MutableEntityFieldDescriptor @field;
-        private readonly NonStandardFieldType ah;
-        private readonly Type ae;
-        private readonly Type af;
-        private readonly Func<object, object> ai;
+        private readonly NonStandardFieldType fieldType;
+        private readonly Type propertyType;
+        private readonly Type componentType;
+        private readonly Func<object, object> readValue;
 
         /// <summary>
         /// A read-only grid column over CRM records: an ID column shows the record's ID, any other the value of the field.
@@ -19,13 +19,13 @@ namespace ValroTix.Web.Shared
             : base(name, null)
         {
             this.@field = field;
-            ah = type;
-            ae = propertyType;
-            af = componentType;
+            fieldType = type;
+            this.propertyType = propertyType;
+            this.componentType = componentType;
             if (type == NonStandardFieldType.ID)
-                ai = o => GetEntityId(o);
+                readValue = o => GetEntityId(o);
             else
-                ai = o => GetDescriptorValue(this.@field, o);
+                readValue = o => GetDescriptorValue(this.@field, o);
         }
     }
 }

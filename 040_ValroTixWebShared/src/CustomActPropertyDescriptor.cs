@@ -18,9 +18,9 @@ namespace ValroTix.Web.Shared
             {
                 // Only a plain database field gets a table-and-column name; the middle part comes
                 // from the label store.
-                if (ah == NonStandardFieldType.None) return (string)BuildName(GetTableName(@field), GetLabel(0), GetColumnName(@field));
+                if (fieldType == NonStandardFieldType.None) return (string)BuildName(GetTableName(@field), GetLabel(0), GetColumnName(@field));
                 // An ID column is named by a fixed label instead of a table and column.
-                if (ah == NonStandardFieldType.ID) return (string)GetLabel(6);
+                if (fieldType == NonStandardFieldType.ID) return (string)GetLabel(6);
                 // Any other kind, such as RecordManager, has an empty name.
                 return "";
             }
@@ -37,7 +37,7 @@ namespace ValroTix.Web.Shared
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (af);
+                return (componentType);
             }
         }
 
@@ -48,14 +48,14 @@ namespace ValroTix.Web.Shared
             {
                 // The reader can throw for records whose related data cannot be loaded; such
                 // failures fall through to the defaults below.
-                return ai(o);
+                return readValue(o);
             }
             catch
             { }
 
             // A bool column gets false rather than null after a failed read, so the grid still
             // shows a checkbox state; every other type gets null.
-            if (IsSameType(ae, GetTypeOf(typeof(bool).TypeHandle))) return false;
+            if (IsSameType(propertyType, GetTypeOf(typeof(bool).TypeHandle))) return false;
             return null;
         }
 
@@ -74,7 +74,7 @@ namespace ValroTix.Web.Shared
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (ae);
+                return (propertyType);
             }
         }
 
@@ -84,7 +84,7 @@ namespace ValroTix.Web.Shared
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void SetValue(object o, object @as)
+        public override void SetValue(object o, object value)
         {
         }
 

@@ -10,8 +10,8 @@ namespace ValroTix.Web.Shared
         public readonly MutableEntityFieldDescriptor @field;
         private readonly CRecordType recordType;
         private readonly FieldLinkType linkType;
-        private readonly Type ax;
-        private readonly Type ay;
+        private readonly Type propertyType;
+        private readonly Type componentType;
 
         /// <summary>
         /// A read-only grid column over custom-table rows: a field of the row, or of the first linked record of the given
@@ -23,8 +23,8 @@ namespace ValroTix.Web.Shared
             this.@field = field;
             this.recordType = recordType;
             this.linkType = linkType;
-            ax = propertyType;
-            ay = componentType;
+            this.propertyType = propertyType;
+            this.componentType = componentType;
         }
 
         public override object GetValue(object o)
@@ -45,7 +45,7 @@ namespace ValroTix.Web.Shared
             catch
             {
             }
-            if (IsSameWebType(ax, GetWebTypeOf(typeof(bool).TypeHandle))) return false;
+            if (IsSameWebType(propertyType, GetWebTypeOf(typeof(bool).TypeHandle))) return false;
             return null;
         }
     }

@@ -45,7 +45,7 @@ namespace ValroTix.Web.Shared
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (ay);
+                return (componentType);
             }
         }
 
@@ -64,7 +64,7 @@ namespace ValroTix.Web.Shared
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return (ax);
+                return (propertyType);
             }
         }
 
@@ -74,7 +74,7 @@ namespace ValroTix.Web.Shared
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void SetValue(object o, object @as)
+        public override void SetValue(object o, object value)
         {
         }
 
