@@ -191,12 +191,12 @@ namespace Seldalin.CallManager
             {
                 return;
             }
-            string text = Settings.Default.aiSummarySource;
-            bool includeRecording = !string.Equals(text, "Off", StringComparison.OrdinalIgnoreCase);
+            string aiSummarySource = Settings.Default.aiSummarySource;
+            bool includeRecording = !string.Equals(aiSummarySource, "Off", StringComparison.OrdinalIgnoreCase);
             bool attachRecording = string.Equals(Settings.Default.includeRecordings, "True", StringComparison.OrdinalIgnoreCase);
-            bool flag = includeRecording && string.Equals(text, "CallManager", StringComparison.OrdinalIgnoreCase);
+            bool summarizeLocally = includeRecording && string.Equals(aiSummarySource, "CallManager", StringComparison.OrdinalIgnoreCase);
             string localRecordingPath = "";
-            if (attachRecording || flag)
+            if (attachRecording || summarizeLocally)
             {
                 localRecordingPath = await API.DownloadRecordingFileAsync(recordingId, recordingSource);
             }

@@ -67,7 +67,6 @@ namespace Seldalin.CallManager
                         catch (Exception ex)
                         {
                             ProjectData.SetProjectError(ex);
-                            Exception ex2 = ex;
                             ProjectData.ClearProjectError();
                         }
                     }));
@@ -233,7 +232,6 @@ namespace Seldalin.CallManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 result = "";
                 ProjectData.ClearProjectError();
             }
@@ -258,7 +256,6 @@ namespace Seldalin.CallManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception ex2 = ex;
                 result = "";
                 ProjectData.ClearProjectError();
             }

@@ -40,53 +40,53 @@ namespace Seldalin.CallManager
             // maps are kept.
             if (extensionDirectNumbers != null && DateTime.UtcNow - extensionMapsLoadedUtc < ExtensionMapTtl || string.IsNullOrWhiteSpace(TokenStore.AccessToken))
                 return;
-            Dictionary<string, string> dictionary = new Dictionary<string, string>((IEqualityComparer<string>)StringComparer.Ordinal);
-            Dictionary<string, string> dictionary2 = new Dictionary<string, string>((IEqualityComparer<string>)StringComparer.Ordinal);
+            Dictionary<string, string> directNumbersByExtension = new Dictionary<string, string>(StringComparer.Ordinal);
+            Dictionary<string, string> extensionNamesByNumber = new Dictionary<string, string>(StringComparer.Ordinal);
             // Set once either endpoint returns a parsed body. It controls how long the maps
             // written below count as fresh.
-            bool flag = false;
+            bool anyLoaded = false;
             try
             {
-                JObject jobject1 = await API.RcGetJsonAsync(string.Format("{0}/restapi/v1.0/account/~/phone-number?perPage=1000&usageType=DirectNumber", (object)API.APIURL));
-                if (jobject1 != null)
+                JObject phoneNumbers = await API.RcGetJsonAsync(string.Format("{0}/restapi/v1.0/account/~/phone-number?perPage=1000&usageType=DirectNumber", API.APIURL));
+                if (phoneNumbers != null)
                 {
-                    flag = true;
-                    JArray jarray = jobject1["records"] as JArray;
+                    anyLoaded = true;
+                    JArray jarray = phoneNumbers["records"] as JArray;
                     if (jarray != null)
                     {
-                        foreach (JObject jobject2 in jarray)
+                        foreach (JObject record in jarray)
                         {
                             // The usageType query filter is checked again per record, so only
                             // DirectNumber entries reach the map.
-                            if (Operators.CompareString((string)jobject2["usageType"], "DirectNumber", false) == 0)
+                            if (Operators.CompareString((string)record["usageType"], "DirectNumber", false) == 0)
                             {
-                                string key = (string)jobject2["extension"]?[(object)"extensionNumber"];
-                                string str = (string)jobject2["phoneNumber"];
+                                string key = (string)record["extension"]?["extensionNumber"];
+                                string phoneNumber = (string)record["phoneNumber"];
                                 // When an extension has several direct numbers, the first one
                                 // listed wins. Duplicates after it are ignored.
-                                if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(str) && !dictionary.ContainsKey(key))
-                                    dictionary.Add(key, str);
+                                if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(phoneNumber) && !directNumbersByExtension.ContainsKey(key))
+                                    directNumbersByExtension.Add(key, phoneNumber);
                             }
                         }
                     }
                 }
-                JObject jobject3 = await API.RcGetJsonAsync(string.Format("{0}/restapi/v1.0/account/~/extension?perPage=1000&status=Enabled", (object)API.APIURL));
-                if (jobject3 != null)
+                JObject extensions = await API.RcGetJsonAsync(string.Format("{0}/restapi/v1.0/account/~/extension?perPage=1000&status=Enabled", API.APIURL));
+                if (extensions != null)
                 {
-                    flag = true;
-                    JArray jarray = jobject3["records"] as JArray;
+                    anyLoaded = true;
+                    JArray jarray = extensions["records"] as JArray;
                     if (jarray != null)
                     {
-                        foreach (JObject jobject2 in jarray)
+                        foreach (JObject record in jarray)
                         {
-                            string key = (string)jobject2["extensionNumber"];
+                            string key = (string)record["extensionNumber"];
                             if (!string.IsNullOrEmpty(key))
                             {
-                                string str = (string)jobject2["name"];
-                                if (string.IsNullOrEmpty(str))
-                                    str = ((string)jobject2["contact"]?[(object)"firstName"] + " " + (string)jobject2["contact"]?[(object)"lastName"]).Trim();
-                                if (!string.IsNullOrEmpty(str) && !dictionary2.ContainsKey(key))
-                                    dictionary2.Add(key, str);
+                                string name = (string)record["name"];
+                                if (string.IsNullOrEmpty(name))
+                                    name = ((string)record["contact"]?["firstName"] + " " + (string)record["contact"]?["lastName"]).Trim();
+                                if (!string.IsNullOrEmpty(name) && !extensionNamesByNumber.ContainsKey(key))
+                                    extensionNamesByNumber.Add(key, name);
                             }
                         }
                     }
@@ -100,42 +100,41 @@ namespace Seldalin.CallManager
             // The maps are replaced even after a failure or exception. Partial or empty results
             // therefore overwrite older data, and readers never see a null map after the first
             // call.
-            API.extensionDirectNumbers = dictionary;
-            API.extensionNames = dictionary2;
+            API.extensionDirectNumbers = directNumbersByExtension;
+            API.extensionNames = extensionNamesByNumber;
             // On success the maps stay valid for the full ExtensionMapTtl. If both calls fail, the
             // stamp is set so the maps look expired five minutes from now, which means a retry
             // comes after 5 minutes rather than a full TTL. For example, with a 60-minute TTL the
             // stamp becomes now minus 55 minutes.
-            API.extensionMapsLoadedUtc = flag ? DateTime.UtcNow : DateTime.UtcNow - API.ExtensionMapTtl + TimeSpan.FromMinutes(5.0);
+            API.extensionMapsLoadedUtc = anyLoaded ? DateTime.UtcNow : DateTime.UtcNow - API.ExtensionMapTtl + TimeSpan.FromMinutes(5.0);
         }
 
         private static async Task GetMainAccountOwner(string accessToken, string extensionId)
         {
             try
             {
-                RestClient client1 = new RestClient(APIURL + "/restapi/v1.0/account/~/extension/" + extensionId);
-                RestRequest client2 = new RestRequest(Method.GET);
-                client2.AddHeader("Authorization", "Bearer " + accessToken);
-                client2.AddHeader("Accept", "application/json");
+                RestClient client = new RestClient(APIURL + "/restapi/v1.0/account/~/extension/" + extensionId);
+                RestRequest request = new RestRequest(Method.GET);
+                request.AddHeader("Authorization", "Bearer " + accessToken);
+                request.AddHeader("Accept", "application/json");
                 // The request runs synchronously even though the method is async. Non-200
                 // responses are ignored and leave the saved account details unchanged.
-                IRestResponse restResponse = client1.Get((IRestRequest)client2);
+                IRestResponse restResponse = client.Get(request);
                 if (restResponse.StatusCode == HttpStatusCode.OK)
                 {
                     JObject jobject = JObject.Parse(restResponse.Content);
                     // Throws NullReferenceException if "contact" or any of these fields is
                     // missing. Only WebException is caught, so such a failure propagates.
-                    string str = jobject["contact"][(object)"firstName"].ToString() + " " + jobject["contact"][(object)"lastName"].ToString();
-                    string email = jobject["contact"][(object)"email"].ToString();
-                    MySettingsProperty.Settings.accountDetails = str + " (" + email + ")";
+                    string name = jobject["contact"]["firstName"].ToString() + " " + jobject["contact"]["lastName"].ToString();
+                    string email = jobject["contact"]["email"].ToString();
+                    MySettingsProperty.Settings.accountDetails = name + " (" + email + ")";
                     MySettingsProperty.Settings.Save();
                 }
             }
             catch (WebException ex)
             {
-                ProjectData.SetProjectError((Exception)ex);
-                WebException webException = ex;
-                int num = (int)MessageBox.Show("An error occurred while retrieving account owner details: " + webException.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                ProjectData.SetProjectError(ex);
+                MessageBox.Show("An error occurred while retrieving account owner details: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ProjectData.ClearProjectError();
             }
         }
@@ -146,38 +145,37 @@ namespace Seldalin.CallManager
             API.deviceDictionary.Clear();
             try
             {
-                RestClient client1 = new RestClient(API.APIURL + "/restapi/v1.0/account/~/extension/~/device");
-                RestRequest client2 = new RestRequest(RestSharp.Method.GET);
-                client2.Parameters.Clear();
-                client2.AddHeader("Authorization", "Bearer " + TokenStore.AccessToken);
-                client2.AddParameter("Accept", (object)"application/json");
-                IRestResponse source = client1.Get((IRestRequest)client2);
+                RestClient client = new RestClient(API.APIURL + "/restapi/v1.0/account/~/extension/~/device");
+                RestRequest request = new RestRequest(RestSharp.Method.GET);
+                request.Parameters.Clear();
+                request.AddHeader("Authorization", "Bearer " + TokenStore.AccessToken);
+                request.AddParameter("Accept", "application/json");
+                IRestResponse response = client.Get(request);
                 // If the body is not a JSON object, Parse throws a JsonReaderException, which the
                 // WebException handler does not catch.
-                JArray jarray = (JArray)JObject.Parse(source.Content)["records"];
-                if (jarray != null && ((JContainer)jarray).Count > 0)
+                JArray jarray = (JArray)JObject.Parse(response.Content)["records"];
+                if (jarray != null && jarray.Count > 0)
                 {
-                    int num = checked(((JContainer)jarray).Count - 1);
+                    int lastIndex = checked(jarray.Count - 1);
                     JObject jobject;
-                    for (int index = 0; index <= num; index = checked(index + 1))
+                    for (int index = 0; index <= lastIndex; index = checked(index + 1))
                     {
                         jobject = (JObject)jarray[index];
                         // Dictionary.Add throws on a repeated device id. Only WebException is
                         // caught below, so a duplicate id ends the loop and propagates out of the
                         // method.
-                        API.deviceDictionary.Add((string)jobject[(object)"id"], (string)jobject[(object)"name"]);
+                        API.deviceDictionary.Add((string)jobject["id"], (string)jobject["name"]);
                         // Only the first Online device is picked, and only while deviceID is still
                         // empty. An id already set is never replaced here.
-                        if ((string)jobject[(object)"status"] == "Online" & Operators.CompareString(API.deviceID, "", false) == 0)
-                            API.deviceID = jobject[(object)"id"].ToString();
-                        jobject = (JObject)null;
+                        if ((string)jobject["status"] == "Online" & Operators.CompareString(API.deviceID, "", false) == 0)
+                            API.deviceID = jobject["id"].ToString();
+                        jobject = null;
                     }
                 }
             }
             catch (WebException ex)
             {
-                ProjectData.SetProjectError((Exception)ex);
-                WebException webException = ex;
+                ProjectData.SetProjectError(ex);
                 ProjectData.ClearProjectError();
             }
         }
@@ -225,7 +223,7 @@ namespace Seldalin.CallManager
                     {
                         if (showSuccessfulMessage)
                         {
-                            int num = (int)MessageBox.Show("Your text was successfully sent to " + toNumber + ".", "RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            MessageBox.Show("Your text was successfully sent to " + toNumber + ".", "RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                         // History is recorded only for sent-direction settings, only when savetoDb
                         // is set, and never for the user's own contact record.
@@ -255,7 +253,7 @@ namespace Seldalin.CallManager
                     LastSmsError = "Your message failed to send. " + ex.Message;
                 if (showSuccessfulMessage)
                 {
-                    int num = (int)MessageBox.Show(LastSmsError, "RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(LastSmsError, "RingCentral", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 ProjectData.ClearProjectError();
             }

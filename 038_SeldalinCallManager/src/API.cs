@@ -336,7 +336,7 @@ internal static partial class API
 				SetForegroundWindow(Process.GetCurrentProcess().MainWindowHandle);
 				if (IsIconic(Process.GetCurrentProcess().MainWindowHandle))
 				{
-					ShowWindow(Process.GetCurrentProcess().MainWindowHandle, 9);
+					ShowWindow(Process.GetCurrentProcess().MainWindowHandle, SW_RESTORE);
 				}
 			});
 
@@ -399,7 +399,7 @@ internal static partial class API
 				SetForegroundWindow(Process.GetCurrentProcess().MainWindowHandle);
 				if (IsIconic(Process.GetCurrentProcess().MainWindowHandle))
 				{
-					ShowWindow(Process.GetCurrentProcess().MainWindowHandle, 9);
+					ShowWindow(Process.GetCurrentProcess().MainWindowHandle, SW_RESTORE);
 				}
 			});
 			string authorizationCode;
@@ -436,8 +436,7 @@ internal static partial class API
 		catch (Exception ex)
 		{
 			ProjectData.SetProjectError(ex);
-			Exception ex2 = ex;
-			MessageBox.Show(ex2.Message + NewLine + NewLine + ex2.StackTrace.ToString());
+			MessageBox.Show(ex.Message + NewLine + NewLine + ex.StackTrace.ToString());
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -453,12 +452,12 @@ internal static partial class API
 			["code_verifier"] = pkceVerifier
 		}));
 		response.EnsureSuccessStatusCode();
-		string obj = await response.Content.ReadAsStringAsync();
-		JObject jObject = JObject.Parse(obj);
+		string responseBody = await response.Content.ReadAsStringAsync();
+		JObject jObject = JObject.Parse(responseBody);
 		TokenStore.AccessToken = jObject.GetValue("access_token").ToString();
 		TokenStore.RefreshToken = jObject.GetValue("refresh_token").ToString();
-		int obj2 = jObject.GetValue("expires_in").ToObject<int>();
-		DateTime tokenExpirationTime = DateTime.Now.AddSeconds(obj2);
+		int expiresInSeconds = jObject.GetValue("expires_in").ToObject<int>();
+		DateTime tokenExpirationTime = DateTime.Now.AddSeconds(expiresInSeconds);
 		RestRequest getWorkOrderDetails = new RestRequest("/restapi/v1.0/account/~/extension/~", Method.GET);
 		RestClient getWorkOrderClient = new RestClient(APIURL);
 		getWorkOrderClient.AddDefaultHeader("Authorization", "Bearer " + TokenStore.AccessToken);
@@ -514,8 +513,7 @@ internal static partial class API
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception ex2 = ex;
-				ErrorLog.LogError("Background timer setup failed", ex2);
+				ErrorLog.LogError("Background timer setup failed", ex);
 				ProjectData.ClearProjectError();
 			}
 		});
@@ -671,13 +669,13 @@ internal static partial class API
 				return;
 			}
 			JObject val = JObject.Parse(response.Content);
-			string obj = val.GetValue("access_token").ToString();
-			string obj2 = val.GetValue("refresh_token").ToString();
-			int num = val.GetValue("expires_in").ToObject<int>();
-			DateTime dateTime = DateTime.Now.AddSeconds(num);
-			TokenStore.AccessToken = obj;
-			TokenStore.RefreshToken = obj2;
-			MySettingsProperty.Settings.TokenExpirationTime = Conversions.ToString(dateTime);
+			string accessToken = val.GetValue("access_token").ToString();
+			string refreshToken = val.GetValue("refresh_token").ToString();
+			int expiresInSeconds = val.GetValue("expires_in").ToObject<int>();
+			DateTime tokenExpirationTime = DateTime.Now.AddSeconds(expiresInSeconds);
+			TokenStore.AccessToken = accessToken;
+			TokenStore.RefreshToken = refreshToken;
+			MySettingsProperty.Settings.TokenExpirationTime = Conversions.ToString(tokenExpirationTime);
 			MySettingsProperty.Settings.Save();
 			// A successful refresh re-arms the one-time reconnect prompt.
 			toldThemToReconnect = false;
@@ -685,8 +683,7 @@ internal static partial class API
 		catch (Exception ex)
 		{
 			ProjectData.SetProjectError(ex);
-			Exception ex2 = ex;
-			ErrorLog.LogError("Token refresh failed", ex2);
+			ErrorLog.LogError("Token refresh failed", ex);
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -717,10 +714,10 @@ internal static partial class API
 		{
 			try
 			{
-				JObject obj = await RcGetJsonAsync(string.Concat(APIURL, "/restapi/v1.0/account/~/extension/~"));
-				if (obj != null)
+				JObject ownExtension = await RcGetJsonAsync(string.Concat(APIURL, "/restapi/v1.0/account/~/extension/~"));
+				if (ownExtension != null)
 				{
-					ownExtensionId = obj.GetValue("id")?.ToString() ?? "";
+					ownExtensionId = ownExtension.GetValue("id")?.ToString() ?? "";
 				}
 				else
 				{
@@ -730,8 +727,7 @@ internal static partial class API
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception x = ex;
-				ErrorLog.LogError("Error resolving own extension id", x);
+				ErrorLog.LogError("Error resolving own extension id", ex);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -789,56 +785,56 @@ internal static partial class API
 				JObject page = await RcGetJsonAsync(APIURL + "/restapi/v1.0/account/~/extension?status=Enabled&perPage=250");
 				while (page != null)
 				{
-					if (page["records"] is JArray val)
+					if (page["records"] is JArray records)
 					{
-						foreach (JToken item in val)
+						foreach (JToken item in records)
 						{
-							if (!(item is JObject obj))
+							if (!(item is JObject extension))
 							{
 								continue;
 							}
-							string text = obj.GetValue("extensionNumber")?.ToString();
-							JObject obj2 = obj.GetValue("type") as JObject;
-							string text2 = ((obj2 != null) ? obj2.GetValue("type")?.ToString() : null);
-							string text3 = obj.GetValue("name")?.ToString() ?? "";
-							if (text != null)
+							string extensionNumber = extension.GetValue("extensionNumber")?.ToString();
+							JObject extensionTypeInfo = extension.GetValue("type") as JObject;
+							string extensionType = ((extensionTypeInfo != null) ? extensionTypeInfo.GetValue("type")?.ToString() : null);
+							string name = extension.GetValue("name")?.ToString() ?? "";
+							if (extensionNumber != null)
 							{
 								// Names are kept for every extension type. Only User and
 								// DigitalUser extensions go on to the direct-number map below.
-								byName[text] = text3;
+								byName[extensionNumber] = name;
 							}
-							if (text == null || Operators.CompareString(text2, "User", TextCompare: false) != 0 && Operators.CompareString(text2, "DigitalUser", TextCompare: false) != 0)
+							if (extensionNumber == null || Operators.CompareString(extensionType, "User", TextCompare: false) != 0 && Operators.CompareString(extensionType, "DigitalUser", TextCompare: false) != 0)
 							{
 								continue;
 							}
 							// Only numbers whose paymentType is DirectNumber are kept. Dashes,
 							// plus signs, brackets and spaces are removed. For example, "+1 (555)
 							// 010-2000" becomes "15550102000".
-							List<string> list = ((obj.GetValue("phoneNumbers") is JArray val2) ? (from pn in val2.OfType<JObject>()
+							List<string> directNumbers = ((extension.GetValue("phoneNumbers") is JArray phoneNumbers) ? (from pn in phoneNumbers.OfType<JObject>()
 								where Operators.CompareString(pn.GetValue("paymentType")?.ToString(), "DirectNumber", TextCompare: false) == 0
 								select pn.GetValue("phoneNumber")?.ToString() into raw
 								where !string.IsNullOrEmpty(raw)
 								select raw.Replace("-", "").Replace("+", "").Replace("(", "")
 									.Replace(")", "")
 									.Replace(" ", "")).ToList() : null);
-							if (list == null)
+							if (directNumbers == null)
 							{
 								continue;
 							}
-							foreach (string item2 in list)
+							foreach (string directNumber in directNumbers)
 							{
 								// When an extension has more than one direct number, each one
 								// overwrites the last, so only the final number in the list is
 								// kept.
-								byDirectNumber[text] = item2;
+								byDirectNumber[extensionNumber] = directNumber;
 							}
 						}
 					}
 					// Paging follows navigation.nextPage.uri until there is none. A throttled page
 					// comes back null and ends the loop. Whatever was gathered up to that point is
 					// then stored with a fresh timestamp.
-					string obj3 = page.SelectToken("navigation.nextPage.uri")?.ToString();
-					page = ((obj3 != null) ? (await RcGetJsonAsync(obj3)) : null);
+					string nextPageUri = page.SelectToken("navigation.nextPage.uri")?.ToString();
+					page = ((nextPageUri != null) ? (await RcGetJsonAsync(nextPageUri)) : null);
 				}
 				// Both maps are swapped in whole, only once paging ends. Readers therefore never
 				// see a map that is half filled.
@@ -849,8 +845,7 @@ internal static partial class API
 			catch (Exception ex)
 			{
 				ProjectData.SetProjectError(ex);
-				Exception x = ex;
-				ErrorLog.LogError("Error loading extension direct numbers", x);
+				ErrorLog.LogError("Error loading extension direct numbers", ex);
 				ProjectData.ClearProjectError();
 			}
 		}
@@ -877,39 +872,39 @@ internal static partial class API
 		try
 		{
 			JObject jObject = await RcGetJsonAsync(APIURL + "/restapi/v1.0/account/~/extension/~");
-			string obj = ((jObject != null) ? jObject.GetValue("id")?.ToString() : null);
-			if (obj != null)
+			string extensionId = ((jObject != null) ? jObject.GetValue("id")?.ToString() : null);
+			if (extensionId != null)
 			{
-				ownExtensionId = obj;
+				ownExtensionId = extensionId;
 			}
             // A throttled lookup leaves jObject null, so this line throws. The catch then shows
             // the error and logs it.
             MySettingsProperty.Settings.myNumber = jObject.GetValue("responsibleFor")?.SelectToken("defaultDeviceId")?.SelectToken("phoneNumber")?.ToString();
             MySettingsProperty.Settings.companyNumber = jObject.GetValue("contact")?.SelectToken("businessPhone")?.ToString();
             MySettingsProperty.Settings.directNumber = jObject.GetValue("contact")?.SelectToken("extensionNumber")?.ToString();
-			JArray val = jObject.GetValue("phoneNumbers") as JArray;
-			if (val != null)
+			JArray phoneNumbers = jObject.GetValue("phoneNumbers") as JArray;
+			if (phoneNumbers != null)
 			{
-				using IEnumerator<JToken> enumerator = val.GetEnumerator();
+				using IEnumerator<JToken> enumerator = phoneNumbers.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					if (!(enumerator.Current is JObject jObject2))
+					if (!(enumerator.Current is JObject entry))
 					{
 						continue;
 					}
 					// Only phone-number entries whose location equals this exact string are looked
 					// at. All others are skipped.
-					if (Operators.CompareString(Conversions.ToString(jObject2.GetValue("location")), "Palm Coast, FL", TextCompare: false) != 0)
+					if (Operators.CompareString(Conversions.ToString(entry.GetValue("location")), "Palm Coast, FL", TextCompare: false) != 0)
 					{
 						continue;
 					}
-					if (jObject2.GetValue("phoneNumber") != null)
+					if (entry.GetValue("phoneNumber") != null)
 					{
 						// A myNumber shorter than 11 characters is replaced by this entry's
 						// number.
 						if ((MySettingsProperty.Settings.myNumber ?? "").Length < 11)
 						{
-							MySettingsProperty.Settings.myNumber = jObject2.GetValue("phoneNumber").ToString();
+							MySettingsProperty.Settings.myNumber = entry.GetValue("phoneNumber").ToString();
 						}
 						MySettingsProperty.Settings.companyNumber = MySettingsProperty.Settings.companyNumber.ToString();
 						// The direct number is taken from the first phone-number entry, not from
@@ -917,21 +912,21 @@ internal static partial class API
 						MySettingsProperty.Settings.directNumber = jObject.GetValue("phoneNumbers")[0]?.SelectToken("phoneNumber")?.ToString();
 						continue;
 					}
-					string value = "";
-					string text = "";
-					foreach (JToken item in (IEnumerable)jObject2.GetValue("features"))
+					string feature = "";
+					string features = "";
+					foreach (JToken item in (IEnumerable)entry.GetValue("features"))
 					{
-						value = item.Last.ToString();
-						if (text == "")
+						feature = item.Last.ToString();
+						if (features == "")
 						{
-							text = value;
+							features = feature;
 						}
 						else
 						{
-							text += $", {value}";
+							features += $", {feature}";
 						}
 					}
-					if (Operators.CompareString(text, "", TextCompare: false) != 0)
+					if (Operators.CompareString(features, "", TextCompare: false) != 0)
 					{
 						MySettingsProperty.Settings.directNumber = MySettingsProperty.Settings.directNumber.ToString();
 						MySettingsProperty.Settings.companyNumber = MySettingsProperty.Settings.companyNumber.ToString();
@@ -949,9 +944,8 @@ internal static partial class API
 		catch (Exception ex)
 		{
 			ProjectData.SetProjectError(ex);
-			Exception ex2 = ex;
-			MessageBox.Show(ex2.Message + NewLine + NewLine + ex2.StackTrace.ToString());
-            ErrorLog.LogError("Failed to load RingCentral account details after sign-in", ex2);
+			MessageBox.Show(ex.Message + NewLine + NewLine + ex.StackTrace.ToString());
+            ErrorLog.LogError("Failed to load RingCentral account details after sign-in", ex);
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -971,8 +965,8 @@ internal static partial class API
 			}
 			// With no own extension id, the list falls back to the names and ids saved in
 			// settings. No device call is made.
-			string text = await GetOwnExtensionIdAsync();
-			if (text == null || text.Length == 0)
+			string myExtensionId = await GetOwnExtensionIdAsync();
+			if (myExtensionId == null || myExtensionId.Length == 0)
 			{
 				lastUsedDeviceName = MySettingsProperty.Settings.lastUsedDeviceName;
 				mobileAppDeviceName = MySettingsProperty.Settings.mobileAppDeviceName;
@@ -996,74 +990,74 @@ internal static partial class API
 			}
 			if (record.records.Where(rec => rec.type.ToString().ToLower().Contains("numberlessmobile")).Count() > 1)
 			{
-				MessageBox.Show(ownExtensionId + " (" + text + ")");
+				MessageBox.Show(ownExtensionId + " (" + myExtensionId + ")");
 			}
 			// Matches the mobile app on extension id rather than person name
-			foreach (object obj in (IEnumerable)NewLateBinding.LateGet(record, null, "records", new object[0], null, null, null))
+			foreach (object deviceRecord in (IEnumerable)NewLateBinding.LateGet(record, null, "records", new object[0], null, null, null))
 			{
-				bool flag = true;
-				object extension = NewLateBinding.LateGet(obj, null, "extension", new object[0], null, null, null);
+				bool isOwnDevice = true;
+				object extension = NewLateBinding.LateGet(deviceRecord, null, "extension", new object[0], null, null, null);
 				if (extension == null)
 				{
 					continue;
 				}
-				string text2 = NewLateBinding.LateGet(extension, null, "id", new object[0], null, null, null).ToString();
+				string deviceExtensionId = NewLateBinding.LateGet(extension, null, "id", new object[0], null, null, null).ToString();
 				// Only devices whose extension id matches our own are kept. Devices belonging to
 				// other people are skipped.
-				flag = ((Operators.CompareString(text2, text, TextCompare: false) == 0) ? true : false);
-				if (!flag)
+				isOwnDevice = ((Operators.CompareString(deviceExtensionId, myExtensionId, TextCompare: false) == 0) ? true : false);
+				if (!isOwnDevice)
 				{
 					continue;
 				}
 				// Only plain mobile devices are taken. A type containing "numberlessmobile" also
 				// contains "mobile", so it has to be excluded on its own.
-				if (NewLateBinding.LateGet(obj, null, "type", new object[0], null, null, null).ToString().ToLower()
+				if (NewLateBinding.LateGet(deviceRecord, null, "type", new object[0], null, null, null).ToString().ToLower()
 					.Contains("mobile")
-					&& !NewLateBinding.LateGet(obj, null, "type", new object[0], null, null, null).ToString().ToLower()
+					&& !NewLateBinding.LateGet(deviceRecord, null, "type", new object[0], null, null, null).ToString().ToLower()
 						.Contains("numberlessmobile"))
 				{
 					if (Operators.CompareString(MySettingsProperty.Settings.deviceID, "", TextCompare: false) != 0)
 					{
-						if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null), MySettingsProperty.Settings.deviceID, TextCompare: false))
+						if (Operators.ConditionalCompareObjectEqual(NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null), MySettingsProperty.Settings.deviceID, TextCompare: false))
 						{
-							mobileAppDeviceName = NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null).ToString();
+							mobileAppDeviceName = NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null).ToString();
 							if (!deviceDictionary.ContainsKey(mobileAppDeviceName))
 							{
-								deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
+								deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString());
 							}
-							deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+							deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString();
+							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 						}
 						else
 						{
-							mobileAppDeviceName = NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null).ToString();
+							mobileAppDeviceName = NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null).ToString();
 							if (!deviceDictionary.ContainsKey(mobileAppDeviceName))
 							{
-								deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
+								deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString());
 							}
-							deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+							deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString();
+							NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 						}
 					}
 					else
 					{
-						if (Operators.CompareString(NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString(), "some id;", TextCompare: false) == 0)
+						if (Operators.CompareString(NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString(), "some id;", TextCompare: false) == 0)
 						{
 							continue;
 						}
-						mobileAppDeviceName = NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null).ToString();
+						mobileAppDeviceName = NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null).ToString();
 						if (!deviceDictionary.ContainsKey(mobileAppDeviceName))
 						{
-							deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
+							deviceDictionary.Add(mobileAppDeviceName, NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString());
 						}
-						deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+						deviceDictionary[mobileAppDeviceName] = NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString();
+						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 					}
 				}
 				// This is the same mobile-but-not-numberless test as above. Anything else skips
 				// the last-used bookkeeping below.
-				if (!Conversions.ToBoolean(NewLateBinding.LateGet(obj, null, "type", new object[0], null, null, null).ToString().ToLower()
-					.Contains("mobile")) || Conversions.ToBoolean(NewLateBinding.LateGet(obj, null, "type", new object[0], null, null, null).ToString().ToLower()
+				if (!Conversions.ToBoolean(NewLateBinding.LateGet(deviceRecord, null, "type", new object[0], null, null, null).ToString().ToLower()
+					.Contains("mobile")) || Conversions.ToBoolean(NewLateBinding.LateGet(deviceRecord, null, "type", new object[0], null, null, null).ToString().ToLower()
 						.Contains("numberlessmobile")))
 				{
 					continue;
@@ -1073,19 +1067,19 @@ internal static partial class API
 				{
 					if (!deviceDictionary.ContainsKey(deviceDictionary[lastUsedDeviceName]))
 					{
-						deviceDictionary[lastUsedDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+						deviceDictionary[lastUsedDeviceName] = NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString();
+						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 					}
 					else
 					{
-						deviceDictionary[lastUsedDeviceName] = NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString();
-						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+						deviceDictionary[lastUsedDeviceName] = NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString();
+						NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 					}
 				}
 				else
 				{
-					deviceDictionary.Add(lastUsedDeviceName, NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null).ToString());
-					NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(obj, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(obj, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
+					deviceDictionary.Add(lastUsedDeviceName, NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null).ToString());
+					NewLateBinding.LateSetComplex(NewLateBinding.LateGet(MySettingsProperty.Settings, null, "deviceDictionary", new object[0], null, null, null), null, "Item", new object[2] { NewLateBinding.LateGet(deviceRecord, null, "name", new object[0], null, null, null), NewLateBinding.LateGet(deviceRecord, null, "id", new object[0], null, null, null) }, null, null, OptimisticSet: false, RValueBase: true);
 				}
 			}
 			// Without a last-used entry, nothing further is set up, including the default device
@@ -1098,7 +1092,7 @@ internal static partial class API
 			// choice is saved to settings.
 			if (Operators.CompareString(value, "", TextCompare: false) == 0)
 			{
-				var ownDevices = record.records.Where(rec => rec.extension != null && Operators.CompareString(rec.extension.id.ToString(), text, TextCompare: false) == 0).ToList();
+				var ownDevices = record.records.Where(rec => rec.extension != null && Operators.CompareString(rec.extension.id.ToString(), myExtensionId, TextCompare: false) == 0).ToList();
 				if (ownDevices.Count > 0)
 				{
 					deviceDictionary[lastUsedDeviceName] = ownDevices[0].id.ToString();
@@ -1134,8 +1128,7 @@ internal static partial class API
 		catch (Exception ex)
 		{
 			ProjectData.SetProjectError(ex);
-			Exception ex2 = ex;
-			MessageBox.Show(ex2.Message + NewLine + NewLine + ex2.StackTrace.ToString());
+			MessageBox.Show(ex.Message + NewLine + NewLine + ex.StackTrace.ToString());
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -1191,7 +1184,6 @@ internal static partial class API
 			ErrorLog.LogError("Call-out request failed", ex);
 			MessageBox.Show("The call could not be placed. " + ex.Message, "CallManager");
 
-			Exception ex2 = ex;
 
 			ProjectData.ClearProjectError();
 
@@ -1209,7 +1201,6 @@ internal static partial class API
 		catch (Exception ex3)
 		{
 			ProjectData.SetProjectError(ex3);
-			Exception ex4 = ex3;
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -1236,9 +1227,8 @@ internal static partial class API
 		catch (Exception ex)
 		{
 			ProjectData.SetProjectError(ex);
-			Exception ex2 = ex;
-			ErrorLog.LogError("RingOut request failed", ex2);
-			MessageBox.Show("The call could not be placed. " + ex2.Message, "CallManager");
+			ErrorLog.LogError("RingOut request failed", ex);
+			MessageBox.Show("The call could not be placed. " + ex.Message, "CallManager");
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -1392,11 +1382,10 @@ internal static partial class API
 		catch (Exception ex)
 		{
 			ProjectData.SetProjectError(ex);
-			Exception ex2 = ex;
 			// Carried onward rather than logged and discarded - this is what
 			// AddMessageSent shows when the send fails.
 			LastSmsErrorCode = "";
-			LastSmsError = "Your message failed to send. " + ex2.Message;
+			LastSmsError = "Your message failed to send. " + ex.Message;
 			ProjectData.ClearProjectError();
 			val = false;
 		}

@@ -198,7 +198,6 @@ namespace Seldalin.CallManager
             {
                 // Every error is swallowed, so the caller gets no sign that the lookup failed.
                 ProjectData.SetProjectError(ex4);
-                Exception projectError = ex4;
                 ProjectData.ClearProjectError();
             }
         }

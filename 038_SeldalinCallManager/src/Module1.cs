@@ -312,8 +312,7 @@ namespace Seldalin.CallManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception1 = ex;
-                ErrorLog.LogError("Sent text history failed", exception1);
+                ErrorLog.LogError("Sent text history failed", ex);
                 ProjectData.ClearProjectError();
             }
         }
@@ -375,8 +374,7 @@ namespace Seldalin.CallManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                ErrorLog.LogError("Could not open the call history window", exception);
+                ErrorLog.LogError("Could not open the call history window", ex);
                 ProjectData.ClearProjectError();
             }
         }
@@ -1089,8 +1087,7 @@ namespace Seldalin.CallManager
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception exception = ex;
-                ErrorLog.LogError(string.Format("Act! would not create the {0} history", historyTypeName), exception);
+                ErrorLog.LogError(string.Format("Act! would not create the {0} history", historyTypeName), ex);
                 ProjectData.ClearProjectError();
             }
             return history;

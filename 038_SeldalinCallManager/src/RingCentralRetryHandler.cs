@@ -43,25 +43,25 @@ public class RingCentralRetryHandler : DelegatingHandler
         {
             body = await request.Content.ReadAsByteArrayAsync().ConfigureAwait(continueOnCapturedContext: false);
         }
-        int num = 0;
+        int retries = 0;
         while (true)
         {
             // The first attempt reuses the caller's request; later ones need a fresh copy since a
             // request message can be sent only once.
-            HttpResponseMessage response = await base.SendAsync((num == 0) ? request : CloneRequest(request, body), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
+            HttpResponseMessage response = await base.SendAsync((retries == 0) ? request : CloneRequest(request, body), cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
             WarnIfRunningLow(request, response);
             ErrorLog.NoteRequest(request.Method.Method, request.RequestUri, (int)response.StatusCode, response.Headers);
-            // num counts retries, so a request is sent at most four times in all.
-            if (num >= 3 || !ShouldRetry(request.Method, response.StatusCode))
+            // At most three retries, so a request is sent at most four times in all.
+            if (retries >= 3 || !ShouldRetry(request.Method, response.StatusCode))
             {
                 return response;
             }
-            TimeSpan delay = RetryDelay(response, num);
+            TimeSpan delay = RetryDelay(response, retries);
             // Disposed before waiting so the discarded response does not hold the connection
             // during the delay.
             response.Dispose();
             await Task.Delay(delay, cancellationToken).ConfigureAwait(continueOnCapturedContext: false);
-            num = checked(num + 1);
+            retries = checked(retries + 1);
         }
     }
 
@@ -77,8 +77,8 @@ public class RingCentralRetryHandler : DelegatingHandler
         {
             return false;
         }
-        int num = (int)status;
-        if (num == 408 || (num >= 502 && num <= 504))
+        int statusCode = (int)status;
+        if (statusCode == 408 || (statusCode >= 502 && statusCode <= 504))
         {
             return true;
         }
@@ -107,12 +107,12 @@ public class RingCentralRetryHandler : DelegatingHandler
             {
                 return;
             }
-            if (!int.TryParse(values.FirstOrDefault(), out int num))
+            if (!int.TryParse(values.FirstOrDefault(), out int remaining))
             {
                 return;
             }
             // Warns only at 2 or fewer calls remaining.
-            if (num > 2)
+            if (remaining > 2)
             {
                 return;
             }
@@ -137,9 +137,9 @@ public class RingCentralRetryHandler : DelegatingHandler
                     Monitor.Exit(obj);
                 }
             }
-            string value = HeaderOrUnknown(response, "X-Rate-Limit-Group");
-            string value2 = HeaderOrUnknown(response, "X-Rate-Limit-Limit");
-            ErrorLog.LogError($"RingCentral rate limit nearly used up: {value} has {num} of {value2} left ({request.RequestUri})");
+            string limitGroup = HeaderOrUnknown(response, "X-Rate-Limit-Group");
+            string limit = HeaderOrUnknown(response, "X-Rate-Limit-Limit");
+            ErrorLog.LogError($"RingCentral rate limit nearly used up: {limitGroup} has {remaining} of {limit} left ({request.RequestUri})");
         }
         catch (Exception ex)
         {

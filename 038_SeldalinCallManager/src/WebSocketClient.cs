@@ -213,12 +213,11 @@ namespace Seldalin.CallManager
                 catch (Exception ex)
                 {
                     ProjectData.SetProjectError(ex);
-                    Exception e = ex;
                     // Logs only on the first failure and on every tenth after it. Attempts 0, 10
                     // and 20 are reported as "attempt 1", "attempt 11" and "attempt 21".
                     if (reconnectAttempts == 0 || reconnectAttempts % 10 == 0)
                     {
-                        ErrorLog.LogError($"RingCentral live connection is down, attempt {checked(reconnectAttempts + 1)}", e);
+                        ErrorLog.LogError($"RingCentral live connection is down, attempt {checked(reconnectAttempts + 1)}", ex);
                     }
 
                     // Runs on the thread pool without being awaited, so this catch returns at once
@@ -442,7 +441,6 @@ namespace Seldalin.CallManager
                     catch (Exception ex)
                     {
                         ProjectData.SetProjectError(ex);
-                        Exception e = ex;
                         ProjectData.ClearProjectError();
                     }
                 }));
@@ -854,7 +852,6 @@ namespace Seldalin.CallManager
                                     catch (Exception ex5)
                                     {
                                         ProjectData.SetProjectError(ex5);
-                                        Exception e5 = ex5;
                                         ProjectData.ClearProjectError();
                                     }
                                 }));
@@ -871,7 +868,6 @@ namespace Seldalin.CallManager
                                 catch (Exception ex4)
                                 {
                                     ProjectData.SetProjectError(ex4);
-                                    Exception e4 = ex4;
                                     ProjectData.ClearProjectError();
                                 }
                             }));
