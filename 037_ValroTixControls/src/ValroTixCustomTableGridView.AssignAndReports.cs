@@ -157,10 +157,10 @@ namespace ValroTix.Controls
                 // This local list holds every column of DataSource and hides the field of the same
                 // name. The next line passes both lists, the field through this.columnNames.
                 var columnNames = DataSource.Columns.OfType<DataColumn>().Select(e => e.ColumnName).ToList();
-                var r = new ChartTypeForm(TableName, mainGridView, this.columnNames, columnNames);
+                var chartForm = new ChartTypeForm(TableName, mainGridView, this.columnNames, columnNames);
                 // Show is modeless, so the chart form keeps a reference to mainGridView after this
                 // handler returns.
-                r.Show();
+                chartForm.Show();
             }
             catch (Exception ex)
             {
