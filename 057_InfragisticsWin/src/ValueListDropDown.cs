@@ -941,7 +941,7 @@ namespace Infragistics.Win
 				// For example, a delta of 120 gives 120 * 65536.
 				IntPtr param = new System.IntPtr(args.Delta * 65536);
 				IntPtr sender = new System.IntPtr(0);
-				Infragistics.Win.NativeWindowMethods.SendMessage(this.Handle, 0x020A, param, sender);
+				Infragistics.Win.NativeWindowMethods.SendMessage(this.Handle, (int)Infragistics.Win.NativeWindowMethods.WinMsg.WM_MOUSEWHEEL, param, sender);
 			}
             catch (Exception ex)
             {

@@ -1360,7 +1360,7 @@ namespace Infragistics.Win
 		/// </summary>
 		internal static UIElementButtonState ElementButtonStateFromButtonState(ButtonState buttonState)
 		{
-			UIElementButtonState state = (UIElementButtonState)0;
+			UIElementButtonState state = UIElementButtonState.Normal;
 
 			if ( ( buttonState & System.Windows.Forms.ButtonState.Inactive ) == System.Windows.Forms.ButtonState.Inactive )
 				state |= UIElementButtonState.Inactive;
