@@ -394,22 +394,22 @@ namespace Infragistics.Win
 
 					// All sixteen entries are copied into the dialog as ARGB ints, so CustomColors
 					// must hold at least sixteen non-null entries.
-					colorPicker.CustomColors = new int[]{((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[0]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[1]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[2]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[3]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[4]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[5]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[6]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[7]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[8]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[9]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[10]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[11]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[12]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[13]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[14]).Color.ToArgb()
-															,((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[15]).Color.ToArgb() };
+					colorPicker.CustomColors = new int[]{this.CustomColorBoxUIElement.CustomColorBox.CustomColors[0].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[1].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[2].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[3].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[4].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[5].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[6].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[7].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[8].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[9].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[10].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[11].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[12].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[13].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[14].Color.ToArgb()
+															,this.CustomColorBoxUIElement.CustomColorBox.CustomColors[15].Color.ToArgb() };
 
 					try
 					{
@@ -453,22 +453,22 @@ namespace Infragistics.Win
 					if (result != DialogResult.OK)
 						return colorInit;
 			
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[0])).Color = Color.FromArgb(colorPicker.CustomColors[0]);
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[1])).Color = Color.FromArgb(colorPicker.CustomColors[1]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[2])).Color = Color.FromArgb(colorPicker.CustomColors[2]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[3])).Color = Color.FromArgb(colorPicker.CustomColors[3]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[4])).Color = Color.FromArgb(colorPicker.CustomColors[4]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[5])).Color = Color.FromArgb(colorPicker.CustomColors[5]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[6])).Color = Color.FromArgb(colorPicker.CustomColors[6]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[7])).Color = Color.FromArgb(colorPicker.CustomColors[7]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[8])).Color = Color.FromArgb(colorPicker.CustomColors[8]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[9])).Color = Color.FromArgb(colorPicker.CustomColors[9]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[10])).Color = Color.FromArgb(colorPicker.CustomColors[10]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[11])).Color = Color.FromArgb(colorPicker.CustomColors[11]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[12])).Color = Color.FromArgb(colorPicker.CustomColors[12]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[13])).Color = Color.FromArgb(colorPicker.CustomColors[13]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[14])).Color = Color.FromArgb(colorPicker.CustomColors[14]); 
-					(((CustomColor)this.CustomColorBoxUIElement.CustomColorBox.CustomColors[15])).Color = Color.FromArgb(colorPicker.CustomColors[15]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[0].Color = Color.FromArgb(colorPicker.CustomColors[0]);
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[1].Color = Color.FromArgb(colorPicker.CustomColors[1]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[2].Color = Color.FromArgb(colorPicker.CustomColors[2]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[3].Color = Color.FromArgb(colorPicker.CustomColors[3]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[4].Color = Color.FromArgb(colorPicker.CustomColors[4]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[5].Color = Color.FromArgb(colorPicker.CustomColors[5]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[6].Color = Color.FromArgb(colorPicker.CustomColors[6]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[7].Color = Color.FromArgb(colorPicker.CustomColors[7]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[8].Color = Color.FromArgb(colorPicker.CustomColors[8]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[9].Color = Color.FromArgb(colorPicker.CustomColors[9]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[10].Color = Color.FromArgb(colorPicker.CustomColors[10]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[11].Color = Color.FromArgb(colorPicker.CustomColors[11]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[12].Color = Color.FromArgb(colorPicker.CustomColors[12]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[13].Color = Color.FromArgb(colorPicker.CustomColors[13]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[14].Color = Color.FromArgb(colorPicker.CustomColors[14]); 
+					this.CustomColorBoxUIElement.CustomColorBox.CustomColors[15].Color = Color.FromArgb(colorPicker.CustomColors[15]); 
 
 					// Only a button that has a color takes the picked color into its own entry.
 					if (this.HasColor)

@@ -1729,7 +1729,7 @@ namespace Infragistics.Win
             if ( isInactive )
             {
                 // The inactive element state is not intended to be used with borders.
-                buttonState &= (UIElementButtonState)~UIElementButtonState.Inactive;
+                buttonState &= ~UIElementButtonState.Inactive;
             }
 			bool isMouseDown = ((buttonState & UIElementButtonState.MouseDown) == UIElementButtonState.MouseDown );
 			bool isMouseOver = ((buttonState & UIElementButtonState.MouseOver) == UIElementButtonState.MouseOver );

@@ -2073,7 +2073,7 @@ namespace Infragistics.Win
 			// The alpha level goes in the third byte of the BLENDFUNCTION value
 			// (SourceConstantAlpha). For example, 128 << 16 = 0x800000. A level of 0 is sent as
 			// 255, fully opaque.
-			int alphaLevelPos = (alphaLevel == 0) ? (int)0xff0000 : alphaLevel << 16; 
+			int alphaLevelPos = (alphaLevel == 0) ? 0xff0000 : alphaLevel << 16; 
 
 			Graphics gSrc = null;
 			IntPtr aHdcSrc = IntPtr.Zero;

@@ -535,7 +535,7 @@ namespace Infragistics.Win
 
 		public override bool SupportsSelectableText
 		{
-			get { return (bool)true; }
+			get { return true; }
 		}
 
 		protected override int SelectionLengthInternal
@@ -995,7 +995,7 @@ namespace Infragistics.Win
 			bool numeric = false;
 			for ( int j = 0; j < section.DisplayChars.Count; j++ )
 			{
-				DisplayCharBase ch = (DisplayCharBase)section.DisplayChars[j];
+				DisplayCharBase ch = section.DisplayChars[j];
 
 				if ( ch.Section.PlusSignChar == ch.Char || ch.Section.MinusSignChar == ch.Char )
 				{
@@ -3037,7 +3037,7 @@ namespace Infragistics.Win
 		{
 			get
 			{
-				MaskedEditState state = (MaskedEditState)0;
+				MaskedEditState state = MaskedEditState.None;
 
 				if ( this.IsInEditMode && null != this.MaskedEditElementBeingEdited )
 					state = this.MaskedEditElementBeingEdited.EditInfo.CurrentState;

@@ -941,7 +941,7 @@ namespace Infragistics.Win
                 HAlign.Default != this.textHAlign)
             {
                 appearance.TextHAlign = this.textHAlign;
-                requestedProps = (AppearancePropFlags)(requestedProps & ~AppearancePropFlags.TextHAlign);
+                requestedProps = requestedProps & ~AppearancePropFlags.TextHAlign;
             }
 
             if (0 != (requestedProps & AppearancePropFlags.TextVAlign) &&
@@ -949,7 +949,7 @@ namespace Infragistics.Win
                 VAlign.Default != this.textVAlign)
             {
                 appearance.TextVAlign = this.textVAlign;
-                requestedProps = (AppearancePropFlags)(requestedProps & ~AppearancePropFlags.TextVAlign);
+                requestedProps = requestedProps & ~AppearancePropFlags.TextVAlign;
             }
 		}
 
@@ -1100,7 +1100,7 @@ namespace Infragistics.Win
 		/// </summary>
 		public override UIElementBorderStyle BorderStyle
 		{
-			get { return (UIElementBorderStyle)this.borderStyle; }
+			get { return this.borderStyle; }
 			set
 			{
 				// verify the new style

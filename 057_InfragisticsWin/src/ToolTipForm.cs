@@ -275,12 +275,12 @@ namespace Infragistics.Win
         {
             switch (m.Msg)
             {
-                case (int)NativeWindowMethods.WM_NCLBUTTONDOWN:
-                case (int)NativeWindowMethods.WM_NCMBUTTONDOWN:
-                case (int)NativeWindowMethods.WM_NCRBUTTONDOWN:
-                case (int)NativeWindowMethods.WM_LBUTTONDOWN:
-                case (int)NativeWindowMethods.WM_MBUTTONDOWN:
-                case (int)NativeWindowMethods.WM_RBUTTONDOWN:
+                case NativeWindowMethods.WM_NCLBUTTONDOWN:
+                case NativeWindowMethods.WM_NCMBUTTONDOWN:
+                case NativeWindowMethods.WM_NCRBUTTONDOWN:
+                case NativeWindowMethods.WM_LBUTTONDOWN:
+                case NativeWindowMethods.WM_MBUTTONDOWN:
+                case NativeWindowMethods.WM_RBUTTONDOWN:
                     {
                         // User has clicked the left, middle or right mouse.
                         // So exit the form

@@ -152,28 +152,28 @@ namespace Infragistics.Win
             // A default is filled in only when the colour was requested and not already set. The
             // flag is then cleared so later resolution steps skip it.
             if ( ( ( flags & AppearancePropFlags.BackColor ) == AppearancePropFlags.BackColor ) &&
-                !appearance.HasPropertyBeenSet( ( AppearancePropFlags ) AppearancePropFlags.BackColor ) )
+                !appearance.HasPropertyBeenSet( AppearancePropFlags.BackColor ) )
             {
                 appearance.BackColor = SystemColors.Control;
                 flags &= ~AppearancePropFlags.BackColor;
             }
 
             if ( ( ( flags & AppearancePropFlags.ForeColor ) == AppearancePropFlags.ForeColor ) &&
-                !appearance.HasPropertyBeenSet( ( AppearancePropFlags ) AppearancePropFlags.ForeColor ) )
+                !appearance.HasPropertyBeenSet( AppearancePropFlags.ForeColor ) )
             {
                 appearance.ForeColor = SystemColors.WindowText;
                 flags &= ~AppearancePropFlags.ForeColor;
             }
 
             if ( ( ( flags & AppearancePropFlags.BackColorDisabled ) == AppearancePropFlags.BackColorDisabled ) &&
-                !appearance.HasPropertyBeenSet( ( AppearancePropFlags ) AppearancePropFlags.BackColorDisabled ) )
+                !appearance.HasPropertyBeenSet( AppearancePropFlags.BackColorDisabled ) )
             {
                 appearance.BackColorDisabled = SystemColors.Control;
                 flags &= ~AppearancePropFlags.BackColorDisabled;
             }
 
             if ( ( ( flags & AppearancePropFlags.ForeColorDisabled ) == AppearancePropFlags.ForeColorDisabled ) &&
-                !appearance.HasPropertyBeenSet( ( AppearancePropFlags ) AppearancePropFlags.ForeColorDisabled ) )
+                !appearance.HasPropertyBeenSet( AppearancePropFlags.ForeColorDisabled ) )
             {
                 appearance.ForeColorDisabled = SystemColors.ControlDark;
                 flags &= ~AppearancePropFlags.ForeColorDisabled;

@@ -807,7 +807,7 @@ namespace Infragistics.Win
 			{
 				while ( enumerator.MoveNext( ) )
 				{
-					ValueListItem item = (ValueListItem)enumerator.Current;
+					ValueListItem item = enumerator.Current;
 					item.SubObjectPropChanged -= this.SubObjectPropChangeHandler;
 				}
 			}
@@ -1124,7 +1124,7 @@ namespace Infragistics.Win
             public int Compare(object o1, object o2)
             {
                 ValueListItem vli1 = (ValueListItem)o1, vli2 = (ValueListItem)o2;
-                ValueListSortStyle sortStyle = (ValueListSortStyle)(null != valueList ? valueList.SortStyle : ValueListSortStyle.Ascending );
+                ValueListSortStyle sortStyle = (null != valueList ? valueList.SortStyle : ValueListSortStyle.Ascending );
                 bool descending = ValueListSortStyle.Descending == sortStyle || ValueListSortStyle.DescendingByValue == sortStyle;
                 bool byValue = ValueListSortStyle.AscendingByValue == sortStyle || ValueListSortStyle.DescendingByValue == sortStyle;
 
