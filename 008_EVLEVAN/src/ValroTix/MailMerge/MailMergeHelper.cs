@@ -67,12 +67,12 @@ namespace ValroTix.MailMerge
 			}
 			// The output name is fixed, so each call overwrites the previous merge result in the
 			// temp folder.
-			string text = Path.Combine(Path.GetTempPath(), Strings.PerformMailMerge_MailMerge_docx);
+			string outputPath = Path.Combine(Path.GetTempPath(), Strings.PerformMailMerge_MailMerge_docx);
 			RichEditDocumentServer richEditDocumentServer = new RichEditDocumentServer();
 			try
 			{
 				// Errors are swallowed; File.Delete does not throw for a missing file anyway.
-				File.Delete(text);
+				File.Delete(outputPath);
 			}
 			catch
 			{
@@ -82,10 +82,10 @@ namespace ValroTix.MailMerge
 			// Each table row yields one merged record. Column names must match the template's
 			// merge field names.
 			richEditDocumentServer.Options.MailMerge.DataSource = contactsDataTable;
-			richEditDocumentServer.MailMerge(text, DocumentFormat.OpenXml);
+			richEditDocumentServer.MailMerge(outputPath, DocumentFormat.OpenXml);
 			richEditDocumentServer.EndUpdate();
 			richEditDocumentServer.Dispose();
-			return text;
+			return outputPath;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -109,14 +109,14 @@ namespace ValroTix.MailMerge
 			// The output sits beside the source with a prefix added to its name. Example:
 			// C:\T\a.docx becomes C:\T\ + prefix + a.docx.
 			string path = Strings.PerformMailMerge_MailMerge_ + Path.GetFileName(sFilePath);
-			string text = Path.Combine(Path.GetDirectoryName(sFilePath), path);
+			string outputPath = Path.Combine(Path.GetDirectoryName(sFilePath), path);
 			richEditDocumentServer.LoadDocumentTemplate(sFilePath, doc);
 			richEditDocumentServer.BeginUpdate();
 			richEditDocumentServer.Options.MailMerge.DataSource = iFormat2;
-			richEditDocumentServer.MailMerge(text, doc2);
+			richEditDocumentServer.MailMerge(outputPath, doc2);
 			richEditDocumentServer.EndUpdate();
 			richEditDocumentServer.Dispose();
-			return text;
+			return outputPath;
 		}
 
 		// The merge to one Word document under the names 037's grid calls.
@@ -195,19 +195,19 @@ namespace ValroTix.MailMerge
 					{
 						// The key is the custom entity name. The value names a field on cse that
 						// holds the related record's ID as a GUID string.
-						string text = customEntity.Key.ToUpper();
-						string value = customEntity.Value;
+						string entityName = customEntity.Key.ToUpper();
+						string idFieldName = customEntity.Value;
 						List<MutableEntityFieldDescriptor> customFieldDescriptors = new List<MutableEntityFieldDescriptor>();
-						logger.Log(Strings.CreateMergeTable_Looking_for_Custom_Entity_IN_ + text);
-						customFieldDescriptors = ActHelper.GetCustomFieldDescriptors(text);
-						string value2 = ActHelper.GetValue(ActHelper.GetCEFDByTableAndFieldName(value, cse.EntityName), cse);
-						if (!string.IsNullOrEmpty(value2))
+						logger.Log(Strings.CreateMergeTable_Looking_for_Custom_Entity_IN_ + entityName);
+						customFieldDescriptors = ActHelper.GetCustomFieldDescriptors(entityName);
+						string relatedId = ActHelper.GetValue(ActHelper.GetCEFDByTableAndFieldName(idFieldName, cse.EntityName), cse);
+						if (!string.IsNullOrEmpty(relatedId))
 						{
 							try
 							{
 								// A non-GUID value makes Guid.Parse throw. That is logged and only
 								// this entity is skipped.
-								CustomSubEntity customSubEntityByID = ActHelper.GetCustomSubEntityByID(Guid.Parse(value2), text);
+								CustomSubEntity customSubEntityByID = ActHelper.GetCustomSubEntityByID(Guid.Parse(relatedId), entityName);
 								if (customSubEntityByID != null)
 								{
 									dictionary.Add(customSubEntityByID, customFieldDescriptors);
@@ -242,21 +242,21 @@ namespace ValroTix.MailMerge
 						dataTable.Columns.Add(Strings.CreateMergeTable_MERGEFIELD_ + documentVariable.ToUpper());
 					}
 				}
-				foreach (MutableEntityFieldDescriptor item2 in opportunityFieldDescriptors)
+				foreach (MutableEntityFieldDescriptor opportunityField in opportunityFieldDescriptors)
 				{
-					if (!dataTable.Columns.Contains(Strings.CreateMergeTable_MERGEFIELD_OPPORTUNITY_ + item2.DisplayName.ToUpper()))
+					if (!dataTable.Columns.Contains(Strings.CreateMergeTable_MERGEFIELD_OPPORTUNITY_ + opportunityField.DisplayName.ToUpper()))
 					{
-						dataTable.Columns.Add(Strings.CreateMergeTable_MERGEFIELD_OPPORTUNITY_ + item2.DisplayName.ToUpper());
+						dataTable.Columns.Add(Strings.CreateMergeTable_MERGEFIELD_OPPORTUNITY_ + opportunityField.DisplayName.ToUpper());
 					}
 				}
 				if (dictionary != null)
 				{
-					foreach (KeyValuePair<CustomSubEntity, List<MutableEntityFieldDescriptor>> item3 in dictionary)
+					foreach (KeyValuePair<CustomSubEntity, List<MutableEntityFieldDescriptor>> entry in dictionary)
 					{
-						CustomSubEntity key = item3.Key;
-						foreach (MutableEntityFieldDescriptor item4 in item3.Value)
+						CustomSubEntity key = entry.Key;
+						foreach (MutableEntityFieldDescriptor fieldDescriptor in entry.Value)
 						{
-							dataTable.Columns.Add(key.EntityName.ToUpper() + Strings.CreateMergeTable__MERGEFIELD__ + item4.DisplayName.ToUpper());
+							dataTable.Columns.Add(key.EntityName.ToUpper() + Strings.CreateMergeTable__MERGEFIELD__ + fieldDescriptor.DisplayName.ToUpper());
 						}
 					}
 				}
@@ -266,42 +266,42 @@ namespace ValroTix.MailMerge
 					// The text before the first ':' of each column name picks the source, and the
 					// text after it is the field name. A display name holding ':' is cut at that
 					// colon.
-					string[] array = column.ColumnName.Split(':');
-					if (array[0].ToUpper() == Strings.CreateMergeTable_CONTACTMAIN)
+					string[] nameParts = column.ColumnName.Split(':');
+					if (nameParts[0].ToUpper() == Strings.CreateMergeTable_CONTACTMAIN)
 					{
-						dataRow[column.ColumnName] = ActHelper.GetContactFieldValue(array[1], contactmain);
+						dataRow[column.ColumnName] = ActHelper.GetContactFieldValue(nameParts[1], contactmain);
 					}
-					else if (array[0].ToUpper() == Strings.CreateMergeTable_CONTACT)
+					else if (nameParts[0].ToUpper() == Strings.CreateMergeTable_CONTACT)
 					{
-						dataRow[column.ColumnName] = ActHelper.GetContactFieldValue(array[1], contact);
+						dataRow[column.ColumnName] = ActHelper.GetContactFieldValue(nameParts[1], contact);
 					}
-					else if (array[0].ToUpper() == Strings.CreateMergeTable_DOCUMENT)
+					else if (nameParts[0].ToUpper() == Strings.CreateMergeTable_DOCUMENT)
 					{
-						dataRow[column.ColumnName] = GetDocumentFieldValue(array[1]);
+						dataRow[column.ColumnName] = GetDocumentFieldValue(nameParts[1]);
 					}
-					else if (array[0].ToUpper() == Strings.CreateMergeTable_OPPORTUNITY)
+					else if (nameParts[0].ToUpper() == Strings.CreateMergeTable_OPPORTUNITY)
 					{
-						dataRow[column.ColumnName] = ActHelper.GetOpportunityFieldValue(array[1], opportunity);
+						dataRow[column.ColumnName] = ActHelper.GetOpportunityFieldValue(nameParts[1], opportunity);
 					}
-					else if (array[0].ToUpper() == cse.EntityName.ToUpper())
+					else if (nameParts[0].ToUpper() == cse.EntityName.ToUpper())
 					{
-						dataRow[column.ColumnName] = ActHelper.GetCustomFieldValue(array[1], cse.EntityName, cse);
+						dataRow[column.ColumnName] = ActHelper.GetCustomFieldValue(nameParts[1], cse.EntityName, cse);
 					}
 					else
 					{
 						try
 						{
-							foreach (CustomSubEntity key2 in dictionary.Keys)
+							foreach (CustomSubEntity subEntity in dictionary.Keys)
 							{
-								if (key2.EntityName.ToUpper() == array[0].ToUpper())
+								if (subEntity.EntityName.ToUpper() == nameParts[0].ToUpper())
 								{
-									dataRow[column.ColumnName] = ActHelper.GetCustomFieldValue(array[1], key2.EntityName, key2);
+									dataRow[column.ColumnName] = ActHelper.GetCustomFieldValue(nameParts[1], subEntity.EntityName, subEntity);
 								}
 							}
 						}
-						catch (Exception ex2)
+						catch (Exception ex)
 						{
-							Logger.GetInstance.Log(Strings.CreateMergeTable_ + ex2.Message, LogLevel.Error);
+							Logger.GetInstance.Log(Strings.CreateMergeTable_ + ex.Message, LogLevel.Error);
 						}
 					}
 				}
@@ -310,9 +310,9 @@ namespace ValroTix.MailMerge
 				dataTable.Rows.Add(dataRow);
 				logger.Log(Strings.CreateMergeTable_Done___Returning_merge_table);
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				Logger.GetInstance.Log(Strings.CreateMergeTable_Exception____ + ex3.Message, LogLevel.Error);
+				Logger.GetInstance.Log(Strings.CreateMergeTable_Exception____ + ex.Message, LogLevel.Error);
 			}
 			return dataTable;
 		}
@@ -405,8 +405,8 @@ namespace ValroTix.MailMerge
 					// ':' and trimmed. Example: a code of prefix + "Items:Qty" gives "Items".
 					// childTables.Contains matches it case-sensitively. A load error returns
 					// false.
-					string text = richEditDocumentServer.Document.GetText(field.CodeRange).Replace(Strings.HasChildTableFields__MERGEFIELD_, "").Split(':')[0].Trim();
-					if (childTables.Contains(text))
+					string tableName = richEditDocumentServer.Document.GetText(field.CodeRange).Replace(Strings.HasChildTableFields__MERGEFIELD_, "").Split(':')[0].Trim();
+					if (childTables.Contains(tableName))
 					{
 						return true;
 					}
@@ -433,16 +433,16 @@ namespace ValroTix.MailMerge
 				richEditDocumentServer.LoadDocumentTemplate(sTemplateFilePath, DocumentFormat.Doc);
 				foreach (Field field in richEditDocumentServer.Document.Fields)
 				{
-					string text = richEditDocumentServer.Document.GetText(field.CodeRange).Trim();
-					if (!text.StartsWith(Strings.GetChildTableFields_MERGEFIELD_))
+					string fieldCode = richEditDocumentServer.Document.GetText(field.CodeRange).Trim();
+					if (!fieldCode.StartsWith(Strings.GetChildTableFields_MERGEFIELD_))
 					{
 						continue;
 					}
-					string text2 = GetDocumentTableName(text);
-					string childTableFieldName = GetChildTableFieldName(text);
+					string documentTableName = GetDocumentTableName(fieldCode);
+					string childTableFieldName = GetChildTableFieldName(fieldCode);
 					// The table name is matched case-insensitively here, unlike
 					// HasChildTableFields.
-					if (childTableName.ToUpper() == text2.ToUpper())
+					if (childTableName.ToUpper() == documentTableName.ToUpper())
 					{
 						list.Add(childTableFieldName);
 					}
@@ -506,13 +506,13 @@ namespace ValroTix.MailMerge
 							{
 								continue;
 							}
-							string text = richEditDocumentServer.Document.GetText(readOnlyFieldCollection[0].CodeRange).Trim();
-							if (!text.StartsWith(Strings.GetChildTableFields_MERGEFIELD_))
+							string fieldCode = richEditDocumentServer.Document.GetText(readOnlyFieldCollection[0].CodeRange).Trim();
+							if (!fieldCode.StartsWith(Strings.GetChildTableFields_MERGEFIELD_))
 							{
 								continue;
 							}
-							string text2 = GetDocumentTableName(text);
-							if (childTableName.ToUpper() == text2.ToUpper())
+							string documentTableName = GetDocumentTableName(fieldCode);
+							if (childTableName.ToUpper() == documentTableName.ToUpper())
 							{
 								childTable = table;
 								break;
@@ -548,7 +548,7 @@ namespace ValroTix.MailMerge
 					for (int l = 0; l < tableRow4.Cells.Count; l++)
 					{
 						TableCell tableCell = tableRow4.Cells[l];
-						string text3 = "";
+						string cellValue = "";
 						// With more than two rows the last appended copy is surplus, so it gets no
 						// values. With exactly two rows (one data row, no clones) row 1 is filled.
 						if (childTable.Rows.Count <= 2 || k != childTable.Rows.Count - 1)
@@ -556,12 +556,12 @@ namespace ValroTix.MailMerge
 							// Dataset column l+1 feeds cell l, so dataset column 0 never appears.
 							// An empty dataset makes Rows[k-1] throw; the catch logs it and the
 							// template is not saved.
-							text3 = GetObjectValue(childTableDataSet.Tables[0].Rows[k - 1].Field<object>(l + 1));
+							cellValue = GetObjectValue(childTableDataSet.Tables[0].Rows[k - 1].Field<object>(l + 1));
 							DocumentRange documentRange = tableCell.ContentRange;
 							DocumentPosition documentPosition = richEditDocumentServer.Document.CreatePosition(documentRange.Start.ToInt());
 							// The value goes in at the start of the cell, ahead of the content
 							// already copied into it.
-							richEditDocumentServer.Document.InsertText(documentPosition, text3);
+							richEditDocumentServer.Document.InsertText(documentPosition, cellValue);
 						}
 					}
 				}
@@ -608,13 +608,13 @@ namespace ValroTix.MailMerge
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ConvertFileToEML(string templateFilename)
 		{
-			string text = Path.Combine(Path.GetDirectoryName(templateFilename), Strings.ConvertFileToEML_FormattedTemplate_docx);
+			string outputPath = Path.Combine(Path.GetDirectoryName(templateFilename), Strings.ConvertFileToEML_FormattedTemplate_docx);
 			RichEditDocumentServer richEditDocumentServer = new RichEditDocumentServer();
 			richEditDocumentServer.LoadDocumentTemplate(templateFilename, DocumentFormat.Doc);
 			// The file is written in MHT format to a fixed name beside the template, overwriting
 			// it on each call.
-			richEditDocumentServer.SaveDocument(text, DocumentFormat.Mht);
-			return text;
+			richEditDocumentServer.SaveDocument(outputPath, DocumentFormat.Mht);
+			return outputPath;
 		}
 	}
 }
