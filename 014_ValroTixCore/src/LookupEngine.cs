@@ -352,17 +352,17 @@ namespace ValroTix.Core
 
 		#region FormatCommand
 		private static string CreateParam(object p_parameter, object source) {
-			string value1 = "";
-			string value2 = "";
-			string value3 = "";
-			string value4 = "";
+			string contactsName = "";
+			string groupsName = "";
+			string companiesName = "";
+			string opportunitiesName = "";
 
-			value1 = "Contacts_" + (string)source;
-			value2 = "Groups_" + (string)source;
-			value3 = "Companies_" + (string)source;
-			value4 = "Opportunities_" + (string)source;
+			contactsName = "Contacts_" + (string)source;
+			groupsName = "Groups_" + (string)source;
+			companiesName = "Companies_" + (string)source;
+			opportunitiesName = "Opportunities_" + (string)source;
 
-			return ((string)p_parameter).Replace(value1, FormatValue(value1, 27)).Replace(value2, FormatValue(value2, 27)).Replace(value3, FormatValue(value3, 27)).Replace(value4, FormatValue(value4, 27));
+			return ((string)p_parameter).Replace(contactsName, FormatValue(contactsName, 27)).Replace(groupsName, FormatValue(groupsName, 27)).Replace(companiesName, FormatValue(companiesName, 27)).Replace(opportunitiesName, FormatValue(opportunitiesName, 27));
 		}
 
 		private static string FormatValue(object p_value, int p_maxLength) {

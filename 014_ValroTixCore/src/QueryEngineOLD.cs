@@ -120,9 +120,9 @@ namespace ValroTix.Core
                     Con.Close();
                     Con.Dispose();
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    _Logger.Log("Exception on Cmd.Dispose() : " + ex2.ToString());
+                    _Logger.Log("Exception on Cmd.Dispose() : " + ex.ToString());
                 }
             }
 
