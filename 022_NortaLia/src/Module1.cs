@@ -845,35 +845,35 @@ internal partial class Module1
 			g_tcLastError = null;
 		}
 		g_tcLastError = SystemString_To_TCharArray(csLogLine);
-		string text = null;
+		string exceptionTypeName = null;
 		if (e != null)
 		{
-			text = e.GetType().FullName;
+			exceptionTypeName = e.GetType().FullName;
 			// Upper-casing makes the type-name match case-insensitive.
-			text = text.ToUpper();
+			exceptionTypeName = exceptionTypeName.ToUpper();
 			// Codes: not logged on 2, permission denied 3, invalid logon 4, schema mismatch 5, pad
 			// object 6, any other exception or none 1. Native callers read these through
 			// GetLastACTError, so the values must stay fixed.
-			if (text.Equals("ACT.FRAMEWORK.NOTLOGGEDONEXCEPTION"))
+			if (exceptionTypeName.Equals("ACT.FRAMEWORK.NOTLOGGEDONEXCEPTION"))
 			{
 				g_iExceptionType = 2;
 			}
-			else if (text.Equals("ACT.FRAMEWORK.SCHEMAVERSIONMISMATCHEXCEPTION"))
+			else if (exceptionTypeName.Equals("ACT.FRAMEWORK.SCHEMAVERSIONMISMATCHEXCEPTION"))
 			{
 				g_iExceptionType = 5;
 			}
-			else if (text.Equals("ACT.FRAMEWORK.PERMISSIONDENIEDEXCEPTION"))
+			else if (exceptionTypeName.Equals("ACT.FRAMEWORK.PERMISSIONDENIEDEXCEPTION"))
 			{
 				g_iExceptionType = 3;
 			}
-			else if (text.Equals("ACT.FRAMEWORK.INVALIDLOGONEXCEPTION"))
+			else if (exceptionTypeName.Equals("ACT.FRAMEWORK.INVALIDLOGONEXCEPTION"))
 			{
 				g_iExceptionType = 4;
 			}
 			else
 			{
 				int exceptionType;
-				if (!text.Equals("ACT.FRAMEWORK.PADOBJECTEXCEPTION"))
+				if (!exceptionTypeName.Equals("ACT.FRAMEWORK.PADOBJECTEXCEPTION"))
 				{
 					exceptionType = 1;
 				}
@@ -892,9 +892,9 @@ internal partial class Module1
 		// when an error-log path has been set and is not empty.
 		if ((g_tcErrorLogPath != null) && (*(ushort*)g_tcErrorLogPath != 0))
 		{
-			if (text != null)
+			if (exceptionTypeName != null)
 			{
-				SellazaLogWrite("[EXCEPTION] Exception Type: " + text);
+				SellazaLogWrite("[EXCEPTION] Exception Type: " + exceptionTypeName);
 			}
 			SellazaLogWrite("[ERROR] " + csLogLine);
 		}
@@ -1013,8 +1013,8 @@ internal partial class Module1
 			string registryKey = GetRegistryKey(Registry.LocalMachine, "SOFTWARE\\ACT\\Install", "InstallPath");
 			// Drops everything after the first comma of the display name, such as version and
 			// culture, to form the file name.
-			string text = args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
-			string path = Path.Combine(registryKey, text);
+			string fileName = args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
+			string path = Path.Combine(registryKey, fileName);
 			SellazaLogWrite("Attempting to resolve dll as: " + path);
 			result = Assembly.LoadFrom(path);
 		}

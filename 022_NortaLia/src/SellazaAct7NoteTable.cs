@@ -87,13 +87,13 @@ internal partial class SellazaAct7NoteTable: SellazaAct7Table
 
 		for (int i = 0, n = mgrContacts.Count; i < n; ++i)
     {
-			object obj = mgrContacts.GetItem (i);
+			object contact = mgrContacts.GetItem (i);
 
 			if (!sContacts.Equals(""))
       {
 				sContacts += "\t";
       }
-			sContacts += ((Act.Framework.MutableEntities.MutableEntity) obj).ID;
+			sContacts += ((Act.Framework.MutableEntities.MutableEntity) contact).ID;
 			}
 
 		return sContacts;
@@ -111,13 +111,13 @@ internal partial class SellazaAct7NoteTable: SellazaAct7Table
 
 		for (int i = 0, n = mgrCompanies.Count; i < n; ++i)
 		{
-			object obj = mgrCompanies.GetItem (i);
+			object company = mgrCompanies.GetItem (i);
 
 			if (!strCompanies.Equals(""))
 			{
 				strCompanies += "\t";
 			}
-			strCompanies += ((Act.Framework.MutableEntities.MutableEntity) obj).ID;
+			strCompanies += ((Act.Framework.MutableEntities.MutableEntity) company).ID;
 			}
 
 		return strCompanies;
@@ -135,13 +135,13 @@ internal partial class SellazaAct7NoteTable: SellazaAct7Table
 
 		for (int i = 0, n = mgrGroups.Count; i < n; ++i)
     {
-			object obj = mgrGroups.GetItem (i);
+			object group = mgrGroups.GetItem (i);
 
 			if (!strGroups.Equals(""))
       {
 				strGroups += "\t";
       }
-			strGroups += ((Act.Framework.MutableEntities.MutableEntity) obj).ID;
+			strGroups += ((Act.Framework.MutableEntities.MutableEntity) group).ID;
     }
 
 		return strGroups;
