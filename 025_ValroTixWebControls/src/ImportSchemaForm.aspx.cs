@@ -1007,11 +1007,11 @@ namespace ValroTix.Web.Controls
                 // This flag is set only when every step succeeded. The next timer poll reads it.
                 schemaImportFinished = true;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 // The full exception text, including the stack trace, is sent to the browser by
                 // the next poll.
-                importError = ex2.ToString();
+                importError = ex.ToString();
             }
             finally
             {

@@ -102,8 +102,8 @@ namespace ValroTix.Web.Controls
         // session TableManager.
         if (!this.Page.IsPostBack && !this.Page.IsCallback)
         {
-          int num1 = -1;
-          int num2 = -1;
+          int tableIndex = -1;
+          int selectedIndex = -1;
           this.LoadLanguageStrings();
           this.tableManager.LoadSchema();
           this.tableManager.ReloadTables();
@@ -119,17 +119,17 @@ namespace ValroTix.Web.Controls
           this.tableManager.CustomTables.Sort((Comparison<CustomTable>) ((a, b) => string.Compare(a.Table.Name, b.Table.Name, StringComparison.Ordinal)));
           foreach (CustomTable customTable in this.tableManager.CustomTables)
           {
-            ++num1;
+            ++tableIndex;
             this.cbTableName.Items.Add(customTable.Table.DisplayName);
             // Preselects the table named in an ACT session variable, compared case-insensitively;
             // when none matches, the first table in sorted order is chosen.
             if (ValroTix.Web.Shared.WebHelper.GetSessionVariableString(this.ACTSessionManager.ACTSession, ManageTables.GetLocalizedString(7182)).ToLower() == customTable.Table.DisplayName.ToLower())
-              num2 = num1;
+              selectedIndex = tableIndex;
           }
           if (this.tableManager.CustomTables.Count > 0)
           {
-            if (num2 != -1)
-              this.cbTableName.Text = this.tableManager.CustomTables[num2].Table.DisplayName;
+            if (selectedIndex != -1)
+              this.cbTableName.Text = this.tableManager.CustomTables[selectedIndex].Table.DisplayName;
             else
               this.cbTableName.Text = this.tableManager.CustomTables[0].Table.DisplayName;
           }

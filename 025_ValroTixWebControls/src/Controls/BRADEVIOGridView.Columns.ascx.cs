@@ -213,13 +213,13 @@ namespace ValroTix.Web.Controls.Controls
 
             // Unlike the main grid, the grid type is used as is here; questionnaire grids are not
             // mapped to the manager grid.
-            GirdColumnPreferences result2 = (GirdColumnPreferences)LoadColumnSettings(new ColumnSettingsManager(ChildTableName.Value, GridType, (string)GetCurrentDatabase(actFramework), (string)GetUserLogOn(GetCurrentUser(actFramework))));
+            GirdColumnPreferences columnPreferences = (GirdColumnPreferences)LoadColumnSettings(new ColumnSettingsManager(ChildTableName.Value, GridType, (string)GetCurrentDatabase(actFramework), (string)GetUserLogOn(GetCurrentUser(actFramework))));
 
-            if ((result2 == null) || (result2.Columns.Count == 0))
+            if ((columnPreferences == null) || (columnPreferences.Columns.Count == 0))
             {
                 // For those tables without pre-defined column settings
-                result2 = new GirdColumnPreferences();
-                result2.Columns = oTableSchemaSettings.DefaultFieldSettings;
+                columnPreferences = new GirdColumnPreferences();
+                columnPreferences.Columns = oTableSchemaSettings.DefaultFieldSettings;
             }
 
             // The key name is built from sTableName, the main table, not the child table.
@@ -233,7 +233,7 @@ namespace ValroTix.Web.Controls.Controls
             keyFieldInsert.UnboundType = DevExpress.Data.UnboundColumnType.Bound;
             gridView.Columns.Add(keyFieldInsert);
 
-            foreach (CustomizeColumnsObject cColDefinition in result2.Columns)
+            foreach (CustomizeColumnsObject cColDefinition in columnPreferences.Columns)
             {
                 ChildColumnContext context = new ChildColumnContext();
                 context.fd = ResolveFieldDescriptor(cColDefinition, ChildTableName.Value);
