@@ -206,17 +206,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = okButton_Click;
+				EventHandler handler = okButton_Click;
 				RoundedButton roundedButton = _okButton;
 				if (roundedButton != null)
 				{
-					roundedButton.Click -= value2;
+					roundedButton.Click -= handler;
 				}
 				_okButton = value;
 				roundedButton = _okButton;
 				if (roundedButton != null)
 				{
-					roundedButton.Click += value2;
+					roundedButton.Click += handler;
 				}
 			}
 		}
@@ -230,17 +230,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = closeButton_Click;
+				EventHandler handler = closeButton_Click;
 				RoundedButton roundedButton = _closeButton;
 				if (roundedButton != null)
 				{
-					roundedButton.Click -= value2;
+					roundedButton.Click -= handler;
 				}
 				_closeButton = value;
 				roundedButton = _closeButton;
 				if (roundedButton != null)
 				{
-					roundedButton.Click += value2;
+					roundedButton.Click += handler;
 				}
 			}
 		}
@@ -254,17 +254,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				PaintEventHandler value2 = Panel1_Paint;
+				PaintEventHandler handler = Panel1_Paint;
 				Panel panel = _Panel1;
 				if (panel != null)
 				{
-					panel.Paint -= value2;
+					panel.Paint -= handler;
 				}
 				_Panel1 = value;
 				panel = _Panel1;
 				if (panel != null)
 				{
-					panel.Paint += value2;
+					panel.Paint += handler;
 				}
 			}
 		}
@@ -278,17 +278,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = goToContactCheckBox_CheckedChanged;
+				EventHandler handler = goToContactCheckBox_CheckedChanged;
 				CheckBox checkBox = _goToContactCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged -= value2;
+					checkBox.CheckedChanged -= handler;
 				}
 				_goToContactCheckBox = value;
 				checkBox = _goToContactCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged += value2;
+					checkBox.CheckedChanged += handler;
 				}
 			}
 		}
@@ -315,17 +315,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = textHistoryCheckBox_CheckedChanged;
+				EventHandler handler = textHistoryCheckBox_CheckedChanged;
 				CheckBox checkBox = _textHistoryCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged -= value2;
+					checkBox.CheckedChanged -= handler;
 				}
 				_textHistoryCheckBox = value;
 				checkBox = _textHistoryCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged += value2;
+					checkBox.CheckedChanged += handler;
 				}
 			}
 		}
@@ -339,17 +339,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = connectButton_Click;
+				EventHandler handler = connectButton_Click;
 				RoundedButton roundedButton = _connectButton;
 				if (roundedButton != null)
 				{
-					roundedButton.Click -= value2;
+					roundedButton.Click -= handler;
 				}
 				_connectButton = value;
 				roundedButton = _connectButton;
 				if (roundedButton != null)
 				{
-					roundedButton.Click += value2;
+					roundedButton.Click += handler;
 				}
 			}
 		}
@@ -402,17 +402,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = closeXButton_Click;
+				EventHandler handler = closeXButton_Click;
 				Button button = _closeXButton;
 				if (button != null)
 				{
-					button.Click -= value2;
+					button.Click -= handler;
 				}
 				_closeXButton = value;
 				button = _closeXButton;
 				if (button != null)
 				{
-					button.Click += value2;
+					button.Click += handler;
 				}
 			}
 		}
@@ -504,17 +504,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = bandPhoneLabel_Click;
+				EventHandler handler = bandPhoneLabel_Click;
 				Label label = _bandPhoneLabel;
 				if (label != null)
 				{
-					label.Click -= value2;
+					label.Click -= handler;
 				}
 				_bandPhoneLabel = value;
 				label = _bandPhoneLabel;
 				if (label != null)
 				{
-					label.Click += value2;
+					label.Click += handler;
 				}
 			}
 		}
@@ -580,17 +580,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				DrawItemEventHandler value2 = defaultDeviceComboBox_DrawItem;
+				DrawItemEventHandler handler = defaultDeviceComboBox_DrawItem;
 				ComboBox comboBox = _defaultDeviceComboBox;
 				if (comboBox != null)
 				{
-					comboBox.DrawItem -= value2;
+					comboBox.DrawItem -= handler;
 				}
 				_defaultDeviceComboBox = value;
 				comboBox = _defaultDeviceComboBox;
 				if (comboBox != null)
 				{
-					comboBox.DrawItem += value2;
+					comboBox.DrawItem += handler;
 				}
 			}
 		}
@@ -734,17 +734,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				PaintEventHandler value2 = GroupBox2_Paint;
+				PaintEventHandler handler = GroupBox2_Paint;
 				Panel panel = _GroupBox2;
 				if (panel != null)
 				{
-					panel.Paint -= value2;
+					panel.Paint -= handler;
 				}
 				_GroupBox2 = value;
 				panel = _GroupBox2;
 				if (panel != null)
 				{
-					panel.Paint += value2;
+					panel.Paint += handler;
 				}
 			}
 		}
@@ -771,17 +771,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = manualHistoryButton_CheckedChanged;
+				EventHandler handler = manualHistoryButton_CheckedChanged;
 				RadioButton radioButton = _manualHistoryButton;
 				if (radioButton != null)
 				{
-					radioButton.CheckedChanged -= value2;
+					radioButton.CheckedChanged -= handler;
 				}
 				_manualHistoryButton = value;
 				radioButton = _manualHistoryButton;
 				if (radioButton != null)
 				{
-					radioButton.CheckedChanged += value2;
+					radioButton.CheckedChanged += handler;
 				}
 			}
 		}
@@ -795,17 +795,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = automaticHistoryButton_CheckedChanged;
+				EventHandler handler = automaticHistoryButton_CheckedChanged;
 				RadioButton radioButton = _automaticHistoryButton;
 				if (radioButton != null)
 				{
-					radioButton.CheckedChanged -= value2;
+					radioButton.CheckedChanged -= handler;
 				}
 				_automaticHistoryButton = value;
 				radioButton = _automaticHistoryButton;
 				if (radioButton != null)
 				{
-					radioButton.CheckedChanged += value2;
+					radioButton.CheckedChanged += handler;
 				}
 			}
 		}
@@ -832,17 +832,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = includeRecordingCheckBox_CheckedChanged;
+				EventHandler handler = includeRecordingCheckBox_CheckedChanged;
 				CheckBox checkBox = _includeRecordingCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged -= value2;
+					checkBox.CheckedChanged -= handler;
 				}
 				_includeRecordingCheckBox = value;
 				checkBox = _includeRecordingCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged += value2;
+					checkBox.CheckedChanged += handler;
 				}
 			}
 		}
@@ -869,17 +869,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = aiSourceComboBox_SelectedIndexChanged;
+				EventHandler handler = aiSourceComboBox_SelectedIndexChanged;
 				ComboBox comboBox = _aiSourceComboBox;
 				if (comboBox != null)
 				{
-					comboBox.SelectedIndexChanged -= value2;
+					comboBox.SelectedIndexChanged -= handler;
 				}
 				_aiSourceComboBox = value;
 				comboBox = _aiSourceComboBox;
 				if (comboBox != null)
 				{
-					comboBox.SelectedIndexChanged += value2;
+					comboBox.SelectedIndexChanged += handler;
 				}
 			}
 		}
@@ -893,17 +893,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				EventHandler value2 = aiNotesCheckBox_CheckedChanged;
+				EventHandler handler = aiNotesCheckBox_CheckedChanged;
 				CheckBox checkBox = _aiNotesCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged -= value2;
+					checkBox.CheckedChanged -= handler;
 				}
 				_aiNotesCheckBox = value;
 				checkBox = _aiNotesCheckBox;
 				if (checkBox != null)
 				{
-					checkBox.CheckedChanged += value2;
+					checkBox.CheckedChanged += handler;
 				}
 			}
 		}
@@ -917,17 +917,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				PaintEventHandler value2 = GroupBox3_Paint;
+				PaintEventHandler handler = GroupBox3_Paint;
 				Panel panel = _GroupBox3;
 				if (panel != null)
 				{
-					panel.Paint -= value2;
+					panel.Paint -= handler;
 				}
 				_GroupBox3 = value;
 				panel = _GroupBox3;
 				if (panel != null)
 				{
-					panel.Paint += value2;
+					panel.Paint += handler;
 				}
 			}
 		}
@@ -954,17 +954,17 @@ namespace Seldalin.CallManager
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set
 			{
-				PaintEventHandler value2 = userRecordsNoteIcon_Paint;
+				PaintEventHandler handler = userRecordsNoteIcon_Paint;
 				Panel panel = _userRecordsNoteIcon;
 				if (panel != null)
 				{
-					panel.Paint -= value2;
+					panel.Paint -= handler;
 				}
 				_userRecordsNoteIcon = value;
 				panel = _userRecordsNoteIcon;
 				if (panel != null)
 				{
-					panel.Paint += value2;
+					panel.Paint += handler;
 				}
 			}
 		}
@@ -1527,15 +1527,15 @@ namespace Seldalin.CallManager
 			string[] array = new string[2] { MySettingsProperty.Settings.directNumber, MySettingsProperty.Settings.companyNumber };
 			for (int i = 0; i < array.Length; i++)
 			{
-				string text = array[i];
+				string number = array[i];
 				// Blank numbers are skipped. If the direct and company numbers are equal, both are
 				// listed.
-				if (!string.IsNullOrWhiteSpace(text))
+				if (!string.IsNullOrWhiteSpace(number))
 				{
 					phoneNumbersComboBox.Items.Add(new PhoneItem
 					{
-						Raw = text,
-						Display = API.FormatPhoneNumberNicely(text)
+						Raw = number,
+						Display = API.FormatPhoneNumberNicely(number)
 					});
 				}
 			}
@@ -1657,15 +1657,15 @@ namespace Seldalin.CallManager
 			{
 				callDirectionComboBox.SelectedItem = DirectionLabel(MySettingsProperty.Settings.callHistoryDirection);
 			}
-			bool flag = API.CallManagerAiAvailable();
-			aiSummaryLabel.Visible = flag;
-			aiSourceComboBox.Visible = flag;
-			aiNotesCheckBox.Visible = !flag;
+			bool aiAvailable = API.CallManagerAiAvailable();
+			aiSummaryLabel.Visible = aiAvailable;
+			aiSourceComboBox.Visible = aiAvailable;
+			aiNotesCheckBox.Visible = !aiAvailable;
 			// While this flag is true, the AI handlers skip their access checks and message boxes.
 			// The flag covers filling and selecting the AI controls from settings and must be
 			// cleared afterwards, or the user's own changes would be ignored.
 			loadingAiSource = true;
-			if (flag)
+			if (aiAvailable)
 			{
 				FillChoices(aiSourceComboBox, aiSourceValues, AiSourceToDisplay);
 				// A stored source outside the list leaves nothing selected, so the combo falls
@@ -1815,10 +1815,10 @@ namespace Seldalin.CallManager
 			// as text.
 			if (Operators.CompareString(text, DeviceDivider, TextCompare: false) == 0)
 			{
-				int num = e.Bounds.Top + e.Bounds.Height / 2;
+				int middleY = e.Bounds.Top + e.Bounds.Height / 2;
 				using (Pen pen = new Pen(Color.FromArgb(200, 206, 212)))
 				{
-					e.Graphics.DrawLine(pen, e.Bounds.Left + 4, num, e.Bounds.Right - 4, num);
+					e.Graphics.DrawLine(pen, e.Bounds.Left + 4, middleY, e.Bounds.Right - 4, middleY);
 				}
 			}
 			else
@@ -1843,16 +1843,16 @@ namespace Seldalin.CallManager
 					defaultDeviceComboBox.SelectedItem = DeviceLabel(API.thisComputerDeviceName);
 					return;
 				}
-				string text2 = DeviceValue(text);
-				MySettingsProperty.Settings.defaultDevice = text2;
+				string deviceName = DeviceValue(text);
+				MySettingsProperty.Settings.defaultDevice = deviceName;
 				// deviceID is looked up only for devices from deviceDictionary. Choosing one of
 				// the three special entries stores its name in defaultDevice and leaves deviceID
 				// as it was. The first key whose value matches is taken.
-				if (Operators.CompareString(text2, API.thisComputerDeviceName, TextCompare: false) != 0 && Operators.CompareString(text2, API.lastUsedDeviceName, TextCompare: false) != 0 && Operators.CompareString(text2, API.mobileAppDeviceName, TextCompare: false) != 0)
+				if (Operators.CompareString(deviceName, API.thisComputerDeviceName, TextCompare: false) != 0 && Operators.CompareString(deviceName, API.lastUsedDeviceName, TextCompare: false) != 0 && Operators.CompareString(deviceName, API.mobileAppDeviceName, TextCompare: false) != 0)
 				{
 					foreach (KeyValuePair<string, string> device in API.deviceDictionary)
 					{
-						if (Operators.CompareString(device.Value, text2, TextCompare: false) == 0)
+						if (Operators.CompareString(device.Value, deviceName, TextCompare: false) == 0)
 						{
 							MySettingsProperty.Settings.deviceID = device.Key;
 							break;
@@ -1940,8 +1940,8 @@ namespace Seldalin.CallManager
 			string[] array = values;
 			for (int i = 0; i < array.Length; i++)
 			{
-				string text = array[i];
-				combo.Items.Add(label(text));
+				string value = array[i];
+				combo.Items.Add(label(value));
 			}
 		}
 
@@ -1958,11 +1958,11 @@ namespace Seldalin.CallManager
 				return "";
 			}
 			string[] array = values;
-			foreach (string text2 in array)
+			foreach (string value in array)
 			{
-				if (string.Equals(label(text2), text, StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(label(value), text, StringComparison.OrdinalIgnoreCase))
 				{
-					return text2;
+					return value;
 				}
 			}
 			return values[0];
@@ -2041,11 +2041,11 @@ namespace Seldalin.CallManager
 				return "Off";
 			}
 			string[] array = aiSourceValues;
-			foreach (string text2 in array)
+			foreach (string source in array)
 			{
-				if (string.Equals(AiSourceToDisplay(text2), text, StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(AiSourceToDisplay(source), text, StringComparison.OrdinalIgnoreCase))
 				{
-					return text2;
+					return source;
 				}
 			}
 			return "Off";
@@ -2067,17 +2067,17 @@ namespace Seldalin.CallManager
 
 		private int WidestItem(ComboBox combo)
 		{
-			int num = 0;
+			int widest = 0;
 			foreach (object item in combo.Items)
 			{
 				int width = TextRenderer.MeasureText(Convert.ToString(RuntimeHelpers.GetObjectValue(item)), combo.Font).Width;
-				if (width > num)
+				if (width > widest)
 				{
-					num = width;
+					widest = width;
 				}
 			}
 			// Adds 28 px to the widest text, so an item 100 px wide asks for 128.
-			return num + 28;
+			return widest + 28;
 		}
 
 		private void ReflowForLanguage()
@@ -2095,20 +2095,20 @@ namespace Seldalin.CallManager
 				// Overflow past a 10 px margin inside GroupBox3. Example: with width 444 the limit
 				// is 434; a size drop-down ending at 450 gives 16, so the font name combo narrows
 				// by 16, but not below 110.
-				int num = fontSizeDropDown.Right - (GroupBox3.Width - 10);
-				if (num > 0)
+				int fontOverflow = fontSizeDropDown.Right - (GroupBox3.Width - 10);
+				if (fontOverflow > 0)
 				{
-					fontNameComboBox.Width = Math.Max(110, fontNameComboBox.Width - num);
+					fontNameComboBox.Width = Math.Max(110, fontNameComboBox.Width - fontOverflow);
 					fontSizeDropDown.Left = fontNameComboBox.Right + 6;
 				}
 				textdirectionComboBox.Width = Math.Max(textdirectionComboBox.Width, WidestItem(textdirectionComboBox));
 				textdirectionComboBox.Left = textHistoryCheckBox.Right + 9;
 				// If the text direction combo ends past GroupBox1's 10 px margin, it is moved left
 				// by the excess rather than narrowed.
-				int num2 = textdirectionComboBox.Right - (GroupBox1.Width - 10);
-				if (num2 > 0)
+				int directionOverflow = textdirectionComboBox.Right - (GroupBox1.Width - 10);
+				if (directionOverflow > 0)
 				{
-					textdirectionComboBox.Left -= num2;
+					textdirectionComboBox.Left -= directionOverflow;
 				}
 				callTimingComboBox.Width = Math.Max(callTimingComboBox.Width, WidestItem(callTimingComboBox));
 				callTimingComboBox.Left = Label6.Right + 5;
@@ -2140,8 +2140,8 @@ namespace Seldalin.CallManager
 			int top = bandLoggingPanel.Top;
 			// Leaves an 8 px gap above the logging band. Example: band top 242, wrapped box bottom
 			// 258, so everything from 242 down moves 24.
-			int num = goToContactCheckBox.Bottom + 8 - top;
-			if (num <= 0)
+			int shift = goToContactCheckBox.Bottom + 8 - top;
+			if (shift <= 0)
 			{
 				return;
 			}
@@ -2151,13 +2151,13 @@ namespace Seldalin.CallManager
 				// was just placed.
 				if (!ReferenceEquals(control, goToContactCheckBox) && control.Top >= top)
 				{
-					control.Top += num;
+					control.Top += shift;
 				}
 			}
-			Panel1.Height += num;
+			Panel1.Height += shift;
 			// Kept so that ShowFullSettings, which resets ClientSize, adds the same extra height.
-			languageExtraHeight = num;
-			base.Height += num;
+			languageExtraHeight = shift;
+			base.Height += shift;
 		}
 
 		private void ApplyLanguage()
