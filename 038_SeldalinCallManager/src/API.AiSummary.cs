@@ -233,9 +233,9 @@ namespace Seldalin.CallManager
                     {
                         System.IO.File.Delete(localRecordingPath);
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        ProjectData.SetProjectError(ex2);
+                        ProjectData.SetProjectError(ex);
                         ProjectData.ClearProjectError();
                     }
                 }

@@ -73,14 +73,14 @@ namespace Seldalin.CallManager
                 }
                 else
                 {
-                    var content2 = await response.Content.ReadAsStringAsync();
-                    throw new Exception(string.Format("Failed to put party {0} in session {1} on hold: {2}", partyID, sessionID, content2));
+                    var responseBody = await response.Content.ReadAsStringAsync();
+                    throw new Exception(string.Format("Failed to put party {0} in session {1} on hold: {2}", partyID, sessionID, responseBody));
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
                 seldalinToolBar.holdResumeCall.Tag = previousTag;
-                ProjectData.SetProjectError(ex3);
+                ProjectData.SetProjectError(ex);
                 ProjectData.ClearProjectError();
             }
         }
@@ -183,10 +183,10 @@ namespace Seldalin.CallManager
                 var response = await sharedHttp.SendAsync(RcRequest(HttpMethod.Post, url, content));
                 // The body is read before the status check so the error message can include the
                 // service's reply.
-                string content2 = await response.Content.ReadAsStringAsync();
+                string responseBody = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
                 {
-                    throw new Exception(string.Format("Failed to start call recording: {0}", content2));
+                    throw new Exception(string.Format("Failed to start call recording: {0}", responseBody));
                 }
             }
             catch (Exception ex)
@@ -249,8 +249,8 @@ namespace Seldalin.CallManager
                 // The whole recording is held in memory twice, once as bytes and once as Base64,
                 // which is about a third larger. For example, 3 MB of audio becomes about 4 MB of
                 // text.
-                byte[] array = await resp.Content.ReadAsByteArrayAsync();
-                string base64String = Convert.ToBase64String(array);
+                byte[] recordingBytes = await resp.Content.ReadAsByteArrayAsync();
+                string base64String = Convert.ToBase64String(recordingBytes);
                 result = base64String;
             }
             catch (Exception ex)

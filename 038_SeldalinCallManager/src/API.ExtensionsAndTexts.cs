@@ -51,10 +51,10 @@ namespace Seldalin.CallManager
                 if (phoneNumbers != null)
                 {
                     anyLoaded = true;
-                    JArray jarray = phoneNumbers["records"] as JArray;
-                    if (jarray != null)
+                    JArray numberRecords = phoneNumbers["records"] as JArray;
+                    if (numberRecords != null)
                     {
-                        foreach (JObject record in jarray)
+                        foreach (JObject record in numberRecords)
                         {
                             // The usageType query filter is checked again per record, so only
                             // DirectNumber entries reach the map.
@@ -74,10 +74,10 @@ namespace Seldalin.CallManager
                 if (extensions != null)
                 {
                     anyLoaded = true;
-                    JArray jarray = extensions["records"] as JArray;
-                    if (jarray != null)
+                    JArray extensionRecords = extensions["records"] as JArray;
+                    if (extensionRecords != null)
                     {
-                        foreach (JObject record in jarray)
+                        foreach (JObject record in extensionRecords)
                         {
                             string key = (string)record["extensionNumber"];
                             if (!string.IsNullOrEmpty(key))
@@ -122,11 +122,11 @@ namespace Seldalin.CallManager
                 IRestResponse restResponse = client.Get(request);
                 if (restResponse.StatusCode == HttpStatusCode.OK)
                 {
-                    JObject jobject = JObject.Parse(restResponse.Content);
+                    JObject extensionInfo = JObject.Parse(restResponse.Content);
                     // Throws NullReferenceException if "contact" or any of these fields is
                     // missing. Only WebException is caught, so such a failure propagates.
-                    string name = jobject["contact"]["firstName"].ToString() + " " + jobject["contact"]["lastName"].ToString();
-                    string email = jobject["contact"]["email"].ToString();
+                    string name = extensionInfo["contact"]["firstName"].ToString() + " " + extensionInfo["contact"]["lastName"].ToString();
+                    string email = extensionInfo["contact"]["email"].ToString();
                     MySettingsProperty.Settings.accountDetails = name + " (" + email + ")";
                     MySettingsProperty.Settings.Save();
                 }
@@ -153,23 +153,23 @@ namespace Seldalin.CallManager
                 IRestResponse response = client.Get(request);
                 // If the body is not a JSON object, Parse throws a JsonReaderException, which the
                 // WebException handler does not catch.
-                JArray jarray = (JArray)JObject.Parse(response.Content)["records"];
-                if (jarray != null && jarray.Count > 0)
+                JArray deviceRecords = (JArray)JObject.Parse(response.Content)["records"];
+                if (deviceRecords != null && deviceRecords.Count > 0)
                 {
-                    int lastIndex = checked(jarray.Count - 1);
-                    JObject jobject;
+                    int lastIndex = checked(deviceRecords.Count - 1);
+                    JObject device;
                     for (int index = 0; index <= lastIndex; index = checked(index + 1))
                     {
-                        jobject = (JObject)jarray[index];
+                        device = (JObject)deviceRecords[index];
                         // Dictionary.Add throws on a repeated device id. Only WebException is
                         // caught below, so a duplicate id ends the loop and propagates out of the
                         // method.
-                        API.deviceDictionary.Add((string)jobject["id"], (string)jobject["name"]);
+                        API.deviceDictionary.Add((string)device["id"], (string)device["name"]);
                         // Only the first Online device is picked, and only while deviceID is still
                         // empty. An id already set is never replaced here.
-                        if ((string)jobject["status"] == "Online" & Operators.CompareString(API.deviceID, "", false) == 0)
-                            API.deviceID = jobject["id"].ToString();
-                        jobject = null;
+                        if ((string)device["status"] == "Online" & Operators.CompareString(API.deviceID, "", false) == 0)
+                            API.deviceID = device["id"].ToString();
+                        device = null;
                     }
                 }
             }

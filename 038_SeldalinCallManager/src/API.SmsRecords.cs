@@ -57,9 +57,9 @@ internal static partial class API
                 if (response.IsSuccessStatusCode)
                 {
                     JObject jObject = JObject.Parse(text);
-                    if (jObject["records"] is JArray jArray)
+                    if (jObject["records"] is JArray pageRecords)
                     {
-                        foreach (JObject record in jArray)
+                        foreach (JObject record in pageRecords)
                         {
                             records.Add(record);
                         }

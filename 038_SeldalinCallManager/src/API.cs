@@ -166,17 +166,17 @@ internal static partial class API
 			// null detaches it, and assigning a new timer wires it up without the handler being
 			// added twice. Synchronized on a static member locks the type, so concurrent sets are
 			// serialized.
-			ElapsedEventHandler value2 = refreshTokenTimerElapsed;
+			ElapsedEventHandler handler = refreshTokenTimerElapsed;
 			System.Timers.Timer timer = _refreshTokenTimer;
 			if (timer != null)
 			{
-				timer.Elapsed -= value2;
+				timer.Elapsed -= handler;
 			}
 			_refreshTokenTimer = value;
 			timer = _refreshTokenTimer;
 			if (timer != null)
 			{
-				timer.Elapsed += value2;
+				timer.Elapsed += handler;
 			}
 		}
 	}
@@ -190,17 +190,17 @@ internal static partial class API
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		set
 		{
-			ElapsedEventHandler value2 = refreshSocketTimerElapsed;
+			ElapsedEventHandler handler = refreshSocketTimerElapsed;
 			System.Timers.Timer timer = _refreshSocketTimer;
 			if (timer != null)
 			{
-				timer.Elapsed -= value2;
+				timer.Elapsed -= handler;
 			}
 			_refreshSocketTimer = value;
 			timer = _refreshSocketTimer;
 			if (timer != null)
 			{
-				timer.Elapsed += value2;
+				timer.Elapsed += handler;
 			}
 		}
 	}
@@ -214,17 +214,17 @@ internal static partial class API
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		set
 		{
-			ElapsedEventHandler value2 = heartbeatTimerElapsed;
+			ElapsedEventHandler handler = heartbeatTimerElapsed;
 			System.Timers.Timer timer = _heartbeatTimer;
 			if (timer != null)
 			{
-				timer.Elapsed -= value2;
+				timer.Elapsed -= handler;
 			}
 			_heartbeatTimer = value;
 			timer = _heartbeatTimer;
 			if (timer != null)
 			{
-				timer.Elapsed += value2;
+				timer.Elapsed += handler;
 			}
 		}
 	}
@@ -544,9 +544,9 @@ internal static partial class API
 				heartbeatTimer = null;
 			}
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			ProjectData.SetProjectError(ex2);
+			ProjectData.SetProjectError(ex);
 			ProjectData.ClearProjectError();
 		}
 		try
@@ -558,9 +558,9 @@ internal static partial class API
 				refreshTokenTimer = null;
 			}
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
-			ProjectData.SetProjectError(ex3);
+			ProjectData.SetProjectError(ex);
 			ProjectData.ClearProjectError();
 		}
 	}
@@ -1143,7 +1143,7 @@ internal static partial class API
 		{
 			// The device id comes from lastUsedDeviceID when the default device is the last-used
 			// entry. Otherwise it comes from deviceID.
-			string text = ((Operators.CompareString(My.MySettings.Default.defaultDevice, lastUsedDeviceName, TextCompare: false) != 0) ? My.MySettings.Default.deviceID : My.MySettings.Default.lastUsedDeviceID);
+			string deviceId = ((Operators.CompareString(My.MySettings.Default.defaultDevice, lastUsedDeviceName, TextCompare: false) != 0) ? My.MySettings.Default.deviceID : My.MySettings.Default.lastUsedDeviceID);
 			// The branches run in order: this machine uses the tel: handler, the mobile app uses
 			// RingOut, a missing device or token falls back to tel:, and anything else uses
 			// call-out from the chosen device.
@@ -1155,7 +1155,7 @@ internal static partial class API
 			{
 				placeRINGOUTCall(phoneNumber);
 			}
-			else if (Operators.CompareString(text, "", TextCompare: false) == 0 | (Operators.CompareString(TokenStore.AccessToken, "", TextCompare: false) == 0))
+			else if (Operators.CompareString(deviceId, "", TextCompare: false) == 0 | (Operators.CompareString(TokenStore.AccessToken, "", TextCompare: false) == 0))
 			{
 				Process.Start("tel:" + phoneNumber);
 			}
@@ -1169,7 +1169,7 @@ internal static partial class API
 				webRequest.Headers.Add("Authorization", "Bearer " + TokenStore.AccessToken);
 				// The body is built by joining strings. The device id and the number are inserted
 				// as they are, so they must not contain quotes.
-				string s = "{\r\n                    \"from\": { \"deviceId\": \"" + text + "\" },\r\n                    \"to\": { \"phoneNumber\": \"" + phoneNumber + "\" }\r\n                }";
+				string s = "{\r\n                    \"from\": { \"deviceId\": \"" + deviceId + "\" },\r\n                    \"to\": { \"phoneNumber\": \"" + phoneNumber + "\" }\r\n                }";
 				byte[] bytes = Encoding.UTF8.GetBytes(s);
 				webRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
 				WebResponse webResponse = webRequest.GetResponse();
@@ -1198,9 +1198,9 @@ internal static partial class API
 				Module1.createCallHistory(Module1.actapp.ActFramework.Contacts.GetContactAsContactList(Module1.actapp.ApplicationState.CurrentContact), Module1.actapp.ActFramework.Companies.GetCompaniesByStaticContact(Module1.actapp.ApplicationState.CurrentContact, null), "outbound", "start", DateAndTime.Now, DateAndTime.DateAdd(DateInterval.Minute, 15.0, DateAndTime.Now), null, "", "", "", phoneNumber, "");
 			}
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
-			ProjectData.SetProjectError(ex3);
+			ProjectData.SetProjectError(ex);
 			ProjectData.ClearProjectError();
 		}
 	}
