@@ -300,11 +300,11 @@ namespace Seldalin.CallManager
                         ? Language.T("HistorySmsSentNoNumber", "SMS Sent")
                         : Language.T("HistorySubjectTo", "To: {0}", shownNumber);
                 }
-                ContactList contacts2 = actapp.ActFramework.Contacts.GetContactAsContactList(contacts);
-                CompanyList companies = LookupCompaniesFromContacts(contacts2);
+                ContactList contactList = actapp.ActFramework.Contacts.GetContactAsContactList(contacts);
+                CompanyList companies = LookupCompaniesFromContacts(contactList);
                 // A literal backslash-n in the message becomes a real line break in the history
                 // details. A null message throws, and the failure is logged.
-                CreateActHistory(contacts2, companies, DateAndTime.Now, DateAndTime.Now,
+                CreateActHistory(contactList, companies, DateAndTime.Now, DateAndTime.Now,
                     historyTypeToUse,
                     details,
                     message.Replace("\\n", "\r\n"));
@@ -321,33 +321,33 @@ namespace Seldalin.CallManager
         {
             try
             {
-                var obj = new historyWindow();
-                obj.contacts = contacts;
-                obj.companies = companies;
-                obj.starttime = starttime;
-                obj.endtime = endtime;
-                obj.details = details;
-                obj.sessionId = sessionId ?? "";
-                obj.recordingId = recordingId ?? "";
-                obj.phoneKey = MatchableNumber(phoneKey ?? "");
+                var window = new historyWindow();
+                window.contacts = contacts;
+                window.companies = companies;
+                window.starttime = starttime;
+                window.endtime = endtime;
+                window.details = details;
+                window.sessionId = sessionId ?? "";
+                window.recordingId = recordingId ?? "";
+                window.phoneKey = MatchableNumber(phoneKey ?? "");
                 // Anything other than "outbound", in any case, counts as an incoming call. A null
                 // direction throws, and the failure is logged with no window opened.
                 if (Operators.CompareString(direction.ToLower(), "outbound", false) == 0)
                 {
-                    obj.isOutgoingCall = true;
+                    window.isOutgoingCall = true;
                 }
                 else
                 {
-                    obj.isOutgoingCall = false;
+                    window.isOutgoingCall = false;
                 }
                 // Anything other than "start" counts as the end of the call.
                 if (Operators.CompareString(timing.ToLower(), "start", false) == 0)
                 {
-                    obj.isStartOfCall = true;
+                    window.isStartOfCall = true;
                 }
                 else
                 {
-                    obj.isStartOfCall = false;
+                    window.isStartOfCall = false;
                 }
                 // Title the window with who it is about, so several open at
                 // once can be told apart.
@@ -357,19 +357,19 @@ namespace Seldalin.CallManager
                 if (contacts != null && contacts.Count == 1)
                     caption = contacts[0].FullName;
                 if (Operators.CompareString(caption, "", false) != 0)
-                    obj.Text = Language.T("HistoryWindowTitle", "Call History - {0}", caption);
+                    window.Text = Language.T("HistoryWindowTitle", "Call History - {0}", caption);
 
                 // Pruning happens before the new window is registered, so the new window can never
                 // be chosen as the one to close.
                 CloseForgottenHistoryWindows();
-                RegisterHistoryWindow(obj);
+                RegisterHistoryWindow(window);
                 // The window is shown before it is moved. Its start position is applied when it is
                 // shown, so moving it first could be overridden.
-                obj.Show(actapp);
-                CascadeHistoryWindow(obj);
+                window.Show(actapp);
+                CascadeHistoryWindow(window);
 
                 // The recording download starts only after the window is registered and visible.
-                obj.BeginRecordingDownload();
+                window.BeginRecordingDownload();
             }
             catch (Exception ex)
             {
@@ -1080,8 +1080,8 @@ namespace Seldalin.CallManager
                 {
                     // A history type name the database does not know is passed on to CreateHistory
                     // unchanged.
-                    var historyType3 = actapp.ActFramework.Histories.GetHistoryType(historyTypeName);
-                    history = actapp.ActFramework.Histories.CreateHistory(contacts, (Act.Framework.Groups.GroupList)null, companies, Guid.Empty, historyType3, false, starttime, endtime, subject, historyDetails, recordingAttachment, actapp.ActFramework.CurrentUser.ID);
+                    var historyType = actapp.ActFramework.Histories.GetHistoryType(historyTypeName);
+                    history = actapp.ActFramework.Histories.CreateHistory(contacts, (Act.Framework.Groups.GroupList)null, companies, Guid.Empty, historyType, false, starttime, endtime, subject, historyDetails, recordingAttachment, actapp.ActFramework.CurrentUser.ID);
                 }));
             }
             catch (Exception ex)
