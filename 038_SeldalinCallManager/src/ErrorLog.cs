@@ -80,26 +80,26 @@ internal sealed class ErrorLog
             {
                 text += Environment.NewLine + ex.ToString();
             }
-            object obj = writeLock;
-            ObjectFlowControl.CheckForSyncLockOnValueType(obj);
+            object lockObject = writeLock;
+            ObjectFlowControl.CheckForSyncLockOnValueType(lockObject);
             bool lockTaken = false;
             try
             {
                 // The lock serialises rotation and appends so two threads cannot move the file
                 // while another writes.
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(lockObject, ref lockTaken);
                 Directory.CreateDirectory(Path.GetDirectoryName(LogPath));
                 FileInfo fileInfo = new FileInfo(LogPath);
                 // Once past 1 MiB (1,048,576 bytes) the log becomes ".old", replacing any earlier
                 // one, so at most about 2 MiB is kept.
                 if (fileInfo.Exists && fileInfo.Length > 1048576)
                 {
-                    string text2 = LogPath + ".old";
-                    if (File.Exists(text2))
+                    string oldLogPath = LogPath + ".old";
+                    if (File.Exists(oldLogPath))
                     {
-                        File.Delete(text2);
+                        File.Delete(oldLogPath);
                     }
-                    File.Move(LogPath, text2);
+                    File.Move(LogPath, oldLogPath);
                 }
                 File.AppendAllText(LogPath, string.Format("{0:yyyy-MM-dd HH:mm:ss} {1}{2}", DateTime.Now, text, Environment.NewLine));
             }
@@ -107,7 +107,7 @@ internal sealed class ErrorLog
             {
                 if (lockTaken)
                 {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(lockObject);
                 }
             }
         }

@@ -116,12 +116,12 @@ public class RingCentralRetryHandler : DelegatingHandler
             {
                 return;
             }
-            object obj = rateLimitSaid;
-            ObjectFlowControl.CheckForSyncLockOnValueType(obj);
+            object lockObject = rateLimitSaid;
+            ObjectFlowControl.CheckForSyncLockOnValueType(lockObject);
             bool lockTaken = false;
             try
             {
-                Monitor.Enter(obj, ref lockTaken);
+                Monitor.Enter(lockObject, ref lockTaken);
                 // Throttles the warning to once per five minutes across all requests; the
                 // timestamp is checked and set under the same lock.
                 if (DateTime.UtcNow - lastRateLimitNote < TimeSpan.FromMinutes(5.0))
@@ -134,7 +134,7 @@ public class RingCentralRetryHandler : DelegatingHandler
             {
                 if (lockTaken)
                 {
-                    Monitor.Exit(obj);
+                    Monitor.Exit(lockObject);
                 }
             }
             string limitGroup = HeaderOrUnknown(response, "X-Rate-Limit-Group");
@@ -173,9 +173,9 @@ public class RingCentralRetryHandler : DelegatingHandler
             httpRequestMessage.Content = new ByteArrayContent(body);
             if (request.Content != null)
             {
-                foreach (KeyValuePair<string, IEnumerable<string>> header2 in request.Content.Headers)
+                foreach (KeyValuePair<string, IEnumerable<string>> contentHeader in request.Content.Headers)
                 {
-                    httpRequestMessage.Content.Headers.TryAddWithoutValidation(header2.Key, header2.Value);
+                    httpRequestMessage.Content.Headers.TryAddWithoutValidation(contentHeader.Key, contentHeader.Value);
                 }
             }
         }
