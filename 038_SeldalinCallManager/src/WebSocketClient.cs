@@ -765,9 +765,9 @@ namespace Seldalin.CallManager
                     // A transfer reason on any party marks the whole event as a transfer.
                     // isTransferEnd below looks only at the chosen party.
                     bool isTransferCall = false;
-                    foreach (JObject t2 in parties)
+                    foreach (JObject party in parties)
                     {
-                        string tStatus = t2["status"]?["reason"]?.ToString();
+                        string tStatus = party["status"]?["reason"]?.ToString();
                         if (string.Equals(tStatus, "AttendedTransfer", StringComparison.OrdinalIgnoreCase) || string.Equals(tStatus, "BlindTransfer", StringComparison.OrdinalIgnoreCase))
                         {
                             isTransferCall = true;
@@ -849,9 +849,9 @@ namespace Seldalin.CallManager
                                     {
                                         seldalinToolBar.holdResumeCall.Image = My.Resources.Resources.holdCall;
                                     }
-                                    catch (Exception ex5)
+                                    catch (Exception ex)
                                     {
-                                        ProjectData.SetProjectError(ex5);
+                                        ProjectData.SetProjectError(ex);
                                         ProjectData.ClearProjectError();
                                     }
                                 }));
@@ -865,9 +865,9 @@ namespace Seldalin.CallManager
                                 {
                                     seldalinToolBar.holdResumeCall.Image = My.Resources.Resources.resumeCall;
                                 }
-                                catch (Exception ex4)
+                                catch (Exception ex)
                                 {
-                                    ProjectData.SetProjectError(ex4);
+                                    ProjectData.SetProjectError(ex);
                                     ProjectData.ClearProjectError();
                                 }
                             }));
@@ -948,10 +948,10 @@ namespace Seldalin.CallManager
                                         {
                                             await API.LogCallFromSessionAsync(sessionId, endedSessionId, historyDirection, historyNumber, historyOutcome);
                                         }
-                                        catch (Exception ex6)
+                                        catch (Exception ex)
                                         {
-                                            ProjectData.SetProjectError(ex6);
-                                            ErrorLog.LogError("Automatic call history failed", ex6);
+                                            ProjectData.SetProjectError(ex);
+                                            ErrorLog.LogError("Automatic call history failed", ex);
                                             ProjectData.ClearProjectError();
                                         }
                                     });
@@ -1022,14 +1022,14 @@ namespace Seldalin.CallManager
                 }
                 else if (eventValue.Contains("/message-store/instant"))
                 {
-                    JObject body2 = (JObject)tokens[1]["body"];
-                    string fromNumber = body2["from"]["phoneNumber"]?.ToString();
-                    string subject = body2["subject"]?.ToString();
+                    JObject body = (JObject)tokens[1]["body"];
+                    string fromNumber = body["from"]["phoneNumber"]?.ToString();
+                    string subject = body["subject"]?.ToString();
                     // Instant and message-store notifications use separate key prefixes, so one
                     // message seen on both paths is handled once on each. Without an id, the key
                     // is sender plus text. Two identical texts from one number within 10 minutes
                     // then count as one.
-                    if (!TryClaimSms("in:" + (body2["id"]?.ToString() ?? (fromNumber + "|" + subject))))
+                    if (!TryClaimSms("in:" + (body["id"]?.ToString() ?? (fromNumber + "|" + subject))))
                     {
                         return;
                     }
@@ -1062,26 +1062,26 @@ namespace Seldalin.CallManager
                         return;
                     }
 
-                    JObject body3 = (JObject)tokens[1]["body"];
-                    JToken tokenChanges = body3?["changes"];
+                    JObject body = (JObject)tokens[1]["body"];
+                    JToken tokenChanges = body?["changes"];
                     if (tokenChanges is null)
                     {
                         return;
                     }
 
-                    foreach (JToken t2 in tokenChanges)
+                    foreach (JToken change in tokenChanges)
                     {
-                        JToken tokenNewMessageIds = t2["newMessageIds"];
+                        JToken tokenNewMessageIds = change["newMessageIds"];
                         if (tokenNewMessageIds is null)
                         {
                             continue;
                         }
 
-                        foreach (JToken t1 in tokenNewMessageIds)
+                        foreach (JToken newMessageId in tokenNewMessageIds)
                         {
                             // The id is claimed before the fetch so that overlapping notifications
                             // for the same message do not both write history.
-                            string claimKey = "store:" + t1.ToString();
+                            string claimKey = "store:" + newMessageId.ToString();
                             if (!TryClaimSms(claimKey))
                             {
                                 continue;
@@ -1090,7 +1090,7 @@ namespace Seldalin.CallManager
                             // A false result releases the claim so a later notification can try
                             // again. An exception, such as from a non-numeric id, leaves the claim
                             // in place until it expires.
-                            if (!await GetMessageDetailsAsync((long)t1))
+                            if (!await GetMessageDetailsAsync((long)newMessageId))
                             {
                                 UnclaimSms(claimKey);
                             }
