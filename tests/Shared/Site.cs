@@ -38,7 +38,9 @@ namespace Tests
             probe.Stop();
             Url = "http://localhost:" + port + "/";
             server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(bin, "WebHost.exe") + "\" --port " + port + " --root \"" + Root + "\"")
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            // Mono's file watchers poll (MONO_MANAGED_WATCHER) instead of taking one of the user's 128 inotify
+            // instances each: a site takes dozens, and test classes run their sites side by side.
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, Environment = { ["MONO_MANAGED_WATCHER"] = "1" } });
             server.StandardOutput.ReadLine();
             server.ErrorDataReceived += (s, e) => { if (e.Data != null) Console.Error.WriteLine(e.Data); };
             server.BeginErrorReadLine();
