@@ -115,6 +115,20 @@ public class ControlTests
         Assert.Equal("555-1234", editor.DataValueToText(owner.Value, owner, null));
     }
 
+    // Shows the owner's editor in a renderer control on the form and puts it into edit mode there.
+    private static void EnterEditModeInAHost(Form form, Owner owner, EmbeddableEditorBase editor)
+    {
+        owner.Editor = editor;
+        EmbeddableEditorRendererControl host = new EmbeddableEditorRendererControl { Size = new Size(180, 22) };
+        owner.Host = host;
+        host.Initialize(editor, owner, null);
+        form.Controls.Add(host);
+        form.Show();
+        host.Refresh();
+        EmbeddableUIElementBase element = (EmbeddableUIElementBase)((IUltraControlElement)host).MainUIElement.GetDescendant(typeof(EmbeddableUIElementBase));
+        Assert.True(editor.EnterEditMode(element));
+    }
+
     [Fact]
     public void TextTypedIntoTheEmbeddableTextBoxBecomesTheEditorsValue()
     {
@@ -122,16 +136,8 @@ public class ControlTests
         {
             Owner owner = new Owner { Value = "Old" };
             EditorWithText editor = new EditorWithText(owner);
-            owner.Editor = editor;
-            EmbeddableEditorRendererControl host = new EmbeddableEditorRendererControl { Size = new Size(180, 22) };
-            owner.Host = host;
-            host.Initialize(editor, owner, null);
-            form.Controls.Add(host);
-            form.Show();
-            host.Refresh();
-            EmbeddableUIElementBase element = (EmbeddableUIElementBase)((IUltraControlElement)host).MainUIElement.GetDescendant(typeof(EmbeddableUIElementBase));
+            EnterEditModeInAHost(form, owner, editor);
 
-            Assert.True(editor.EnterEditMode(element));
             Assert.Equal("Old", editor.TextBox.Text);
             editor.TextBox.Text = "New";
 
@@ -187,15 +193,7 @@ public class ControlTests
         {
             Owner owner = new Owner { Value = Color.Blue };
             ColorPickerEditor editor = new ColorPickerEditor(owner);
-            owner.Editor = editor;
-            EmbeddableEditorRendererControl host = new EmbeddableEditorRendererControl { Size = new Size(180, 22) };
-            owner.Host = host;
-            host.Initialize(editor, owner, null);
-            form.Controls.Add(host);
-            form.Show();
-            host.Refresh();
-            EmbeddableUIElementBase element = (EmbeddableUIElementBase)((IUltraControlElement)host).MainUIElement.GetDescendant(typeof(EmbeddableUIElementBase));
-            Assert.True(editor.EnterEditMode(element));
+            EnterEditModeInAHost(form, owner, editor);
 
             editor.Value = "Red";
 
