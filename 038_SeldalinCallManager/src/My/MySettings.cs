@@ -12,11 +12,15 @@ namespace Seldalin.CallManager.My
         public static MySettings Default => defaultInstance;
 
         /// <summary>Reads every setting once and sets it to what it read before saving: Mono writes a setting not read yet, or
-        /// still at its default, as an empty value.</summary>
+        /// still at its default, as an empty value. Under the lock that each setting's get and set take, so a value another
+        /// thread sets meanwhile is not written back over, and two saves do not write the file at once.</summary>
         public override void Save()
         {
-            foreach (SettingsProperty property in Properties) this[property.Name] = this[property.Name];
-            base.Save();
+            lock (this)
+            {
+                foreach (SettingsProperty property in Properties) this[property.Name] = this[property.Name];
+                base.Save();
+            }
         }
 
         [UserScopedSetting, DefaultSettingValue("")]
