@@ -86,6 +86,8 @@ namespace ValroTix.Controls
 				case FieldDataType.VarChar:
 				case FieldDataType.Text:
 				case FieldDataType.Numeric:
+				case FieldDataType.DropDown:
+				case FieldDataType.TableLookUp:
 					// If it is one of the special activity fields then we should get the value from the activity record that is linked to
 					if (TableSettings.ActivityFields.Keys.Contains(column.Guid.ToString()))
 					{

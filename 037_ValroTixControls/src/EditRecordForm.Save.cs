@@ -301,6 +301,8 @@ namespace ValroTix.Controls
                     case FieldDataType.Memo:
                     case FieldDataType.EncryptedMemo:
                     case FieldDataType.Password:
+                    case FieldDataType.DropDown:
+                    case FieldDataType.TableLookUp:
                         // Both sides go through ToStringOrEmpty, so null and "" compare equal and
                         // clearing an already empty text field does not trigger a write.
                         String oVal = ToStringOrEmpty(check_val);
@@ -323,8 +325,6 @@ namespace ValroTix.Controls
                         break;
                     //set empty dates to null
                     case FieldDataType.Date:
-                    case FieldDataType.DropDown:
-                    case FieldDataType.TableLookUp:
                     case FieldDataType.DateTime:
                         {
                             // A null current value counts as DateTime.MinValue, so a field that is

@@ -41,6 +41,8 @@ public class GridTests : IDisposable
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
         foreach (string file in new[] { "Projects.pad", "Projects.xml" })
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(folder, file));
+        string data = Path.Combine(folder, "Projects.xml"); // SUPPLIER's City here is a drop-down field
+        File.WriteAllText(data, File.ReadAllText(data).Replace("name=\"City\" type=\"Character\"", "name=\"City\" type=\"DropDown\""));
         timer.Tick += (s, e) =>
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != host && answered.Add(f)).ToList()) Answer(f);
@@ -246,7 +248,8 @@ public class GridTests : IDisposable
     }
 
     // A record of SUPPLIER (a table with no contact, company, group or opportunity links) opened from its grid shows its
-    // values; the user changes its name and credit (a currency) and presses OK: the form closes and the host keeps both.
+    // values; the user changes its name, credit (a currency) and city (a drop-down) and presses OK: the form closes and the
+    // host keeps all three.
     // So does a record of TASK (linked to a PROJECT record through its field PROJECT_ID), which keeps its parent.
     [Fact]
     public void SavesARecordChangedInEditRecordForm()
@@ -261,7 +264,7 @@ public class GridTests : IDisposable
             bool supplier = editors.ContainsKey("CREDIT");
             shown = supplier ? editors["NAME"].EditValue + "/" + editors["CREDIT"].EditValue : ((ucLinkToParent)f.Controls.Find("PROJECT_ID", true)[0]).SelectedParentRecord;
             editors["NAME"].Text += " v2";
-            if (supplier) ((DevExpress.XtraEditors.SpinEdit)editors["CREDIT"]).Value = 2750.5m;
+            if (supplier) { ((DevExpress.XtraEditors.SpinEdit)editors["CREDIT"]).Value = 2750.5m; editors["CITY"].Text = "Hull"; }
             Field<DevExpress.XtraEditors.SimpleButton>(f, "okButton").PerformClick();
             result = f.DialogResult;
             f.Close();
@@ -271,7 +274,7 @@ public class GridTests : IDisposable
         Assert.Equal(DialogResult.OK, result);
         var suppliers = app.ActFramework.CustomEntities.GetSubEntityManager<CustomSubEntity>(app.ActFramework.CustomEntities.GetEntityDescriptor("SUPPLIER"));
         var record = suppliers.GetCustomEntitiesByID(new Act.Shared.Collections.SortCriteria[0], new Guid("44444444-4444-4444-4444-444444444444"))[0];
-        Assert.Equal(new object[] { "Timber Co v2", 2750.5m }, new[] { "NAME", "CREDIT" }.Select(c => suppliers.GetMutableEntityFieldDescriptor(c).GetValue(record)));
+        Assert.Equal(new object[] { "Timber Co v2", 2750.5m, "Hull" }, new[] { "NAME", "CREDIT", "CITY" }.Select(c => suppliers.GetMutableEntityFieldDescriptor(c).GetValue(record)));
 
         result = DialogResult.None;
         host.Controls.Add(grid = new ValroTixCustomTableGridView("TASK", GridRecordType.Contact, GridLinkType.ListView));
