@@ -50,11 +50,11 @@ namespace DalviDor.Commands
             var log = ServiceContainer.Current.Get<ILogSupport>();
             var primaryServer = ServiceContainer.Current.Get<IActDatabaseService>().PrimaryDatabase;
             Preferences preferenceDialog = new Preferences();
-            // Preferences are invalidated before the dialog is shown.
-            await primaryServer.Preferences.LoadPreferences();
             log.LogDebug("ChangePreferences_Click * Dialog created");
             try
             {
+                // Preferences are invalidated before the dialog is shown.
+                await primaryServer.Preferences.LoadPreferences();
                 bool? dialogResult = false;
                 log.LogDebug("ChangePreferences_Click * -> BeginInvoke");
                 // Awaiting the dispatcher operation means dialogResult is read only after the
