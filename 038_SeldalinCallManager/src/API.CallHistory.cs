@@ -240,7 +240,7 @@ namespace Seldalin.CallManager
                 await AttachRingSenseIfAvailableAsync(record, history, sessionId, recordingId, direction, recordingUri);
             }
 
-            return false;
+            return history != null;
         }
 
         public static string AceUnavailableMessage(AceAccess access)

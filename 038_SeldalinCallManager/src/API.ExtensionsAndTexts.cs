@@ -211,14 +211,14 @@ namespace Seldalin.CallManager
                         JsonConvert.SerializeObject(payload),
                         Encoding.UTF8,
                         "application/json");
-                    var sendTextResponse = await sharedHttp.SendAsync(RcRequest(HttpMethod.Post,
-                        API.APIURL + "/restapi/v1.0/account/~/extension/~/sms",
-                        jsonRequest, null, false));
-                    var sendTextResponseContent = await sendTextResponse.Content.ReadAsStringAsync();
                     // Cleared before each attempt so the error left from the previous send does
                     // not leak into this result.
                     LastSmsError = "";
                     LastSmsErrorCode = "";
+                    var sendTextResponse = await sharedHttp.SendAsync(RcRequest(HttpMethod.Post,
+                        API.APIURL + "/restapi/v1.0/account/~/extension/~/sms",
+                        jsonRequest, null, false));
+                    var sendTextResponseContent = await sendTextResponse.Content.ReadAsStringAsync();
                     if (sendTextResponse.IsSuccessStatusCode)
                     {
                         if (showSuccessfulMessage)

@@ -955,11 +955,12 @@ namespace Seldalin.CallManager
         private static bool maskingAPhoneBox = false;
 
         // The display form of a number. Up to ten digits take the conventional US
-        // punctuation; anything past ten digits is passed through unchanged.
+        // punctuation; anything past ten digits, or marked international by a "+" or
+        // a "[code]", is passed through unchanged.
         private static string MaskedPhone(string raw)
         {
             string d = DigitsOf(raw);
-            if (d.Length > 10)
+            if (d.Length > 10 || raw.Contains("+") || raw.Contains("["))
             {
                 return raw;
             }

@@ -969,8 +969,8 @@ namespace Seldalin.CallManager
 
         // ---------------------------------------------------------------
         // Live formatting of a phone box as it is typed: on a NANP machine
-        // up to ten digits are shown as "(xxx) xxx-xxxx"; elsewhere the
-        // text is left as typed.
+        // up to ten digits with no "+" or "[code]" are shown as
+        // "(xxx) xxx-xxxx"; elsewhere the text is left as typed.
         // ---------------------------------------------------------------
         public static void AttachPhoneMask(TextBox box)
         {
@@ -1024,8 +1024,8 @@ namespace Seldalin.CallManager
         {
             string digits = DigitsOf(raw);
             // Eleven or more digits, for example with a leading 1 or a calling code, are left as
-            // typed.
-            if (digits.Length > 10)
+            // typed, and so is a number that a "+" or a "[code]" marks as international.
+            if (digits.Length > 10 || raw.Contains("+") || raw.Contains("["))
                 return raw;
             if (digits.Length == 0)
                 return "";

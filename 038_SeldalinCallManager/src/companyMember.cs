@@ -750,9 +750,9 @@ namespace Seldalin.CallManager
 			Write(title, target, titleComboBox.Text);
 			Write(email, target, emailTextBox.Text);
 			// Both phone numbers are stored as digits only, after the mask has formatted them for
-			// display.
-			Write(mobile, target, Module1.DigitsOf(mobileTextBox.Text));
-			Write(phone, target, Module1.DigitsOf(phoneTextBox.Text));
+			// display; one that a "+" or a "[code]" marks as international keeps it as "+<digits>".
+			Write(mobile, target, mobileTextBox.Text.Contains("+") || mobileTextBox.Text.Contains("[") ? Module1.DialableNumber(mobileTextBox.Text) : Module1.DigitsOf(mobileTextBox.Text));
+			Write(phone, target, phoneTextBox.Text.Contains("+") || phoneTextBox.Text.Contains("[") ? Module1.DialableNumber(phoneTextBox.Text) : Module1.DigitsOf(phoneTextBox.Text));
 			Write(extension, target, extensionTextBox.Text);
 		}
 

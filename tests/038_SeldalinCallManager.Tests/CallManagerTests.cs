@@ -309,8 +309,9 @@ public class CallManagerTests
         Assert.False((bool)type.GetProperty("textHistory").GetValue(settings));
     }
 
-    // New Contact in the contact view: OK has the host duplicate Ann (of Acme) and writes the typed name, title and
-    // mobile onto the contact it then shows; the view saves them when the user moves off it, and can be shown again.
+    // New Contact in the contact view: OK has the host duplicate Ann (of Acme) and writes the typed name, title, mobile
+    // and international phone (its "+" kept) onto the contact it then shows; the view saves them when the user moves
+    // off it, and can be shown again.
     [Fact]
     public void NewContactKeepsTheTypedFields()
     {
@@ -322,6 +323,7 @@ public class CallManagerTests
         Field<TextBox>(form, "_nameTextBox").Text = "Dee Park";
         Field<ComboBox>(form, "_titleComboBox").Text = "Buyer";
         Field<TextBox>(form, "_mobileTextBox").Text = "5550100188";
+        Field<TextBox>(form, "_phoneTextBox").Text = "+353 1 234 567";
         Click(Field<Control>(form, "_okButton"));
         app.LoadView("Act.UI.ICompanyDetailView");
         var fw = new ActFramework();
@@ -329,6 +331,7 @@ public class CallManagerTests
         var dee = fw.Contacts.GetContacts().Cast<Act.Framework.Contacts.Contact>().Single(c => c.FullName == "Dee Park");
         Assert.Equal("Buyer", fw.Contacts.GetMutableEntityFieldDescriptor("JOBTITLE").GetValue(dee));
         Assert.Equal("5550100188", fw.Contacts.GetMutableEntityFieldDescriptor("MOBILE").GetValue(dee));
+        Assert.Equal("+3531234567", fw.Contacts.GetMutableEntityFieldDescriptor("BUSINESS_PHONE").GetValue(dee));
         Assert.Equal("Acme", dee.Company);
         app.LoadView("Act.UI.IContactDetailView");
         app.Dispose();
