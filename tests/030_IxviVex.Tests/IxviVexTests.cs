@@ -91,6 +91,15 @@ public class IxviVexTests
         Assert.Equal("ANN LEE", merge.MergeText("[c:Contact~u]", ann));
     }
 
+    [Fact]
+    public void FindsATemplateFileByItsExactName()
+    {
+        var library = new ActLibrary("Sales", "crmhost", "Chris", "secret");
+        Directory.CreateDirectory(library.templatepath);
+        File.WriteAllText(library.templatepath + "Quote.docx", "");
+        Assert.Equal(library.templatepath + "Quote.docx", library.getTemplateFileName("Quote.docx", true));
+    }
+
     // RestAPI is internal: it is called as a caller inside the library would, through its static methods.
     static HttpResponseMessage Rest(string method, params object[] args)
     {

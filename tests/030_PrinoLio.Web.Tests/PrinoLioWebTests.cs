@@ -170,3 +170,19 @@ public class SendTests : IClassFixture<AddOnSite>
         Assert.Contains("alert('Message sent.')", sent);
     }
 }
+
+public class TemplateTests : IClassFixture<AddOnSite>
+{
+    readonly AddOnSite site;
+    public TemplateTests(AddOnSite site) { this.site = site; }
+
+    [Fact]
+    public void ReportsASavedOrFailedTemplateNameInItsAlert()
+    {
+        // The alerts carry the name as typed, a quote included, inside their script literal.
+        Assert.Contains("alert('saved as Template:<br>Saved: Ann\\u0027s offer.xml');", site.Post("AddEditTemplates.aspx", "txtFilename=Ann's offer", "txtTemplate=Hi", "btnSaveAs=Save as"));
+        Assert.Matches(@"alert\('There was an error with this request\.<br><br>[^'\r\n]*Spring/Offers\.xml[^'\r\n]*'\);", site.Post("AddEditTemplates.aspx", "txtFilename=Spring/Offers", "txtTemplate=Hi", "btnSaveAs=Save as"));
+        // A failed save is not followed by the saved alert.
+        Assert.DoesNotContain("saved as Template", site.Post("AddEditTemplates.aspx", "txtFilename=Spring/Offers", "txtTemplate=Hi", "btnSave=Save"));
+    }
+}

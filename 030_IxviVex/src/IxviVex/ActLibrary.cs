@@ -238,7 +238,7 @@ namespace IxviVex
         }
 
         /// <summary>
-        /// Returns null when the exact file exists. Otherwise it looks for files whose names start
+        /// Returns the path of the exact file when it exists. Otherwise it looks for files whose names start
         /// the same way, so "Quote.docx" searches for "Quote*.docx" and a name without a dot
         /// searches for "Name*.*". It returns the last match after sorting by modified date, or
         /// null when nothing matches.
@@ -248,7 +248,7 @@ namespace IxviVex
             string _temp = string.Format(@"{0}{1}", templatepath, filename);
 
             if (File.Exists(_temp))
-                return null;
+                return _temp;
 
             int idx = filename.LastIndexOf('.');
             // The wildcard goes in front of the last dot, so for "a.b.txt" only the final

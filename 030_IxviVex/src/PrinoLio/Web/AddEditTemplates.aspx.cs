@@ -184,7 +184,7 @@ namespace PrinoLio.Web
 
 		  catch( Exception ex )
 		  {
-			  ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", @"alert('There was an error with this request.<br><br>" + PrinoLio.GetInnerException( ex ) + @"'); ", true );
+			  ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", @"alert('There was an error with this request.<br><br>" + System.Web.HttpUtility.JavaScriptStringEncode( PrinoLio.GetInnerException( ex ) ) + @"'); ", true );
 		  }
 		  finally
 		  {
@@ -197,7 +197,7 @@ namespace PrinoLio.Web
 			  }
 		  }
 
-		  ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", String.Format( @"alert('saved as Template:<br>{0}'); parent.location.reload(false);", message ), true );
+		  ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", String.Format( @"alert('saved as Template:<br>{0}'); parent.location.reload(false);", System.Web.HttpUtility.JavaScriptStringEncode( message ) ), true );
     }
 
     public void btnDelete_Click( object sender, EventArgs e )
@@ -239,7 +239,7 @@ namespace PrinoLio.Web
       }
       catch( Exception ex )
       {
-        ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", @"alert('There was an error with this request.<br><br>" + PrinoLio.GetInnerException( ex ) + @"'); ", true );
+        ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", @"alert('There was an error with this request.<br><br>" + System.Web.HttpUtility.JavaScriptStringEncode( PrinoLio.GetInnerException( ex ) ) + @"'); ", true );
       }
       finally
       {
@@ -252,7 +252,7 @@ namespace PrinoLio.Web
         }
       }
 
-      ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", String.Format( @"alert('{0}'); parent.location.reload(false);", message ), true );
+      ScriptManager.RegisterStartupScript( this, typeof( String ), "AddEditTemplates", String.Format( @"alert('{0}'); parent.location.reload(false);", System.Web.HttpUtility.JavaScriptStringEncode( message ) ), true );
     }
 
     public void btnSave_Click( object sender, EventArgs e )
@@ -290,7 +290,7 @@ namespace PrinoLio.Web
 
         catch (Exception ex)
         {
-            ScriptManager.RegisterStartupScript(this, typeof(String), "AddEditTemplates", @"alert('There was an error with this request.<br><br>" + PrinoLio.GetInnerException(ex) + @"'); ", true);
+            ScriptManager.RegisterStartupScript(this, typeof(String), "AddEditTemplates", @"alert('There was an error with this request.<br><br>" + System.Web.HttpUtility.JavaScriptStringEncode(PrinoLio.GetInnerException(ex)) + @"'); ", true);
         }
         finally
         {
@@ -303,7 +303,7 @@ namespace PrinoLio.Web
             }
         }
 
-        ScriptManager.RegisterStartupScript(this, typeof(System.Web.UI.Page), "AddEditTemplates", String.Format(@"alert('saved as Template:<br>{0}'); parent.location.reload(false);", message), true);
+        ScriptManager.RegisterStartupScript(this, typeof(String), "AddEditTemplates", String.Format(@"alert('saved as Template:<br>{0}'); parent.location.reload(false);", System.Web.HttpUtility.JavaScriptStringEncode(message)), true);
     }
 
     protected void cmbTemplateList_SelectedIndexChanged( object sender, EventArgs e )
