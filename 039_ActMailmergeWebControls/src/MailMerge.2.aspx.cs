@@ -31,13 +31,18 @@ namespace ActMailmerge.Web.Controls
 	public partial class MailMerge : Act.Web.Framework.Page
 	{
 	    private ConfigItem config;
-	    private static bool isMerging = true;
-	    private static string errorMessage = "";
-	    private static int recordCount = 0;
-	    private static int recordsProcessed = 0;
-	    private static string log = "";
+	    private MergeState state; // this user's merge, kept in the session: the timer's callbacks come in later requests
 	    private static bool isCloudHost = false;
 	    private static HttpClient httpClient = null;
+
+	    private class MergeState
+	    {
+	        public bool isMerging = false;
+	        public string errorMessage = "";
+	        public int recordCount = 0;
+	        public int recordsProcessed = 0;
+	        public string log = "";
+	    }
 
 	    protected void Page_PreInit(object sender, EventArgs e)
 	    {
@@ -54,14 +59,12 @@ namespace ActMailmerge.Web.Controls
 
 	    protected void Page_Load(object sender, EventArgs e)
 		{
+            if (!Page.IsPostBack && !Page.IsCallback || !(Session["ActMailmerge.MailMerge"] is MergeState))
+                Session["ActMailmerge.MailMerge"] = new MergeState();
+            state = (MergeState)Session["ActMailmerge.MailMerge"];
+
             if (!Page.IsPostBack && !Page.IsCallback)
             {
-                errorMessage = "";
-                isMerging = false;
-                recordCount = 0;
-                recordsProcessed = 0;
-                log = "";
-
                 ClearUploadFolder();
 
                 LoadStrings();
@@ -332,7 +335,7 @@ namespace ActMailmerge.Web.Controls
                 return;
             }
 
-            isMerging = true;
+            state.isMerging = true;
 
             AddToLog(ActMailmerge.Localization.Strings.MailMerge_ASPxCallback1_Callback_Initializing_mail_merge_process___);
 
@@ -344,16 +347,19 @@ namespace ActMailmerge.Web.Controls
 
         protected void timerCallback_Callback(object source, CallbackEventArgs e)
         {
-            e.Result = string.Concat(new string[] { isMerging.ToString(), "|", recordsProcessed.ToString(), "|", errorMessage, "|", log });
-            log = "";
+            lock (state)
+            {
+                e.Result = string.Concat(new string[] { state.isMerging.ToString(), "|", state.recordsProcessed.ToString(), "|", state.errorMessage, "|", state.log });
+                state.log = "";
+            }
         }
 
 	    private void Bg_DoWork()
 	    {
             try
 		    {
-	            isMerging = true;
-	            errorMessage = "";
+	            state.isMerging = true;
+	            state.errorMessage = "";
 
                 var framework = ((SessionManager)ACTSessionManager).Framework;
                 ContactList contacts = null;
@@ -386,7 +392,7 @@ namespace ActMailmerge.Web.Controls
 		        if (contacts == null)
 		            return;
 		        
-                recordCount = contacts.Count;
+                state.recordCount = contacts.Count;
 
                 string tempFileFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, string.Format("{0}_{1}", framework.CurrentDatabase, framework.CurrentUser.ID));
 
@@ -418,10 +424,10 @@ namespace ActMailmerge.Web.Controls
                     lstAttachments = GetAttachmentsFiles();
                 }
                 
-                for (int i = 0; i < recordCount; i++)
+                for (int i = 0; i < state.recordCount; i++)
 		        {
 		            Contact contact = (Contact)contacts[i];
-                    recordsProcessed = i;
+                    state.recordsProcessed = i;
                     AddToLog(string.Format(Strings.MailMerge_Bg_DoWork_Processing_Contact___0_, contact));
 
 		            string mergedFile = h.PerformMergeToWord(templatePath, contact.ID);
@@ -448,16 +454,16 @@ namespace ActMailmerge.Web.Controls
 		    }
             catch (Exception ex)
             {
-                errorMessage = ex.Message;
+                state.errorMessage = ex.Message;
 
                 Logger.Instance.Log(ex.ToString());
 
-                if (errorMessage.ToLower() == "undefined")
-                    errorMessage = ex.ToString();
+                if (state.errorMessage.ToLower() == "undefined")
+                    state.errorMessage = ex.ToString();
             }
             finally
             {
-                isMerging = false;
+                state.isMerging = false;
             }
 	    }
 
@@ -679,7 +685,8 @@ namespace ActMailmerge.Web.Controls
 
 		private void AddToLog(string val)
 		{
-			log += DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString() + " " + val + Environment.NewLine;
+			lock (state)
+				state.log += DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString() + " " + val + Environment.NewLine;
 		}
 
         protected void btnDownload_Click(object sender, EventArgs e)

@@ -32,14 +32,19 @@ namespace ActMailmerge.Web.Controls
         #region Fields
 
         private ConfigItem _config = null;
-        private static bool _bInProgress = true;
-        private static string _sMessage = "";
-        private static int _iMaximum = 0;
-        private static int _iProgress = 0;
-        private static string _sLog = "";
+        private MergeState _state = null; // this user's merge, kept in the session: the timer's callbacks come in later requests
         private static bool _isAPC = false;
         private static HttpClient _httpClient = null;
         private static readonly object _logLock = new object();
+
+        private class MergeState
+        {
+            public bool _bInProgress = false;
+            public string _sMessage = "";
+            public int _iMaximum = 0;
+            public int _iProgress = 0;
+            public string _sLog = "";
+        }
 
         #endregion
 
@@ -61,14 +66,14 @@ namespace ActMailmerge.Web.Controls
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!Page.IsPostBack && !Page.IsCallback || !(Session["ActMailmerge.MailMerge"] is MergeState))
+            {
+                Session["ActMailmerge.MailMerge"] = new MergeState();
+            }
+            _state = (MergeState)Session["ActMailmerge.MailMerge"];
+
             if (!Page.IsPostBack && !Page.IsCallback)
             {
-                _sMessage = "";
-                _bInProgress = false;
-                _iMaximum = 0;
-                _iProgress = 0;
-                _sLog = "";
-
                 ClearUploadFolder();
 
                 LoadStrings();
@@ -374,7 +379,7 @@ namespace ActMailmerge.Web.Controls
                 return;
             }
 
-            _bInProgress = true;
+            _state._bInProgress = true;
             AddToLog(Strings.MailMerge_ASPxCallback1_Callback_Initializing_mail_merge_process___);
 
             Action action = Bg_DoWork;
@@ -387,8 +392,8 @@ namespace ActMailmerge.Web.Controls
         {
             lock (_logLock)
             {
-                e.Result = _bInProgress + "|" + _iProgress + "|" + _sMessage + "|" + _sLog;
-                _sLog = "";
+                e.Result = _state._bInProgress + "|" + _state._iProgress + "|" + _state._sMessage + "|" + _state._sLog;
+                _state._sLog = "";
             }
         }
 
@@ -396,8 +401,8 @@ namespace ActMailmerge.Web.Controls
         {
             try
             {
-                _bInProgress = true;
-                _sMessage = "";
+                _state._bInProgress = true;
+                _state._sMessage = "";
  
                 ContactList contactList = null;
                 if (lstMergeType.SelectedIndex == 0)
@@ -429,7 +434,7 @@ namespace ActMailmerge.Web.Controls
                     return;
                 }
 
-                _iMaximum = contactList.Count;
+                _state._iMaximum = contactList.Count;
                 string rootTempPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                     $"App_Data\\AMM\\Temp\\{ACTSessionManager.Framework.CurrentDatabase}\\{ACTSessionManager.Framework.CurrentUser.ID}");
                
@@ -467,11 +472,11 @@ namespace ActMailmerge.Web.Controls
                     lstAttachmentFiles = GetAttachmentsFiles();
                 }
 
-                for (int i = 0; i < _iMaximum; i++)
+                for (int i = 0; i < _state._iMaximum; i++)
                 {
                     Contact contact = contactList[i];
 
-                    _iProgress = i;
+                    _state._iProgress = i;
                     AddToLog(String.Format(Strings.MailMerge_Bg_DoWork_Processing_Contact___0_, contact));
 
                     string sFile = merge.PerformMergeToWord(@filepath, contact.ID, new List<PredefinedFormSetting>(),SendDateTime);
@@ -501,17 +506,17 @@ namespace ActMailmerge.Web.Controls
             }
             catch (Exception ex)
             {
-                _sMessage = ex.Message;
+                _state._sMessage = ex.Message;
                 Logger.Instance.Log(ex.ToString());
-                if (_sMessage.ToLower() == "unable to insert a history")
+                if (_state._sMessage.ToLower() == "unable to insert a history")
                 {
-                    _sMessage = ex.ToString();
+                    _state._sMessage = ex.ToString();
                 }
 
             }
             finally
             {
-                _bInProgress = false;
+                _state._bInProgress = false;
             }
         }
 
@@ -716,7 +721,7 @@ namespace ActMailmerge.Web.Controls
         {
             lock (_logLock)
             {
-                _sLog += $"[{DateTime.Now.ToShortDateString()} - {DateTime.Now.ToShortTimeString()}]: {val}{Environment.NewLine}";
+                _state._sLog += $"[{DateTime.Now.ToShortDateString()} - {DateTime.Now.ToShortTimeString()}]: {val}{Environment.NewLine}";
             }
         }
 

@@ -57,7 +57,14 @@ public class PagesTests : IClassFixture<MailMergeSite>
         mm.Template("Letter", "Mail.a4tpl");
         string saved = Path.Combine(site.Root, "App_Data", "AMM");
         if (Directory.Exists(saved)) Directory.Delete(saved, true);
+        // The merge runs in a second user's session; this user's open page does not get its error.
+        var uri = new Uri(site.Url);
+        var open = new Form(site.Get("MailMerge.aspx?Type=1")).Set("__CALLBACKID", "ctl00$Main$timerCallback").Set("__CALLBACKPARAM", "");
+        string session = site.Cookies.GetCookieHeader(uri);
+        foreach (System.Net.Cookie cookie in site.Cookies.GetCookies(uri)) cookie.Expired = true;
         Assert.Contains("It appears you have not yet configured your email account settings", Merge("MailMerge.aspx?Type=1", "txtTemplate", "Mail.a4tpl")["log"]);
+        site.Cookies.SetCookies(uri, session);
+        Assert.DoesNotContain("It appears you have not yet configured", site.Get("MailMerge.aspx?Type=1", open.Body));
         using (var smtp = new Smtp())
         {
             var settings = new Form(site.Get("EmailSettings.aspx")).Set("tbEmailAddress", "chris@example.com").Set("tbSMTPServer", "localhost")
