@@ -215,8 +215,8 @@ namespace ValroTix.Web.Controls
                     prop2.SetValue(row, sValue);
                     break;
                 case FieldDataType.YesNo:
-                    if (sValue.ToUpper().Equals("{NULL}") || sValue.ToUpper().Equals("{EMPTY}") ||
-                        sValue.Equals("{VALUE}"))
+                    if ((sValue ?? "").ToUpper().Equals("TRUE") || (sValue ?? "").ToUpper().Equals("YES") ||
+                        "1".Equals(sValue))
                     {
                         prop2.SetValue(row, (object) true);
                     }

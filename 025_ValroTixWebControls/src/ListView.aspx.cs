@@ -55,10 +55,10 @@ namespace ValroTix.Web.Controls
                string sPage = sPath;
                if (Request.QueryString != null && Request.QueryString.Count > 0)
                {
-                  sPage += "&" + Request.QueryString.ToString();
+                  sPage += "?" + Request.QueryString.ToString();
                }
 
-               Response.Redirect("Lib/Login.aspx?t=Login" + HttpUtility.UrlEncode(sPage), true);
+               Response.Redirect("Lib/Login.aspx?t=Login&ReturnUrl=" + HttpUtility.UrlEncode(sPage), true);
                return;
             }
          }

@@ -261,7 +261,7 @@ namespace ValroTix.Web.Controls
                 // both end up as "<queryFolder>\report.txt" and never as "report.txt.txt".
                 if (filePath.ToLower().EndsWith(".txt"))
                 {
-                    filePath = filePath.Substring(0, filePath.LastIndexOf(".txt"));
+                    filePath = filePath.Substring(0, filePath.Length - ".txt".Length);
                 }
 
                 string queryFolder = WebHelper.GetMainSupplementalFolder(WebHelper.GetSupplementalFolder(framework, SupplementalType.query));

@@ -61,7 +61,11 @@ namespace ValroTix.Web.Controls
                 }
             }
 
-            LoadViewTypes();
+            // A postback keeps the list's order and selection unless the view type changed.
+            if (!IsPostBack || Request.Form["__EVENTTARGET"] == lbViewType.UniqueID)
+            {
+                LoadViewTypes();
+            }
         }
 
         private void LoadViewTypes()

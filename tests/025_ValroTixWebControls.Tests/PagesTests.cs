@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using Act.Shared.Licensing;
 using Xunit;
@@ -44,4 +47,28 @@ public class PagesTests : IClassFixture<ValroTixSite>
         Assert.Equal("System.ArgumentNullException ParentPicker.Page_Load", Stop(vt.Get("ParentPicker.aspx?tbn=Projects")));
         vt.NewSession();
     }
+
+    // With the material master page present, a visitor who did not come from the web program is sent to log in, with
+    // the list (and its query) as the page to return to. The list page of the test starts after OnInit's grid.
+    [Fact]
+    public void ListViewSendsAVisitorToLogInWithTheListToReturnTo()
+    {
+        string material = Path.Combine(vt.Site.Root, "Content", "Devexpress", "Material"), pages = Path.Combine(vt.Site.Root, "APFW", "BRADEVIOControls");
+        Directory.CreateDirectory(material);
+        File.Copy(Path.Combine(vt.Site.Root, "Soa", "Devexpress", "Material", "devex_mat_host.master"), Path.Combine(material, "devex_mat_host.master"), true);
+        File.WriteAllText(Path.Combine(pages, "ListViewBehind.aspx"), File.ReadAllText(Path.Combine(pages, "ListView.aspx")).Replace("ValroTix.Web.Controls.ListView", "ListViewBehind"));
+        try
+        {
+            var request = (HttpWebRequest)WebRequest.Create(vt.Site.Url + "APFW/BRADEVIOControls/ListViewBehind.aspx?TableName=Projects");
+            request.AllowAutoRedirect = false;
+            using (var response = (HttpWebResponse)request.GetResponse())
+                Assert.EndsWith("Lib/Login.aspx?t=Login&ReturnUrl=" + WebUtility.UrlEncode("~/APFW/BRADEVIOControls/ListViewBehind.aspx?TableName=Projects"), response.Headers["Location"], StringComparison.OrdinalIgnoreCase);
+        }
+        finally { Directory.Delete(Path.Combine(vt.Site.Root, "Content"), true); }
+    }
+}
+
+public class ListViewBehind : ValroTix.Web.Controls.ListView
+{
+    protected override void OnInit(EventArgs a) { }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml;
+using Act.Framework;
+using Act.Framework.CustomEntities;
 using DevExpress.Web.ASPxRichEdit;
 using DevExpress.XtraRichEdit;
 using Newtonsoft.Json;
@@ -9,7 +12,8 @@ using ValroTix.Web.Controls;
 using Xunit;
 
 // Steps of the designer bridge and the template editor run through their code-behind: the web portal's admin XML read
-// as Schema.aspx and LayoutUpload.aspx read it, and a template saved as the editor saves it.
+// as Schema.aspx and LayoutUpload.aspx read it, a template saved as the editor saves it, and a value copied into a
+// yes/no field as the copy page's callback copies it into each record.
 public class ReadAndSaveTests
 {
     [Fact]
@@ -38,6 +42,31 @@ public class ReadAndSaveTests
             Assert.True(File.Exists(template + ".doc"));
         }
         finally { Directory.Delete(folder, true); }
+    }
+
+    [Fact]
+    public void CopyingTrueIntoAYesNoFieldSetsIt()
+    {
+        string name = "VTCopy" + Guid.NewGuid().ToString("N").Substring(0, 8), folder = Path.Combine(Path.GetTempPath(), name);
+        Directory.CreateDirectory(folder);
+        try
+        {
+            File.WriteAllText(Path.Combine(folder, "Copy.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Copy.xml\"/>");
+            File.WriteAllText(Path.Combine(folder, "Copy.xml"), "<ActData><User name=\"Chris\" password=\"secret\"/><Table name=\"Projects\" parent=\"TBL_CONTACT\">" +
+                "<Field column=\"DONE\" name=\"Done\" type=\"YesNo\"/></Table><Record table=\"Projects\"/></ActData>");
+            var framework = new ActFramework();
+            framework.LogOn(Path.Combine(folder, "Copy.pad"), "Chris", "secret");
+            var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(framework.CustomEntities.GetCustomSubEntities().Single());
+            var done = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "DONE");
+            var row = manager.GetCustomEntities().Single();
+            typeof(CopyField).GetMethod("SetPropValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new CopyField(), new object[] { "True", done, row });
+            Assert.Equal(true, done.GetValue(row));
+        }
+        finally
+        {
+            foreach (string f in new[] { folder, Path.Combine(Path.GetTempPath(), "ActHost", name + "-workgroup") })
+                try { Directory.Delete(f, true); } catch (IOException) { }
+        }
     }
 }
 
