@@ -41,25 +41,31 @@ public class MailMergeServiceTests : IClassFixture<ServiceSite>
         return Convert.ToBase64String(BitConverter.GetBytes(n.Length).Concat(BitConverter.GetBytes(d.Length)).Concat(n).Concat(d).ToArray());
     }
 
+    // The file the client names is kept in the temp folder under its file name, whatever folder the name holds.
+    static string Kept(string file) => Path.Combine(Path.GetTempPath(), Path.GetFileName(file));
+
     [Fact]
     public void SavesTheTemplatesTheClientSends()
     {
-        string letter = Path.Combine(folder, "Letter");
+        string letter = Path.Combine(folder, "Letter-" + Guid.NewGuid().ToString("N"));
         string call = $"<filename>{letter}</filename><fileBytes>{Convert.ToBase64String(Encoding.UTF8.GetBytes("Dear {Name}"))}</fileBytes><overwrite>false</overwrite>";
         Assert.Contains("SaveTemplate3Response", service.Call("SaveTemplate3", call));
-        Assert.Equal("Dear {Name}", File.ReadAllText(letter + ".adt"));
+        Assert.Equal("Dear {Name}", File.ReadAllText(Kept(letter + ".adt")));
         Assert.Contains("File Exists Exception", service.Call("SaveTemplate3", call));
 
-        service.Call("SaveTemplate", $"<file>{Packed(Path.Combine(folder, "Quote"), "Quote for {Name}")}</file>");
-        Assert.Equal("Quote for {Name}", File.ReadAllText(Path.Combine(folder, "Quote.adt")));
+        string quote = Path.Combine(folder, "Quote-" + Guid.NewGuid().ToString("N"));
+        service.Call("SaveTemplate", $"<file>{Packed(quote, "Quote for {Name}")}</file>");
+        Assert.Equal("Quote for {Name}", File.ReadAllText(Kept(quote + ".adt")));
+        Assert.Empty(Directory.GetFiles(folder));
     }
 
     [Fact]
     public void SavesTheAttachmentTheClientSends()
     {
-        string file = Path.Combine(folder, "Letter.doc");
+        string file = Path.Combine(folder, "Letter-" + Guid.NewGuid().ToString("N") + ".doc");
         service.Call("SaveAttachment", $"<file>{Packed(file, "Dear Ann")}</file>");
-        Assert.Equal("Dear Ann", File.ReadAllText(file));
+        Assert.Equal("Dear Ann", File.ReadAllText(Kept(file)));
+        Assert.False(File.Exists(file));
     }
 }
 

@@ -32,6 +32,7 @@ namespace APFWMailMergeSrvc
         {
             if (filename != null && filename != string.Empty && fileBytes != null)
             {
+                filename = Path.Combine(Path.GetTempPath(), Path.GetFileName(filename));
                 if (Path.GetExtension(filename) != ".adt")
                     filename += ".adt";
 
@@ -63,7 +64,7 @@ namespace APFWMailMergeSrvc
                     {
                         bytes = new byte[filenameLen];
                         Array.Copy(file, 8, bytes, 0, filenameLen);
-                        string filename = System.Text.Encoding.Default.GetString(bytes);
+                        string filename = Path.Combine(Path.GetTempPath(), Path.GetFileName(System.Text.Encoding.Default.GetString(bytes)));
                         if (Path.GetExtension(filename) != ".adt")
                             filename += ".adt";
 
@@ -100,7 +101,7 @@ namespace APFWMailMergeSrvc
                     {
                         bytes = new byte[filenameLen];
                         Array.Copy(file, 8, bytes, 0, filenameLen);
-                        string filename = System.Text.Encoding.Default.GetString(bytes);
+                        string filename = Path.Combine(Path.GetTempPath(), Path.GetFileName(System.Text.Encoding.Default.GetString(bytes)));
 
                         bytes = new byte[fileLen];
                         Array.Copy(file, 8 + filenameLen, bytes, 0, fileLen);
