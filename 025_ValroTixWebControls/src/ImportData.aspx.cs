@@ -35,7 +35,7 @@ namespace ValroTix.Web.Controls
 {
     public class ImportData : Act.Web.Framework.Page
     {
-        private static Workbook oWorkbook = null;
+        private Workbook oWorkbook { get { return (Workbook)Session["ImportData.oWorkbook"]; } set { Session["ImportData.oWorkbook"] = value; } }
         protected void Page_PreInit(object sender, EventArgs e)
         {
             DevExpress.Web.ASPxWebControl.GlobalTheme = ACTSessionManager.ACTSession[GetResourceString(0)]?.ToString();
@@ -476,9 +476,9 @@ namespace ValroTix.Web.Controls
             cbDuplicateAction.Items.Add(AppStrings.ImportDataForm_ImportDataForm_Load_Do_not_overwrite);
             cbDuplicateAction.SelectedIndex = 0;
         }
-        private static int iCurrentRecord;
+        private int iCurrentRecord { get { return (int?)Session["ImportData.iCurrentRecord"] ?? 0; } set { Session["ImportData.iCurrentRecord"] = value; } }
         private CustomTable oSelectedCustomTable;
-        private static ValroTix.Export.DatabaseSchemaObject oLinkTableStructure;
+        private ValroTix.Export.DatabaseSchemaObject oLinkTableStructure { get { return (ValroTix.Export.DatabaseSchemaObject)Session["ImportData.oLinkTableStructure"]; } set { Session["ImportData.oLinkTableStructure"] = value; } }
         protected void ASPxCallback1_Callback(object source, DevExpress.Web.CallbackEventArgs e)
         {
             if ((string)e.Parameter != GetResourceString(2432))
@@ -768,39 +768,39 @@ namespace ValroTix.Web.Controls
             }
         }
 
-        private static List<string> lstFields;
+        private List<string> lstFields { get { return (List<string>)Session["ImportData.lstFields"]; } set { Session["ImportData.lstFields"] = value; } }
 
-        private static List<string> lstHeaderFields;
+        private List<string> lstHeaderFields { get { return (List<string>)Session["ImportData.lstHeaderFields"]; } set { Session["ImportData.lstHeaderFields"] = value; } }
 
-        private static List<string> lstActFields;
+        private List<string> lstActFields { get { return (List<string>)Session["ImportData.lstActFields"]; } set { Session["ImportData.lstActFields"] = value; } }
 
-        private static List<string> lstConFields;
+        private List<string> lstConFields { get { return (List<string>)Session["ImportData.lstConFields"]; } set { Session["ImportData.lstConFields"] = value; } }
 
-        private static List<string> lstCompFields;
+        private List<string> lstCompFields { get { return (List<string>)Session["ImportData.lstCompFields"]; } set { Session["ImportData.lstCompFields"] = value; } }
 
-        private static List<string> lstOppFields;
+        private List<string> lstOppFields { get { return (List<string>)Session["ImportData.lstOppFields"]; } set { Session["ImportData.lstOppFields"] = value; } }
 
-        private static List<string> lstGrpFields;
+        private List<string> lstGrpFields { get { return (List<string>)Session["ImportData.lstGrpFields"]; } set { Session["ImportData.lstGrpFields"] = value; } }
 
-        private static List<LinkMap> lstLine1;
+        private List<LinkMap> lstLine1 { get { return (List<LinkMap>)Session["ImportData.lstLine1"]; } set { Session["ImportData.lstLine1"] = value; } }
 
-        private static List<LinkMap> lstLine2;
+        private List<LinkMap> lstLine2 { get { return (List<LinkMap>)Session["ImportData.lstLine2"]; } set { Session["ImportData.lstLine2"] = value; } }
 
-        private static List<LinkMap> lstLine3;
+        private List<LinkMap> lstLine3 { get { return (List<LinkMap>)Session["ImportData.lstLine3"]; } set { Session["ImportData.lstLine3"] = value; } }
 
-        private static List<LinkMap> lstLine4;
+        private List<LinkMap> lstLine4 { get { return (List<LinkMap>)Session["ImportData.lstLine4"]; } set { Session["ImportData.lstLine4"] = value; } }
 
-        private static List<LinkMap> lstLine5;
+        private List<LinkMap> lstLine5 { get { return (List<LinkMap>)Session["ImportData.lstLine5"]; } set { Session["ImportData.lstLine5"] = value; } }
 
-        private static int mintColumnCount;
+        private int mintColumnCount { get { return (int?)Session["ImportData.mintColumnCount"] ?? 0; } set { Session["ImportData.mintColumnCount"] = value; } }
 
-        private static bool mblnMapLoaded;
+        private bool mblnMapLoaded { get { return (bool?)Session["ImportData.mblnMapLoaded"] ?? false; } set { Session["ImportData.mblnMapLoaded"] = value; } }
 
-        private static bool mblnHasLooped = true;
+        private bool mblnHasLooped { get { return (bool?)Session["ImportData.mblnHasLooped"] ?? true; } set { Session["ImportData.mblnHasLooped"] = value; } }
 
-        private static string mstrFunc = "";
+        private string mstrFunc { get { return (string)Session["ImportData.mstrFunc"] ?? ""; } set { Session["ImportData.mstrFunc"] = value; } }
 
-        private static Range oSpreadSheetRange = null;
+        private Range oSpreadSheetRange { get { return (Range)Session["ImportData.oSpreadSheetRange"]; } set { Session["ImportData.oSpreadSheetRange"] = value; } }
 
         private TableManager oTblMgr;
 
