@@ -96,10 +96,12 @@ namespace DalviDor.Commands
                         GetSummaryMessage("EDITED", "Edited:", changeSummary, changeSummaryMessages);
                         GetSummaryMessage("ADDED", "Added:", changeSummary, changeSummaryMessages);
                         GetSummaryMessage("FAILED", "Failed:", changeSummary, changeSummaryMessages);
-                        // The toast appears when any category is present, including FAILED alone.
+                        // The toast says saved only when something was edited or added; otherwise it
+                        // lists what failed.
                         if (changeSummaryMessages.Any())
                         {
                             primaryServer.Preferences.SetRecordingOptions();
+                            bool saved = changeSummary.ContainsKey("EDITED") || changeSummary.ContainsKey("ADDED");
 
                             // The toast is shown through the dialog's dispatcher, on its UI
                             // thread.
@@ -108,10 +110,10 @@ namespace DalviDor.Commands
                                     () =>
                                     {
                                         ServiceContainer.Notifications.ShowNotification(
-                                            Resources.Prefs_Save_Toast_Header, 
-                                            Resources.ActRibbon_PrefsSaved, 
+                                            saved ? Resources.Prefs_Save_Toast_Header : Resources.ActRibbon_Preferences, 
+                                            saved ? Resources.ActRibbon_PrefsSaved : string.Join("\n", changeSummaryMessages), 
                                             Corner.BottomRight, 
-                                            ToastType.Information);
+                                            saved ? ToastType.Information : ToastType.Error);
                                     }
                                 )
                             );
@@ -140,7 +142,7 @@ namespace DalviDor.Commands
             SystemPreferenceList set;
             if (!changeSummary.TryGetValue(category, out set)) return;
             string changeDisplay = set.Any() ? string.Join("\n\t", set.Select(kv => kv.Key)) : "NONE";
-            changeSummaryMessages.Add(string.Format("{0}:\t{1}", messagePrefix, changeDisplay));
+            changeSummaryMessages.Add(string.Format("{0}\t{1}", messagePrefix, changeDisplay));
         }
 
         /// <summary>
