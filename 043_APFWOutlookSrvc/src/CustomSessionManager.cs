@@ -142,17 +142,17 @@ public class CustomSessionManager
    #region Public Methods
 
    /// <summary>
-   /// Clears the lookup before the framework is disposed, because the setter needs a live
-   /// framework. The framework is only logged off, disposed and dropped when it is logged on;
-   /// otherwise it stays until the session is cleared.
+   /// Clears the lookup, when there is a framework, before the framework is disposed, because the
+   /// setter needs a live framework. The framework is only logged off, disposed and dropped when it
+   /// is logged on; otherwise it stays until the session is cleared.
    /// </summary>
    public void ClearSessionValues()
    {
       this.CurrentDatabase = null;
-      this.CurrentLookup = null;
 
       if (this.Framework != null)
       {
+         this.CurrentLookup = null;
          if (this.Framework.IsLoggedOn.Equals(true))
          {
             this.Framework.LogOff();

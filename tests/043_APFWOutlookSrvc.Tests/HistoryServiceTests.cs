@@ -1,7 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.ServiceModel.Dispatcher;
 using System.Xml.Linq;
+using Act.Outlook.Win.Integration;
+using Act.Shared.Sync;
+using APFWOutlookSrvc;
 using Microsoft.Win32;
 using Tests;
 using Xunit;
@@ -104,6 +111,7 @@ public class HistoryServiceTests : IClassFixture<OutlookServiceSite>
         Assert.Equal("True|SubjectAndMessage|", Text(site.Call("GetPreferences",
             new XElement("ids", new XElement("string", "AllowEmailAttachments"), new XElement("string", "Email/ActEmail/HistoryAttachOption"), new XElement("string", "Unknown")), Info()), "string"));
         site.Call("LogOff");
+        site.Call("LogOff"); // again, with no framework left in the session
 
         // A Browse user is refused.
         Assert.Equal("Browse users cannot record e-mail.", Text(site.Call("GetGroups", new XElement("request", new XElement("SortOrder", "Ascending"), new XElement("SortColumn", "Company"), new XElement("Total", 0)), Info("Robin", "")), "GetGroupsResult"));
@@ -138,6 +146,29 @@ public class HistoryServiceTests : IClassFixture<OutlookServiceSite>
         finally
         {
             Directory.Delete(install, true);
+        }
+    }
+
+    // The host the .svc factory builds, self-hosted: every endpoint asks the instance provider for its service object.
+    [Fact]
+    public void HostsTheSyncServicesThroughTheInstanceProvider()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var host = new CommonServiceHost(typeof(ApplicationService), new Uri($"http://localhost:{port}/ApplicationService.svc"));
+        host.AddServiceEndpoint(typeof(IApplicationService), new BasicHttpBinding(), "");
+        host.Open();
+        try
+        {
+            var endpoints = host.ChannelDispatchers.OfType<ChannelDispatcher>().SelectMany(d => d.Endpoints).Where(e => e.ContractName == "IApplicationService").ToList();
+            Assert.NotEmpty(endpoints);
+            Assert.All(endpoints, e => Assert.IsType<CommonInstanceProvider>(e.DispatchRuntime.InstanceProvider));
+        }
+        finally
+        {
+            host.Close();
         }
     }
 }

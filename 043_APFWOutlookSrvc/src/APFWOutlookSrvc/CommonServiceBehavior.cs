@@ -13,9 +13,15 @@ namespace APFWOutlookSrvc
    // (for WAS deployment) or manually, for self-hosting.
    public class CommonServiceBehavior : IServiceBehavior
    {
-      // AddBindingParameters - sets the instance provider on every endpoint
-      // dispatcher of the service host.
+      // AddBindingParameters - called before the channel dispatchers are built.  Not useful for
+      // instance providers.
       public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
+      {
+      }
+
+      // ApplyDispatchBehavior - called once the channel dispatchers are built; sets the instance
+      // provider on every endpoint dispatcher of the service host.
+      public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
       {
          // Replaces the instance provider on every endpoint so WCF asks CommonInstanceProvider for
          // service objects instead of using the default constructor.
@@ -32,12 +38,6 @@ namespace APFWOutlookSrvc
                }
             }
          }
-      }
-
-      // ApplyDispatchBehavior - called after the initial ServiceDescription stuff is done.
-      // Not nominally useful for instance providers.
-      public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
-      {
       }
 
       // Validate - called near the end of the initialization.  Not useful for instance
