@@ -81,10 +81,16 @@ namespace IxviVex
             Connect();
             var sqlComm = new SqlCommand(updateStatement, connection);
             int recordsAffected;
-            sqlComm.CommandTimeout = 180;
-            recordsAffected = sqlComm.ExecuteNonQuery();
-
-            Disconnect();
+            try
+            {
+                sqlComm.CommandTimeout = 180;
+                recordsAffected = sqlComm.ExecuteNonQuery();
+            }
+            finally
+            {
+                sqlComm.Dispose();
+                Disconnect();
+            }
             return recordsAffected;
         }
 
@@ -93,8 +99,16 @@ namespace IxviVex
             Connect();
             var sqlComm = new SqlCommand(updateStatement, connection);
 
-            var value = sqlComm.ExecuteScalar();
-            Disconnect();
+            object value;
+            try
+            {
+                value = sqlComm.ExecuteScalar();
+            }
+            finally
+            {
+                sqlComm.Dispose();
+                Disconnect();
+            }
             return value;
         }
 
@@ -114,13 +128,21 @@ namespace IxviVex
             DataSet myDataSet;
 
             myDataSet = new DataSet();
-            recordsAffected = sqlDA.Fill(myDataSet);
+            try
+            {
+                recordsAffected = sqlDA.Fill(myDataSet);
+            }
+            finally
+            {
+                sqlDA.Dispose();
+                sqlComm.Dispose();
+                Disconnect();
+            }
             if (enableLogging)
             {
                 Logging.WriteLine(string.Format("RecordsAffected = {0}", recordsAffected), null, true, false, false, null);
             }
 
-            Disconnect();
             return myDataSet.Tables[0];
         }
 
@@ -130,8 +152,15 @@ namespace IxviVex
 
             Connect();
             var sqlComm = new SqlCommand(selectStatement, connection);
-            sqlResult = sqlComm.ExecuteScalar();
-            Disconnect();
+            try
+            {
+                sqlResult = sqlComm.ExecuteScalar();
+            }
+            finally
+            {
+                sqlComm.Dispose();
+                Disconnect();
+            }
             return sqlResult;
         }
 
