@@ -148,9 +148,12 @@ namespace ValroTix.Core
 
                     Logger.GetInstance.Log("Reading Sequential Settings from :" + text);
 
-                    // The file holds encrypted text, not plain JSON. Empty or undecryptable
-                    // content is caught below and gives null, which the caller treats as no
-                    // counters yet.
+                    // The file holds encrypted text, not plain JSON. An empty file gives null, which
+                    // the caller treats as no counters yet; content that does not decrypt or parse
+                    // throws, so the caller does not write a fresh list over the stored counters.
+                    if (string.IsNullOrWhiteSpace(text))
+                        return null;
+
                     settings = JsonConvert.DeserializeObject<SequentialFieldsSettings>(new StringEncryptor().Decrypt(text));
                 }
                 else
@@ -163,6 +166,7 @@ namespace ValroTix.Core
             {
 
                 Logger.GetInstance.Log("Error on GetSequential Fields Settings" + ex.Message, LogLevel.Warning);
+                throw;
             }
             finally
             {

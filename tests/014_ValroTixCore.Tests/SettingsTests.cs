@@ -24,6 +24,25 @@ public class SettingsTests
         Assert.DoesNotContain("Orders", File.ReadAllText(manager.ConfigFilePathLocal));
     }
 
+    // A counters file that does not decrypt is kept as it was (the error is shown), not replaced by a fresh list.
+    [Fact]
+    public void AnUnreadableCountersFileIsKept()
+    {
+        ActHelper.SetActFwk(Env.LogOn());
+        var manager = new SequentialFieldManager(true);
+        string stored = "{\"Settings\":[{\"TableName\":\"Orders\",\"FieldAlias\":\"Number\",\"LastUsedNumber\":7}]}";
+        File.WriteAllText(manager.ConfigFilePathLocal, stored);
+        using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+        {
+            timer.Tick += (s, e) => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList().ForEach(f => f.Close());
+            timer.Start();
+            manager.IncrementFieldCounter("Orders", "Number", 100, true);
+        }
+        string after = File.ReadAllText(manager.ConfigFilePathLocal);
+        File.Delete(manager.ConfigFilePathLocal);
+        Assert.Equal(stored, after);
+    }
+
     // Settings are kept per application (and per database); nothing saved gives null.
     [Fact]
     public void PersonalSettingsAreSavedAndLoaded()
