@@ -1999,17 +1999,13 @@ namespace Infragistics.Win
 			// Tiling needs attributes with WrapMode.Tile for the texture brush.
 			if (tile)
 			{
-				// paramsCreated is set to true in this branch even when the caller's attributes
-				// are reused. In that case the caller's attributes are disposed at the end of the
-				// method.
 				if (!paramsCreated)
 				{
 					if (imgAttributes == null)
 					{
 						newImageAttributes = new ImageAttributes();
-
+						paramsCreated = true;
 					}
-					paramsCreated = true;
 				}
 				// WrapMode.Tile makes the texture brush repeat the source area across the fill.
 				newImageAttributes.SetWrapMode(System.Drawing.Drawing2D.WrapMode.Tile);
@@ -2035,7 +2031,7 @@ namespace Infragistics.Win
 					GraphicsUnit.Pixel, newImageAttributes );
 			}
 
-			// Disposes attributes whenever paramsCreated is true.
+			// Disposes only the attributes created here.
 			if ( paramsCreated )
 				if (newImageAttributes!=null)
 					newImageAttributes.Dispose();

@@ -472,11 +472,6 @@ namespace Infragistics.Win
 			if ( !this.Enabled )
 				return base.OnMouseDown(e, adjustableArea, ref captureMouseForElement);
 
-			// Disabled elements and left presses go straight to the base. Focus handling and click
-			// capture below therefore run only for other buttons.
-			if (e.Button == MouseButtons.Left)
-				return base.OnMouseDown(e, adjustableArea, ref captureMouseForElement);
-
 			// get the control element
 			//
 			ControlUIElementBase controlElement = this.ControlElement;

@@ -132,18 +132,6 @@ namespace Infragistics.Win
 				SecurityPermission permission = new SecurityPermission( SecurityPermissionFlag.UnmanagedCode );
 				permission.Assert();
 
-				// If the caller already holds a native DC it is used as is and never released
-				// here. Only a DC taken from the Graphics is released, which is why graphicsHDC is
-				// kept apart from hDC.
-				graphicsHDC = drawParams.NativeDC;
-				if (graphicsHDC == IntPtr.Zero)
-					hDC = graphics.GetHdc();
-				else
-					hDC = graphicsHDC;
-				
-				if (hDC == IntPtr.Zero)
-					return Rectangle.Empty;
-
 				// Only the location is moved through the Graphics transform. The size stays as
 				// given, so any scaling or rotation in the transform does not reach the rectangle.
 				if ( transformRect )
@@ -162,6 +150,18 @@ namespace Infragistics.Win
 						transform.Dispose();
 					}
 				}
+
+				// If the caller already holds a native DC it is used as is and never released
+				// here. Only a DC taken from the Graphics is released, which is why graphicsHDC is
+				// kept apart from hDC.
+				graphicsHDC = drawParams.NativeDC;
+				if (graphicsHDC == IntPtr.Zero)
+					hDC = graphics.GetHdc();
+				else
+					hDC = graphicsHDC;
+				
+				if (hDC == IntPtr.Zero)
+					return Rectangle.Empty;
 
 				XPThemes.NativeWindowMethods.RECT area = new XPThemes.NativeWindowMethods.RECT( rect );
 				// The output RECT starts as a copy of the input, so if the native call leaves it
@@ -217,15 +217,6 @@ namespace Infragistics.Win
 				SecurityPermission permission = new SecurityPermission( SecurityPermissionFlag.UnmanagedCode );
 				permission.Assert();
 
-				graphicsHDC = drawParams.NativeDC;
-				if (graphicsHDC == IntPtr.Zero)
-					hDC = graphics.GetHdc();
-				else
-					hDC = graphicsHDC;
-				
-				if (hDC == IntPtr.Zero)
-					return Rectangle.Empty;
-
 				if ( transformRect )
 				{
 					System.Drawing.Drawing2D.Matrix transform = graphics.Transform;
@@ -240,6 +231,15 @@ namespace Infragistics.Win
 						transform.Dispose();
 					}
 				}
+
+				graphicsHDC = drawParams.NativeDC;
+				if (graphicsHDC == IntPtr.Zero)
+					hDC = graphics.GetHdc();
+				else
+					hDC = graphicsHDC;
+				
+				if (hDC == IntPtr.Zero)
+					return Rectangle.Empty;
 
 				XPThemes.NativeWindowMethods.RECT area = new XPThemes.NativeWindowMethods.RECT( rect );
 				// cr starts equal to the input rectangle, so a call that writes nothing returns

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
@@ -267,6 +268,56 @@ public class ControlTests
 
         Assert.True(first.IsSelected);
         Assert.False(second.IsSelected);
+    }
+
+    private sealed class PressableText : TextUIElement
+    {
+        public PressableText(UIElement parent) : base(parent, "Text") { }
+
+        public UIElement Press(MouseButtons button)
+        {
+            UIElement capture = null;
+            this.OnMouseDown(new MouseEventArgs(button, 1, 1, 1, 0), false, ref capture);
+            return capture;
+        }
+    }
+
+    [Fact]
+    public void ALeftPressOnAClickableTextFocusesItsControlAndCapturesTheMouse()
+    {
+        using (Form form = new Form())
+        {
+            Button other = new Button();
+            ClickableColorBox box = new ClickableColorBox { Top = 40 };
+            form.Controls.Add(other);
+            form.Controls.Add(box);
+            form.Show();
+            other.Focus();
+            PressableText text = new PressableText(((IUltraControlElement)box).MainUIElement);
+            text.ElementClick += (s, e) => { };
+
+            Assert.Same(text, text.Press(MouseButtons.Left));
+            Assert.True(box.Focused);
+            form.Close();
+        }
+    }
+
+    [Fact]
+    public void TilingABackgroundLeavesTheCallersImageAttributesUsable()
+    {
+        using (Control control = new Control { Size = new Size(40, 40) })
+        using (Bitmap target = new Bitmap(40, 40))
+        using (Bitmap tile = new Bitmap(8, 8))
+        using (Graphics g = Graphics.FromImage(target))
+        {
+            ImageAttributes attributes = new ImageAttributes();
+            AppearanceData data = new AppearanceData { ImageBackground = tile, ImageBackgroundStyle = ImageBackgroundStyle.Tiled };
+            DrawUtility.DrawImageBackground(g, ref data, AlphaBlendMode.Standard, control.ClientRectangle, control, control.ClientRectangle, attributes);
+
+            attributes.SetGamma(0.5f);
+            g.DrawImage(tile, new Rectangle(0, 0, 8, 8), 0, 0, 8, 8, GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
+        }
     }
 
     [Fact]
