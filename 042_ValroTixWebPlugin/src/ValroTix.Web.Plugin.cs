@@ -591,8 +591,8 @@ namespace ValroTix.Web.Plugin
         #region Layout Provider
 
         /// <summary>
-        /// Tab slot 0 returns false only when the contact list is empty. Otherwise it defers to
-        /// AddContactTabs for index 0. Slots 1 to 19 follow the same pattern with their own index.
+        /// Tab slot 0 returns false when the contact list is empty. Otherwise it defers to
+        /// AddContactTabs for index 0. Slots 1 to 19 return false when the list has no entry at their own index.
         /// </summary>
         private bool CustomContactTab0(ACTSessionManager session, out string tabName, out string tabURL)
         {
@@ -613,7 +613,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 1)
+            if (lstContactTabs.Count <= 1)
             {
                 tabName = "";
                 tabURL = "";
@@ -628,7 +628,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 2)
+            if (lstContactTabs.Count <= 2)
             {
                 tabName = "";
                 tabURL = "";
@@ -643,7 +643,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 3)
+            if (lstContactTabs.Count <= 3)
             {
                 tabName = "";
                 tabURL = "";
@@ -658,7 +658,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 4)
+            if (lstContactTabs.Count <= 4)
             {
                 tabName = "";
                 tabURL = "";
@@ -673,7 +673,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 5)
+            if (lstContactTabs.Count <= 5)
             {
                 tabName = "";
                 tabURL = "";
@@ -688,7 +688,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 6)
+            if (lstContactTabs.Count <= 6)
             {
                 tabName = "";
                 tabURL = "";
@@ -703,7 +703,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 7)
+            if (lstContactTabs.Count <= 7)
             {
                 tabName = "";
                 tabURL = "";
@@ -718,7 +718,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 8)
+            if (lstContactTabs.Count <= 8)
             {
                 tabName = "";
                 tabURL = "";
@@ -733,7 +733,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 9)
+            if (lstContactTabs.Count <= 9)
             {
                 tabName = "";
                 tabURL = "";
@@ -748,7 +748,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 10)
+            if (lstContactTabs.Count <= 10)
             {
                 tabName = "";
                 tabURL = "";
@@ -763,7 +763,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 11)
+            if (lstContactTabs.Count <= 11)
             {
                 tabName = "";
                 tabURL = "";
@@ -778,7 +778,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 12)
+            if (lstContactTabs.Count <= 12)
             {
                 tabName = "";
                 tabURL = "";
@@ -793,7 +793,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 13)
+            if (lstContactTabs.Count <= 13)
             {
                 tabName = "";
                 tabURL = "";
@@ -808,7 +808,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 14)
+            if (lstContactTabs.Count <= 14)
             {
                 tabName = "";
                 tabURL = "";
@@ -823,7 +823,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 15)
+            if (lstContactTabs.Count <= 15)
             {
                 tabName = "";
                 tabURL = "";
@@ -838,7 +838,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 16)
+            if (lstContactTabs.Count <= 16)
             {
                 tabName = "";
                 tabURL = "";
@@ -853,7 +853,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 17)
+            if (lstContactTabs.Count <= 17)
             {
                 tabName = "";
                 tabURL = "";
@@ -868,7 +868,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 18)
+            if (lstContactTabs.Count <= 18)
             {
                 tabName = "";
                 tabURL = "";
@@ -883,7 +883,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstContactTabs.Count == 19)
+            if (lstContactTabs.Count <= 19)
             {
                 tabName = "";
                 tabURL = "";
@@ -913,7 +913,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 1)
+            if (lstCompanyTabs.Count <= 1)
             {
                 tabName = "";
                 tabURL = "";
@@ -928,7 +928,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 2)
+            if (lstCompanyTabs.Count <= 2)
             {
                 tabName = "";
                 tabURL = "";
@@ -943,7 +943,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 3)
+            if (lstCompanyTabs.Count <= 3)
             {
                 tabName = "";
                 tabURL = "";
@@ -958,7 +958,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 4)
+            if (lstCompanyTabs.Count <= 4)
             {
                 tabName = "";
                 tabURL = "";
@@ -973,7 +973,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 5)
+            if (lstCompanyTabs.Count <= 5)
             {
                 tabName = "";
                 tabURL = "";
@@ -988,7 +988,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 6)
+            if (lstCompanyTabs.Count <= 6)
             {
                 tabName = "";
                 tabURL = "";
@@ -1003,7 +1003,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 7)
+            if (lstCompanyTabs.Count <= 7)
             {
                 tabName = "";
                 tabURL = "";
@@ -1018,7 +1018,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 8)
+            if (lstCompanyTabs.Count <= 8)
             {
                 tabName = "";
                 tabURL = "";
@@ -1033,7 +1033,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 9)
+            if (lstCompanyTabs.Count <= 9)
             {
                 tabName = "";
                 tabURL = "";
@@ -1048,7 +1048,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 10)
+            if (lstCompanyTabs.Count <= 10)
             {
                 tabName = "";
                 tabURL = "";
@@ -1063,7 +1063,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 11)
+            if (lstCompanyTabs.Count <= 11)
             {
                 tabName = "";
                 tabURL = "";
@@ -1078,7 +1078,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 12)
+            if (lstCompanyTabs.Count <= 12)
             {
                 tabName = "";
                 tabURL = "";
@@ -1093,7 +1093,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 13)
+            if (lstCompanyTabs.Count <= 13)
             {
                 tabName = "";
                 tabURL = "";
@@ -1108,7 +1108,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 14)
+            if (lstCompanyTabs.Count <= 14)
             {
                 tabName = "";
                 tabURL = "";
@@ -1123,7 +1123,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 15)
+            if (lstCompanyTabs.Count <= 15)
             {
                 tabName = "";
                 tabURL = "";
@@ -1138,7 +1138,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 16)
+            if (lstCompanyTabs.Count <= 16)
             {
                 tabName = "";
                 tabURL = "";
@@ -1153,7 +1153,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 17)
+            if (lstCompanyTabs.Count <= 17)
             {
                 tabName = "";
                 tabURL = "";
@@ -1168,7 +1168,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 18)
+            if (lstCompanyTabs.Count <= 18)
             {
                 tabName = "";
                 tabURL = "";
@@ -1183,7 +1183,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstCompanyTabs.Count == 19)
+            if (lstCompanyTabs.Count <= 19)
             {
                 tabName = "";
                 tabURL = "";
@@ -1213,7 +1213,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 1)
+            if (lstGroupTabs.Count <= 1)
             {
                 tabName = "";
                 tabURL = "";
@@ -1228,7 +1228,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 2)
+            if (lstGroupTabs.Count <= 2)
             {
                 tabName = "";
                 tabURL = "";
@@ -1243,7 +1243,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 3)
+            if (lstGroupTabs.Count <= 3)
             {
                 tabName = "";
                 tabURL = "";
@@ -1258,7 +1258,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 4)
+            if (lstGroupTabs.Count <= 4)
             {
                 tabName = "";
                 tabURL = "";
@@ -1273,7 +1273,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 5)
+            if (lstGroupTabs.Count <= 5)
             {
                 tabName = "";
                 tabURL = "";
@@ -1288,7 +1288,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 6)
+            if (lstGroupTabs.Count <= 6)
             {
                 tabName = "";
                 tabURL = "";
@@ -1303,7 +1303,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 7)
+            if (lstGroupTabs.Count <= 7)
             {
                 tabName = "";
                 tabURL = "";
@@ -1318,7 +1318,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 8)
+            if (lstGroupTabs.Count <= 8)
             {
                 tabName = "";
                 tabURL = "";
@@ -1333,7 +1333,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 9)
+            if (lstGroupTabs.Count <= 9)
             {
                 tabName = "";
                 tabURL = "";
@@ -1348,7 +1348,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 10)
+            if (lstGroupTabs.Count <= 10)
             {
                 tabName = "";
                 tabURL = "";
@@ -1363,7 +1363,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 11)
+            if (lstGroupTabs.Count <= 11)
             {
                 tabName = "";
                 tabURL = "";
@@ -1378,7 +1378,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 12)
+            if (lstGroupTabs.Count <= 12)
             {
                 tabName = "";
                 tabURL = "";
@@ -1393,7 +1393,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 13)
+            if (lstGroupTabs.Count <= 13)
             {
                 tabName = "";
                 tabURL = "";
@@ -1408,7 +1408,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 14)
+            if (lstGroupTabs.Count <= 14)
             {
                 tabName = "";
                 tabURL = "";
@@ -1423,7 +1423,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 15)
+            if (lstGroupTabs.Count <= 15)
             {
                 tabName = "";
                 tabURL = "";
@@ -1438,7 +1438,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 16)
+            if (lstGroupTabs.Count <= 16)
             {
                 tabName = "";
                 tabURL = "";
@@ -1453,7 +1453,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 17)
+            if (lstGroupTabs.Count <= 17)
             {
                 tabName = "";
                 tabURL = "";
@@ -1468,7 +1468,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 18)
+            if (lstGroupTabs.Count <= 18)
             {
                 tabName = "";
                 tabURL = "";
@@ -1483,7 +1483,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstGroupTabs.Count == 19)
+            if (lstGroupTabs.Count <= 19)
             {
                 tabName = "";
                 tabURL = "";
@@ -1513,7 +1513,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 1)
+            if (lstOppTabs.Count <= 1)
             {
                 tabName = "";
                 tabURL = "";
@@ -1528,7 +1528,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 2)
+            if (lstOppTabs.Count <= 2)
             {
                 tabName = "";
                 tabURL = "";
@@ -1543,7 +1543,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 3)
+            if (lstOppTabs.Count <= 3)
             {
                 tabName = "";
                 tabURL = "";
@@ -1558,7 +1558,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 4)
+            if (lstOppTabs.Count <= 4)
             {
                 tabName = "";
                 tabURL = "";
@@ -1573,7 +1573,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 5)
+            if (lstOppTabs.Count <= 5)
             {
                 tabName = "";
                 tabURL = "";
@@ -1588,7 +1588,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 6)
+            if (lstOppTabs.Count <= 6)
             {
                 tabName = "";
                 tabURL = "";
@@ -1603,7 +1603,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 7)
+            if (lstOppTabs.Count <= 7)
             {
                 tabName = "";
                 tabURL = "";
@@ -1618,7 +1618,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 8)
+            if (lstOppTabs.Count <= 8)
             {
                 tabName = "";
                 tabURL = "";
@@ -1633,7 +1633,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 9)
+            if (lstOppTabs.Count <= 9)
             {
                 tabName = "";
                 tabURL = "";
@@ -1648,7 +1648,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 10)
+            if (lstOppTabs.Count <= 10)
             {
                 tabName = "";
                 tabURL = "";
@@ -1663,7 +1663,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 11)
+            if (lstOppTabs.Count <= 11)
             {
                 tabName = "";
                 tabURL = "";
@@ -1678,7 +1678,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 12)
+            if (lstOppTabs.Count <= 12)
             {
                 tabName = "";
                 tabURL = "";
@@ -1693,7 +1693,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 13)
+            if (lstOppTabs.Count <= 13)
             {
                 tabName = "";
                 tabURL = "";
@@ -1708,7 +1708,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 14)
+            if (lstOppTabs.Count <= 14)
             {
                 tabName = "";
                 tabURL = "";
@@ -1723,7 +1723,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 15)
+            if (lstOppTabs.Count <= 15)
             {
                 tabName = "";
                 tabURL = "";
@@ -1738,7 +1738,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 16)
+            if (lstOppTabs.Count <= 16)
             {
                 tabName = "";
                 tabURL = "";
@@ -1753,7 +1753,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 17)
+            if (lstOppTabs.Count <= 17)
             {
                 tabName = "";
                 tabURL = "";
@@ -1768,7 +1768,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 18)
+            if (lstOppTabs.Count <= 18)
             {
                 tabName = "";
                 tabURL = "";
@@ -1783,7 +1783,7 @@ namespace ValroTix.Web.Plugin
         {
             tabName = "";
             tabURL = "";
-            if (lstOppTabs.Count == 19)
+            if (lstOppTabs.Count <= 19)
             {
                 tabName = "";
                 tabURL = "";
@@ -1813,8 +1813,8 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            // Slot 0 returns false only when no table is marked for the navbar. The other slots
-            // follow the same pattern with their own index.
+            // Slot 0 returns false when no table is marked for the navbar. The other slots return
+            // false when the list has no entry at their own index.
             if (lstNavBarTabs.Count== 0)
             {
                 id = "";
@@ -1837,7 +1837,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 1)
+            if (lstNavBarTabs.Count <= 1)
             {
                 id = "";
                 caption = "";
@@ -1859,7 +1859,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 2)
+            if (lstNavBarTabs.Count <= 2)
             {
                 id = "";
                 caption = "";
@@ -1881,7 +1881,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 3)
+            if (lstNavBarTabs.Count <= 3)
             {
                 id = "";
                 caption = "";
@@ -1903,7 +1903,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 4)
+            if (lstNavBarTabs.Count <= 4)
             {
                 id = "";
                 caption = "";
@@ -1925,7 +1925,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 5)
+            if (lstNavBarTabs.Count <= 5)
             {
                 id = "";
                 caption = "";
@@ -1947,7 +1947,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 6)
+            if (lstNavBarTabs.Count <= 6)
             {
                 id = "";
                 caption = "";
@@ -1969,7 +1969,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 7)
+            if (lstNavBarTabs.Count <= 7)
             {
                 id = "";
                 caption = "";
@@ -1991,7 +1991,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 8)
+            if (lstNavBarTabs.Count <= 8)
             {
                 id = "";
                 caption = "";
@@ -2013,7 +2013,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 9)
+            if (lstNavBarTabs.Count <= 9)
             {
                 id = "";
                 caption = "";
@@ -2035,7 +2035,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 10)
+            if (lstNavBarTabs.Count <= 10)
             {
                 id = "";
                 caption = "";
@@ -2057,7 +2057,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 11)
+            if (lstNavBarTabs.Count <= 11)
             {
                 id = "";
                 caption = "";
@@ -2079,7 +2079,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 12)
+            if (lstNavBarTabs.Count <= 12)
             {
                 id = "";
                 caption = "";
@@ -2101,7 +2101,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 13)
+            if (lstNavBarTabs.Count <= 13)
             {
                 id = "";
                 caption = "";
@@ -2123,7 +2123,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 14)
+            if (lstNavBarTabs.Count <= 14)
             {
                 id = "";
                 caption = "";
@@ -2145,7 +2145,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 15)
+            if (lstNavBarTabs.Count <= 15)
             {
                 id = "";
                 caption = "";
@@ -2167,7 +2167,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 16)
+            if (lstNavBarTabs.Count <= 16)
             {
                 id = "";
                 caption = "";
@@ -2189,7 +2189,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 17)
+            if (lstNavBarTabs.Count <= 17)
             {
                 id = "";
                 caption = "";
@@ -2211,7 +2211,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 18)
+            if (lstNavBarTabs.Count <= 18)
             {
                 id = "";
                 caption = "";
@@ -2233,7 +2233,7 @@ namespace ValroTix.Web.Plugin
             height = "50";
             action = "";
 
-            if (lstNavBarTabs.Count == 19)
+            if (lstNavBarTabs.Count <= 19)
             {
                 id = "";
                 caption = "";

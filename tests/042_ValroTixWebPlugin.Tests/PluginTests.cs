@@ -5,6 +5,8 @@ using System.Threading;
 using System.Web;
 using Act.Shared.Licensing;
 using Act.Web.Framework;
+using Act.Web.Framework.Controls;
+using Act.Web.Framework.Core.Layouts;
 using Tests;
 using ValroTix.Core;
 using ValroTix.Web.Plugin;
@@ -62,5 +64,26 @@ public class PluginTests
         Assert.Same(session, HttpContext.Current.Session["BRADEVIOVar.ATSESM"]);
         Assert.Null(session.ACTSession["BRADEVIOVar.TBLMAN"]);
         Assert.Null(session.Menu.Items["ct"]);
+    }
+
+    // The web program asks every tab and navbar slot the plug-in registers for its entry; with no table to show, no
+    // slot gives one (no blank tab or button). Navbar slot 0 is left out: it reloads the schema over OLE DB.
+    [Fact]
+    public void SlotsWithoutATableGiveNoTabOrButton()
+    {
+        var session = new ACTSessionManager();
+        HttpContext.Current.Session["BRADEVIOVar.ATSESM"] = session;
+        var plugin = new ValroTixPlugin();
+        var layouts = new[] { LayoutType.Contact, LayoutType.Company, LayoutType.Group, LayoutType.Opportunity };
+        for (int i = 0; i < 20; i++)
+        {
+            foreach (LayoutType layout in layouts)
+                session.LayoutTabs.AddCustomTabProvider(layout, (CustomTabProvider)Delegate.CreateDelegate(typeof(CustomTabProvider), plugin, "Custom" + layout + "Tab" + i));
+            if (i > 0)
+                session.NavBar.AddCustomNavBarItemProvider((CustomNavBarItemProvider)Delegate.CreateDelegate(typeof(CustomNavBarItemProvider), plugin, "CustomNavBar" + i));
+        }
+        foreach (LayoutType layout in layouts)
+            Assert.Empty(session.LayoutTabs.GetTabs(layout));
+        Assert.Empty(session.NavBar.GetButtons());
     }
 }
