@@ -60,7 +60,7 @@ namespace ColorCoordinator
 
 				// Fields match columns by position; an empty field loads as DBNull.
 				foreach (DataColumn dc in _table.Columns)
-					row[dc.ColumnName] = string.IsNullOrEmpty(l[dc.Ordinal]) ? DBNull.Value : Convert.ChangeType(l[dc.Ordinal], dc.DataType);
+					row[dc.ColumnName] = string.IsNullOrEmpty(l[dc.Ordinal]) ? DBNull.Value : Convert.ChangeType(Uri.UnescapeDataString(l[dc.Ordinal]), dc.DataType);
 
 				_table.Rows.Add(row);
 			}
@@ -91,7 +91,7 @@ namespace ColorCoordinator
 					var t = r[x];
 					if (x > 0)
 						sw.Write('|');
-					sw.Write(t);
+					sw.Write(Uri.EscapeDataString(t.ToString()));
 				}
 				sw.Write(';');
 			}
