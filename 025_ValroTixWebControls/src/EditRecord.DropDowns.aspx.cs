@@ -98,8 +98,11 @@ namespace ValroTix.Web.Controls
 			{
 				MutableEntityFieldDescriptor targetField = customTable.CustomFields.FirstOrDefault(t => t.Name == fld.TargetFieldAlias);
 				WebDropDown tarField = dropDowns.FirstOrDefault(t => t.ID == fld.TargetFieldAlias);
+				ExtendedFieldProperties xfld = targetField == null ? null : customTable.ExtendedFieldProperties.FirstOrDefault(t => t.FieldDescriptorName == targetField.Name);
 
-				if (tarField != null)
+				// A target that is not a field of the table, or has no extended properties, is
+				// left as it is.
+				if (tarField != null && xfld != null)
 				{
 					// The new selection is read as an index into the source items, not as a value.
 					// The value at that index is what gets matched against the cascade settings.
@@ -114,7 +117,6 @@ namespace ValroTix.Web.Controls
 					// choice never remain.
 					tarField.Items.Clear();
 					tarField.CurrentValue = "";
-					ExtendedFieldProperties xfld = customTable.ExtendedFieldProperties.FirstOrDefault(t => t.FieldDescriptorName == targetField.Name);
 					if (xfld.IsDescriptionVisible)
 					{
 						foreach (PickListItemValue v in xfld.PickListValues)

@@ -256,6 +256,8 @@ namespace ValroTix.Web.Controls
                     tableSettings.TableName = hdnTableName.Value;
 
                     tableSettings.TableDisplayName = hdnTableName.Value;
+
+                    _tableManager.Schema.TableSchemaSettings.Add(tableSettings);
                 }
 
 

@@ -60,13 +60,13 @@ namespace ValroTix.Web.Controls
                 lookup.Initialize((ActFramework)ACTSessionManager.Framework, _TableManager);
             }
 
-            // The handler wiring and grid settings run only on the first request. Each first
-            // request also starts an empty query in the session, so reopening the page discards
-            // the previous query.
+            // The handler is wired on every request, as the grid binds on every request. The grid
+            // settings run only on the first request. Each first request also starts an empty
+            // query in the session, so reopening the page discards the previous query.
+            gridCriteria.CustomUnboundColumnData += new DevExpress.Web.ASPxGridViewColumnDataEventHandler(GridQueryEditor_CustomUnboundColumnData);
             if (!IsPostBack)
             {
                 gridCriteria.EnableRowsCache = false;
-                gridCriteria.CustomUnboundColumnData += new DevExpress.Web.ASPxGridViewColumnDataEventHandler(GridQueryEditor_CustomUnboundColumnData);
                 FillOperatorItems();
                 gridCriteria.SettingsEditing.Mode = GridViewEditingMode.Batch;
                 gridCriteria.SettingsBehavior.AllowSort = false;
@@ -85,6 +85,11 @@ namespace ValroTix.Web.Controls
             gridCriteria.KeyFieldName = "ID";
             gridCriteria.DataSource = QueryConfig.QueryLineItems;
             gridCriteria.DataBind();
+
+            if (_TableManager == null)
+            {
+                throw new Exception(Strings.LayoutList_Page_Load_Cannot_manage_custom_tables_while_not_logged_into_an_Act__database__Please_log_in_and_try_again_);
+            }
 
             // The table name from the query string is compared without regard to case. The preview
             // grid is only created when that table exists.

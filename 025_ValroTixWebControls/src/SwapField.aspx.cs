@@ -230,8 +230,7 @@ namespace ValroTix.Web.Controls
                     try
                     {
                         // A null field value stays null rather than becoming text, so the numeric
-                        // and date branches store null for it. Passing null into the Boolean
-                        // branch throws on ToUpper and the record is skipped.
+                        // and date branches store null for it, and the Boolean branch false.
                         if (_fieldA.GetValue(i) != null)
                         {
                             _firstValue = _fieldA.GetValue(i).ToString();
@@ -288,16 +287,16 @@ namespace ValroTix.Web.Controls
                 case Act.Framework.Database.FieldDataType.Boolean:
                     {
                         // Only "T", "TRUE" (either case) or "1" become true; any other text,
-                        // including "False", "0" or an empty string, becomes false.
-                        if (a.ToUpper().Equals("T"))
+                        // including "False", "0", an empty string or no value, becomes false.
+                        if ((a ?? "").ToUpper().Equals("T"))
                         {
                             b.SetValue(e, true);
                         }
-                        else if (a.ToUpper().Equals("TRUE"))
+                        else if ((a ?? "").ToUpper().Equals("TRUE"))
                         {
                             b.SetValue(e, true);
                         }
-                        else if (a.Equals("1"))
+                        else if ("1".Equals(a))
                         {
                             b.SetValue(e, true);
                         }

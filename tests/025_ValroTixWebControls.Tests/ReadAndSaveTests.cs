@@ -2,18 +2,22 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Web.UI.WebControls;
 using System.Xml;
 using Act.Framework;
 using Act.Framework.CustomEntities;
+using DevExpress.Web;
 using DevExpress.Web.ASPxRichEdit;
 using DevExpress.XtraRichEdit;
 using Newtonsoft.Json;
+using ValroTix.Core;
 using ValroTix.Web.Controls;
 using Xunit;
 
 // Steps of the designer bridge and the template editor run through their code-behind: the web portal's admin XML read
-// as Schema.aspx and LayoutUpload.aspx read it, a template saved as the editor saves it, and a value copied into a
-// yes/no field as the copy page's callback copies it into each record.
+// as Schema.aspx and LayoutUpload.aspx read it, a template saved as the editor saves it, a value copied or swapped into
+// a yes/no field as the copy and swap pages' callbacks write it into each record, and a parent link saved as the
+// parent table wizard's callback saves it.
 public class ReadAndSaveTests
 {
     [Fact]
@@ -45,7 +49,7 @@ public class ReadAndSaveTests
     }
 
     [Fact]
-    public void CopyingTrueIntoAYesNoFieldSetsIt()
+    public void CopyingTrueOrSwappingAnEmptyValueIntoAYesNoFieldSetsIt()
     {
         string name = "VTCopy" + Guid.NewGuid().ToString("N").Substring(0, 8), folder = Path.Combine(Path.GetTempPath(), name);
         Directory.CreateDirectory(folder);
@@ -53,7 +57,7 @@ public class ReadAndSaveTests
         {
             File.WriteAllText(Path.Combine(folder, "Copy.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Copy.xml\"/>");
             File.WriteAllText(Path.Combine(folder, "Copy.xml"), "<ActData><User name=\"Chris\" password=\"secret\"/><Table name=\"Projects\" parent=\"TBL_CONTACT\">" +
-                "<Field column=\"DONE\" name=\"Done\" type=\"YesNo\"/></Table><Record table=\"Projects\"/></ActData>");
+                "<Field column=\"DONE\" name=\"Done\" type=\"YesNo\"/><Field column=\"SHIPPED\" name=\"Shipped\" type=\"Boolean\"/></Table><Record table=\"Projects\"/></ActData>");
             var framework = new ActFramework();
             framework.LogOn(Path.Combine(folder, "Copy.pad"), "Chris", "secret");
             var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(framework.CustomEntities.GetCustomSubEntities().Single());
@@ -61,6 +65,44 @@ public class ReadAndSaveTests
             var row = manager.GetCustomEntities().Single();
             typeof(CopyField).GetMethod("SetPropValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new CopyField(), new object[] { "True", done, row });
             Assert.Equal(true, done.GetValue(row));
+            // The swap page writes the other field's value, here none, into a Boolean field.
+            var shipped = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "SHIPPED");
+            typeof(SwapField).GetMethod("InteropSwapFieldValues", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new SwapField(), new object[] { null, shipped, row });
+            Assert.Equal(false, shipped.GetValue(row));
+        }
+        finally
+        {
+            foreach (string f in new[] { folder, Path.Combine(Path.GetTempPath(), "ActHost", name + "-workgroup") })
+                try { Directory.Delete(f, true); } catch (IOException) { }
+        }
+    }
+
+    [Fact]
+    public void AParentLinkIsSavedForATableWithoutSchemaSettings()
+    {
+        string name = "VTLink" + Guid.NewGuid().ToString("N").Substring(0, 8), folder = Path.Combine(Path.GetTempPath(), name);
+        Directory.CreateDirectory(folder);
+        try
+        {
+            File.WriteAllText(Path.Combine(folder, "Link.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Link.xml\"/>");
+            File.WriteAllText(Path.Combine(folder, "Link.xml"), "<ActData><User name=\"Chris\" password=\"secret\"/></ActData>");
+            var framework = new ActFramework();
+            framework.LogOn(Path.Combine(folder, "Link.pad"), "Chris", "secret");
+            var tables = new TableManager { ActFwk = framework };
+            tables.LoadSchema();
+            var page = new ManageParentTables();
+            Action<string, object> set = (field, value) => typeof(ManageParentTables).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, value);
+            set("_tableManager", tables);
+            set("hdnTableName", new HiddenField { Value = "Tasks" });
+            set("cbParentTable", new ASPxComboBox { Text = "Projects" });
+            set("cbLinkField", new ASPxComboBox { Text = "Project" });
+            var save = new CallbackEventArgs("Save");
+            typeof(ManageParentTables).GetMethod("ASPxCallback1_Callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, save });
+
+            Assert.Equal("", save.Result);
+            var saved = new TableManager { ActFwk = framework };
+            saved.LoadSchema();
+            Assert.Equal("Project", saved.Schema.GetSchemaSettingsByTableName("Tasks")?.GetParentSettingsByTableName("Projects")?.FieldName);
         }
         finally
         {

@@ -1,15 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using Act.Framework;
 using Act.Framework.CustomEntities;
 using Act.Framework.MutableEntities;
+using Infragistics.Web.UI.ListControls;
+using ValroTix.Core;
 using ValroTix.Web.Controls;
 using Xunit;
 
-// The edit page's save writes each editor's value into the record through SetFieldValue, on a database of the
-// test's own: the custom table Projects with a number and a currency field, and one record with a budget.
+// The edit page's save writes each editor's value into the record through SetFieldValue, and a cascading drop-down
+// refills its target, on a database of the test's own: the custom table Projects with a number and a currency field,
+// and one record with a budget.
 public class RecordSaveTests : IDisposable
 {
     readonly string name = "VT" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -57,5 +62,26 @@ public class RecordSaveTests : IDisposable
         save(budget, null);
         Assert.Null(hours.GetValue(record));
         Assert.Null(budget.GetValue(record));
+    }
+
+    [Fact]
+    public void ACascadeToAFieldTheTableDoesNotHaveLeavesItsDropDownAsItIs()
+    {
+        var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(framework.CustomEntities.GetEntityDescriptor("Projects"));
+        var table = (CustomTable)FormatterServices.GetUninitializedObject(typeof(CustomTable));
+        typeof(CustomTable).GetProperty("CustomFields").SetValue(table, manager.GetCustomEntityFieldDescriptors().Cast<MutableEntityFieldDescriptor>().ToList());
+        typeof(CustomTable).GetProperty("ExtendedFieldProperties").SetValue(table, new List<ExtendedFieldProperties>());
+        var status = new WebDropDown { ID = "Status" };
+        status.Items.Add(new DropDownItem("Open"));
+        var phase = new WebDropDown { ID = "Phase" };
+        phase.Items.Add(new DropDownItem("Design"));
+        var page = new EditRecord();
+        Action<string, object> set = (field, value) => typeof(EditRecord).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, value);
+        set("customTable", table);
+        set("dropDowns", new List<WebDropDown> { status, phase });
+        set("cascadeSettings", new List<CascadingDropdownSettings> { new CascadingDropdownSettings { SourceFieldAlias = "Status", TargetFieldAlias = "Phase" } });
+        typeof(EditRecord).GetMethod("ApplyCascadeSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { status, new DropDownSelectionChangedEventArgs(null, 0) });
+
+        Assert.Equal("Design", phase.Items.Single().Text);
     }
 }

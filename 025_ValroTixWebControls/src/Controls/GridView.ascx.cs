@@ -188,6 +188,11 @@ namespace ValroTix.Web.Controls.Controls
 
 			SetHiddenFieldValue(CurrentTableName, sTableName);
 
+			// Without a table manager in the session (not logged on, or the session has expired)
+			// there is no table to show.
+			if (tableManager == null)
+				throw new Exception(ValroTix.Lang.Strings.LayoutList_Page_Load_Cannot_manage_custom_tables_while_not_logged_into_an_Act__database__Please_log_in_and_try_again_);
+
 			// FirstOrDefault yields null when no custom table matches the selected name.
 			customTable = tableManager.CustomTables.Where(MatchesSelectedTable).FirstOrDefault();
 			subEntityManager = ((CustomEntityManager)GetCustomEntities(actFramework)).GetSubEntityManager<CustomSubEntity>((CustomEntityDescriptor)GetCustomTableData(customTable));
