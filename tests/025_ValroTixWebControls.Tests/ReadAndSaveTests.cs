@@ -51,15 +51,9 @@ public class ReadAndSaveTests
     [Fact]
     public void CopyingTrueOrSwappingAnEmptyValueIntoAYesNoFieldSetsIt()
     {
-        string name = "VTCopy" + Guid.NewGuid().ToString("N").Substring(0, 8), folder = Path.Combine(Path.GetTempPath(), name);
-        Directory.CreateDirectory(folder);
-        try
+        WithDatabase("<Table name=\"Projects\" parent=\"TBL_CONTACT\"><Field column=\"DONE\" name=\"Done\" type=\"YesNo\"/>" +
+            "<Field column=\"SHIPPED\" name=\"Shipped\" type=\"Boolean\"/></Table><Record table=\"Projects\"/>", framework =>
         {
-            File.WriteAllText(Path.Combine(folder, "Copy.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Copy.xml\"/>");
-            File.WriteAllText(Path.Combine(folder, "Copy.xml"), "<ActData><User name=\"Chris\" password=\"secret\"/><Table name=\"Projects\" parent=\"TBL_CONTACT\">" +
-                "<Field column=\"DONE\" name=\"Done\" type=\"YesNo\"/><Field column=\"SHIPPED\" name=\"Shipped\" type=\"Boolean\"/></Table><Record table=\"Projects\"/></ActData>");
-            var framework = new ActFramework();
-            framework.LogOn(Path.Combine(folder, "Copy.pad"), "Chris", "secret");
             var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(framework.CustomEntities.GetCustomSubEntities().Single());
             var done = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "DONE");
             var row = manager.GetCustomEntities().Single();
@@ -69,25 +63,14 @@ public class ReadAndSaveTests
             var shipped = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "SHIPPED");
             typeof(SwapField).GetMethod("InteropSwapFieldValues", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new SwapField(), new object[] { null, shipped, row });
             Assert.Equal(false, shipped.GetValue(row));
-        }
-        finally
-        {
-            foreach (string f in new[] { folder, Path.Combine(Path.GetTempPath(), "ActHost", name + "-workgroup") })
-                try { Directory.Delete(f, true); } catch (IOException) { }
-        }
+        });
     }
 
     [Fact]
     public void AParentLinkIsSavedForATableWithoutSchemaSettings()
     {
-        string name = "VTLink" + Guid.NewGuid().ToString("N").Substring(0, 8), folder = Path.Combine(Path.GetTempPath(), name);
-        Directory.CreateDirectory(folder);
-        try
+        WithDatabase("", framework =>
         {
-            File.WriteAllText(Path.Combine(folder, "Link.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Link.xml\"/>");
-            File.WriteAllText(Path.Combine(folder, "Link.xml"), "<ActData><User name=\"Chris\" password=\"secret\"/></ActData>");
-            var framework = new ActFramework();
-            framework.LogOn(Path.Combine(folder, "Link.pad"), "Chris", "secret");
             var tables = new TableManager { ActFwk = framework };
             tables.LoadSchema();
             var page = new ManageParentTables();
@@ -103,6 +86,21 @@ public class ReadAndSaveTests
             var saved = new TableManager { ActFwk = framework };
             saved.LoadSchema();
             Assert.Equal("Project", saved.Schema.GetSchemaSettingsByTableName("Tasks")?.GetParentSettingsByTableName("Projects")?.FieldName);
+        });
+    }
+
+    // Runs a test logged on as Chris to a database of its own holding the given data, then removes it.
+    static void WithDatabase(string data, Action<ActFramework> test)
+    {
+        string name = "VT" + Guid.NewGuid().ToString("N").Substring(0, 8), folder = Path.Combine(Path.GetTempPath(), name);
+        Directory.CreateDirectory(folder);
+        try
+        {
+            File.WriteAllText(Path.Combine(folder, "Data.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Data.xml\"/>");
+            File.WriteAllText(Path.Combine(folder, "Data.xml"), "<ActData><User name=\"Chris\" password=\"secret\"/>" + data + "</ActData>");
+            var framework = new ActFramework();
+            framework.LogOn(Path.Combine(folder, "Data.pad"), "Chris", "secret");
+            test(framework);
         }
         finally
         {
