@@ -127,14 +127,12 @@ namespace ValroTix.Controls
 
             // Each of these five lookups matches a field whose upper-cased name ends with the
             // given suffix and takes the first match in CustomFields order. If no field has that
-            // suffix, FirstOrDefault returns null and reading .Name throws a
-            // NullReferenceException. So the table must define all five fields before this method
-            // runs.
-            bindingName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_SCRIPTS")).FirstOrDefault().Name;
-            parentFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_UPDATE_BY")).FirstOrDefault().Name;
-            imageFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_IMAGE")).FirstOrDefault().Name;
-            dateFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_UPDATE_DATE")).FirstOrDefault().Name;
-            orderFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_CSS")).FirstOrDefault().Name;
+            // suffix, the name stays null and no editor matches it.
+            bindingName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_SCRIPTS")).FirstOrDefault()?.Name;
+            parentFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_UPDATE_BY")).FirstOrDefault()?.Name;
+            imageFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_IMAGE")).FirstOrDefault()?.Name;
+            dateFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_UPDATE_DATE")).FirstOrDefault()?.Name;
+            orderFieldName = customTable.CustomFields.Where(x => x.Name.ToUpper().EndsWith("_CSS")).FirstOrDefault()?.Name;
 
             sw.Stop();
 

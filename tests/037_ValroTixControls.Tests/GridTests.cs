@@ -41,8 +41,8 @@ public class GridTests : IDisposable
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
         foreach (string file in new[] { "Projects.pad", "Projects.xml" })
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(folder, file));
-        string data = Path.Combine(folder, "Projects.xml"); // SUPPLIER's City here is a drop-down field
-        File.WriteAllText(data, File.ReadAllText(data).Replace("name=\"City\" type=\"Character\"", "name=\"City\" type=\"DropDown\""));
+        string data = Path.Combine(folder, "Projects.xml"); // SUPPLIER's City here is a drop-down field, and it has no _CSS field
+        File.WriteAllText(data, File.ReadAllText(data).Replace("name=\"City\" type=\"Character\"", "name=\"City\" type=\"DropDown\"").Replace("<Field column=\"SUPPLIER_CSS\" name=\"SUPPLIER_CSS\" type=\"Character\"/>", ""));
         timer.Tick += (s, e) =>
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != host && answered.Add(f)).ToList()) Answer(f);
@@ -247,7 +247,7 @@ public class GridTests : IDisposable
         Assert.Equal("NAME", Field<ValroTix.Controls.Controls.ucPivotGrid>(wizard, "pivotGrid1").KpiFieldName);
     }
 
-    // A record of SUPPLIER (a table with no contact, company, group or opportunity links) opened from its grid shows its
+    // A record of SUPPLIER (a table with no contact, company, group or opportunity links, nor a _CSS field) opened from its grid shows its
     // values; the user changes its name, credit (a currency) and city (a drop-down) and presses OK: the form closes and the
     // host keeps all three.
     // So does a record of TASK (linked to a PROJECT record through its field PROJECT_ID), which keeps its parent.
