@@ -164,11 +164,11 @@ namespace Infragistics.Win.UltraWinSchedule.MonthViewMulti
 		/// <returns>Returns true to stop further processing of the message.</returns>
 		protected override bool OnMouseDown( MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement )
 		{
-			if ( monthViewMulti.AllowMonthPopup && (e.Button & MouseButtons.Right) == MouseButtons.Right )
+			if ( monthViewMulti.AllowMonthPopup && (e.Button & MouseButtons.Left) == MouseButtons.Left )
 			{
 				Size scrollButtonSize = monthViewMulti.MonthSizeInfo.ScrollButtonSize;
 
-                // Right-clicks on the scroll button strips at either edge do not open the month
+                // Presses on the scroll button strips at either edge do not open the month
                 // popup.
                 if ( e.X > this.RectInsideBorders.X + scrollButtonSize.Width &&
 					e.X < this.RectInsideBorders.Right - scrollButtonSize.Width )
