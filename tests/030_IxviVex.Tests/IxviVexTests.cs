@@ -78,6 +78,43 @@ public class IxviVexTests
     }
 
     [Fact]
+    public void KeepsTheErrorsOfAnEarlierRunOnTheSameDay()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "ixvivex-log-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string cwd = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(folder);
+        try
+        {
+            foreach (string error in new[] { "first run failed", "second run failed" })
+            {
+                Logging.SetFilename("sms.log", true);
+                Logging.StartLogging();
+                Logging.WriteError(error);
+                Logging.EndLogging();
+            }
+        }
+        finally { Directory.SetCurrentDirectory(cwd); }
+        string errors = File.ReadAllText(Directory.GetFiles(folder, "*_ERROR.txt").Single());
+        Assert.Contains("first run failed", errors);
+        Assert.Contains("second run failed", errors);
+    }
+
+    [Fact]
+    public void ReadsADatabaseNullGuidAsEmpty()
+    {
+        var table = new System.Data.DataTable();
+        table.Columns.Add("ID", typeof(Guid));
+        Assert.Equal(Guid.Empty, new ActSQL().getGuid(table.Rows.Add(DBNull.Value), "ID"));
+    }
+
+    [Fact]
+    public void FiltersActivitiesOfAnyOfTheGivenTypes()
+    {
+        Assert.Equal(" and (Name like 'Call%' or Name like 'Meeting%')", new ActSQL().formatActivityFilter(new[] { "Call%", "Meeting%" }));
+    }
+
+    [Fact]
     public void MergesFieldsOfTheRecordsIntoATemplate()
     {
         var library = new ActLibrary("Sales", "crmhost", "Chris", "secret", true);

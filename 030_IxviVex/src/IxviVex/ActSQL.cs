@@ -201,7 +201,7 @@ namespace IxviVex
         {
             var ARetVal = Guid.Empty;
             var obj = r[column];
-            if (obj != null)
+            if (obj != null && obj != DBNull.Value)
             {
                 if (obj.GetType() == typeof(Guid))
                 {
@@ -531,10 +531,10 @@ where
             {
                 var filtertype = filterTypes[i];
 
-                activityfilterbuilder.Append(String.Format(" and Name like '{0}'", escapeValue(filtertype)));
+                activityfilterbuilder.Append(String.Format(i == 0 ? " and (Name like '{0}'" : " or Name like '{0}'", escapeValue(filtertype)));
             }
 
-            filter = activityfilterbuilder.ToString().TrimEnd(','); // remove the last comma now ...
+            filter = filterTypes.Length > 0 ? activityfilterbuilder.Append(")").ToString() : string.Empty; // close the group of alternatives
             return filter;
         }
         #endregion Methods - Get Lookup Table IDs

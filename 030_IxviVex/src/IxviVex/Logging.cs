@@ -210,9 +210,8 @@ namespace IxviVex {
             if (wtrError==null && !string.IsNullOrWhiteSpace(ErrorFilename))
 			{
                 // Opened on first error, even without StartLogging, once SetFilename has set a
-                // name. Append is false, so any existing file with this name is overwritten the
-                // first time an error is written while wtrError is null.
-                wtrError = new StreamWriter(ErrorFilename, false);
+                // name. Like the main log, an existing file with this name is appended to.
+                wtrError = new StreamWriter(ErrorFilename, true);
                 wtrError.AutoFlush = true;
             }
 
