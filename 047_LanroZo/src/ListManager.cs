@@ -772,7 +772,7 @@ namespace LanroZo
 
             m_aList = null;
 
-            // Both branches make the same call, so the group has no effect on the activity list.
+            // With a group, only its activities are listed; the range is passed as one more filter.
             DateTime dtTmp = dtMin;
             if (gGroup == null)
             {
@@ -781,8 +781,11 @@ namespace LanroZo
             }
             else
             {
-                m_aList = m_ActFW.Activities.GetTaskListItems(asc, aFilters, dtTmp, dtMax,
-                    Act.Framework.Activities.FirstInstanceRestriction.ExcludeRest, false);
+                IActivityFilterCriteria[] gFilters = new IActivityFilterCriteria[aFilters.Length + 1];
+                aFilters.CopyTo(gFilters, 0);
+                gFilters[aFilters.Length] = new ActivityDateFilterCriteria(m_ActFW.Activities.GetFieldDescriptor("STARTTIME"), dtTmp, dtMax);
+                m_aList = m_ActFW.Activities.GetActivitiesForGroup(asc, gFilters, gGroup,
+                    Act.Framework.Activities.FirstInstanceRestriction.ExcludeRest);
             }
             return m_aList;
         }
@@ -832,7 +835,14 @@ namespace LanroZo
             m_oList = null;
             SortCriteria[] sortCriterias = new SortCriteria[1];
             sortCriterias[0] = sortCriteria;
-            m_oList = m_ActFW.Opportunities.GetOpportunities(sortCriterias, filterCriteria);
+            if (gGroup == null)
+            {
+                m_oList = m_ActFW.Opportunities.GetOpportunities(sortCriterias, filterCriteria);
+            }
+            else
+            {
+                m_oList = gGroup.GetOpportunities(sortCriterias);
+            }
             return m_oList;
         }
         private CompanyList GetCompanyList(SortCriteria sortCriteria, IFilterCriteria[] filterCriteria, Group gGroup)
@@ -840,7 +850,14 @@ namespace LanroZo
             m_yList = null;
             SortCriteria[] sortCriterias = new SortCriteria[1];
             sortCriterias[0] = sortCriteria;
-            m_yList = m_ActFW.Companies.GetCompanies(sortCriterias, filterCriteria);
+            if (gGroup == null)
+            {
+                m_yList = m_ActFW.Companies.GetCompanies(sortCriterias, filterCriteria);
+            }
+            else
+            {
+                m_yList = gGroup.GetCompanies(sortCriterias);
+            }
             return m_yList;
         }
         private ActivityList GetEventList()

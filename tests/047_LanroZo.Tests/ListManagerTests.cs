@@ -108,6 +108,29 @@ public class ListManagerTests
     }
 
     [Fact]
+    public void ListsOnlyTheGroupsActivitiesOpportunitiesAndCompanies()
+    {
+        const string G = "00000000-0000-0000-0000-0000000000c1";
+        var fw = LogOn($"<Group id=\"{G}\" NAME=\"Customers\"/><Group id=\"h\" NAME=\"Other\"/>"
+            + $"<Activity REGARDING=\"In\" STARTTIME=\"2024-05-01T10:00:00\" type=\"Call\" groups=\"{G}\"/><Activity REGARDING=\"Out\" STARTTIME=\"2024-05-02T10:00:00\" type=\"Call\" groups=\"h\"/>"
+            + $"<Opportunity NAME=\"In\" groups=\"{G}\"/><Opportunity NAME=\"Out\"/><Company NAME=\"In\" groups=\"{G}\"/><Company NAME=\"Out\"/>");
+        Group group = fw.Groups.GetGroupsByID(null, new[] { new Guid(G) })[0];
+        var activities = new ListManager(fw, 'A');
+        Assert.True(activities.RetrieveList(null, null, group));
+        Assert.Equal(new[] { "In" }, Enumerable.Range(0, activities.Count).Select(i => ((Activity)activities[i]).Regarding).ToArray());
+        // The range still holds for the group's activities.
+        activities.RetrieveList(null, null, group, new DateTime(2024, 6, 1), new DateTime(2024, 7, 1));
+        Assert.Equal(0, activities.Count);
+
+        var opportunities = new ListManager(fw, 'O');
+        Assert.True(opportunities.RetrieveList(null, null, group));
+        Assert.Equal(new[] { "In" }, Enumerable.Range(0, opportunities.Count).Select(i => ((Act.Framework.Opportunities.Opportunity)opportunities[i]).Name).ToArray());
+        var companies = new ListManager(fw, 'Y');
+        Assert.True(companies.RetrieveList(null, null, group));
+        Assert.Equal(new[] { "In" }, Enumerable.Range(0, companies.Count).Select(i => ((Act.Framework.Companies.Company)companies[i]).Name).ToArray());
+    }
+
+    [Fact]
     public void FiltersActivitiesByTheirDatabaseClause()
     {
         var fw = LogOn("<Activity REGARDING=\"May\" STARTTIME=\"2024-05-01T10:00:00\" type=\"Call\"/>"

@@ -118,6 +118,11 @@ namespace Act.Framework.Activities
         public ActivityList GetActivitiesForContact(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filters, Contacts.Contact contact, FirstInstanceRestriction restriction) =>
             new ActivityList(Filter(Fetch<Activity>(Store.Linked(contact.ID, TableName), new SortCriteria[] { sortCriteria }), filters), GetMutableEntityFieldDescriptors());
 
+        /// <summary>The group's activities that pass the filters, database ones too (as GetTaskListItems, over the whole range).</summary>
+        public ActivityList GetActivitiesForGroup(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filters, Groups.Group group, FirstInstanceRestriction restriction) =>
+            new ActivityList(GetTaskListItems(sortCriteria, filters, MIN_SMALL_DATE_TIME, MAX_SMALL_DATE_TIME, restriction, false).Items.Cast<Activity>()
+                .Where(a => Store.Linked(group.ID, TableName).Contains(a.ID)), GetMutableEntityFieldDescriptors());
+
         public void DeleteActivity(Activity activity, CalendarDelegates.CalendarDelegateGrantor grantor, bool option) => Remove(activity);
 
         /// <summary>Adds an activity type with these results (history types), each a new history type of the database.</summary>
