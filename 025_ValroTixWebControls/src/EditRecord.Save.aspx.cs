@@ -418,10 +418,12 @@ namespace ValroTix.Web.Controls
                             break;
                         }
 
-                    // Memo and Picture fields are never written here, including the image data
-                    // collected for picture fields. Types not listed are also ignored.
+                    // Memo and Picture fields, including the image data collected for picture fields,
+                    // are written as text. Types not listed are ignored.
                     case FieldDataType.Memo:
                     case FieldDataType.Picture:
+                        if ((string)GetWebObjectValue(oCurrentValue) != (string)GetWebObjectValue(cValue))
+                            SetPropertyValue(oFieldDescriptor, oEntity, (string)cValue);
                         break;
                 }
             }

@@ -52,7 +52,7 @@ namespace ValroTix.Web.Controls
                 throw new Exception("The user is not logged on to the database.");
             }
 
-            strTableName = Request["tblName"];
+            strTableName = Request["TableName"];
             _TableManager = (TableManager)ACTSessionManager.ACTSession[WebConstants.VAR_TABLEMANAGER];
             lookup = new LookupEngine();
             if (_TableManager != null)
@@ -344,6 +344,7 @@ namespace ValroTix.Web.Controls
             }
 
             WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "QueryConfig", configuration);
+            gridCriteria.DataBind();
         }
 
         protected void btnMoveDown_OnClick(object sender, EventArgs e)
@@ -392,9 +393,8 @@ namespace ValroTix.Web.Controls
         protected void btnDeleteAll_OnClick(object sender, EventArgs e)
         {
             WebQueryConfig configuration = WebHelper.GetSessionVariable(ACTSessionManager.ACTSession, "QueryConfig") as WebQueryConfig;
-            // A new empty list replaces the old one, so any earlier reference to the previous list
-            // keeps the old lines.
-            configuration.QueryLineItems = new List<QueryLineItem2>();
+            // The list is emptied in place, because the grid is bound to this same list.
+            configuration.QueryLineItems.Clear();
             WebHelper.AddOrSetSessionVariable(ACTSessionManager.ACTSession, "QueryConfig", configuration);
             gridCriteria.DataBind();
         }

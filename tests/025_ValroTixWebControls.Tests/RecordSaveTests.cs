@@ -13,7 +13,7 @@ using ValroTix.Web.Controls;
 using Xunit;
 
 // The edit page's save writes each editor's value into the record through SetFieldValue, and a cascading drop-down
-// refills its target, on a database of the test's own: the custom table Projects with a number and a currency field,
+// refills its target, on a database of the test's own: the custom table Projects with a number, a currency and a memo field,
 // and one record with a budget.
 public class RecordSaveTests : IDisposable
 {
@@ -28,7 +28,7 @@ public class RecordSaveTests : IDisposable
         File.WriteAllText(Path.Combine(folder, "Save.pad"), "<ACTDatabase name=\"" + name + "\" host=\"localhost\" location=\"Save.xml\"/>");
         File.WriteAllText(Path.Combine(folder, "Save.xml"), "<ActData><User name=\"Chris\" password=\"secret\" role=\"Administrator\"/>" +
             "<Table name=\"Projects\" parent=\"TBL_CONTACT\"><Field column=\"NAME\" name=\"Name\"/><Field column=\"HOURS\" name=\"Hours\" type=\"Number\"/>" +
-            "<Field column=\"BUDGET\" name=\"Budget\" type=\"Currency\"/></Table>" +
+            "<Field column=\"BUDGET\" name=\"Budget\" type=\"Currency\"/><Field column=\"NOTES\" name=\"Notes\" type=\"Memo\"/></Table>" +
             "<Record table=\"Projects\" NAME=\"Roof\" BUDGET=\"1200.50\"/></ActData>");
         framework.LogOn(Path.Combine(folder, "Save.pad"), "Chris", "secret");
     }
@@ -62,6 +62,16 @@ public class RecordSaveTests : IDisposable
         save(budget, null);
         Assert.Null(hours.GetValue(record));
         Assert.Null(budget.GetValue(record));
+    }
+
+    [Fact]
+    public void AnEditedMemoFieldIsStored()
+    {
+        var manager = framework.CustomEntities.GetSubEntityManager<CustomSubEntity>(framework.CustomEntities.GetEntityDescriptor("Projects"));
+        CustomSubEntity record = manager.GetCustomEntities().Cast<CustomSubEntity>().Single();
+        MutableEntityFieldDescriptor notes = manager.GetCustomEntityFieldDescriptors().Single(f => f.ColumnName == "NOTES");
+        typeof(EditRecord).GetMethod("SetFieldValue", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new EditRecord(), new object[] { record, notes, "Call the roofer" });
+        Assert.Equal("Call the roofer", notes.GetValue(record));
     }
 
     [Fact]
