@@ -203,6 +203,7 @@ namespace Prereq
 		{
             SingletonLogger.Instance.LogMessageToFile("Entering PrereqConfigRunResults RunConfig");
 			PrereqConfigRunResults Result = new PrereqConfigRunResults();
+			Result.Success = true;
 
 			try 
 			{
@@ -249,11 +250,11 @@ namespace Prereq
 						{
                             SingletonLogger.Instance.LogMessageToFile("Task not found: " + AssemblyName + " - " + TypeName);
 							this._Output += "\r\nTask not found: " + AssemblyName + " - " + TypeName;
+							Result.Success = false;
+							Result.Output += this._Output;
+							Result.FailedTaskNames.Add(TypeName);
 							if (_FailOnError)
 							{
-								Result.Success = false;
-								Result.Output += this._Output;
-								Result.FailedTaskNames.Add(TypeName);
                                 SingletonLogger.Instance.LogMessageToFile("Failed on CreateTaskInstance");
 								return Result;
 							}
@@ -311,13 +312,13 @@ namespace Prereq
 					{
                         SingletonLogger.Instance.LogMessageToFile("Exception in task creation: " + ex.ToString());
 						this._Output += ex.ToString() + "\r\n";
-						// With FailOnError off, exceptions are only appended to _Output and the
-						// run continues with Success unchanged.
+						// The failure is recorded either way; with FailOnError off the run
+						// continues with the next task.
+						Result.Success = false;
+						Result.Output += this._Output + "\r\n" + ex.ToString();							
+						Result.FailedTaskNames.Add(AssemblyName + " " + TypeName);
 						if (_FailOnError)
 						{
-							Result.Success = false;
-							Result.Output += this._Output + "\r\n" + ex.ToString();							
-							Result.FailedTaskNames.Add(AssemblyName + " " + TypeName);
 							return Result;
 						}
 					}

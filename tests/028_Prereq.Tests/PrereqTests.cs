@@ -14,7 +14,7 @@ public class PrereqTests
     static PrereqTests()
     {
         Directory.CreateDirectory(Path.Combine(Root, "Plugins"));
-        foreach (var dll in new[] { "PrereqWeb.dll", "PrereqWindows.dll" })
+        foreach (var dll in new[] { "PrereqWeb.dll", "PrereqWindows.dll", "PrereqCommon.dll", "ActHost.dll" })
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll), Path.Combine(Root, "Plugins", dll));
         Environment.SetEnvironmentVariable("SystemRoot", Root);
         // A config that does not load is mended line by line from a copy in %WINDIR%\Temp.
@@ -49,7 +49,8 @@ public class PrereqTests
         var (log, results) = Check("<PrereqGlobalParam Name=\"Vendor\" value=\"Tom\n& Jerry\" />" + BothTasks, "-failOnError", "false");
         Assert.Contains("\n&amp; Jerry", File.ReadAllText(Path.Combine(Root, "checks.xml")));
         Assert.Contains("Executing Task", log);
-        Assert.DoesNotContain("Status=Fail", results);
+        // The tasks themselves fail here (no WMI); loading the config must not.
+        Assert.DoesNotContain("LoadXMLDoc", results);
     }
 
     [Fact]
@@ -67,5 +68,23 @@ public class PrereqTests
         Assert.Contains("Task not found: PrereqWeb - NoSuchTask", log);
         Assert.DoesNotContain("Executing Task", log);
         Assert.Contains("Status=Fail", results);
+    }
+
+    [Fact]
+    public void AnUnknownTaskWithFailOnErrorOffFailsTheResultsAndTheRunGoesOn()
+    {
+        var (log, results) = Check("<PrereqTask HostAssembly=\"PrereqWeb\" TypeName=\"NoSuchTask\"><Severity>1</Severity></PrereqTask>" + BothTasks, "-failOnError", "false");
+        Assert.Contains("Executing Task", log);
+        Assert.Contains("Status=Fail", results);
+    }
+
+    [Fact]
+    public void TheFormEndsARunWhoseChecksAllPass()
+    {
+        Directory.SetCurrentDirectory(Root);
+        File.WriteAllText("pass.xml", "<PrereqConfig><PrereqTask HostAssembly=\"PrereqCommon\" TypeName=\"CheckOldACTInstalled\"><Severity>1</Severity><DisplayMessage>Old</DisplayMessage></PrereqTask></PrereqConfig>");
+        File.WriteAllText("pass.log", "");
+        var form = new Prereq.PrereqForm("pass.xml", true, Path.Combine(Root, "pass.log"));
+        Assert.Null(Record.Exception(() => form.CheckSystem()));
     }
 }
