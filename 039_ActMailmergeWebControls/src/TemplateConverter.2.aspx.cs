@@ -9,15 +9,17 @@ namespace ActMailmerge.Web.Controls
 {
     public partial class TemplateConverter : Act.Web.Framework.Page
     {
-        /// <summary>
-        /// These fields are static, so every user and request in the application domain shares one
-        /// running flag, count and log.
-        /// </summary>
-        private static bool IsRunning = false;
-        private static string ErrorMsg = "";
-        private static int ProcessedCount = 0;
-        private static int TotalToProcess = 0;
-        private static string ProcessLog = "";
+        private ConversionState state; // this user's conversion, kept in the session: the timer's callbacks come in later requests
+        private static readonly object ConversionLock = new object(); // one conversion at a time walks the shared template folders
+
+        private class ConversionState
+        {
+            public bool IsRunning = false;
+            public string ErrorMsg = "";
+            public int ProcessedCount = 0;
+            public int TotalToProcess = 0;
+            public string ProcessLog = "";
+        }
 
         protected void Page_PreInit(object sender, EventArgs e)
         {
@@ -36,20 +38,24 @@ namespace ActMailmerge.Web.Controls
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!(Session["ActMailmerge.TemplateConverter"] is ConversionState))
+                Session["ActMailmerge.TemplateConverter"] = new ConversionState();
+            state = (ConversionState)Session["ActMailmerge.TemplateConverter"];
+
             //Loading the Page....
             if (!this.IsPostBack && !this.IsCallback)
             {
-                // A fresh, non-postback load resets the shared progress state, unless a
+                // A fresh, non-postback load resets this user's progress state, unless a
                 // conversion is running.
-                if (!IsRunning)
+                if (!state.IsRunning)
                 {
                     //Initialize the Execution Flag...
-                    ErrorMsg = "";
-                    ProcessedCount = 0;
-                    TotalToProcess = 0;
+                    state.ErrorMsg = "";
+                    state.ProcessedCount = 0;
+                    state.TotalToProcess = 0;
 
                     //Reset the Processing Log on first load....
-                    ProcessLog = "";
+                    state.ProcessLog = "";
                 }
                 LoadStrings();
 
@@ -121,14 +127,14 @@ namespace ActMailmerge.Web.Controls
 
         protected void ASPxCallback1_Callback(object sender, DevExpress.Web.CallbackEventArgs e)
         {
-            // Any parameter other than "RUN" starts a conversion; a "RUN" parameter does nothing
-            // and leaves the result unset.
-            if (e.Parameter != "RUN")
+            // Any parameter other than "RUN" starts a conversion, unless this user's is still running;
+            // a "RUN" parameter does nothing and leaves the result unset.
+            if (e.Parameter != "RUN" && !state.IsRunning)
             {
                 e.Result = "";
                 AddToLog(ActMailmerge.Localization.Strings.TemplateConverter_ValidateControls_Beginning_the_conversion_process___);
 
-                IsRunning = true;
+                state.IsRunning = true;
 
                 //Create and start the thread....
                 System.Action workerAction = Bg_DoWork;
@@ -143,17 +149,20 @@ namespace ActMailmerge.Web.Controls
         {
             // Result is four fields joined by ';': running flag, total, error message, log text.
             // ErrorMsg or file names containing ';' would shift the fields for the reader.
-            e.Result = (IsRunning.ToString() + ";" + TotalToProcess.ToString() + ";" + ErrorMsg + ";" + ProcessLog);
-            // The log is cleared after each poll, so every poll returns only the entries added
-            // since the previous one.
-            ProcessLog = "";
+            lock (state)
+            {
+                e.Result = (state.IsRunning.ToString() + ";" + state.TotalToProcess.ToString() + ";" + state.ErrorMsg + ";" + state.ProcessLog);
+                // The log is cleared after each poll, so every poll returns only the entries added
+                // since the previous one.
+                state.ProcessLog = "";
+            }
         }
 
         private void Bg_DoWork()
         {
             try
             {
-                IsRunning = true;
+                state.IsRunning = true;
 
                 string basePath = AppDomain.CurrentDomain.BaseDirectory;
                 // Folder name pads the database value to five digits and appends the user ID, e.g.
@@ -162,24 +171,26 @@ namespace ActMailmerge.Web.Controls
                 MergeHelper mergeHelper = new MergeHelper(this.ACTSessionManager.Framework, path);
 
                 var rootDir = mergeHelper.GetSupplementalFolder(Act.Framework.SupplementalFiles.SupplementalType.FormLetterTemplates);
-                this.ProcessAdtFiles(rootDir, mergeHelper);
+                lock (ConversionLock)
+                    this.ProcessAdtFiles(rootDir, mergeHelper);
             }
             catch (Exception ex)
             {
                 // Only the message of the first failure is kept and the walk stops there; files
                 // not yet reached stay unconverted.
-                ErrorMsg = ex.Message;
+                state.ErrorMsg = ex.Message;
             }
             finally
             {
                 // Cleared in finally so polling sees the run end even after an exception.
-                IsRunning = false;
+                state.IsRunning = false;
             }
         }
 
         private void AddToLog(string val)
         {
-            ProcessLog = ProcessLog + " *** " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString() + " - " + val + Environment.NewLine;
+            lock (state)
+                state.ProcessLog = state.ProcessLog + " *** " + DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString() + " - " + val + Environment.NewLine;
         }
 
         public void ProcessAdtFiles(string folderPath, MergeHelper mergeHelper)

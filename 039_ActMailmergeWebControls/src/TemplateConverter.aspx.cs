@@ -32,14 +32,20 @@ namespace ActMailmerge.Web.Controls
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (!(Session["ActMailmerge.TemplateConverter"] is ConversionState))
+            {
+                Session["ActMailmerge.TemplateConverter"] = new ConversionState();
+            }
+            _state = (ConversionState)Session["ActMailmerge.TemplateConverter"];
+
             if (!Page.IsPostBack && !Page.IsCallback)
             {
-                if (!_bInProgress)
+                if (!_state._bInProgress)
                 {
-                    _sMessage = "";
-                    _iMaximum = 0;
-                    _iProgress = 0;
-                    _sLog = "";
+                    _state._sMessage = "";
+                    _state._iMaximum = 0;
+                    _state._iProgress = 0;
+                    _state._sLog = "";
                 }
                 LoadStrings();
                 hdnLastPageUrl.Value = Request.UrlReferrer?.ToString();
@@ -102,19 +108,20 @@ namespace ActMailmerge.Web.Controls
 
         protected void ASPxCallback1_Callback(object sender, CallbackEventArgs e)
         {
-            // A parameter of "-1" answers the callback without starting a conversion.
-            if (e.Parameter == "-1")
+            // A parameter of "-1" answers the callback without starting a conversion, as does a
+            // callback while this user's conversion still runs.
+            if (e.Parameter == "-1" || _state._bInProgress)
             {
                 return;
             }
-            _bInProgress = true;
+            _state._bInProgress = true;
             AddToLog("Initializing mail merge process...");
 
             // setup background task
             var bg = new Action(Bg_DoWork);
             // BeginInvoke runs Bg_DoWork on a thread-pool thread and returns at once, so the
-            // callback replies before conversion finishes; the timer callback then polls the
-            // static fields.
+            // callback replies before conversion finishes; the timer callback then polls this
+            // user's state.
             bg.BeginInvoke(null, null);
             e.Result = "";
         }
@@ -123,55 +130,69 @@ namespace ActMailmerge.Web.Controls
         {
             // Result is four pipe-separated fields: in-progress flag, progress count, error
             // message, then the log text; a message or log containing "|" would add fields.
-            e.Result = _bInProgress.ToString() + "|" +
-                       _iProgress.ToString() + "|" + _sMessage + "|" +
-                       _sLog;
-            // Clearing after each read makes every timer poll return only the log lines added
-            // since the previous poll.
-            _sLog = "";
+            lock (_state)
+            {
+                e.Result = _state._bInProgress.ToString() + "|" +
+                           _state._iProgress.ToString() + "|" + _state._sMessage + "|" +
+                           _state._sLog;
+                // Clearing after each read makes every timer poll return only the log lines added
+                // since the previous poll.
+                _state._sLog = "";
+            }
         }
 
         void Bg_DoWork()
         {
             try
             {
-                _bInProgress = true;
+                _state._bInProgress = true;
                 // Scratch files go under App_Data\AMM\Temp\<database>\<user id>, keeping each
                 // user's temporary output separate per database.
                 var temporyDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, String.Format("App_Data\\AMM\\Temp\\{0}\\{1}", ACTSessionManager.Framework.CurrentDatabase, ACTSessionManager.Framework.CurrentUser.ID));
                 var mergeHelper = new MergeHelper(ACTSessionManager.Framework, temporyDirectory);
                 var adtemplatesFolder = mergeHelper.GetSupplementalFolder(SupplementalType.Template);
-                ProcessAdtFiles(adtemplatesFolder, mergeHelper);
+                lock (_conversionLock)
+                {
+                    ProcessAdtFiles(adtemplatesFolder, mergeHelper);
+                }
             }
             catch (Exception ex)
             {
                 // Only the message is kept; the first failing file ends the whole run, leaving
                 // later files unconverted.
-                _sMessage = ex.Message;
+                _state._sMessage = ex.Message;
             }
             finally
             {
                 // Runs even when conversion throws, so the polling client always sees the
                 // in-progress flag turn false.
-                _bInProgress = false;
+                _state._bInProgress = false;
             }
         }
 
         private void AddToLog(string val)
         {
-            _sLog += "[" + DateTime.Now.ToShortDateString() + " - " + DateTime.Now.ToShortTimeString() + "]: " + val + Environment.NewLine;
+            lock (_state)
+            {
+                _state._sLog += "[" + DateTime.Now.ToShortDateString() + " - " + DateTime.Now.ToShortTimeString() + "]: " + val + Environment.NewLine;
+            }
         }
 
+        private ConversionState _state = null; // this user's conversion, kept in the session: the timer's callbacks come in later requests
+        private static readonly object _conversionLock = new object(); // one conversion at a time walks the shared template folders
+
         /// <summary>
-        /// These fields are static, so every request and every user in the application domain
-        /// shares one progress state, message and log; the page resets them on a first load while no
+        /// One user's progress state, message and log; the page resets them on a first load while no
         /// conversion runs.
         /// </summary>
-        private static bool _bInProgress = false;
-        private static string _sMessage = "";
-        private static int _iMaximum = 0;
-        private static int _iProgress = 0;
-        private static string _sLog = "";
+        private class ConversionState
+        {
+            public bool _bInProgress = false;
+            public string _sMessage = "";
+            public int _iMaximum = 0;
+            public int _iProgress = 0;
+            public string _sLog = "";
+        }
 
         /// <summary>
         /// Converts files in a folder before descending into its subfolders, so parents are logged

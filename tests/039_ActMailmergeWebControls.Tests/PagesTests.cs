@@ -112,6 +112,25 @@ public class PagesTests : IClassFixture<MailMergeSite>
     }
 
     [Fact]
+    public void KeepsAConversionsLogToTheSessionThatStartedIt()
+    {
+        // A conversion runs in a second user's session; this user's open page does not get its log.
+        var uri = new Uri(site.Url);
+        var open = new Form(site.Get("TemplateConverter.aspx")).Set("__CALLBACKID", "ctl00$Main$timerCallback").Set("__CALLBACKPARAM", "");
+        string session = site.Cookies.GetCookieHeader(uri);
+        foreach (System.Net.Cookie cookie in site.Cookies.GetCookies(uri)) cookie.Expired = true;
+        var form = new Form(site.Get("TemplateConverter.aspx"));
+        site.Get("TemplateConverter.aspx", form.Set("__CALLBACKID", "ctl00$Main$ASPxCallback1").Set("__CALLBACKPARAM", "").Body);
+        string other = site.Cookies.GetCookieHeader(uri);
+        site.Cookies.SetCookies(uri, session);
+        Assert.Equal("False;0;;", site.Get("TemplateConverter.aspx", open.Body).Split(new[] { '|' }, 2)[1]);
+        site.Cookies.SetCookies(uri, other);
+        string log = "";
+        for (int i = 0; i < 120 && !log.Contains("False;"); i++, Thread.Sleep(250)) log += site.Get("TemplateConverter.aspx", form.Set("__CALLBACKID", "ctl00$Main$timerCallback").Body);
+        Assert.Contains("Beginning the conversion process", log);
+    }
+
+    [Fact]
     public void WritesALetterForTheCurrentContactInOneClick()
     {
         mm.Template("Template", "Letter.a4tpl");
