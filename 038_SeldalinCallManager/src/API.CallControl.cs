@@ -193,6 +193,7 @@ namespace Seldalin.CallManager
             {
                 ProjectData.SetProjectError(ex);
                 ProjectData.ClearProjectError();
+                throw;
             }
         }
 

@@ -373,6 +373,34 @@ public class CallManagerTests
         Assert.Contains("\\bullet  Chris sends the invoice", history.Details);
     }
 
+    // On an answered call the call card's START REC asks RingCentral to record; when RingCentral refuses, the card goes
+    // back to not recording.
+    [Fact]
+    public void RefusedRecordingLeavesTheCallCardNotRecording()
+    {
+        using (var events = new EventSocket(CallEvent("Proceeding"), CallEvent("Answered")))
+        using (var rc = new Tests.Listener(ctx =>
+        {
+            string path = ctx.Request.Url.AbsolutePath;
+            if (path == "/restapi/oauth/wstoken") Tests.Listener.Reply(ctx, "{\"ws_access_token\":\"w1\",\"uri\":\"" + events.Url + "\"}", "application/json");
+            else if (path == "/restapi/v1.0/account/~/extension/~") Tests.Listener.Reply(ctx, "{\"id\":\"e1\"}", "application/json");
+            else if (path == "/restapi/v1.0/account/~/telephony/sessions/T1") Tests.Listener.Reply(ctx, "{\"parties\":[{\"id\":\"p1\",\"direction\":\"Outbound\"}]}", "application/json");
+            else ctx.Response.StatusCode = path.EndsWith("/recordings") ? 403 : 404;
+        }))
+        {
+            // An earlier test's live socket is still open: close it as signing out does, so this log-on connects anew.
+            typeof(seldalinToolBar).Assembly.GetType("Seldalin.CallManager.WebSocketClient").GetMethod("CloseWebSocket").Invoke(null, null);
+            Settings("ringCentralUrl", rc.Url.TrimEnd('/'), "AccessToken", "token1", "showCallWidget", true, "goToCaller", false);
+            ActApplication app = Host(Pad());
+            Form card = null;
+            Assert.True(Pump(() => (card = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is CallWidgetForm)) != null && Field<bool>(card, "isAnswered"), 20));
+            Click(Field<Control>(card, "startRecBtn"));
+            bool stopped = Pump(() => rc.Requests.Any(r => r.EndsWith("/recordings")) && !Field<bool>(card, "isRecordingState"), 10);
+            app.Dispose();
+            Assert.True(stopped);
+        }
+    }
+
     // Manual history at the start of a call opens the call-history window with its notes panel. On Mono the panel's
     // editor (WPF in an ElementHost) cannot load: the window does not open, no history is made, the error is logged.
     [Fact]
