@@ -395,7 +395,7 @@ public class CallManagerTests
             Form card = null;
             Assert.True(Pump(() => (card = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is CallWidgetForm)) != null && Field<bool>(card, "isAnswered"), 20));
             Click(Field<Control>(card, "startRecBtn"));
-            bool stopped = Pump(() => rc.Requests.Any(r => r.EndsWith("/recordings")) && !Field<bool>(card, "isRecordingState"), 10);
+            bool stopped = Pump(() => { lock (rc.Requests) return rc.Requests.Any(r => r.EndsWith("/recordings")) && !Field<bool>(card, "isRecordingState"); }, 10);
             app.Dispose();
             Assert.True(stopped);
         }
