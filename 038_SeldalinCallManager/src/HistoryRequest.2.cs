@@ -98,9 +98,8 @@ namespace Seldalin.CallManager
             // from year one.
             if (DateTime.Compare(EndTimeUtc, DateTime.MinValue) == 0) EndTimeUtc = StartTimeUtc;
 
-            // Every bare "\n" becomes "\r\n". Text that already has "\r\n" ends up with "\r\r\n",
-            // so input should use one convention.
-            Details = Details.Replace("\n", "\r\n");
+            // Every "\n" becomes "\r\n"; text that already has "\r\n" keeps it, with no doubled "\r".
+            Details = Details.Replace("\r\n", "\n").Replace("\n", "\r\n");
         }
     }
 }
